@@ -32,13 +32,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
             int lastTokenIndex = token.AsNonterminal.Tokens.Length - 1;
             // The body is expected as the last child; anything else means there is no procedure
             // body to wrap.
-            Token token2 = token.AsNonterminal.Tokens[lastTokenIndex];
-            if (token2.Symbol.Index != (int)Enums.NonTerminalId.procedure_body)
+            Token procedureBody = token.AsNonterminal.Tokens[lastTokenIndex];
+            if (procedureBody.Symbol.Index != (int)Enums.NonTerminalId.procedure_body)
             {
                 return;
             }
 
-            Token statementListToken = token2.AsNonterminal.Tokens[0];
+            Token statementListToken = procedureBody.AsNonterminal.Tokens[0];
             if (statementListToken.Symbol.Index != (int)Enums.NonTerminalId.statement_list)
             {
                 return;
@@ -103,7 +103,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
             tokensArray.Add(statementListToken);
             // Trailing garbage is reset so nothing stays between the last statement and the
             // inserted END.
-            token2.AsNonterminal.RightmostTerminal?.ResetFollowingGarbage();
+            procedureBody.AsNonterminal.RightmostTerminal?.ResetFollowingGarbage();
 
             emptyContainer = new();
             emptyContainer.Initialize(Environment.NewLine);
@@ -126,8 +126,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
 
             // The body's children are replaced by the single new query list that holds the
             // BEGIN…END block.
-            token2.AsNonterminal.Tokens.Clear();
-            token2.AsNonterminal.Tokens.Add(queryListStatement);
+            procedureBody.AsNonterminal.Tokens.Clear();
+            procedureBody.AsNonterminal.Tokens.Add(queryListStatement);
 
             TokenHelper.ClearMostBinding(token.Parent);
             TokenHelper.Bind(token.AsNonterminal, leftmostPreviousTerminal, rightmostNextTerminal);

@@ -16,17 +16,17 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			{
 				throw new ArgumentNullException("context");
 			}
-			Token token2 = token.AsNonterminal.FindTokenNonRecursive(2486)?.AsNonterminal.FindTokenNonRecursive(2294);
+			Token groupByClause = token.AsNonterminal.FindTokenNonRecursive(2486)?.AsNonterminal.FindTokenNonRecursive(2294);
 			// Applies only when the grouping clause is non-empty and has 67 as a direct child.
-			if (token2 == null || token2.AsNonterminal.Empty || token2.AsNonterminal.FindTokenNonRecursive(67) == null)
+			if (groupByClause == null || groupByClause.AsNonterminal.Empty || groupByClause.AsNonterminal.FindTokenNonRecursive(67) == null)
 			{
 				return;
 			}
 			// Only the first of 418 or 1293 is reported, even if both occur.
-			Token token3 = token2.AsNonterminal.FindTokenNonRecursive(418, 1293);
-			if (token3 != null)
+			Token cubeOrRollup = groupByClause.AsNonterminal.FindTokenNonRecursive(418, 1293);
+			if (cubeOrRollup != null)
 			{
-				context.Highlighter.AddError(new SyntaxError(Resource.ERRORCUBEROLLUPINGROUPBYALL, token3));
+				context.Highlighter.AddError(new SyntaxError(Resource.ERRORCUBEROLLUPINGROUPBYALL, cubeOrRollup));
 			}
 		}
 	}

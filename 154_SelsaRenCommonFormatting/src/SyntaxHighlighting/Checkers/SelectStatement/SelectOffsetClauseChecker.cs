@@ -17,18 +17,18 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 				throw new ArgumentNullException("context");
 			}
 			NonterminalToken nonterminalToken = token.AsNonterminal;
-			Token token2 = nonterminalToken.FindTokenNonRecursive(2431);
+			Token orderByClause = nonterminalToken.FindTokenNonRecursive(2431);
 			// Requires a non-empty 2431 and a direct 2486 child.
-			if (token2 != null && !token2.AsNonterminal.Empty && nonterminalToken.FindTokenNonRecursive(2486) is NonterminalToken nonterminalToken2)
+			if (orderByClause != null && !orderByClause.AsNonterminal.Empty && nonterminalToken.FindTokenNonRecursive(2486) is NonterminalToken query)
 			{
 				// The search for 2406 does not descend into 2430. The error is placed at its first
 				// terminal.
-				NonterminalToken nonterminalToken3 = token2.AsNonterminal.FindToken(new int[1] { 2406 }, new int[1] { 2430 }, new int[0]) as NonterminalToken;
-				Token token3 = nonterminalToken2.FindTokenNonRecursive(2489);
+				NonterminalToken offsetClause = orderByClause.AsNonterminal.FindToken(new int[1] { 2406 }, new int[1] { 2430 }, new int[0]) as NonterminalToken;
+				Token topClause = query.FindTokenNonRecursive(2489);
 				// 2489 is dereferenced without a test, so it must exist under 2486.
-				if (nonterminalToken3 != null && !token3.AsNonterminal.Empty)
+				if (offsetClause != null && !topClause.AsNonterminal.Empty)
 				{
-					context.Highlighter.AddError(new SyntaxError(Resource.ERROR_CANNOT_USE_TOP_AND_OFFSET, nonterminalToken3.LeftmostTerminalNonComment));
+					context.Highlighter.AddError(new SyntaxError(Resource.ERROR_CANNOT_USE_TOP_AND_OFFSET, offsetClause.LeftmostTerminalNonComment));
 				}
 			}
 		}
