@@ -130,11 +130,11 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
       if (firstToken.Symbol.Index == 1439)
         DropStatementChecker.CheckDropStatisticsStatement(token, context);
       // Only the first object name found gets a metadata existence check.
-      Token token2 = ParsedTreeHelper.FindToken(token.AsNonterminal, 2398);
-      if (token2 == null)
+      Token nameToken = ParsedTreeHelper.FindToken(token.AsNonterminal, 2398);
+      if (nameToken == null)
         return;
-      ObjectName objectName = ObjectName.GetObjectName(token2);
-      context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Object), objectName.ToString(), token2), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Object));
+      ObjectName objectName = ObjectName.GetObjectName(nameToken);
+      context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Object), objectName.ToString(), nameToken), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Object));
     }
 
     /// <summary>

@@ -45,8 +45,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 					}
 					if (nonterminalToken != null)
 					{
-						ExistSelectCheck item2 = new ExistSelectCheck(nonterminalToken, context.Highlighter.ChangesTracker.BaseLocation, text);
-						context.Highlighter.AddMetadataCheck(item2);
+						ExistSelectCheck check = new ExistSelectCheck(nonterminalToken, context.Highlighter.ChangesTracker.BaseLocation, text);
+						context.Highlighter.AddMetadataCheck(check);
 					}
 				}
 			}

@@ -50,12 +50,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 		internal static string FindDefaultSchema(Token token)
 		{
 			int[] searching_parent_token_indexes = new int[8] { 1957, 1695, 2005, 1743, 1974, 1704, 1942, 1681 };
-			Token token2 = ParsedTreeHelper.FindParent(token, searching_parent_token_indexes)?.AsNonterminal.FindTokenNonRecursive(2398);
-			if (token2 == null)
+			Token nameToken = ParsedTreeHelper.FindParent(token, searching_parent_token_indexes)?.AsNonterminal.FindTokenNonRecursive(2398);
+			if (nameToken == null)
 			{
 				return null;
 			}
-			return ObjectName.GetObjectName(token2).SchemaName;
+			return ObjectName.GetObjectName(nameToken).SchemaName;
 		}
 	}
 }

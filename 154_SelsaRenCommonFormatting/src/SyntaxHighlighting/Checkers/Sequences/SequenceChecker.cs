@@ -21,10 +21,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Sequences
 			{
 				throw new ArgumentNullException("context");
 			}
-			Token token2 = token.AsNonterminal.FindTokenNonRecursive(2398);
-			if (token2 != null && !string.IsNullOrEmpty(ObjectName.GetObjectName(token2).DatabaseName))
+			Token nameToken = token.AsNonterminal.FindTokenNonRecursive(2398);
+			if (nameToken != null && !string.IsNullOrEmpty(ObjectName.GetObjectName(nameToken).DatabaseName))
 			{
-				context.Highlighter.AddError(new SyntaxError(Resource.ERRORDEFINITIONDBNAME, "CREATE/ALTER SEQUENCE", token2));
+				context.Highlighter.AddError(new SyntaxError(Resource.ERRORDEFINITIONDBNAME, "CREATE/ALTER SEQUENCE", nameToken));
 			}
 		}
 	}
