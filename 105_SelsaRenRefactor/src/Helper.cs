@@ -655,7 +655,7 @@ namespace SelsaRen.Refactor
         }
 
         /// <summary>
-        /// Written from the callers of the older SSMS add-in (109's Object Explorer menus): the image of a context
+        /// For the older SSMS add-in's Object Explorer menus (109): the image of a context
         /// command. The images are missing, so it is a blank placeholder of the menu size.
         /// </summary>
         public static Image GetImageForContextCommand(string commandName)
@@ -664,7 +664,7 @@ namespace SelsaRen.Refactor
         }
 
         /// <summary>
-        /// Written from the callers of the older SSMS add-in (109's Object Explorer menus): the shortcut text shown
+        /// For the older SSMS add-in's Object Explorer menus (109): the shortcut text shown
         /// beside a context command, named as the add-in's commands; empty when none is set or enabled.
         /// </summary>
         public static string GetShortcutForContextCommandWithSP(string commandName)
