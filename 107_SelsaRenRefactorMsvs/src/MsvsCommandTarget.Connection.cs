@@ -7,7 +7,7 @@ using SelsaRen.Refactor.Msvs.MenuItems;
 namespace SelsaRen.Refactor.Msvs
 {
 	/// <summary>
-	/// Written from the members of this add-in that need it, after the SSMS add-in's (109) connection: the host's
+	/// The add-in's connection, like the SSMS add-in's (109): the host's
 	/// DTE and add-in, the manager's start, the menus on start-up, the SQL context entry following the active
 	/// window; on disconnection the commands are removed.
 	/// </summary>

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Refactor.Msvs
 {
     /// <summary>
-    /// Written from its caller (Utils.CheckConnectionForSelectedNode): asks for the password of a Server Explorer
+    /// For Utils.CheckConnectionForSelectedNode: asks for the password of a Server Explorer
     /// connection's login; the entered password is Passwrod once the dialog closes with OK.
     /// </summary>
     internal class PasswordForm : Form

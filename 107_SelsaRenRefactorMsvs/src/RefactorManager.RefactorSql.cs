@@ -11,7 +11,7 @@ namespace SelsaRen.Refactor.Msvs
     public partial class RefactorManager
     {
         /// <summary>
-        /// Written from its callers (the command target and the menus), after the SSMS add-in's (109): runs a
+        /// For the command target and the menus, like the SSMS add-in's (109): runs a
         /// refactoring of the active query window through 105's AddinWrapper, on the connection the command target
         /// holds for that window, and puts the result back into the editor (a new window for the encapsulated
         /// object, markers for unused variables).

@@ -1,4 +1,4 @@
-// Written from its callers: a format string's Format(args), as the menus call it on their command names.
+// A format string's Format(args), as the menus call it on their command names.
 namespace SelsaRen.Refactor.Msvs
 {
     internal static class StringFormatExtensions
