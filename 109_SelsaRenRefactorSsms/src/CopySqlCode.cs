@@ -5,7 +5,7 @@ using SelsaRen.Refactor.Options;
 namespace SelsaRen.Refactor
 {
     /// <summary>
-    /// Written from its callers (the older Refactor add-ins): the "copy code as" languages. The languages live in the
+    /// For the older Refactor add-ins: the "copy code as" languages. The languages live in the
     /// options file of 105's ApplicationOptions (Helper.OptionsFilePathCurrent, the path the callers give), which reads
     /// older layouts of that file too; the copy itself is AddinWrapper.CopySqlCodeAs.
     /// </summary>

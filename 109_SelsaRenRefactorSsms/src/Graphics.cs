@@ -3,7 +3,7 @@ using System.Drawing;
 namespace SelsaRen.Refactor.Properties
 {
     /// <summary>
-    /// Written from its callers: the menu images of the older Refactor add-ins (this part's and 107's, which links this
+    /// The menu images of the older Refactor add-ins (this part's and 107's, which links this
     /// file). The images are missing, so each is a blank placeholder of the menu size (16x16), and the icon a blank icon.
     /// </summary>
     internal static class Graphics

@@ -3,7 +3,7 @@ using System;
 namespace SelsaRen.Refactor.Ssms
 {
     /// <summary>
-    /// Written from its callers: writes the SSMS add-in's messages to the Refactor log.
+    /// Writes the SSMS add-in's messages to the Refactor log.
     /// </summary>
     internal static class LogHelper
     {

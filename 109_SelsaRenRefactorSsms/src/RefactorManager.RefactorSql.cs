@@ -14,7 +14,7 @@ namespace SelsaRen.Refactor.Ssms
     public partial class RefactorManager
     {
         /// <summary>
-        /// Written from its callers (the command target and the menus): runs a refactoring of the active query window
+        /// For the command target and the menus: runs a refactoring of the active query window
         /// through 105's AddinWrapper, on the connection of that window, and puts the result back into the editor (a
         /// new query window for the encapsulated object, markers for unused variables).
         /// </summary>

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace SelsaRen.Refactor.Ssms
 {
     /// <summary>
-    /// Written from its callers: the icon of the add-in's Object Explorer context menu. The image is not among the
+    /// The icon of the add-in's Object Explorer context menu. The image is not among the
     /// sources: it is a blank placeholder of the menu icon size.
     /// </summary>
     internal static class ResourcesHelper

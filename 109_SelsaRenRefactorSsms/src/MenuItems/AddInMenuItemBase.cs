@@ -10,8 +10,8 @@ using SelsaRen.Common.Misc;
 namespace SelsaRen.Refactor.Ssms.MenuItems
 {
     /// <summary>
-    /// Class represents single menu item for SSMS. Written from the callers of this add-in's menus, after
-    /// the SSMS search add-in's copy (114): the Refactor menu, its command names, and the position given.
+    /// Class represents single menu item for SSMS. Like the SSMS search add-in's copy (114), for this add-in's
+    /// menus: the Refactor menu, its command names, and the position given.
     /// The Visual Studio Refactor add-in (107) compiles it too, with its own CommandTargetName.
     /// </summary>
     public abstract partial class AddInMenuItemBase

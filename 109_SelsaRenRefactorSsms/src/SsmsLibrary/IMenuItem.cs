@@ -3,7 +3,7 @@ using System.ComponentModel.Design;
 namespace SelsaRen.Refactor.Ssms.SsmsLibrary
 {
     /// <summary>
-    /// Written from its caller (SsmsMenu.UpdateMenuCommandsStatus): a menu command that updates its own status.
+    /// For SsmsMenu.UpdateMenuCommandsStatus: a menu command that updates its own status.
     /// </summary>
     internal interface IMenuItem
     {
