@@ -1,4 +1,4 @@
-// Written from the search screens' calls: the search history lists a screen works on (they are the lists held by the options, set when the history is loaded).
+// The search history lists a screen works on (they are the lists held by the options, set when the history is loaded).
 using System.Collections.Generic;
 
 namespace SelsaRen.Search

@@ -1,4 +1,4 @@
-// Written from the search screens' calls: the databases of the session's server, through 154's SqlHelper, and the server's version through 052's Database (negative for Azure SQL).
+// For the search screens: the databases of the session's server, through 154's SqlHelper, and the server's version through 052's Database (negative for Azure SQL).
 using System.Collections.Generic;
 using SelsaRen.Common.Formatting.Helpers;
 using Database = SelsaRen.Common.Db.Database;

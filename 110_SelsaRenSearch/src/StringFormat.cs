@@ -1,4 +1,4 @@
-// Written from its callers: a format string's Format(args), as the screens call it on their status texts.
+// A format string's Format(args), as the screens call it on their status texts.
 namespace SelsaRen.Search
 {
     internal static class StringFormatExtensions

@@ -1,4 +1,4 @@
-// Written from their callers: the object search screen's methods and designer handlers that stand in neither half of the class (D to F, M to Z).
+// The object search screen's methods and designer handlers that stand in neither half of the class (D to F, M to Z).
 namespace SelsaRen.Search.Controls
 {
     using System;

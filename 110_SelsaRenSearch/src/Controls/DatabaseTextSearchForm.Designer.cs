@@ -1,4 +1,4 @@
-// Written from the code-behind (the designer half is missing): the controls, menu items and handlers the screen's code names, laid out plainly.
+// The controls, menu items and handlers the screen's code names, laid out plainly.
 namespace SelsaRen.Search.Controls
 {
     partial class DatabaseTextSearchForm

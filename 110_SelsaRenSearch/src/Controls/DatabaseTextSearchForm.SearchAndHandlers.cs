@@ -1,5 +1,5 @@
-// Written from their callers: the text search screen's constructor, fields and the methods from A to O (and the handlers of
-// its written designer), which stand in neither half of the class.
+// The text search screen's constructor, fields and the methods from A to O (and the handlers of
+// its designer), which stand in neither half of the class.
 namespace SelsaRen.Search.Controls
 {
     using System;
