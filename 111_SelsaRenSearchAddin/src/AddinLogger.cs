@@ -1,4 +1,4 @@
-// Written from its callers: the add-in's log, which is the search component's (110's SearchLogger); the file is set by folder and name.
+// The add-in's log, which is the search component's (110's SearchLogger); the file is set by folder and name.
 namespace SelsaRen.Search.Addin
 {
 	internal static class AddinLogger

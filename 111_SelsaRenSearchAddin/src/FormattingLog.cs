@@ -1,4 +1,4 @@
-// Written from its callers: the formatting library's log (154's FormattingLogger), set by folder and name.
+// The formatting library's log (154's FormattingLogger), set by folder and name.
 namespace SelsaRen.Common.Formatting
 {
 	internal static class Logger

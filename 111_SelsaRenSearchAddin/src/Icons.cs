@@ -1,4 +1,4 @@
-// Written from its callers: the menu icons of the search commands (and of safe rename, which the add-in took from the Refactor add-in's
+// The menu icons of the search commands (and of safe rename, which the add-in took from the Refactor add-in's
 // image class, not built: see 105's row); the images are missing, so each is a blank 16x16 placeholder.
 using System.Drawing;
 

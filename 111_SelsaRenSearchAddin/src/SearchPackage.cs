@@ -1,4 +1,4 @@
-// Missing from the first commit: the package SSMS 2016 and later create for the search add-in; written after 118's
+// The package SSMS 2016 and later create for the search add-in, like 118's
 // package: it hands a new Addin to 033's VsPackageLoader, with QueryClose handed on.
 using System;
 using System.Runtime.InteropServices;
