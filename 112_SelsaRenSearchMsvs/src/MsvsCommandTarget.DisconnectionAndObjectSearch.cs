@@ -1,4 +1,3 @@
-// Missing from the first commit: what the command target's callers name and no version holds, written from them:
 // OnDisconnection (the host and 113's loader call it), which removes the commands OnConnection added, and the object
 // search (Exec calls it), which opens 110's object search screen for the Server Explorer node's connection in the
 // add-in's object search window (the fields and window events the file holds for it), behind the same evaluation and

@@ -1,5 +1,5 @@
-// Missing from the first commit: the Visual Studio add-in's refactor manager (114 holds the SSMS one), written from its
-// callers over 110's AddinWrapper: about, view dependencies, safe rename (its script opened in a new query file, as the
+// The Visual Studio add-in's refactor manager (114 holds the SSMS one),
+// over 110's AddinWrapper: about, view dependencies, safe rename (its script opened in a new query file, as the
 // Refactor add-in 107 opens its scripts), and the shortcut check of the options screen.
 using System;
 using System.Windows.Forms;

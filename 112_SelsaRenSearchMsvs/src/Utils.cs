@@ -1,4 +1,4 @@
-// Missing from the first commit: the Visual Studio add-in's utilities, written from their callers after this
+// The Visual Studio add-in's utilities, like this
 // generation's copy in the Refactor add-in (107's Utils, for its own Server Explorer object): the exception report,
 // the owner window, the password of a Server Explorer connection that keeps none (asked once per connection and kept
 // for the session), the Visual Studio 2005 check, the tool-window pool (a hidden search window stops searching and is
