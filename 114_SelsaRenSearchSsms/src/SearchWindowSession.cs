@@ -1,7 +1,7 @@
-// Missing from the first commit: what 110's search screens are made with in the add-ins' search windows. The older
+// What 110's search screens are made with in the add-ins' search windows. The older
 // screens read the session and calling object the command target leaves in 110's Helper; the built ones take them as
 // callbacks: the node's session, the object the search was opened for, and the navigation the add-in registered.
-// Written from their callers; compiled into both add-ins (112, 114).
+// Compiled into both add-ins (112, 114).
 using System;
 using System.Collections.Generic;
 using SelsaRen.Common.Formatting.Helpers;

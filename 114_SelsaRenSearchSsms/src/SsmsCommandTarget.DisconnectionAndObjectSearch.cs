@@ -1,4 +1,3 @@
-// Missing from the first commit: what the command target's callers name and no version holds, written from them:
 // OnDisconnection (the host and 113's loader call it), which undoes what OnConnection set up, and the object search
 // (Exec and the Object Explorer menu call it), which opens 110's object search screen for the selected node's server in
 // the add-in's object search window (the fields, window events and hiding handler the file holds for it), behind the

@@ -1,5 +1,5 @@
-// Missing from the first commit: the tool-window pool's taking side and the new query window the search screens open
-// their scripts in (SSMS's), written from their callers.
+// The tool-window pool's taking side and the new query window the search screens open
+// their scripts in (SSMS's).
 using System;
 using System.Collections.Generic;
 using EnvDTE;

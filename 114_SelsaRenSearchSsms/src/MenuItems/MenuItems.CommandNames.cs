@@ -1,4 +1,4 @@
-// Missing from the first commit: the command names of three menus, which the Visual Studio add-in's command target (112)
+// The command names of three menus, which the Visual Studio add-in's command target (112)
 // names as the other menus' (the names the menus' ShortName gives).
 namespace SelsaRen.Search.Ssms.MenuItems
 {

@@ -1,4 +1,4 @@
-// Missing from the first commit: the menu command that updates its own state, written from its caller (the Object
+// The menu command that updates its own state (the Object
 // Explorer menu hands each of its commands the state update).
 using System.ComponentModel.Design;
 

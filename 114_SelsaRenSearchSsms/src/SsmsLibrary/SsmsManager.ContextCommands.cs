@@ -1,5 +1,5 @@
-// Missing from the first commit (an older search core's Helper held them): the picture and shortcut text of an Object
-// Explorer menu item, written from their callers. The items are named as the add-in's commands (as the menu file
+// The picture and shortcut text of an Object
+// Explorer menu item. The items are named as the add-in's commands (as the menu file
 // SsmsMenuConfig.xml names them); the shortcuts are the ones set in the search options.
 using System.Drawing;
 using SelsaRen.Search.Ssms.MenuItems;
