@@ -1,6 +1,6 @@
-// Missing from the first commit: gen B's add-in, the Wrapper 118's package hands to 033's VsPackageLoader (its
+// Gen B's add-in, the Wrapper 118's package hands to 033's VsPackageLoader (its
 // main menu and Object Explorer menu, each command sent to 121's PresentationLayer with the selected node's object,
-// link and session); written from its callers (118's package, PresentationLayer's host hooks) and 117's texts.
+// link and session), with 117's texts.
 using System;
 using System.Threading;
 using System.Windows.Forms;
