@@ -750,31 +750,31 @@ namespace SelsaRen.Refactor.Msvs
 		/// Sets Enabled to the flag but always sets Visible to true. Callers hide unsuitable items
 		/// afterwards, and items that were never created (null) are skipped.
 		/// </summary>
-		private void EnableAll(bool flag)
+		private void EnableAll(bool enabled)
 		{
 			if (m_commandBarControlSmartRename != null)
 			{
-				m_commandBarControlSmartRename.Enabled = flag;
+				m_commandBarControlSmartRename.Enabled = enabled;
 				m_commandBarControlSmartRename.Visible = true;
 			}
 			if (m_commandBarControlChangeParameters != null)
 			{
-				m_commandBarControlChangeParameters.Enabled = flag;
+				m_commandBarControlChangeParameters.Enabled = enabled;
 				m_commandBarControlChangeParameters.Visible = true;
 			}
 			if (m_commandBarControlAddSurrogateKey != null)
 			{
-				m_commandBarControlAddSurrogateKey.Enabled = flag;
+				m_commandBarControlAddSurrogateKey.Enabled = enabled;
 				m_commandBarControlAddSurrogateKey.Visible = true;
 			}
 			if (m_commandBarControlReplaceOneToMany != null)
 			{
-				m_commandBarControlReplaceOneToMany.Enabled = flag;
+				m_commandBarControlReplaceOneToMany.Enabled = enabled;
 				m_commandBarControlReplaceOneToMany.Visible = true;
 			}
 			if (m_commandBarControlSplitTable != null)
 			{
-				m_commandBarControlSplitTable.Enabled = flag;
+				m_commandBarControlSplitTable.Enabled = enabled;
 				m_commandBarControlSplitTable.Visible = true;
 			}
 		}
