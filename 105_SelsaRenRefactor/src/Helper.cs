@@ -615,9 +615,9 @@ namespace SelsaRen.Refactor
             }
             switch (typeInfo.SystemTypeId)
             {
-                case 35: //TEXT
-                case 167: //VARCHAR
-                case 175: //CHAR
+                case NativeTypeId.Text:
+                case NativeTypeId.VarChar:
+                case NativeTypeId.Char:
                     // Single-byte string types also count as equal when the corrected value is the
                     // default in single quotes, e.g. abc against 'abc'.
                     if (StringUtility.Compare(StringUtility.Format("'{0}'", defaultValue), correctedValue,true) == 0)
@@ -625,10 +625,10 @@ namespace SelsaRen.Refactor
                         return true;
                     }
                     break;
-                case 99: //NTEXT
-                case 231: //NVARCHAR
-                case 239: //NCHAR
-                case 241: //XML
+                case NativeTypeId.NText:
+                case NativeTypeId.NVarChar:
+                case NativeTypeId.NChar:
+                case NativeTypeId.Xml:
                     // Unicode string types and XML count as equal when the corrected value is the
                     // N-prefixed quoted default, e.g. abc against N'abc'.
                     if (StringUtility.Compare(StringUtility.Format("N'{0}'", defaultValue), correctedValue,true) == 0)

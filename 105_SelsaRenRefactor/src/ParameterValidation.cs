@@ -69,7 +69,7 @@ namespace SelsaRen.Refactor
                 // For datetime and smalldatetime, an empty quoted string or text that
                 // DateTime.TryParse (current culture) accepts skips the cast attempt and goes
                 // straight to the quoted check.
-                if (typeInfo.SystemTypeId == 61 /*DATETIME*/ || typeInfo.SystemTypeId == 58 /*SMALLDATETIME*/)
+                if (typeInfo.SystemTypeId == NativeTypeId.Datetime || typeInfo.SystemTypeId == NativeTypeId.Smalldatetime)
                 {
                     if (text.Equals("''", StringComparison.OrdinalIgnoreCase))
                     {
@@ -233,39 +233,39 @@ namespace SelsaRen.Refactor
 
             switch (dti.TypeInfo.SystemTypeId)
             {
-                case 35: //TEXT
-                case 167: //VARCHAR
-                case 175: //CHAR
+                case NativeTypeId.Text:
+                case NativeTypeId.VarChar:
+                case NativeTypeId.Char:
                     defaultValue = "''";
                     break;
-                case 99: //NTEXT
-                case 231: //NVARCHAR
-                case 239: //NCHAR
-                case 241: //XML
+                case NativeTypeId.NText:
+                case NativeTypeId.NVarChar:
+                case NativeTypeId.NChar:
+                case NativeTypeId.Xml:
                     defaultValue = "N''";
                     break;
-                case 48: //TINYINT
-                case 52: //SMALLINT
-                case 56: //INT
-                case 59: //REAL
-                case 60: //MONEY
-                case 62: //FLOAT
-                case 104: //BIT
-                case 106: //DECIMAL
-                case 108: //NUMERIC
-                case 122: //SMALLMONEY
-                case 127: //BIGINT
+                case NativeTypeId.Tinyint:
+                case NativeTypeId.Smallint:
+                case NativeTypeId.Int:
+                case NativeTypeId.Real:
+                case NativeTypeId.Money:
+                case NativeTypeId.Float:
+                case NativeTypeId.Bit:
+                case NativeTypeId.Decimal:
+                case NativeTypeId.Numeric:
+                case NativeTypeId.Smallmoney:
+                case NativeTypeId.Bigint:
                     defaultValue = "0";
                     break;
-                case 40: //DATE
-                case 42: //DATETIME2
-                case 58: //SMALLDATETIME
-                case 61: //DATETIME
+                case NativeTypeId.Date:
+                case NativeTypeId.Datetime2:
+                case NativeTypeId.Smalldatetime:
+                case NativeTypeId.Datetime:
                     // Date and datetime types get the text "GetDate", and uniqueidentifier gets
                     // "newid".
                     defaultValue = "GetDate";
                     break;
-                case 36: //UNIQUEIDENTIFIER
+                case NativeTypeId.UniqueIdentifier:
                     defaultValue = "newid";
                     break;
                 default:
@@ -305,9 +305,9 @@ namespace SelsaRen.Refactor
             switch (typeInfo.SystemTypeId)
             {
                 // Only image, text and ntext are flagged.
-                case 34: //IMAGE
-                case 35: //TEXT
-                case 99: //NTEXT
+                case NativeTypeId.Image:
+                case NativeTypeId.Text:
+                case NativeTypeId.NText:
                     needCastOnValidation = true;
                     break;
                 default:
@@ -330,12 +330,12 @@ namespace SelsaRen.Refactor
             {
                 switch (typeInfo.SystemTypeId)
                 {
-                    case 40: //DATE
-                    case 41: //TIME
-                    case 42: //DATETIME2
-                    case 43: //DATETIMEOFFSET
-                    case 58: //SMALLDATETIME
-                    case 61: //DATETIME
+                    case NativeTypeId.Date:
+                    case NativeTypeId.Time:
+                    case NativeTypeId.Datetime2:
+                    case NativeTypeId.DatetimeOffset:
+                    case NativeTypeId.Smalldatetime:
+                    case NativeTypeId.Datetime:
                         canUseQuotedValue = true;
                         break;
                     default:

@@ -836,7 +836,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         }
 
                         //Adjustment for decimals
-                        if (dti.SystemTypeId == 108 || dti.SystemTypeId == 106)
+                        if (dti.SystemTypeId == NativeTypeId.Numeric || dti.SystemTypeId == NativeTypeId.Decimal)
                         {
                             // Assumes a type name shaped like "decimal(p,s)": the digits between
                             // the comma and the closing parenthesis are the scale, even though the
