@@ -130,7 +130,7 @@ namespace SelsaRen.Refactor.Forms.Options
             pgShortcutOptions.OnLoad(null, null);
 
             // The icon is shown only when CallerId is 0.
-            ShowIcon = Helper.CallerId == 0;
+            ShowIcon = Helper.CallerId == RefactorCallerId.UI;
 
             m_help = Properties.HelpLinks.HELP_FORMATTING2_GENERAL;
 

@@ -230,7 +230,7 @@ namespace SelsaRen.Refactor.Forms.Options
         /// <param name="e">Arguments</param>
         private void LanguageOptionsLoad(object sender, EventArgs e)
         {
-            ShowIcon = (Helper.CallerId == 0);
+            ShowIcon = (Helper.CallerId == RefactorCallerId.UI);
             RefreshLanguages();
 
             toolTip1.UseFading = true;

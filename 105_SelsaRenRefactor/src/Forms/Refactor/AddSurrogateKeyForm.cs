@@ -431,7 +431,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         private void AddSurrogateKeyFormLoad(object sender, EventArgs e)
         {
             // The form icon is shown only when Helper.CallerId is 0.
-            ShowIcon = (Helper.CallerId == 0);
+            ShowIcon = (Helper.CallerId == RefactorCallerId.UI);
 
             //there must be at least 1 primary key on table, otherwise form is closed
             if (m_primaryKeys.Count == 0)
@@ -522,7 +522,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
 
                     // When Helper.CallerId is 0, the failure is only logged. Otherwise it is
                     // rethrown to the caller.
-                    if (Helper.CallerId == 0)
+                    if (Helper.CallerId == RefactorCallerId.UI)
                         return;
                     throw;
                 }
@@ -683,7 +683,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
 
                 // When Helper.CallerId is 0, the dialog is marked cancelled and stays open.
                 // Otherwise the exception propagates.
-                if (Helper.CallerId == 0)
+                if (Helper.CallerId == RefactorCallerId.UI)
                 {
                     DialogResult = DialogResult.Cancel;
                 }

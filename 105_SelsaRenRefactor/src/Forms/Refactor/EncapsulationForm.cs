@@ -107,7 +107,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         {
             // The form icon is shown only when Helper.CallerId is 0; any other caller gets a form
             // without an icon.
-            ShowIcon = Helper.CallerId == 0;
+            ShowIcon = Helper.CallerId == RefactorCallerId.UI;
             toolTip2.SetToolTip(btnPreview, Properties.GuiStrings.GUI_ENCAPSULATE_AS_GENERATE_PREVIEW_TOOLTIP);
 
             SetIconTitleAndToolTip();
@@ -331,7 +331,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 RefactorLogger.Instance.Exception(exc);
                 // When the caller id is 0, an error cancels the dialog. For any other caller it is
                 // logged and then rethrown to that caller.
-                if (Helper.CallerId == 0)
+                if (Helper.CallerId == RefactorCallerId.UI)
                 {
                     DialogResult = DialogResult.Cancel;
                     Close();

@@ -392,7 +392,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 {
                     // With CallerId 0 unexpected errors just cancel the dialog. Otherwise they
                     // propagate to the caller.
-                    if (Helper.CallerId == 0)
+                    if (Helper.CallerId == RefactorCallerId.UI)
                     {
                         DialogResult = DialogResult.Cancel;
                     }
@@ -451,7 +451,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 }
                 else
                 {
-                    if (Helper.CallerId == 0)
+                    if (Helper.CallerId == RefactorCallerId.UI)
                     {
                         DialogResult = DialogResult.Cancel;
                     }
@@ -492,7 +492,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 }
                 else
                 {
-                    if (Helper.CallerId == 0)
+                    if (Helper.CallerId == RefactorCallerId.UI)
                     {
                         DialogResult = DialogResult.Cancel;
                     }
@@ -967,7 +967,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         {
             // The icon shows only when CallerId is 0, the same condition the click handlers use to
             // cancel instead of rethrowing.
-            ShowIcon = Helper.CallerId == 0;
+            ShowIcon = Helper.CallerId == RefactorCallerId.UI;
 
             // The buttons start blocked with a prompt until the first validation pass clears the
             // tag.
