@@ -1,7 +1,7 @@
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
     /// <summary>
-    /// Element and attribute names of the data-source sections the engine reads (written from its callers; the
+    /// Element and attribute names of the data-source sections the engine reads (the
     /// names are those the project writes, e.g. &lt;Server&gt;&lt;Properties Server="..." TrustedConnection="True"/&gt;).
     /// </summary>
     internal static class XmlTags
@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
 namespace SelsaRen.Common.Misc
 {
     /// <summary>
-    /// The connection attribute names shared by the data sources (written from its callers).
+    /// The connection attribute names shared by the data sources.
     /// </summary>
     internal static class XmlTags
     {

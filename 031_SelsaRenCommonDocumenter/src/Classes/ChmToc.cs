@@ -7,7 +7,7 @@ using SelsaRen.Common.Documenter.Classes.Options;
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The table of contents of a documentation run (written from its callers): one tree per database object type,
+    /// The table of contents of a documentation run: one tree per database object type,
     /// grown by adding objects to the node last opened for the type and closed below its root, each database's
     /// roots below an entry of its own, each other source's pages below its entry, and the server's tree, grown level
     /// by level.

@@ -1,7 +1,7 @@
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The placeholders of the HTML page templates that the object pages fill (written from their callers; the
+    /// The placeholders of the HTML page templates that the object pages fill (the
     /// templates mark each place with an HTML comment of the placeholder's name).
     /// </summary>
     public static class Constants

@@ -22,7 +22,7 @@ using SelsaRen.Common.Scripting;
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The driver of an HTML documentation run over the project's object model (written from its callers): each
+    /// The driver of an HTML documentation run over the project's object model: each
     /// server's objects and each chosen database's objects (live or snapshot), each analysis server, the reporting
     /// items, each Tableau server and each server of the server loader are read and documented, page by page, into the
     /// output folder, with the table of contents, index and glossary they add to, in the order of the Word run.

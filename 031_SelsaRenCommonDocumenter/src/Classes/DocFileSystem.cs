@@ -5,7 +5,7 @@ using SelsaRen.Common.Misc;
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The documenter's folders (written from its callers): its application-data and documents folders are the
+    /// The documenter's folders: its application-data and documents folders are the
     /// product's own (ProductInfo), the default output, intermediary and selection-profile folders lie below them,
     /// and the last folder the user chose is kept for the next folder dialog.
     /// </summary>

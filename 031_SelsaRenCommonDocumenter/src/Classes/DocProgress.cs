@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The documentation run's progress window (written from its callers): a step text, a bar over the whole run
+    /// The documentation run's progress window: a step text, a bar over the whole run
     /// (each overall step spans 100 units) and the errors reported while it runs. Status is the run's step counter
     /// that the generators advance. The window is made only when shown: the command line's Word and PDF runs keep their
     /// progress here without one (a WinForms control needs a display under Mono).

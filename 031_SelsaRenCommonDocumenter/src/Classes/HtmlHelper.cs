@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Documenter.Classes
 {
     public static class HtmlHelper
     {
-        // Names the object list pages use (written from their callers): page template placeholders and file names.
+        // Names the object list pages use: page template placeholders and file names.
         public const string TemplateImageDir = "<!--IMAGE_DIR-->";
         public const string TemplateImageDir32 = "<!--IMAGE_DIR_32-->";
         public const string TemplateOwnerName = "<!--OWNERNAME-->";

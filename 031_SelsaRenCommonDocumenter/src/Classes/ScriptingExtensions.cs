@@ -4,7 +4,7 @@ namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
     /// The server-object pages and the snapshot creator start the scripting model on their connection, which is a Microsoft.Data.SqlClient one
-    /// (036); the model takes System.Data.SqlClient connections or a metadata source (written from their callers).
+    /// (036); the model takes System.Data.SqlClient connections or a metadata source.
     /// </summary>
     internal static class ScriptingExtensions
     {

@@ -4,7 +4,7 @@ using SelsaRen.Common.Misc;
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The extension forms of StrUtils' XML helpers that the project's code calls (written from its callers).
+    /// The extension forms of StrUtils' XML helpers that the project's code calls.
     /// </summary>
     internal static class XmlExtensions
     {

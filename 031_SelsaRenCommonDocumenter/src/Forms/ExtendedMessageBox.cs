@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Common.Documenter.Forms
 {
     /// <summary>
-    /// A message box whose text may hold links (written from its callers): the message is shown in a link label,
+    /// A message box whose text may hold links: the message is shown in a link label,
     /// a clicked link is opened, the icon is one of the system's message icons.
     /// </summary>
     public class ExtendedMessageBox : Form

@@ -8,7 +8,7 @@ using SelsaRen.Common.Documenter.Internal.ObjectsBySection;
 namespace SelsaRen.Common.Documenter.Generators
 {
     /// <summary>
-    /// The objects stored on one filegroup or partition scheme (written from DatabaseGenerator, on the pattern of
+    /// The objects stored on one filegroup or partition scheme (on the pattern of
     /// SchemaRefsGenerator): a bookmarked heading under the group's link suffix, a table of the object kinds linking
     /// to their lists, and the lists of tables, views, full-text catalogs and queues. FileGroupRefs is set before
     /// each Generate call.

@@ -9,7 +9,7 @@ using SelsaRen.Common.Scripting;
 namespace SelsaRen.Common.Documenter.Generators
 {
     /// <summary>
-    /// The list of full-text stop lists and a section for each (written from DatabaseGenerator, on the pattern of
+    /// The list of full-text stop lists and a section for each (on the pattern of
     /// SearchListsGenerator).
     /// </summary>
     internal class FullTextStopListsGenerator : ObjectsGenerator

@@ -8,7 +8,7 @@ using SelsaRen.Common.Scripting;
 namespace SelsaRen.Common.Documenter.Generators
 {
     /// <summary>
-    /// One message type's section (written from MessageTypesGenerator, on the pattern of ContractGenerator): title,
+    /// One message type's section (on the pattern of ContractGenerator): title,
     /// description, properties (name, owner, id, validation, XML schema collection), dependencies, extended
     /// properties, permissions and script. MessageType is set before each Generate call.
     /// </summary>

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Documenter.Helpers
 {
     /// <summary>
     /// What the engine and the generators read from and write through the output writer besides the page
-    /// itself (written from their callers): the filter of the run, the parse-error handler, the errors met on
+    /// itself: the filter of the run, the parse-error handler, the errors met on
     /// the way, the report items read from the report servers, and the links between the parts of the page.
     /// A link and the bookmark it points to are named by the same parts (the context, the object, the
     /// sub-object or section), so a link written before or after its bookmark finds it.

@@ -10,7 +10,7 @@ using PdfSharp.Pdf;
 namespace SelsaRen.Common.Documenter.Helpers
 {
     /// <summary>
-    /// The PDF file of the Word run (written from its caller, on PDFsharp): the page's headings and paragraphs as text
+    /// The PDF file of the Word run (on PDFsharp): the page's headings and paragraphs as text
     /// and its tables as grids of cell texts (one equal column per cell, lines wrapped, a row going on over the next
     /// page where it does not fit), on the chosen page size, orientation and margins (in points). Pictures, links and
     /// colours are not carried over.

@@ -23,7 +23,7 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace SelsaRen.Common.Documenter.Helpers
 {
     /// <summary>
-    /// The Word and PDF run of the output writer that the command line sets up (written from its callers):
+    /// The Word and PDF run of the output writer that the command line sets up:
     /// GenerateDocumentation reads a project file into its options and data sources (GeneralHelper.LoadOptions) and runs
     /// the generators over them into the page; SaveAsDocX writes the page as a .docx (DocumentFormat.OpenXml: the page is
     /// the document's HTML alternative-format part, which Word converts on opening); SaveAsPdf (DocumentGenerator.Pdf.cs)

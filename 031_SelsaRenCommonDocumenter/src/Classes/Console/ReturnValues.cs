@@ -1,7 +1,7 @@
 namespace SelsaRen.Common.Documenter.Classes.Console
 {
     /// <summary>
-    /// The exit codes of the documenter's command line (written from their callers): 0 on success, a distinct
+    /// The exit codes of the documenter's command line: 0 on success, a distinct
     /// code for each kind of failure.
     /// </summary>
     public enum ReturnValues

@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         #endregion
 
         /// <summary>
-        /// The items, typed (written from the callers that iterate the collection).
+        /// The items, typed.
         /// </summary>
         public new System.Collections.Generic.IEnumerator<TBaseObject> GetEnumerator()
         {

@@ -9,7 +9,7 @@ using SelsaRen.Common.Scripting;
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// The data model of a table page (written from its caller): a picture of the table with its columns beside the
+    /// The data model of a table page: a picture of the table with its columns beside the
     /// tables its foreign keys reference, saved as a PNG file beside the page it is shown on, and that page.
     /// </summary>
     internal static class ImageCreator

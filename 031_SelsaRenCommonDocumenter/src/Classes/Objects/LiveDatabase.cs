@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// A database of a live server (written from its callers): its objects are read over the connection through the
+    /// A database of a live server: its objects are read over the connection through the
     /// Scripting model, as a snapshot database reads them from its file.
     /// </summary>
     public class LiveDatabase : BaseDocDatabase

@@ -5,7 +5,7 @@ using SelsaRen.Common.Documenter.Classes.Options;
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// A server login as the documenter lists and documents it (written from its callers, on the pattern of
+    /// A server login as the documenter lists and documents it (on the pattern of
     /// ServerRole): the scripting login read from the server, with its certificate and enabled state filled in
     /// when the server is read.
     /// </summary>

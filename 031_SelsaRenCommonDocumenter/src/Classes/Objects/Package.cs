@@ -8,7 +8,7 @@ using SelsaRen.Common.SsisLoader.Helpers;
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// An SSIS package file chosen for documenting (written from its callers): its path and password in ServerInfo,
+    /// An SSIS package file chosen for documenting: its path and password in ServerInfo,
     /// its protection level read from the file.
     /// </summary>
     public class Package

@@ -10,7 +10,7 @@ using SelsaRen.Common.SsisLoader.Helpers;
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// The SSIS packages of one server (written from its callers): those stored in its msdb database, or in its
+    /// The SSIS packages of one server: those stored in its msdb database, or in its
     /// SSIS DB catalog; the packages chosen for documenting, each with its protection level and password, and
     /// those that cannot be loaded.
     /// </summary>

@@ -1,8 +1,7 @@
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// A parameter of a procedure or function, or a column of one of its result sets, as its page lists it
-    /// (written from its callers).
+    /// A parameter of a procedure or function, or a column of one of its result sets, as its page lists it.
     /// </summary>
     public class Param
     {

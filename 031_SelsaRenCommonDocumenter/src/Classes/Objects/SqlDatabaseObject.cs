@@ -12,7 +12,7 @@ using ScriptingSqlObject = SelsaRen.Common.Scripting.SqlObject;
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {
     /// <summary>
-    /// A documented object of a database (written from its callers): it wraps the scripting object read from the
+    /// A documented object of a database: it wraps the scripting object read from the
     /// database, takes its name, owner and type from it, keeps its per-object options under DictKey (the key the
     /// generators use: type, server, database and qualified name) and writes the page parts its subclasses share
     /// (header name, extended properties, DDL, permissions, dependencies).

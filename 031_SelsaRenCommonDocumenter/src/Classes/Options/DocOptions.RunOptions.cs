@@ -10,7 +10,7 @@ using SelsaRen.Common.Misc;
 namespace SelsaRen.Common.Documenter.Classes.Options
 {
     /// <summary>
-    /// The options of a documentation run (written from its callers): the per-source option sets (database, server,
+    /// The options of a documentation run: the per-source option sets (database, server,
     /// SSIS, SSAS, SSRS, SharePoint, Tableau), the object types chosen at database, server-engine and server level,
     /// the output format and its paths, the page style, the custom header and footer text, and the names of the
     /// output built from the title and file-name templates.

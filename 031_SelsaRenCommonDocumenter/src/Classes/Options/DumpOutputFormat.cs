@@ -3,7 +3,7 @@ using SelsaRen.Common.Misc;
 namespace SelsaRen.Common.Documenter.Classes.Options
 {
     /// <summary>
-    /// The output format of a documentation run (written from its callers).
+    /// The output format of a documentation run.
     /// </summary>
     public class DumpOutputFormat : PropertyChangedBase
     {

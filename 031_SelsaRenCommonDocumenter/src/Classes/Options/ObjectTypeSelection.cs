@@ -35,8 +35,8 @@ namespace SelsaRen.Common.Documenter.Classes.Options
     }
 
     /// <summary>
-    /// Whether each object type is documented, with the types as a list of selectable entries (written from its
-    /// callers): setting an entry's Selected sets the type's flag.
+    /// Whether each object type is documented, with the types as a list of selectable entries:
+    /// setting an entry's Selected sets the type's flag.
     /// </summary>
     public class AnalyzableTypes : Dictionary<ObjectType, bool>
     {

@@ -4,7 +4,7 @@ using Microsoft.Data.SqlClient;
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
     /// <summary>
-    /// Base of the data sources read from a SQL Server connection (written from its callers): one connection per
+    /// Base of the data sources read from a SQL Server connection: one connection per
     /// source, opened on the first query, and the typed readers of a result column that turn NULL into a default.
     /// </summary>
     internal abstract class BaseSqlServerDataSource : IDisposable

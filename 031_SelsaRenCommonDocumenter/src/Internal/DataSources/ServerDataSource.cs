@@ -14,7 +14,7 @@ using SelsaRen.Common.ServerScripting;
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
     /// <summary>
-    /// A live SQL Server documented as a whole (written from its callers): its databases, each read through its
+    /// A live SQL Server documented as a whole: its databases, each read through its
     /// own Scripting model, and its server objects (logins, jobs, alerts...), read through a server-level model.
     /// The connection settings are read from the project like those of ServerLoaderDatasource.
     /// Dependencies are parsed per database (as OfflineDatabaseDataSource does for a snapshot); graphical dependencies

@@ -5,7 +5,7 @@ using SelsaRen.Common.TableauLoader.DataModels;
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
     /// <summary>
-    /// One site of a Tableau server as the site generators read it (written from its callers): the site's
+    /// One site of a Tableau server as the site generators read it: the site's
     /// properties and its projects, users, groups, schedules and subscriptions, as 164's loader read them.
     /// </summary>
     internal class TableauSiteDatasource : IDisposable

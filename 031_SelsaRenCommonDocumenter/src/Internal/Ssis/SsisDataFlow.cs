@@ -4,7 +4,7 @@ using SelsaRen.Common.SsisLoader;
 namespace SelsaRen.Common.Documenter.Internal.Ssis
 {
     /// <summary>
-    /// A data flow column as a column mapping shows it (written from its callers).
+    /// A data flow column as a column mapping shows it.
     /// </summary>
     internal class CollumnModel
     {

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
         : CollectionBase, ISsasBaseCollection where TSsasObject : IDocumentableSsasDatabaseObject
     {
         /// <summary>
-        /// The items, typed (written from the callers that iterate the collection).
+        /// The items, typed.
         /// </summary>
         public new System.Collections.Generic.IEnumerator<TSsasObject> GetEnumerator()
         {

@@ -14,7 +14,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
         where T : IDocumentableTableauSiteObject
     {
         /// <summary>
-        /// The items, typed (written from the callers that iterate the collection).
+        /// The items, typed.
         /// </summary>
         public new System.Collections.Generic.IEnumerator<T> GetEnumerator()
         {
