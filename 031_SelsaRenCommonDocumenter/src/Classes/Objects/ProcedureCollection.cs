@@ -49,20 +49,20 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         public override void Documenting(DocOptions options, DocFiles files, StatusReporting status, ChmToc toc, ChmIndex index, Glossary glossary)
         {
             Logger.Info("Documenting ProcedureCollection started.");
-            int num;
-            int num2;
+            int outputCount;
+            int inputCount;
             string innerHtml = string.Empty;
-            string text2;
+            string description;
             string imageBool;
             StringBuilder stringBuilder = new StringBuilder(Templates.Instance["procedures.htm"]);
             stringBuilder.Replace("<!--OWNERNAME-->", Database.UseSchema ? "Schema" : "Owner");
             // Only analyzable procedures are counted, so the progress total matches the number of
             // NextPartial calls in the loop below.
-            int num3 = Enumerable.Count(Enumerable.Cast<Procedure>(this), (Procedure objProcedure) => objProcedure.Analyzable);
-            status.InitPartial(num3);
+            int rowCount = Enumerable.Count(Enumerable.Cast<Procedure>(this), (Procedure objProcedure) => objProcedure.Analyzable);
+            status.InitPartial(rowCount);
             // The counter is reused from here on as the number of rows written to the page, which
             // fills TOTAL_ROWS and picks the empty-section block.
-            num3 = 0;
+            rowCount = 0;
             // Rows are written sorted by owner and then by name. The list page and the table of
             // contents therefore come out in a stable order.
             var source = Enumerable.ThenBy(Enumerable.OrderBy(Enumerable.Cast<Procedure>(this), (Procedure s1) => s1.Owner), (Procedure s1) => s1.Name);
@@ -83,62 +83,62 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 // Both the output count and the input count come from the scripting object's
                 // parameters, so they do not depend on the Parameters option that fills
                 // item.Parameters.
-                num = Enumerable.Count(Enumerable.Cast<SqlParameter>(sqlProcedure.Parameters), (SqlParameter param) => param.IsOutput);
-                num2 = sqlProcedure.Parameters.Count - num;
-                bool flag = false;
+                outputCount = Enumerable.Count(Enumerable.Cast<SqlParameter>(sqlProcedure.Parameters), (SqlParameter param) => param.IsOutput);
+                inputCount = sqlProcedure.Parameters.Count - outputCount;
+                bool isEncrypted = false;
                 // A procedure without a body is reported as not encrypted.
                 if (sqlProcedure.Body != null)
                 {
-                    flag = sqlProcedure.Body.IsEncrypted;
+                    isEncrypted = sqlProcedure.Body.IsEncrypted;
                 }
 
-                StringBuilder stringBuilder2 = new StringBuilder();
-                stringBuilder2.Append("<TR>\n");
-                stringBuilder2.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(item, options.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(item.Name, options.DbOptions.OptionalItems.ShowDefaultOwner))));
+                StringBuilder rowHtml = new StringBuilder();
+                rowHtml.Append("<TR>\n");
+                rowHtml.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(item, options.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(item.Name, options.DbOptions.OptionalItems.ShowDefaultOwner))));
                 if (Database.UseSchema)
                 {
                     Sql2005Procedure sql2005Procedure = sqlProcedure as Sql2005Procedure;
                     // When schemas are in use, the procedure is assumed to be a Sql2005Procedure.
                     // Any other type becomes null here and the next line throws.
-                    stringBuilder2.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHrefByName(sql2005Procedure.SchemaName, ObjectType.Schema, Database.Objects, Database.ObjectCollections[ObjectType.Schema], string.Empty)));
+                    rowHtml.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHrefByName(sql2005Procedure.SchemaName, ObjectType.Schema, Database.Objects, Database.ObjectCollections[ObjectType.Schema], string.Empty)));
                 }
                 else
                 {
-                    stringBuilder2.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHrefByName(sqlProcedure.Owner, ObjectType.User, Database.Objects, Database.ObjectCollections[ObjectType.User], string.Empty)));
+                    rowHtml.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHrefByName(sqlProcedure.Owner, ObjectType.User, Database.Objects, Database.ObjectCollections[ObjectType.User], string.Empty)));
                 }
 
-                text2 = item.GetExtPropSqlObject(options.DbOptions.ExtPropName);
-                stringBuilder2.Append(HtmlHelper.TableCell(text2));
-                stringBuilder2.Append(HtmlHelper.TableCell(num2.ToString(CultureInfo.CurrentCulture)));
-                stringBuilder2.Append(HtmlHelper.TableCell(num.ToString(CultureInfo.CurrentCulture)));
-                imageBool = HtmlHelper.MakeBoolImageRow(flag);
-                stringBuilder2.Append(imageBool);
-                stringBuilder2.Append("        <TD CLASS=\"centered\">" + DocAppOptions.Instance.FormatDate(sqlProcedure.CreateDate) + "&nbsp;</TD>\n");
-                stringBuilder2.Append("</TR>\n");
+                description = item.GetExtPropSqlObject(options.DbOptions.ExtPropName);
+                rowHtml.Append(HtmlHelper.TableCell(description));
+                rowHtml.Append(HtmlHelper.TableCell(inputCount.ToString(CultureInfo.CurrentCulture)));
+                rowHtml.Append(HtmlHelper.TableCell(outputCount.ToString(CultureInfo.CurrentCulture)));
+                imageBool = HtmlHelper.MakeBoolImageRow(isEncrypted);
+                rowHtml.Append(imageBool);
+                rowHtml.Append("        <TD CLASS=\"centered\">" + DocAppOptions.Instance.FormatDate(sqlProcedure.CreateDate) + "&nbsp;</TD>\n");
+                rowHtml.Append("</TR>\n");
                 // Rows are joined as strings. The same row markup is also passed to the table of
                 // contents below.
-                innerHtml += stringBuilder2.ToString();
+                innerHtml += rowHtml.ToString();
                 // Enter and Leave bracket the per-procedure page, so that file relations recorded
                 // while it is written belong to that procedure.
                 HtmlFilesRelations.Instance.Enter();
                 item.Documenting(options, files, index, glossary);
                 HtmlFilesRelations.Instance.Leave();
-                toc.AddObject(item.Name, item.Url, string.Empty, string.Empty, item.Owner, ObjectType.Procedure, stringBuilder2.ToString());
-                num3++;
+                toc.AddObject(item.Name, item.Url, string.Empty, string.Empty, item.Owner, ObjectType.Procedure, rowHtml.ToString());
+                rowCount++;
             }
 
             // The block is selected and, unless empty sections are shown, disabled by the same
             // condition: no analyzable procedures were written.
-            HtmlHelper.SelectBlock(stringBuilder, "PROCEDURES", num3 == 0);
+            HtmlHelper.SelectBlock(stringBuilder, "PROCEDURES", rowCount == 0);
             if (!options.ShowEmptySections)
             {
-                HtmlHelper.DisableBlock(stringBuilder, "PROCEDURES", num3 == 0);
+                HtmlHelper.DisableBlock(stringBuilder, "PROCEDURES", rowCount == 0);
             }
 
             stringBuilder.Replace("<!--IMAGE_DIR_32-->", HtmlHelper.GetImageDir32(options));
             stringBuilder.Replace("<!--IMAGE_DIR-->", HtmlHelper.GetImageDir(options));
             stringBuilder.Replace("<!--ROW_LIST-->", innerHtml);
-            stringBuilder.Replace("<!--TOTAL_ROWS-->", num3.ToString(CultureInfo.CurrentCulture));
+            stringBuilder.Replace("<!--TOTAL_ROWS-->", rowCount.ToString(CultureInfo.CurrentCulture));
             // The link to functions is only filled when the documented level is above Sql80.
             // Otherwise the placeholder stays in the page.
             if (Database.DocumentingCompatibilityLevel > Controls.Classes.SqlVersion.Sql80)
@@ -216,8 +216,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     // the trailing quote. For example, " AND [type]='P'" becomes "P". Any other
                     // shape throws or leaves extra text, and an exception is logged with the type
                     // left empty.
-                    string text2 = item.Obj.ObjectTypeStatement.Replace(" AND [type]='", string.Empty);
-                    item.ProcedureType = text2.Remove(text2.Length - 1);
+                    string typeStatement = item.Obj.ObjectTypeStatement.Replace(" AND [type]='", string.Empty);
+                    item.ProcedureType = typeStatement.Remove(typeStatement.Length - 1);
                 }
                 catch (Exception ex)
                 {
@@ -234,10 +234,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                         param.Name = parameter.Name;
                         // The parameter size is read first through the catalog lookup. If that
                         // returns nothing, the system-table lookup keyed by object id is tried.
-                        string text3 = Utilities.GetMaxLengthParameter(db, liveDatabase.Server.CompatibilityLevel, liveDatabase.Server.ServerCollation, item.Name, item.Owner, parameter.Name);
-                        if (string.IsNullOrEmpty(text3))
+                        string maxLengthText = Utilities.GetMaxLengthParameter(db, liveDatabase.Server.CompatibilityLevel, liveDatabase.Server.ServerCollation, item.Name, item.Owner, parameter.Name);
+                        if (string.IsNullOrEmpty(maxLengthText))
                         {
-                            text3 = Utilities.GetMaxLengthSysParameter(db, item.Obj.Id, item.Owner, parameter.Name);
+                            maxLengthText = Utilities.GetMaxLengthSysParameter(db, item.Obj.Id, item.Owner, parameter.Name);
                         }
 
                         try
@@ -245,13 +245,13 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                             // A non-numeric or empty size throws here. The error is logged and the
                             // parameter keeps its default length instead of dropping the
                             // procedure.
-                            int length = int.Parse(text3, CultureInfo.InvariantCulture);
+                            int length = int.Parse(maxLengthText, CultureInfo.InvariantCulture);
                             param.Length = Utilities.GetMaxLength(parameter.NativeTypeName, length, liveDatabase, !DocCommon.IsSQL2k(db), false);
                         }
-                        catch (Exception ex2)
+                        catch (Exception ex)
                         {
                             Logger.Error("Loading ProcedureCollection Metadata failed for setting docParam.Length:");
-                            Logger.Exception(ex2);
+                            Logger.Exception(ex);
                         }
                         param.IsOutput = parameter.IsOutput;
                         // An alias type is shown by its user type name; a native type is shown by
@@ -340,35 +340,35 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                         continue;
                                     }
 
-                                    List<Param> list = new List<Param>();
+                                    List<Param> resultSet = new List<Param>();
                                     foreach (DataRow row in dataTable.Rows)
                                     {
-                                        Param param2 = new Param();
-                                        param2.Name = row["ColumnName"].ToString();
-                                        if (string.IsNullOrEmpty(param2.Name.Trim()))
+                                        Param resultColumn = new Param();
+                                        resultColumn.Name = row["ColumnName"].ToString();
+                                        if (string.IsNullOrEmpty(resultColumn.Name.Trim()))
                                         {
                                             // Unnamed expressions in a select come back with an
                                             // empty column name and are given a placeholder.
-                                            param2.Name = "(No column name)";
+                                            resultColumn.Name = "(No column name)";
                                         }
 
-                                        param2.Type = liveDatabase.DataTypeString(row["DataTypeName"].ToString());
+                                        resultColumn.Type = liveDatabase.DataTypeString(row["DataTypeName"].ToString());
                                         try
                                         {
-                                            param2.Length = Utilities.GetMaxLength(param2.Type, (int)row["ColumnSize"], liveDatabase, false, false);
+                                            resultColumn.Length = Utilities.GetMaxLength(resultColumn.Type, (int)row["ColumnSize"], liveDatabase, false, false);
                                         }
-                                        catch (Exception ex3)
+                                        catch (Exception ex)
                                         {
                                             Logger.Error("Loading ProcedureCollection Metadata failed for setting param.Length:");
-                                            Logger.Exception(ex3);
+                                            Logger.Exception(ex);
                                         }
-                                        list.Add(param2);
+                                        resultSet.Add(resultColumn);
                                     }
                                     // Results without columns are not stored, so RecordSets holds
                                     // only non-empty sets, in server order.
-                                    if (list.Count > 0)
+                                    if (resultSet.Count > 0)
                                     {
-                                        item.RecordSets.Add(list);
+                                        item.RecordSets.Add(resultSet);
                                     }
                                 }
                             }
@@ -380,16 +380,16 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                             sqlDataAdapter.SelectCommand.Connection.Close();
                         }
                     }
-                    catch (Exception ex4)
+                    catch (Exception ex)
                     {
                         Logger.Error("Loading ProcedureCollection Metadata failed for setting objDataAdapter:");
-                        Logger.Exception(ex4);
+                        Logger.Exception(ex);
                     }
                 }
-                catch (Exception ex5)
+                catch (Exception ex)
                 {
                     Logger.Error("Loading ProcedureCollection Metadata failed for setting sbCommand:");
-                    Logger.Exception(ex5);
+                    Logger.Exception(ex);
                 }
             }
 
@@ -416,20 +416,20 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         private bool CheckForSpCalls(string script)
         {
             script = script.ToLower(CultureInfo.CurrentCulture);
-            int num = -1;
-            string value = "begin";
-            int num2 = -1;
-            string value2 = "end;";
-            foreach (int item in Enumerable.Where(Enumerable.Select(m_spCalls, (string srv) => script.IndexOf(srv.ToLower(CultureInfo.CurrentCulture), StringComparison.OrdinalIgnoreCase)), (int foundIndex) => foundIndex > -1))
+            int beginIndex = -1;
+            string beginKeyword = "begin";
+            int endIndex = -1;
+            string endKeyword = "end;";
+            foreach (int callIndex in Enumerable.Where(Enumerable.Select(m_spCalls, (string srv) => script.IndexOf(srv.ToLower(CultureInfo.CurrentCulture), StringComparison.OrdinalIgnoreCase)), (int foundIndex) => foundIndex > -1))
             {
                 // The begin/end bounds are searched only once, on the first keyword found.
-                if (num == -1)
+                if (beginIndex == -1)
                 {
-                    num = script.IndexOf(value, StringComparison.OrdinalIgnoreCase);
-                    num2 = script.LastIndexOf(value2, StringComparison.OrdinalIgnoreCase);
+                    beginIndex = script.IndexOf(beginKeyword, StringComparison.OrdinalIgnoreCase);
+                    endIndex = script.LastIndexOf(endKeyword, StringComparison.OrdinalIgnoreCase);
                 }
 
-                if (item > num && item < num2)
+                if (callIndex > beginIndex && callIndex < endIndex)
                 {
                     return true;
                 }
