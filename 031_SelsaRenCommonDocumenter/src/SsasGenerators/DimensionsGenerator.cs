@@ -59,7 +59,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             generator.EndRow();
             generator.SetStyle(StyleTypes.Table);
             //display the information about the queried SSAS database
-            foreach (var item in Context.Database.Dimensions)
+            foreach (var dimension in Context.Database.Dimensions)
             {
                 // Each row repeats the save, set and restore around its first cell. This keeps the
                 // Table style in effect for the whole row regardless of what styling the previous
@@ -68,23 +68,23 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.SetStyle(StyleTypes.Table);
                 generator.InsertCell();
                 generator.RestoreStyle();
-                generator.InsertHyperlink(item.Name);
+                generator.InsertHyperlink(dimension.Name);
                 generator.InsertCell();
                 // A dimension without a data source view gets an empty cell instead of failing on
                 // the Name access.
-                generator.InsertHyperlink(item.DataSourceView == null ? string.Empty : item.DataSourceView.Name);
+                generator.InsertHyperlink(dimension.DataSourceView == null ? string.Empty : dimension.DataSourceView.Name);
                 generator.InsertCell();
                 // Counts are written as plain decimal text, for example 12 attributes becomes
                 // "12".
-                generator.InsertHyperlink(item.Attributes.Count.ToString());
+                generator.InsertHyperlink(dimension.Attributes.Count.ToString());
                 generator.InsertCell();
-                generator.InsertHyperlink(item.Hierarchies.Count.ToString());
+                generator.InsertHyperlink(dimension.Hierarchies.Count.ToString());
                 generator.InsertCell();
-                generator.InsertHyperlink(item.Type.ToString());
+                generator.InsertHyperlink(dimension.Type.ToString());
                 generator.InsertCell();
                 // A null description becomes an empty cell. The attribute table below passes
                 // Description through without this substitution.
-                generator.InsertHyperlink(item.Description ?? string.Empty);
+                generator.InsertHyperlink(dimension.Description ?? string.Empty);
                 generator.EndRow();
             }
             generator.EndTable();
@@ -97,15 +97,15 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
         {
             // Databases are matched with ordinal, case-sensitive string comparison. If two
             // databases share the same name, each match produces its own section.
-            foreach (var item in m_serverMetadata.Databases)
+            foreach (var database in m_serverMetadata.Databases)
             {
-                if (item.Name != dbName) continue;
-                foreach (var item1 in item.Dimensions)
+                if (database.Name != dbName) continue;
+                foreach (var dimension in database.Dimensions)
                 {
                     // Dimensions are matched by name in the same way. Unlike GenerateHierarchies,
                     // there is no empty check, so the Attributes header and table are written even
                     // when a dimension has no attributes.
-                    if (item1.Name != dimensionName) continue;
+                    if (dimension.Name != dimensionName) continue;
                     generator.SetStyle(StyleTypes.Header);
                     generator.InsertHtml("<h5>Attributes</h5>");
                     // Generate a table for the attributes collected
@@ -135,42 +135,42 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     generator.Write("Description");
                     generator.EndRow();
                     //display attributes in the table
-                    foreach (var item2 in item1.Attributes)
+                    foreach (var attribute in dimension.Attributes)
                     {
                         generator.SetStyle(StyleTypes.Table);
                         generator.SaveStyle();
                         generator.SetStyle(StyleTypes.Table);
                         generator.InsertCell();
                         generator.RestoreStyle();
-                        generator.InsertHyperlink(item2.Name);
+                        generator.InsertHyperlink(attribute.Name);
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.Usage.ToString());
+                        generator.InsertHyperlink(attribute.Usage.ToString());
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.Type.ToString());
+                        generator.InsertHyperlink(attribute.Type.ToString());
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.IsAggregatable.ToString());
+                        generator.InsertHyperlink(attribute.IsAggregatable.ToString());
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.Description);
+                        generator.InsertHyperlink(attribute.Description);
                         generator.EndRow();
                     }
                     generator.EndTable();
                     //call method for attribute bullets
-                    GenerateAttribute(generator,item.Name, dimensionName);
+                    GenerateAttribute(generator,database.Name, dimensionName);
                 }
             }
         }
 
         internal void GenerateHierarchies(DocumentGenerator generator, string dbName, string dimensionName)
         {
-            foreach (var item in m_serverMetadata.Databases)
+            foreach (var database in m_serverMetadata.Databases)
             {
-                if (item.Name != dbName) continue;
-                foreach (var item1 in item.Dimensions)
+                if (database.Name != dbName) continue;
+                foreach (var dimension in database.Dimensions)
                 {
-                    if (item1.Name != dimensionName) continue;
+                    if (dimension.Name != dimensionName) continue;
                     // A dimension without hierarchies writes nothing at all, not even the heading.
                     // The per-hierarchy section that follows is also skipped.
-                    if (!item1.Hierarchies.Any()) continue;
+                    if (!dimension.Hierarchies.Any()) continue;
                     generator.SetStyle(StyleTypes.Header);
                     generator.InsertHtml("<h5>Hierarchies</h5>");
                     // Generate a table for the hierarchies collected
@@ -197,25 +197,25 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     generator.Write("Structure type");
                     generator.EndRow();
                     //display hierarchies in table
-                    foreach (var item2 in item1.Hierarchies)
+                    foreach (var hierarchy in dimension.Hierarchies)
                     {
                         generator.SetStyle(StyleTypes.Table);
                         generator.SaveStyle();
                         generator.SetStyle(StyleTypes.Table);
                         generator.InsertCell();
                         generator.RestoreStyle();
-                        generator.InsertHyperlink(item2.Name);
+                        generator.InsertHyperlink(hierarchy.Name);
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.Levels.Count.ToString());
+                        generator.InsertHyperlink(hierarchy.Levels.Count.ToString());
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.ProcessingState.ToString());
+                        generator.InsertHyperlink(hierarchy.ProcessingState.ToString());
                         generator.InsertCell();
-                        generator.InsertHyperlink(item2.StructureType.ToString());
+                        generator.InsertHyperlink(hierarchy.StructureType.ToString());
                         generator.EndRow();
                     }
                     generator.EndTable();
                     //generate property bullets
-                    GenerateHierarchy(generator, item.Name, dimensionName);
+                    GenerateHierarchy(generator, database.Name, dimensionName);
                 }
             }
         }
@@ -237,16 +237,16 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 
         private void GenerateAttribute(DocumentGenerator generator,string dbName, string dimensionName)
         {
-            foreach (var item in m_serverMetadata.Databases)
+            foreach (var database in m_serverMetadata.Databases)
             {
-                if (item.Name != dbName) continue;
-                foreach (var item1 in item.Dimensions)
+                if (database.Name != dbName) continue;
+                foreach (var dimension in database.Dimensions)
                 {
-                    if (item1.Name != dimensionName) continue;
+                    if (dimension.Name != dimensionName) continue;
                     // Each attribute gets its own sequence of output: a property table, then a
                     // key-column table, then either a relationships table or a "No relationships
                     // exist" line.
-                    foreach (var item2 in item1.Attributes)
+                    foreach (var attribute in dimension.Attributes)
                     {
                         // Generate a different table for each attribute collected
                         generator.SetStyle(StyleTypes.TableCaption);
@@ -262,7 +262,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.SetStyle(StyleTypes.Header);
                         // The attribute name goes into the markup unescaped, as with the dimension
                         // heading. It is inserted after StartTable and before the first cell.
-                        generator.InsertHtml("<h6>" + item2.Name + "</h6>");
+                        generator.InsertHtml("<h6>" + attribute.Name + "</h6>");
                         generator.InsertCell();
                         generator.RestoreStyle();
                         generator.Write("Property");
@@ -275,28 +275,28 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.SetStyle(StyleTypes.Table);
                         // Enum and bool values are written with ToString, so the report shows
                         // member names such as True or False rather than numbers.
-                        AddPropertyRow(generator, "Attribute hierarchy enabled", item2.AttributeHierarchyEnabled.ToString());
-                        AddPropertyRow(generator, "Attribute hierarchy optimized state", item2.AttributeHierarchyOptimizedState.ToString());
-                        AddPropertyRow(generator, "Attribute hierarchy ordered", item2.AttributeHierarchyOrdered.ToString());
-                        AddPropertyRow(generator, "Attribute hierarchy processing state", item2.AttributeHierarchyProcessingState.ToString());
-                        AddPropertyRow(generator, "Attribute hierarchy visible", item2.AttributeHierarchyVisible.ToString());
-                        AddPropertyRow(generator, "Discretization Bucket Count", item2.DiscretizationBucketCount.ToString());
-                        AddPropertyRow(generator, "Discretization method", item2.DiscretizationMethod.ToString());
-                        AddPropertyRow(generator, "Estimated count", item2.EstimatedCount.ToString());
-                        AddPropertyRow(generator, "Grouping behaviour", item2.GroupingBehavior.ToString());
-                        AddPropertyRow(generator, "Instance selection", item2.InstanceSelection.ToString());
-                        AddPropertyRow(generator, "Is aggregatable", item2.IsAggregatable.ToString());
-                        AddPropertyRow(generator, "Key uniqueness guarantee", item2.KeyUniquenessGuarantee.ToString());
-                        AddPropertyRow(generator, "Member names unique", item2.MemberNamesUnique.ToString());
-                        AddPropertyRow(generator, "Members with data", item2.MembersWithData.ToString());
-                        AddPropertyRow(generator, "Order by", item2.OrderBy.ToString());
+                        AddPropertyRow(generator, "Attribute hierarchy enabled", attribute.AttributeHierarchyEnabled.ToString());
+                        AddPropertyRow(generator, "Attribute hierarchy optimized state", attribute.AttributeHierarchyOptimizedState.ToString());
+                        AddPropertyRow(generator, "Attribute hierarchy ordered", attribute.AttributeHierarchyOrdered.ToString());
+                        AddPropertyRow(generator, "Attribute hierarchy processing state", attribute.AttributeHierarchyProcessingState.ToString());
+                        AddPropertyRow(generator, "Attribute hierarchy visible", attribute.AttributeHierarchyVisible.ToString());
+                        AddPropertyRow(generator, "Discretization Bucket Count", attribute.DiscretizationBucketCount.ToString());
+                        AddPropertyRow(generator, "Discretization method", attribute.DiscretizationMethod.ToString());
+                        AddPropertyRow(generator, "Estimated count", attribute.EstimatedCount.ToString());
+                        AddPropertyRow(generator, "Grouping behaviour", attribute.GroupingBehavior.ToString());
+                        AddPropertyRow(generator, "Instance selection", attribute.InstanceSelection.ToString());
+                        AddPropertyRow(generator, "Is aggregatable", attribute.IsAggregatable.ToString());
+                        AddPropertyRow(generator, "Key uniqueness guarantee", attribute.KeyUniquenessGuarantee.ToString());
+                        AddPropertyRow(generator, "Member names unique", attribute.MemberNamesUnique.ToString());
+                        AddPropertyRow(generator, "Members with data", attribute.MembersWithData.ToString());
+                        AddPropertyRow(generator, "Order by", attribute.OrderBy.ToString());
                         // OrderByAttributeId is already a string and is written without
                         // conversion.
-                        AddPropertyRow(generator, "Order by attribute", item2.OrderByAttributeId);
-                        AddPropertyRow(generator, "Processing state", item2.ProcessingState.ToString());
-                        AddPropertyRow(generator, "Root member if", item2.RootMemberIf.ToString());
-                        AddPropertyRow(generator, "Type", item2.Type.ToString());
-                        AddPropertyRow(generator, "Usage", item2.Usage.ToString());
+                        AddPropertyRow(generator, "Order by attribute", attribute.OrderByAttributeId);
+                        AddPropertyRow(generator, "Processing state", attribute.ProcessingState.ToString());
+                        AddPropertyRow(generator, "Root member if", attribute.RootMemberIf.ToString());
+                        AddPropertyRow(generator, "Type", attribute.Type.ToString());
+                        AddPropertyRow(generator, "Usage", attribute.Usage.ToString());
                         generator.EndTable();
 
                         // Generate a table for the key columns of the attribute
@@ -335,7 +335,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.SetStyle(StyleTypes.Table);
                         // When an attribute has no key columns, only the header row of this table
                         // is written.
-                        foreach (var item3 in item2.KeyColumns)
+                        foreach (var keyColumn in attribute.KeyColumns)
                         {
                             generator.SaveStyle();
                             generator.SetStyle(StyleTypes.Table);
@@ -346,15 +346,15 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                             generator.InsertCell();
                             // DataSize is written as its raw number under the "Data size KB"
                             // header, with no scaling applied here.
-                            generator.Write(item3.DataSize.ToString());
+                            generator.Write(keyColumn.DataSize.ToString());
                             generator.InsertCell();
-                            generator.Write(item3.DataType.ToString());
+                            generator.Write(keyColumn.DataType.ToString());
                             generator.InsertCell();
-                            generator.Write(item3.Format);
+                            generator.Write(keyColumn.Format);
                             generator.InsertCell();
-                            generator.Write(item3.NullProcessing.ToString());
+                            generator.Write(keyColumn.NullProcessing.ToString());
                             generator.InsertCell();
-                            generator.Write(item3.Trimming.ToString());
+                            generator.Write(keyColumn.Trimming.ToString());
                             generator.EndRow();
                         }
                         generator.EndTable();
@@ -364,7 +364,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.WriteLine("Attribute relationships");
                         // When there are no relationships, a text line replaces the table, so an
                         // empty table with only a header row is never written.
-                        if (!item2.AttributeRelationships.Any())
+                        if (!attribute.AttributeRelationships.Any())
                         {
                             generator.SetStyle(StyleTypes.Section);
                             generator.WriteLine("No relationships exist");
@@ -403,24 +403,24 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                             generator.EndRow();
                             //iterate for relationships of the attribute
                             generator.SetStyle(StyleTypes.Table);
-                            foreach (AttributeRelationshipMetadata item3 in item2.AttributeRelationships)
+                            foreach (AttributeRelationshipMetadata relationship in attribute.AttributeRelationships)
                             {
                                 generator.SaveStyle();
                                 generator.SetStyle(StyleTypes.Table);
                                 generator.InsertCell();
                                 generator.RestoreStyle();
                                 // The Attribute column shows the relationship's Name.
-                                generator.Write(item3.Name);
+                                generator.Write(relationship.Name);
                                 generator.InsertCell();
-                                generator.Write(item3.Cardinality.ToString());
+                                generator.Write(relationship.Cardinality.ToString());
                                 generator.InsertCell();
-                                generator.Write(item3.Optionality.ToString());
+                                generator.Write(relationship.Optionality.ToString());
                                 generator.InsertCell();
-                                generator.Write(item3.OverrideBehavior.ToString());
+                                generator.Write(relationship.OverrideBehavior.ToString());
                                 generator.InsertCell();
-                                generator.Write(item3.RelationshipType.ToString());
+                                generator.Write(relationship.RelationshipType.ToString());
                                 generator.InsertCell();
-                                generator.Write(item3.Visible.ToString());
+                                generator.Write(relationship.Visible.ToString());
                                 generator.EndRow();
                             }
                             generator.EndTable();
@@ -438,12 +438,12 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
         private void GenerateDimensionsProperties(DocumentGenerator generator, string dbName)
         {
             //add dimension properties
-            foreach (var item5 in m_serverMetadata.Databases)
+            foreach (var database in m_serverMetadata.Databases)
             {
-                if (item5.Name != dbName) continue;
+                if (database.Name != dbName) continue;
                 generator.SetStyle(StyleTypes.TableCaption);
                 generator.SaveStyle();
-                foreach (var item6 in item5.Dimensions)
+                foreach (var dimension in database.Dimensions)
                 {
                     //set table
                     generator.SetStyle(StyleTypes.TableCaption);
@@ -458,7 +458,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     generator.SetStyle(StyleTypes.Header);
                     // The dimension name is concatenated into the markup as is, so any characters
                     // in it that have HTML meaning are interpreted rather than shown literally.
-                    generator.InsertHtml("<h4>" + item6.Name + "</h4>");
+                    generator.InsertHtml("<h4>" + dimension.Name + "</h4>");
                     generator.InsertCell();
                     generator.RestoreStyle();
                     generator.Write("Property");
@@ -468,53 +468,53 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     //insert each property as row in table
                     generator.SaveStyle();
                     generator.SetStyle(StyleTypes.Table);
-                    AddPropertyRow(generator, "Attribute all member name", item6.AttributeAllMemberName);
-                    AddPropertyRow(generator, "Collation", item6.Collation);
-                    AddPropertyRow(generator, "Current storage mode", item6.CurrentStorageMode.ToString());
-                    AddPropertyRow(generator, "Current string stores compatibility level", item6.CurrentStringStoresCompatibilityLevel.ToString());
+                    AddPropertyRow(generator, "Attribute all member name", dimension.AttributeAllMemberName);
+                    AddPropertyRow(generator, "Collation", dimension.Collation);
+                    AddPropertyRow(generator, "Current storage mode", dimension.CurrentStorageMode.ToString());
+                    AddPropertyRow(generator, "Current string stores compatibility level", dimension.CurrentStringStoresCompatibilityLevel.ToString());
                     // ToLongDateString keeps only the date part and formats it with the current
                     // culture, so the same timestamp can read differently on machines with
                     // different culture settings.
-                    AddPropertyRow(generator, "Date created", item6.CreatedTimestamp.ToLongDateString());
-                    AddPropertyRow(generator, "Is linked", item6.IsLinked.ToString());
-                    AddPropertyRow(generator, "Is loaded", item6.IsLoaded.ToString());
-                    AddPropertyRow(generator, "Is parent child", item6.IsParentChild.ToString());
+                    AddPropertyRow(generator, "Date created", dimension.CreatedTimestamp.ToLongDateString());
+                    AddPropertyRow(generator, "Is linked", dimension.IsLinked.ToString());
+                    AddPropertyRow(generator, "Is loaded", dimension.IsLoaded.ToString());
+                    AddPropertyRow(generator, "Is parent child", dimension.IsParentChild.ToString());
                     // The language is shown by its culture name rather than its identifier.
-                    AddPropertyRow(generator, "Language", item6.Language.Name);
+                    AddPropertyRow(generator, "Language", dimension.Language.Name);
                     // LastProcessed and LastSchemaUpdate are also reduced to a culture-formatted
                     // date with no time of day.
-                    AddPropertyRow(generator, "Last processed", item6.LastProcessed.ToLongDateString());
-                    AddPropertyRow(generator, "Last schema update", item6.LastSchemaUpdate.ToLongDateString());
-                    AddPropertyRow(generator, "Mdx missing member mode", item6.MdxMissingMemberMode.ToString());
-                    AddPropertyRow(generator, "Processing group", item6.ProcessingGroup.ToString());
-                    AddPropertyRow(generator, "Processing mode", item6.ProcessingMode.ToString());
-                    AddPropertyRow(generator, "Processing priority", item6.ProcessingPriority.ToString());
-                    AddPropertyRow(generator, "Processing recommendation", item6.ProcessingRecommendation.ToString());
-                    AddPropertyRow(generator, "Processing state", item6.ProcessingState.ToString());
-                    AddPropertyRow(generator, "Storage mode", item6.StorageMode.ToString());
-                    AddPropertyRow(generator, "String stores compatibility level", item6.StringStoresCompatibilityLevel.ToString());
-                    AddPropertyRow(generator, "Type", item6.Type.ToString());
-                    AddPropertyRow(generator, "Unknown member", item6.UnknownMember.ToString());
-                    AddPropertyRow(generator, "Unknown member name", item6.UnknownMemberName);
-                    AddPropertyRow(generator, "Write enabled", item6.WriteEnabled.ToString());
+                    AddPropertyRow(generator, "Last processed", dimension.LastProcessed.ToLongDateString());
+                    AddPropertyRow(generator, "Last schema update", dimension.LastSchemaUpdate.ToLongDateString());
+                    AddPropertyRow(generator, "Mdx missing member mode", dimension.MdxMissingMemberMode.ToString());
+                    AddPropertyRow(generator, "Processing group", dimension.ProcessingGroup.ToString());
+                    AddPropertyRow(generator, "Processing mode", dimension.ProcessingMode.ToString());
+                    AddPropertyRow(generator, "Processing priority", dimension.ProcessingPriority.ToString());
+                    AddPropertyRow(generator, "Processing recommendation", dimension.ProcessingRecommendation.ToString());
+                    AddPropertyRow(generator, "Processing state", dimension.ProcessingState.ToString());
+                    AddPropertyRow(generator, "Storage mode", dimension.StorageMode.ToString());
+                    AddPropertyRow(generator, "String stores compatibility level", dimension.StringStoresCompatibilityLevel.ToString());
+                    AddPropertyRow(generator, "Type", dimension.Type.ToString());
+                    AddPropertyRow(generator, "Unknown member", dimension.UnknownMember.ToString());
+                    AddPropertyRow(generator, "Unknown member name", dimension.UnknownMemberName);
+                    AddPropertyRow(generator, "Write enabled", dimension.WriteEnabled.ToString());
                     generator.EndTable();
                     //add attributes and hierarchies metadata
-                    GenerateAttributes(generator, item5.Name, item6.Name);
-                    GenerateHierarchies(generator, item5.Name, item6.Name);
+                    GenerateAttributes(generator, database.Name, dimension.Name);
+                    GenerateHierarchies(generator, database.Name, dimension.Name);
                 }
             }
         }
 
         private void GenerateHierarchy(DocumentGenerator generator,string dbName, string dimensionName)
         {
-            foreach (var item in m_serverMetadata.Databases)
+            foreach (var database in m_serverMetadata.Databases)
             {
-                if (item.Name != dbName) continue;
-                foreach (var item1 in item.Dimensions)
+                if (database.Name != dbName) continue;
+                foreach (var dimension in database.Dimensions)
                 {
-                    if (item1.Name != dimensionName) continue;
+                    if (dimension.Name != dimensionName) continue;
                     // Each hierarchy gets a property table followed by a levels table.
-                    foreach (var item2 in item1.Hierarchies)
+                    foreach (var hierarchy in dimension.Hierarchies)
                     {
                         // Generate a different table for each hierarchy collected
                         generator.SetStyle(StyleTypes.TableCaption);
@@ -530,7 +530,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.SetStyle(StyleTypes.Header);
                         // The hierarchy name goes into the markup unescaped, in the same position
                         // as the attribute heading.
-                        generator.InsertHtml("<h6>" + item2.Name + "</h6>");
+                        generator.InsertHtml("<h6>" + hierarchy.Name + "</h6>");
                         generator.InsertCell();
                         generator.RestoreStyle();
                         generator.Write("Property");
@@ -541,11 +541,11 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         //add all properties into the table
                         generator.SaveStyle();
                         generator.SetStyle(StyleTypes.Table);
-                        AddPropertyRow(generator, "Allow duplicate names", item2.AllowDuplicateNames.ToString());
+                        AddPropertyRow(generator, "Allow duplicate names", hierarchy.AllowDuplicateNames.ToString());
                         // Booleans appear as True or False.
-                        AddPropertyRow(generator, "Member keys unique", item2.MemberKeysUnique.ToString());
-                        AddPropertyRow(generator, "Processing state", item2.ProcessingState.ToString());
-                        AddPropertyRow(generator, "Structure type", item2.StructureType.ToString());
+                        AddPropertyRow(generator, "Member keys unique", hierarchy.MemberKeysUnique.ToString());
+                        AddPropertyRow(generator, "Processing state", hierarchy.ProcessingState.ToString());
+                        AddPropertyRow(generator, "Structure type", hierarchy.StructureType.ToString());
                         generator.EndTable();
 
                         // Generate table for the levels
@@ -575,19 +575,19 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.SetStyle(StyleTypes.Table);
                         // A hierarchy with no levels still gets the Levels heading and the header
                         // row.
-                        foreach (var item3 in item2.Levels)
+                        foreach (var level in hierarchy.Levels)
                         {
                             generator.SaveStyle();
                             generator.SetStyle(StyleTypes.Table);
                             generator.InsertCell();
                             generator.RestoreStyle();
-                            generator.Write(item3.Name);
+                            generator.Write(level.Name);
                             generator.InsertCell();
                             // HideMemberIf and Description are written as they are, with no
                             // substitution for null.
-                            generator.Write(item3.HideMemberIf);
+                            generator.Write(level.HideMemberIf);
                             generator.InsertCell();
-                            generator.Write(item3.Description);
+                            generator.Write(level.Description);
                             generator.EndRow();
                         }
                         generator.EndTable();
