@@ -143,18 +143,18 @@ namespace SelsaRen.Common.Documenter.Classes
 				}
 				try
 				{
-					int num = 0;
+					int databaseCount = 0;
 					XmlNodeList elementsByTagName = xmlElement.GetElementsByTagName("DataSource");
 					for (int i = 0; i < elementsByTagName.Count; i++)
 					{
 						XmlNode xmlNode = elementsByTagName[i];
 						if (xmlNode is XmlElement)
 						{
-							XmlNodeList elementsByTagName2 = (xmlNode as XmlElement).GetElementsByTagName(XS_DATABASE);
-							num += elementsByTagName2.Count;
+							XmlNodeList databases = (xmlNode as XmlElement).GetElementsByTagName(XS_DATABASE);
+							databaseCount += databases.Count;
 						}
 					}
-					return num.ToString(CultureInfo.CurrentCulture) + " Databases";
+					return databaseCount.ToString(CultureInfo.CurrentCulture) + " Databases";
 				}
 				catch (Exception)
 				{
@@ -179,22 +179,22 @@ namespace SelsaRen.Common.Documenter.Classes
 				}
 				try
 				{
-					int num = 0;
+					int packageCount = 0;
 					XmlNodeList elementsByTagName = xmlElement.GetElementsByTagName("DataSource");
 					for (int i = 0; i < elementsByTagName.Count; i++)
 					{
 						XmlNode xmlNode = elementsByTagName[i];
 						if (xmlNode is XmlElement)
 						{
-							XmlNodeList elementsByTagName2 = (xmlNode as XmlElement).GetElementsByTagName("File");
-							XmlNodeList elementsByTagName3 = (xmlNode as XmlElement).GetElementsByTagName("Package");
-							num += (from XmlNode node in elementsByTagName2
+							XmlNodeList files = (xmlNode as XmlElement).GetElementsByTagName("File");
+							XmlNodeList packages = (xmlNode as XmlElement).GetElementsByTagName("Package");
+							packageCount += (from XmlNode node in files
 							where node.Attributes["Checked"] != null
 							select node).Count(delegate(XmlNode node)
 							{
 								return Convert.ToBoolean(node.Attributes["Checked"].Value, CultureInfo.InvariantCulture);
 							});
-							num += (from XmlNode node in elementsByTagName3
+							packageCount += (from XmlNode node in packages
 							where node.Attributes["Checked"] != null
 							select node).Count(delegate(XmlNode node)
 							{
@@ -202,7 +202,7 @@ namespace SelsaRen.Common.Documenter.Classes
 							});
 						}
 					}
-					return num.ToString(CultureInfo.CurrentCulture) + " Packages ";
+					return packageCount.ToString(CultureInfo.CurrentCulture) + " Packages ";
 				}
 				catch (Exception)
 				{
@@ -229,13 +229,13 @@ namespace SelsaRen.Common.Documenter.Classes
 			foreach (RecentFile file in this.m_recentList)
 			{
 				IEnumerable<RecentFileDoc> source = DocAppOptions.Instance.RecentFiles.Where((RecentFileDoc fileDoc) => string.Compare(file.FilePath, fileDoc.FileName, StringComparison.Ordinal) == 0);
-				using (IEnumerator<RecentFileDoc> enumerator2 = source.GetEnumerator())
+				using (IEnumerator<RecentFileDoc> enumerator = source.GetEnumerator())
 				{
 					// If one path appears several times, the last matching entry's pinned flag
 					// wins.
-					while (enumerator2.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						RecentFileDoc recentFileDoc = enumerator2.Current;
+						RecentFileDoc recentFileDoc = enumerator.Current;
 						file.Pinned = recentFileDoc.Pinned;
 					}
 				}
@@ -296,14 +296,14 @@ namespace SelsaRen.Common.Documenter.Classes
 			IEnumerable<string> source = from @file in Directory.GetFiles(directory)
 			where @file.EndsWith("axdp")
 			select Path.GetFileNameWithoutExtension(@file);
-			int num = 1;
-			string text;
+			int number = 1;
+			string name;
 			do
 			{
-				text = "Project" + num++;
+				name = "Project" + number++;
 			}
-			while (source.Contains(text));
-			return text;
+			while (source.Contains(name));
+			return name;
 		}
 
 		private void ImportFromXmlDbObjectOptions(XmlNode node)
@@ -319,37 +319,37 @@ namespace SelsaRen.Common.Documenter.Classes
 			while (enumerator.MoveNext())
 			{
 				XmlNode xmlNode = enumerator.Current as XmlNode;
-				XmlAttribute xmlAttribute = xmlNode.Attributes["id"];
-				XmlAttribute xmlAttribute2 = xmlNode.Attributes["val"];
-				bool flag = false;
+				XmlAttribute idAttribute = xmlNode.Attributes["id"];
+				XmlAttribute valAttribute = xmlNode.Attributes["val"];
+				bool isAnalyzable = false;
 				string value;
-				switch (value = xmlAttribute.Value)
+				switch (value = idAttribute.Value)
 				{
 				case "ServerLogins":
-					flag = Convert.ToBoolean(short.Parse(xmlAttribute2.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Login] = flag;
+					isAnalyzable = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Login] = isAnalyzable;
 					// An imported server type is always marked select-all, whatever its analyzable
 					// value.
 					this.Options.SrvObjectTypeSelection.IsSelectAllType[ObjectType.Login] = true;
 					break;
 				case "ServerCredentials":
-					flag = Convert.ToBoolean(short.Parse(xmlAttribute2.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Credential] = flag;
+					isAnalyzable = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Credential] = isAnalyzable;
 					this.Options.SrvObjectTypeSelection.IsSelectAllType[ObjectType.Credential] = true;
 					break;
 				case "ServerJobs":
-					flag = Convert.ToBoolean(short.Parse(xmlAttribute2.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Job] = flag;
+					isAnalyzable = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Job] = isAnalyzable;
 					this.Options.SrvObjectTypeSelection.IsSelectAllType[ObjectType.Job] = true;
 					break;
 				case "ServerAlerts":
-					flag = Convert.ToBoolean(short.Parse(xmlAttribute2.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Alert] = flag;
+					isAnalyzable = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Alert] = isAnalyzable;
 					this.Options.SrvObjectTypeSelection.IsSelectAllType[ObjectType.Alert] = true;
 					break;
 				case "ServerOperators":
-					flag = Convert.ToBoolean(short.Parse(xmlAttribute2.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Operator] = flag;
+					isAnalyzable = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+					this.Options.SrvObjectTypeSelection.IsAnalyzableType[ObjectType.Operator] = isAnalyzable;
 					this.Options.SrvObjectTypeSelection.IsSelectAllType[ObjectType.Operator] = true;
 					break;
 				}
@@ -400,22 +400,22 @@ namespace SelsaRen.Common.Documenter.Classes
 				string fontSize = this.GetFontSize(htmlElement3.OuterHtml);
 				Dictionary<string, string> dictionary;
 				this.ParseParagraphStyle(out dictionary, htmlElement2.InnerHtml, "footer");
-				string text;
-				dictionary.TryGetValue("font-weight", out text);
-				string text2;
-				dictionary.TryGetValue("text-decoration", out text2);
-				string text3;
-				dictionary.TryGetValue("font-style", out text3);
-				string text4;
-				dictionary.TryGetValue("font-family", out text4);
-				string text5;
-				dictionary.TryGetValue("text-align", out text5);
-				string text6;
-				dictionary.TryGetValue("color", out text6);
+				string fontWeight;
+				dictionary.TryGetValue("font-weight", out fontWeight);
+				string textDecoration;
+				dictionary.TryGetValue("text-decoration", out textDecoration);
+				string fontStyle;
+				dictionary.TryGetValue("font-style", out fontStyle);
+				string fontFamily;
+				dictionary.TryGetValue("font-family", out fontFamily);
+				string textAlign;
+				dictionary.TryGetValue("text-align", out textAlign);
+				string textColor;
+				dictionary.TryGetValue("color", out textColor);
 				string imagePath = this.GetImagePath(imgTag);
 				this.Options.CustomFooterText = innerText;
 				this.Options.CustomTextSizeFooter = int.Parse(fontSize, CultureInfo.InvariantCulture);
-				if (string.Equals(text, "bold", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(fontWeight, "bold", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextBoldFooter = true;
 				}
@@ -423,7 +423,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextBoldFooter = false;
 				}
-				if (string.Equals(text2, "underline", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(textDecoration, "underline", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextUnderlineFooter = true;
 				}
@@ -431,7 +431,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextUnderlineFooter = false;
 				}
-				if (string.Equals(text3, "italic", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(fontStyle, "italic", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextItalicFooter = true;
 				}
@@ -439,11 +439,11 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextItalicFooter = false;
 				}
-				if (string.Equals(text5, "left", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(textAlign, "left", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextAlignFooter = HorizontalAlignment.Left;
 				}
-				else if (string.Equals(text5, "right", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(textAlign, "right", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextAlignFooter = HorizontalAlignment.Right;
 				}
@@ -453,27 +453,27 @@ namespace SelsaRen.Common.Documenter.Classes
 					// to center.
 					this.Options.CustomTextAlignFooter = HorizontalAlignment.Center;
 				}
-				if (string.Equals(text4, "Arial", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(fontFamily, "Arial", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.Arial;
 				}
-				else if (string.Equals(text4, "Arial Black", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Arial Black", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.ArialBlack;
 				}
-				else if (string.Equals(text4, "Arial Narrow", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Arial Narrow", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.ArialNarrow;
 				}
-				else if (string.Equals(text4, "Courier", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Courier", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.Courier;
 				}
-				else if (string.Equals(text4, "Tahoma", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Tahoma", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.Tahoma;
 				}
-				else if (string.Equals(text4, "Times New Roman", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Times New Roman", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.TimesNewRoman;
 				}
@@ -481,7 +481,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextFontFamilyFooter = CustomTextFont.SegoeUI;
 				}
-				this.Options.FooterTextColor = DocCommon.ColorFromHex(text6);
+				this.Options.FooterTextColor = DocCommon.ColorFromHex(textColor);
 				if (string.IsNullOrEmpty(imagePath))
 				{
 					return;
@@ -504,29 +504,29 @@ namespace SelsaRen.Common.Documenter.Classes
 
 		private void ParseParagraphStyle(out Dictionary<string, string> dict, string styleTag, string section)
 		{
-			string text = "div.text-output-" + section.ToLower() + " p {";
+			string selector = "div.text-output-" + section.ToLower() + " p {";
 			// The header is "div.text-output-" plus the section name plus " p {", so the fixed 26
 			// skips it only for a six-letter section such as "header" or "footer"; the
 			// declarations that follow are kept up to the first "}".
-			string text2 = styleTag.Remove(0, styleTag.IndexOf(text) + 26);
-			string text3 = text2.Remove(text2.IndexOf("}"));
+			string rest = styleTag.Remove(0, styleTag.IndexOf(selector) + 26);
+			string block = rest.Remove(rest.IndexOf("}"));
 			// The last character before "}" is dropped before splitting on ';', and each piece
 			// must hold one ':' with the name before it; a repeated property name throws from
 			// Dictionary.Add.
-			string[] array = text3.Remove(text3.Length - 1).Split(new char[]
+			string[] declarations = block.Remove(block.Length - 1).Split(new char[]
 			{
 				';'
 			});
 			dict = new Dictionary<string, string>();
-			string[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			string[] declarationArray = declarations;
+			for (int i = 0; i < declarationArray.Length; i++)
 			{
-				string text4 = array2[i];
-				string[] array3 = text4.Split(new char[]
+				string declaration = declarationArray[i];
+				string[] nameAndValue = declaration.Split(new char[]
 				{
 					':'
 				});
-				dict.Add(array3[0], array3[1]);
+				dict.Add(nameAndValue[0], nameAndValue[1]);
 			}
 		}
 
@@ -553,22 +553,22 @@ namespace SelsaRen.Common.Documenter.Classes
 				string fontSize = this.GetFontSize(htmlElement3.OuterHtml);
 				Dictionary<string, string> dictionary;
 				this.ParseParagraphStyle(out dictionary, htmlElement2.InnerHtml, "header");
-				string text;
-				dictionary.TryGetValue("font-weight", out text);
-				string text2;
-				dictionary.TryGetValue("text-decoration", out text2);
-				string text3;
-				dictionary.TryGetValue("font-style", out text3);
-				string text4;
-				dictionary.TryGetValue("font-family", out text4);
-				string text5;
-				dictionary.TryGetValue("text-align", out text5);
-				string text6;
-				dictionary.TryGetValue("color", out text6);
+				string fontWeight;
+				dictionary.TryGetValue("font-weight", out fontWeight);
+				string textDecoration;
+				dictionary.TryGetValue("text-decoration", out textDecoration);
+				string fontStyle;
+				dictionary.TryGetValue("font-style", out fontStyle);
+				string fontFamily;
+				dictionary.TryGetValue("font-family", out fontFamily);
+				string textAlign;
+				dictionary.TryGetValue("text-align", out textAlign);
+				string textColor;
+				dictionary.TryGetValue("color", out textColor);
 				string imagePath = this.GetImagePath(imgTag);
 				this.Options.CustomHeaderText = innerText;
 				this.Options.CustomTextSizeHeader = int.Parse(fontSize, CultureInfo.InvariantCulture);
-				if (string.Equals(text, "bold", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(fontWeight, "bold", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextBoldHeader = true;
 				}
@@ -576,7 +576,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextBoldHeader = false;
 				}
-				if (string.Equals(text2, "underline", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(textDecoration, "underline", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextUnderlineHeader = true;
 				}
@@ -584,7 +584,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextUnderlineHeader = false;
 				}
-				if (string.Equals(text3, "italic", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(fontStyle, "italic", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextItalicHeader = true;
 				}
@@ -592,11 +592,11 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextItalicHeader = false;
 				}
-				if (string.Equals(text5, "left", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(textAlign, "left", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextAlignHeader = HorizontalAlignment.Left;
 				}
-				else if (string.Equals(text5, "right", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(textAlign, "right", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextAlignHeader = HorizontalAlignment.Right;
 				}
@@ -604,27 +604,27 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextAlignHeader = HorizontalAlignment.Center;
 				}
-				if (string.Equals(text4, "Arial", StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(fontFamily, "Arial", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.Arial;
 				}
-				else if (string.Equals(text4, "Arial Black", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Arial Black", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.ArialBlack;
 				}
-				else if (string.Equals(text4, "Arial Narrow", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Arial Narrow", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.ArialNarrow;
 				}
-				else if (string.Equals(text4, "Courier", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Courier", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.Courier;
 				}
-				else if (string.Equals(text4, "Tahoma", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Tahoma", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.Tahoma;
 				}
-				else if (string.Equals(text4, "Times New Roman", StringComparison.OrdinalIgnoreCase))
+				else if (string.Equals(fontFamily, "Times New Roman", StringComparison.OrdinalIgnoreCase))
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.TimesNewRoman;
 				}
@@ -632,7 +632,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					this.Options.CustomTextFontFamilyHeader = CustomTextFont.SegoeUI;
 				}
-				this.Options.HeaderTextColor = DocCommon.ColorFromHex(text6);
+				this.Options.HeaderTextColor = DocCommon.ColorFromHex(textColor);
 				if (string.IsNullOrEmpty(imagePath))
 				{
 					return;
