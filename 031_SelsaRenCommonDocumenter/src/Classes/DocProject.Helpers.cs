@@ -518,10 +518,9 @@ namespace SelsaRen.Common.Documenter.Classes
 				';'
 			});
 			dict = new Dictionary<string, string>();
-			string[] declarationArray = declarations;
-			for (int i = 0; i < declarationArray.Length; i++)
+			for (int i = 0; i < declarations.Length; i++)
 			{
-				string declaration = declarationArray[i];
+				string declaration = declarations[i];
 				string[] nameAndValue = declaration.Split(new char[]
 				{
 					':'
