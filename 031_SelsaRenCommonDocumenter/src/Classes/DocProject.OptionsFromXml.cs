@@ -460,9 +460,9 @@ namespace SelsaRen.Common.Documenter.Classes
                             Options.OutputOptions.Options =
                                 (OutputFormatEnum)(int.Parse(attrVal.Value, CultureInfo.InvariantCulture) + (m_oldOutputFormat ? 1 : 0));
                         }
-                        catch (Exception ex1)
+                        catch (Exception ex)
                         {
-                            Logger.Exception(ex1);
+                            Logger.Exception(ex);
                         }
                         break;
                     case "CopyrightLink":
@@ -472,9 +472,9 @@ namespace SelsaRen.Common.Documenter.Classes
                         {
                             Options.CopyrightLink = attrVal.Value;
                         }
-                        catch (Exception ex2)
+                        catch (Exception ex)
                         {
-                            Logger.Exception(ex2);
+                            Logger.Exception(ex);
                         }
                         break;
                     case "CopyrightComments":
@@ -484,9 +484,9 @@ namespace SelsaRen.Common.Documenter.Classes
                         {
                             Options.CopyrightComments = attrVal.Value;
                         }
-                        catch (Exception ex3)
+                        catch (Exception ex)
                         {
-                            Logger.Exception(ex3);
+                            Logger.Exception(ex);
                         }
 
                         break;
@@ -497,9 +497,9 @@ namespace SelsaRen.Common.Documenter.Classes
                         {
                             Options.CopyrightText = attrVal.Value;
                         }
-                        catch (Exception ex4)
+                        catch (Exception ex)
                         {
-                            Logger.Exception(ex4);
+                            Logger.Exception(ex);
                         }
                         break;
                     case "CopyrightAuthor":
@@ -509,9 +509,9 @@ namespace SelsaRen.Common.Documenter.Classes
                         {
                             Options.CopyrightAuthor = attrVal.Value;
                         }
-                        catch (Exception ex5)
+                        catch (Exception ex)
                         {
-                            Logger.Exception(ex5);
+                            Logger.Exception(ex);
                         }
                         break;
                     case "Bookmarks":
@@ -530,9 +530,9 @@ namespace SelsaRen.Common.Documenter.Classes
                             // malformed value is logged and the flag stays unchanged.
                             RunNowMode = Convert.ToBoolean(short.Parse(attrVal.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                         }
-                        catch (Exception ex8)
+                        catch (Exception ex)
                         {
-                            Logger.Exception(ex8);
+                            Logger.Exception(ex);
                         }
                         break;
                     case "DocumentServerEngineProperties":
@@ -753,9 +753,9 @@ namespace SelsaRen.Common.Documenter.Classes
                                 Options.OutputOptions.Options =
                                        (OutputFormatEnum)(int.Parse(attrVal.Value, CultureInfo.InvariantCulture) + (m_oldOutputFormat ? 1 : 0));
                             }
-                            catch (Exception ex6)
+                            catch (Exception ex)
                             {
-                                Logger.Exception(ex6);
+                                Logger.Exception(ex);
                             }
                         }
                         break;

@@ -111,27 +111,27 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             }
 
             index.AddLastChild();
-            StringBuilder stringBuilder2 = new StringBuilder();
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Name&nbsp;", SqlDatabaseObject.ObjectName(Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Creation&nbsp;date&nbsp;", DocAppOptions.Instance.FormatDate(queue.CreateDate)));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Schema&nbsp;", HtmlHelper.MakeObjectHrefByScriptingObject(queue.Schema, m_database, options.DbOptions.OptionalItems.ShowDefaultOwner)));
-            string empty = string.Empty;
+            StringBuilder propertyRows = new StringBuilder();
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Name&nbsp;", SqlDatabaseObject.ObjectName(Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Creation&nbsp;date&nbsp;", DocAppOptions.Instance.FormatDate(queue.CreateDate)));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Schema&nbsp;", HtmlHelper.MakeObjectHrefByScriptingObject(queue.Schema, m_database, options.DbOptions.OptionalItems.ShowDefaultOwner)));
+            string ownerName = string.Empty;
             // The owner comes from the owning principal when set, otherwise from the schema's
             // owner, otherwise it is empty.
-            empty = ((queue.OwningPrincipal == null) ? ((queue.Schema == null) ? string.Empty : queue.Schema.Owner) : queue.OwningPrincipal.Name);
-            string value = HtmlHelper.MakeObjectHrefByName(empty, ObjectType.User, m_database.Objects, m_database.ObjectCollections[ObjectType.User], SqlDatabaseObject.ObjectName(empty, options.DbOptions.OptionalItems.ShowDefaultOwner));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Owner&nbsp;", value));
-            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Status&nbsp;", queue.IsReceiveEnabled, true));
-            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Retention&nbsp;", queue.IsRetentionEnabled, true));
-            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Activation&nbsp;", queue.IsActivationEnabled, true));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Procedure&nbsp;", queue.ActivationProcedure));
+            ownerName = ((queue.OwningPrincipal == null) ? ((queue.Schema == null) ? string.Empty : queue.Schema.Owner) : queue.OwningPrincipal.Name);
+            string ownerLink = HtmlHelper.MakeObjectHrefByName(ownerName, ObjectType.User, m_database.Objects, m_database.ObjectCollections[ObjectType.User], SqlDatabaseObject.ObjectName(ownerName, options.DbOptions.OptionalItems.ShowDefaultOwner));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Owner&nbsp;", ownerLink));
+            propertyRows.Append(HtmlHelper.MakeBoolRow2Left("Status&nbsp;", queue.IsReceiveEnabled, true));
+            propertyRows.Append(HtmlHelper.MakeBoolRow2Left("Retention&nbsp;", queue.IsRetentionEnabled, true));
+            propertyRows.Append(HtmlHelper.MakeBoolRow2Left("Activation&nbsp;", queue.IsActivationEnabled, true));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Procedure&nbsp;", queue.ActivationProcedure));
             // The execute-as principal is only linked when an activation procedure is named.
-            string value2 = ((queue.ActivationProcedure.Trim().Length > 0) ? HtmlHelper.MakeObjectHrefByScriptingObject(queue.ExecuteAsPrincipal, m_database, options.DbOptions.OptionalItems.ShowDefaultOwner) : string.Empty);
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Execute&nbsp;as&nbsp;", value2));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Max&nbsp;queue&nbsp;readers&nbsp;", queue.MaxReaders.ToString(CultureInfo.CurrentCulture)));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;File&nbsp;group&nbsp;", (queue.FileGroup == null) ? string.Empty : queue.FileGroup.Name));
-            stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;ID&nbsp;", queue.Id.ToString(CultureInfo.CurrentCulture)));
-            stringBuilder.Replace("<!--PROPERTIESDATA-->", stringBuilder2.ToString());
+            string executeAsLink = ((queue.ActivationProcedure.Trim().Length > 0) ? HtmlHelper.MakeObjectHrefByScriptingObject(queue.ExecuteAsPrincipal, m_database, options.DbOptions.OptionalItems.ShowDefaultOwner) : string.Empty);
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Execute&nbsp;as&nbsp;", executeAsLink));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;Max&nbsp;queue&nbsp;readers&nbsp;", queue.MaxReaders.ToString(CultureInfo.CurrentCulture)));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;File&nbsp;group&nbsp;", (queue.FileGroup == null) ? string.Empty : queue.FileGroup.Name));
+            propertyRows.Append(HtmlHelper.MakeRow("&nbsp;ID&nbsp;", queue.Id.ToString(CultureInfo.CurrentCulture)));
+            stringBuilder.Replace("<!--PROPERTIESDATA-->", propertyRows.ToString());
             dependencies = GetDependencies(files);
             stringBuilder.Replace("<!--DEPENDENCIES-->", dependencies);
             ReplaceExtTemplate(stringBuilder, options, files);

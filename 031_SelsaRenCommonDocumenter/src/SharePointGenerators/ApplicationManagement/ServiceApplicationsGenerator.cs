@@ -202,7 +202,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             {
                 // Topology must be loaded before Applications is enumerated.
                 accessService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var application in accessService.Applications)
                 {
@@ -213,7 +213,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
 
                     // The heading and table header are written lazily on the first matching
                     // application. If nothing matches, no heading and no empty table appear.
-                    if (flag == false)
+                    if (tableStarted == false)
                     {
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + Properties.SharePointStrings.ACCESS_SERVICES + "</h4>");
@@ -253,7 +253,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
                     
-                        flag = true;
+                        tableStarted = true;
                     }
 
                     generator.SaveStyle();
@@ -277,7 +277,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 }
 
                 // EndTable is called only when StartTable ran, keeping the table calls balanced.
-                if(flag)
+                if(tableStarted)
                     generator.EndTable();
 
             }
@@ -293,7 +293,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if (accessService != null)
             {
                 accessService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var application in accessService.Applications)
                 {
@@ -303,7 +303,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     var accessApplication = application as AccessServerWebServiceApplication;
 
                     // The header is written on the first matching application only.
-                    if (flag == false)
+                    if (tableStarted == false)
                     {
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + Properties.SharePointStrings.ACCESS_SERVICES_2010 + "</h4>");
@@ -343,7 +343,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
 
-                        flag = true;
+                        tableStarted = true;
                     }
 
                     generator.SaveStyle();
@@ -367,7 +367,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 }
 
                 // The table is closed only if it was opened.
-                if (flag)
+                if (tableStarted)
                     generator.EndTable();
             }
         }
@@ -721,7 +721,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if(bdcService != null)
             {
                 bdcService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var application in bdcService.Applications)
                 {
@@ -736,7 +736,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         {
                             // Headings are written on the first entity found across all
                             // applications and models. Applications without entities add nothing.
-                            if (flag == false)
+                            if (tableStarted == false)
                             {
                                 generator.SetStyle(StyleTypes.Header);
                                 generator.InsertHtml("<h4>" + Properties.SharePointStrings.BUSINESS_DATA_CONNECTIVITY + "</h4>");
@@ -777,7 +777,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                                 generator.EndRow();
                                 generator.SetStyle(StyleTypes.Table);
 
-                                flag = true;
+                                tableStarted = true;
                             }
 
                             generator.SaveStyle();
@@ -804,7 +804,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 }
 
                 // The table is closed only if an entity opened it.
-                if(flag)
+                if(tableStarted)
                     generator.EndTable();
 
             }
@@ -1155,7 +1155,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if(distributedCacheService != null)
             {
                 distributedCacheService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var instance in distributedCacheService.Instances)
                 {
@@ -1168,7 +1168,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     // written on the first host.
                     foreach (DistributedCacheHostInfo info in instanceService.HostsInfo)
                     {
-                        if (flag == false)
+                        if (tableStarted == false)
                         {
                             generator.SetStyle(StyleTypes.Header);
                             generator.InsertHtml("<h4>" + Properties.SharePointStrings.DISTRIBUTED_CACHE_SERVICE + "</h4>");
@@ -1208,7 +1208,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                             generator.EndRow();
                             generator.SetStyle(StyleTypes.Table);
                             
-                            flag = true;
+                            tableStarted = true;
                         }
 
                         generator.SaveStyle();
@@ -1233,7 +1233,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 }
 
                 // The table is closed only if a host row opened it.
-                if (flag)
+                if (tableStarted)
                     generator.EndTable();
 
             }
@@ -1543,7 +1543,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if(biService != null)
             {
                 biService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var application in biService.Applications)
                 {
@@ -1553,7 +1553,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     var biServiceApplication = application as BIMonitoringServiceApplication;
 
                     // The header is written on the first matching application only.
-                    if (flag == false)
+                    if (tableStarted == false)
                     {
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + Properties.SharePointStrings.PERFORMANCEPOINT_SERVICE + "</h4>");
@@ -1590,7 +1590,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
 
-                        flag = true;
+                        tableStarted = true;
                     }
 
                     generator.SaveStyle();
@@ -1612,7 +1612,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     generator.EndRow();
                 }
 
-                if(flag)
+                if(tableStarted)
                     generator.EndTable();
 
             }
@@ -1684,7 +1684,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if(powerPointService != null)
             {
                 powerPointService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var application in powerPointService.Applications)
                 {
@@ -1694,7 +1694,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     var powerPointServiceApplication = application as PowerPointConversionServiceApplication;
 
                     // The header is written on the first matching application only.
-                    if (flag == false)
+                    if (tableStarted == false)
                     {
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + Properties.SharePointStrings.POWERPOINT_CONVERSION_SERVICE_APPLICATION + "</h4>");
@@ -1731,7 +1731,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
 
-                        flag = true;
+                        tableStarted = true;
                     }
 
                     generator.SaveStyle();
@@ -1752,7 +1752,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     generator.EndRow();
                 }
 
-                if(flag)
+                if(tableStarted)
                     generator.EndTable();
 
             }
@@ -2373,7 +2373,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if(visioService != null)
             {
                 visioService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
                 bool tableFlag = false;
 
                 foreach (var application in visioService.Applications)
@@ -2383,7 +2383,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
 
                     var visioServiceApplication = application as VisioGraphicsServiceApplication;
 
-                    if (flag == false)
+                    if (tableStarted == false)
                     {
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + Properties.SharePointStrings.VISIO_GRAPHICS_SERVICE + "</h4>");
@@ -2420,7 +2420,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
                         
-                        flag = true;
+                        tableStarted = true;
                     }
 
                     generator.SaveStyle();
@@ -2444,7 +2444,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 }
 
                 // The trusted data providers table follows only if the main table was written.
-                if (flag)
+                if (tableStarted)
                 {
                     generator.EndTable();
                     tableFlag = true;
@@ -2464,7 +2464,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             if(wordService != null)
             {
                 wordService.GetTopology();
-                bool flag = false;
+                bool tableStarted = false;
 
                 foreach (var application in wordService.Applications)
                 {
@@ -2474,7 +2474,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     var wordServiceApplication = application as WordServiceApplication;
 
                     // The header is written on the first matching application only.
-                    if (flag == false)
+                    if (tableStarted == false)
                     {
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + Properties.SharePointStrings.WORD_AUTOMATION_SERVICES + "</h4>");
@@ -2540,7 +2540,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
 
-                        flag = true;
+                        tableStarted = true;
                     }
 
                     generator.SaveStyle();
@@ -2580,7 +2580,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 }
 
                 // The table is closed only if it was opened.
-                if(flag)
+                if(tableStarted)
                     generator.EndTable();
 
             }
