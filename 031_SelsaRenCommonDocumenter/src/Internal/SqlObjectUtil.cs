@@ -429,16 +429,16 @@ namespace SelsaRen.Common.Documenter.Internal
         {
             // Ordinal comparison is used so that the search for the dot does not depend on the
             // culture.
-            int num = fullName.IndexOf(".", StringComparison.Ordinal);
-            if (num == -1)
+            int dotIndex = fullName.IndexOf(".", StringComparison.Ordinal);
+            if (dotIndex == -1)
             {
                 owner = "dbo";
                 name = fullName;
             }
             else
             {
-                owner = fullName.Substring(0, num);
-                name = fullName.Substring(num + 1, fullName.Length - num - 1);
+                owner = fullName.Substring(0, dotIndex);
+                name = fullName.Substring(dotIndex + 1, fullName.Length - dotIndex - 1);
             }
         }
         #endregion

@@ -164,7 +164,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             // The delimiter is chosen from the already-escaped name. With quoted_identifier off, a
             // double-quoted literal is a string, so names containing a quote or a dot are wrapped
             // in double quotes instead of single ones.
-            string str2 = GetDivider(table);
+            string divider = GetDivider(table);
 
             // QUOTED_IDENTIFIER must be off for the double-quoted @tbl literal to be read as a
             // string rather than an identifier. It is switched back on at the end so the shared
@@ -180,7 +180,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             str.Append("DECLARE @tbl_full varchar(100)\n");
             str.Append("DECLARE @col varchar(65)\n");
             str.Append("DECLARE @type char(17)\n");
-            str.Append($"SET @tbl = {str2}{table}{str2}\n");
+            str.Append($"SET @tbl = {divider}{table}{divider}\n");
             str.Append($"SET @tbl_full = '[{owner?.Replace("'", "''")}].[{table}]'\n");
             str.Append($"SET @col = '{column?.Replace("'", "''")}'\n");
             // @type is set only when the column is one of the four character types. For any other

@@ -105,20 +105,20 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 // Role links are joined with ", ". The trailing separator is cut below only when
                 // the text is longer than 2 characters, which holds whenever there is at least one
                 // role.
-                string text = Enumerable.Aggregate(Enumerable.Cast<string>(obj.Roles), string.Empty, (current, role) => current + HtmlHelper.MakeObjectHrefByName(role, ObjectType.Role, Database.Objects, Database.ObjectCollections[ObjectType.Role], SqlDatabaseObject.ObjectName(role, options.DbOptions.OptionalItems.ShowDefaultOwner)) + ", ");
-                if (text.Length > 2)
+                string roleLinks = Enumerable.Aggregate(Enumerable.Cast<string>(obj.Roles), string.Empty, (current, role) => current + HtmlHelper.MakeObjectHrefByName(role, ObjectType.Role, Database.Objects, Database.ObjectCollections[ObjectType.Role], SqlDatabaseObject.ObjectName(role, options.DbOptions.OptionalItems.ShowDefaultOwner)) + ", ");
+                if (roleLinks.Length > 2)
                 {
-                    text = text.Substring(0, text.Length - 2);
+                    roleLinks = roleLinks.Substring(0, roleLinks.Length - 2);
                 }
                 string extPropSqlObject = obj.GetExtPropSqlObject(options.DbOptions.ExtPropName);
-                string text2 = HtmlHelper.MakeObjectHref(obj, options.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
-                string text3 = string.Empty;
+                string userLink = HtmlHelper.MakeObjectHref(obj, options.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
+                string loginLink = string.Empty;
                 var database = Database as LiveDatabase;
                 if (database != null)
                 {
-                    text3 = HtmlHelper.MakeObjectHrefByName(obj.Login, ObjectType.Login, database.Server.Objects, database.Server.ServerObjectCollections[ObjectType.Login], SqlDatabaseObject.ObjectName(obj.Login, options.DbOptions.OptionalItems.ShowDefaultOwner));
+                    loginLink = HtmlHelper.MakeObjectHrefByName(obj.Login, ObjectType.Login, database.Server.Objects, database.Server.ServerObjectCollections[ObjectType.Login], SqlDatabaseObject.ObjectName(obj.Login, options.DbOptions.OptionalItems.ShowDefaultOwner));
                 }
-                rowItem = HtmlHelper.MakeRow(text2, text3, extPropSqlObject, text);
+                rowItem = HtmlHelper.MakeRow(userLink, loginLink, extPropSqlObject, roleLinks);
                 rowItems += rowItem;
                 // Enter and Leave bracket one user's page so file relations are recorded for that
                 // page. An exception inside Documenting skips Leave.

@@ -38,8 +38,8 @@ namespace SelsaRen.Common.Documenter.Internal.ColumnGenerators
                 {
                     // The hyperlink target is the parent as a SqlObject, and it is null when the
                     // parent is of another type.
-                    var obj1 = objSubObj.Parent as SqlObject;
-                    generator.InsertHyperlink(GeneralHelper.GetSubObjectName(objSubObj, generator.Options), context, obj1, objSubObj);
+                    var parent = objSubObj.Parent as SqlObject;
+                    generator.InsertHyperlink(GeneralHelper.GetSubObjectName(objSubObj, generator.Options), context, parent, objSubObj);
                 }
                 else if (!string.IsNullOrEmpty(strText))
                     {

@@ -104,7 +104,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 			// own node beneath it.
 			serverObjectsNode.AddChildNode(element);
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
+			int rowCount = 0;
 			// Removes the fixed empty-state text from the template whenever at least one category
 			// exists.
 			if (Count > 0)
@@ -119,14 +119,14 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 				// The shared content builder is passed on, but the category replaces it locally,
 				// so the overview text is not overwritten.
 				operatorCategory.Document(files, docOptions, element, index, content, tbc);
-				++num;
+				++rowCount;
 			}
-			// With zero rows, num == 0 tells SelectBlock to keep the empty-state block of the
+			// With zero rows, rowCount == 0 tells SelectBlock to keep the empty-state block of the
 			// template.
-			HtmlHelper.SelectBlock(content, "OPERATOR_CATEGORIES", num == 0);
+			HtmlHelper.SelectBlock(content, "OPERATOR_CATEGORIES", rowCount == 0);
 			content.Replace("<!--OPERATOR_CATEGORIES_LIST-->", stringBuilder.ToString());
 			// TOTAL_ROWS is the number of rows written, which here always equals Count.
-			content.Replace("<!--TOTAL_ROWS-->", num.ToString());
+			content.Replace("<!--TOTAL_ROWS-->", rowCount.ToString());
 			tbc = new TopBottomContent(Server.ServerInfo.ServerName, Server.ServerInfo.ServerName, Server.GetObjectTypeString(Type), string.Empty, string.Empty);
 			files.WriteResultFile(Path, content.ToString(), tbc);
 		}

@@ -100,7 +100,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 			// under it.
 			serverObjectsNode.AddChildNode(element);
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
+			int rowCount = 0;
 			foreach (Operator @operator in this)
 			{
 				StringBuilder block = new StringBuilder();
@@ -111,13 +111,13 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 				// The operator rebuilds its own content from its own template, so the overview
 				// builder passed here stays intact.
 				@operator.Document(files, docOptions, element, index, content, tbc);
-				++num;
+				++rowCount;
 			}
 			// A zero count selects the template's empty-state block.
-			HtmlHelper.SelectBlock(content, "OPERATORS", num == 0);
+			HtmlHelper.SelectBlock(content, "OPERATORS", rowCount == 0);
 			content.Replace("<!--OPERATORS_LIST-->", stringBuilder.ToString());
 			// Row count, for example 3 operators gives "3".
-			content.Replace("<!--TOTAL_ROWS-->", num.ToString());
+			content.Replace("<!--TOTAL_ROWS-->", rowCount.ToString());
 			tbc = new TopBottomContent(Server.ServerInfo.ServerName, Server.ServerInfo.ServerName, Server.GetObjectTypeString(Type), string.Empty, string.Empty);
 			files.WriteResultFile(Path, content.ToString(), tbc);
 		}

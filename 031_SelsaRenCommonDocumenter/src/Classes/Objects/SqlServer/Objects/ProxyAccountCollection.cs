@@ -100,7 +100,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 			// Must run before the loop, since each account adds its node under this element.
 			serverObjectsNode.AddChildNode(element);
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
+			int rowCount = 0;
 			foreach (ProxyAccount proxyAccount in this)
 			{
 				StringBuilder block = new StringBuilder();
@@ -111,12 +111,12 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 				// The account replaces the builder locally, so the overview content keeps
 				// accumulating here unchanged.
 				proxyAccount.Document(files, docOptions, element, index, content, tbc);
-				++num;
+				++rowCount;
 			}
 			// The "ACCOUNTS" block is chosen by whether any row was written.
-			HtmlHelper.SelectBlock(content, "ACCOUNTS", num == 0);
+			HtmlHelper.SelectBlock(content, "ACCOUNTS", rowCount == 0);
 			content.Replace("<!--ACCOUNTS_LIST-->", stringBuilder.ToString());
-			content.Replace("<!--TOTAL_ROWS-->", num.ToString());
+			content.Replace("<!--TOTAL_ROWS-->", rowCount.ToString());
 			tbc = new TopBottomContent(Server.ServerInfo.ServerName, Server.ServerInfo.ServerName, Server.GetObjectTypeString(Type), string.Empty, string.Empty);
 			files.WriteResultFile(Path, content.ToString(), tbc);
 		}
