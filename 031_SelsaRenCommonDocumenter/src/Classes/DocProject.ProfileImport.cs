@@ -27,8 +27,8 @@ namespace SelsaRen.Common.Documenter.Classes
 		public void ImportFromXmlSelectedObjectsOnDatabaseLevel(IEnumerator iterator, string server, string xmlObjectName,
 			LoadingPartSelectionObject loading, ObjectType objectType)
 		{
-			XmlNode node2 = iterator.Current as XmlNode;
-			XmlAttribute attribNode = node2.Attributes["id"];
+			XmlNode databaseNode = iterator.Current as XmlNode;
+			XmlAttribute attribNode = databaseNode.Attributes["id"];
 			string val = attribNode.Value;
 			// Server and database entries are created on first sight and default to all database
 			// object types, so repeated nodes for the same database add into one selection.
@@ -44,18 +44,18 @@ namespace SelsaRen.Common.Documenter.Classes
 
 			var objectSelection = m_dbSelectedTemplateColl[server][val];
 
-			IEnumerator enumerator = node2.SelectNodes(xmlObjectName).GetEnumerator();
+			IEnumerator enumerator = databaseNode.SelectNodes(xmlObjectName).GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				XmlNode node3 = enumerator.Current as XmlNode;
-				attribNode = node3.Attributes["id"];
-				XmlAttribute attribute2 = node3.Attributes["val"];
-				XmlAttribute attribute3 = node3.Attributes["type"];
+				XmlNode objectNode = enumerator.Current as XmlNode;
+				attribNode = objectNode.Attributes["id"];
+				XmlAttribute valAttribute = objectNode.Attributes["val"];
+				XmlAttribute typeAttribute = objectNode.Attributes["type"];
 				// The val attribute must be an integer string such as "0" or "1"; any nonzero
 				// value counts as checked, and a missing attribute throws.
-				bool isChecked = Convert.ToBoolean(short.Parse(attribute2.Value, CultureInfo.InvariantCulture),
+				bool isChecked = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture),
 					CultureInfo.InvariantCulture);
-				ObjectType objectType1 = SqlObjectUtil.GetObjectTypeByNamePlural(attribute3.Value);
+				ObjectType itemType = SqlObjectUtil.GetObjectTypeByNamePlural(typeAttribute.Value);
 				// Ids are stored XML-encoded, so they are decoded before any name parsing.
 				string name = XmlConvert.DecodeName(attribNode.Value);
 				// A bracketed name is rewritten as scripting class, schema and object joined by
@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Documenter.Classes
 						var trackedName = SqlObjectUtil.ParseFullName(name);
 						string schema = trackedName.First;
 						string objectName = trackedName.Second;
-						name = SqlObjectUtil.GetScriptingClassByObjectType(objectType1) + "." + schema + "." + objectName;
+						name = SqlObjectUtil.GetScriptingClassByObjectType(itemType) + "." + schema + "." + objectName;
 					}
 					catch (Exception ex)
 					{
@@ -77,12 +77,12 @@ namespace SelsaRen.Common.Documenter.Classes
 				}
 				//Check that if object is selected for parsing then it is include
 				if ((loading == LoadingPartSelectionObject.All) ||
-					(loading == LoadingPartSelectionObject.Object && objectType1 == objectType))
+					(loading == LoadingPartSelectionObject.Object && itemType == objectType))
 				{
 					// With Object loading only entries of the requested type are kept; a duplicate
 					// ident is handed to Add unchanged, so its handling depends on
 					// SelectionCollection.
-					objectSelection.ObjectsByType[objectType1].Add(new ObjectIdent(name, string.Empty, string.Empty),
+					objectSelection.ObjectsByType[itemType].Add(new ObjectIdent(name, string.Empty, string.Empty),
 						isChecked);
 				}
 			}
@@ -116,8 +116,8 @@ namespace SelsaRen.Common.Documenter.Classes
 			IEnumerator enumerator = node.SelectNodes("TreatAsExclude").GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				XmlNode node2 = enumerator.Current as XmlNode;
-				Options.SrvEngineObjectTypeSelection.TreatAsExclude = Convert.ToBoolean(Convert.ToInt16(node2.Attributes["val"].Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+				XmlNode excludeNode = enumerator.Current as XmlNode;
+				Options.SrvEngineObjectTypeSelection.TreatAsExclude = Convert.ToBoolean(Convert.ToInt16(excludeNode.Attributes["val"].Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 
 			}
 			//Analyzable and all types
@@ -126,14 +126,14 @@ namespace SelsaRen.Common.Documenter.Classes
 				enumerator = node.SelectNodes("SelectedTypes").GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					XmlNode node3 = enumerator.Current as XmlNode;
-					string name = node3.Attributes["id"].Value;
+					XmlNode typeNode = enumerator.Current as XmlNode;
+					string name = typeNode.Attributes["id"].Value;
 					bool selectedForAnalyze =
 						Convert.ToBoolean(
-							short.Parse(node3.Attributes["SelectedForAnalyze"].Value, CultureInfo.InvariantCulture),
+							short.Parse(typeNode.Attributes["SelectedForAnalyze"].Value, CultureInfo.InvariantCulture),
 							CultureInfo.InvariantCulture);
 					bool selectedAll =
-						Convert.ToBoolean(short.Parse(node3.Attributes["SelectedAll"].Value, CultureInfo.InvariantCulture),
+						Convert.ToBoolean(short.Parse(typeNode.Attributes["SelectedAll"].Value, CultureInfo.InvariantCulture),
 							CultureInfo.InvariantCulture);
 					ObjectType selectedType = SqlObjectUtil.GetObjectTypeByName(name);
 					Options.SrvEngineObjectTypeSelection.IsAnalyzableType[selectedType] = selectedForAnalyze;
@@ -156,22 +156,22 @@ namespace SelsaRen.Common.Documenter.Classes
 					enumerator = selectNodes.GetEnumerator();
 					while (enumerator.MoveNext())
 					{
-						XmlNode node4 = enumerator.Current as XmlNode;
-						XmlAttribute attribNode = node4.Attributes["id"];
+						XmlNode serverNode = enumerator.Current as XmlNode;
+						XmlAttribute attribNode = serverNode.Attributes["id"];
 						// Server keys are lowercased with the current culture, so lookups against
 						// this collection must lowercase the same way.
 						var srv = attribNode.Value.ToLower(CultureInfo.CurrentCulture);
-						IEnumerator enumerator2 = node4.SelectNodes("Object").GetEnumerator();
-						while (enumerator2.MoveNext())
+						IEnumerator objectEnumerator = serverNode.SelectNodes("Object").GetEnumerator();
+						while (objectEnumerator.MoveNext())
 						{
-							XmlNode node5 = enumerator2.Current as XmlNode;
-							attribNode = node5.Attributes["id"];
-							XmlAttribute attribute2 = node5.Attributes["val"];
-							XmlAttribute attribute3 = node5.Attributes["type"];
+							XmlNode objectNode = objectEnumerator.Current as XmlNode;
+							attribNode = objectNode.Attributes["id"];
+							XmlAttribute valAttribute = objectNode.Attributes["val"];
+							XmlAttribute typeAttribute = objectNode.Attributes["type"];
 							bool val =
-								Convert.ToBoolean(short.Parse(attribute2.Value, CultureInfo.InvariantCulture),
+								Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture),
 									CultureInfo.InvariantCulture);
-							ObjectType type = SqlObjectUtil.GetObjectTypeByNamePlural(attribute3.Value);
+							ObjectType type = SqlObjectUtil.GetObjectTypeByNamePlural(typeAttribute.Value);
 							string name = attribNode.Value;
 							//Check that if object is selected for parsing then it is include
 							if ((loading == LoadingPartSelectionObject.All) ||
@@ -181,9 +181,9 @@ namespace SelsaRen.Common.Documenter.Classes
 								// Object nodes gets no entry at all.
 								if (!m_srvSelectedTemplateColl.ContainsKey(srv))
 								{
-									var toReturn1 = SqlObjectUtil.GetServerObjectTypes(SqlVersion.Sql2005).ToArray();
-									m_srvSelectedTemplateColl.Add(srv, new ObjectSelection(toReturn1,
-										new ObjectTypeSelection(toReturn1)));
+									var serverTypes = SqlObjectUtil.GetServerObjectTypes(SqlVersion.Sql2005).ToArray();
+									m_srvSelectedTemplateColl.Add(srv, new ObjectSelection(serverTypes,
+										new ObjectTypeSelection(serverTypes)));
 								}
 
 								m_srvSelectedTemplateColl[srv].ObjectsByType[type].Add(
@@ -223,8 +223,8 @@ namespace SelsaRen.Common.Documenter.Classes
 			IEnumerator enumerator = node.SelectNodes("TreatAsExclude").GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				XmlNode node2 = enumerator.Current as XmlNode;
-				Options.SrvObjectTypeSelection.TreatAsExclude = Convert.ToBoolean(Convert.ToInt16(node2.Attributes["val"].Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+				XmlNode excludeNode = enumerator.Current as XmlNode;
+				Options.SrvObjectTypeSelection.TreatAsExclude = Convert.ToBoolean(Convert.ToInt16(excludeNode.Attributes["val"].Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 				
 			}
 			//Analyzable and all types
@@ -233,14 +233,14 @@ namespace SelsaRen.Common.Documenter.Classes
 				enumerator = node.SelectNodes("SelectedTypes").GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					XmlNode node3 = enumerator.Current as XmlNode;
-					string name = node3.Attributes["id"].Value;
+					XmlNode typeNode = enumerator.Current as XmlNode;
+					string name = typeNode.Attributes["id"].Value;
 					bool selectedForAnalyze =
 						Convert.ToBoolean(
-							short.Parse(node3.Attributes["SelectedForAnalyze"].Value, CultureInfo.InvariantCulture),
+							short.Parse(typeNode.Attributes["SelectedForAnalyze"].Value, CultureInfo.InvariantCulture),
 							CultureInfo.InvariantCulture);
 					bool selectedAll =
-						Convert.ToBoolean(short.Parse(node3.Attributes["SelectedAll"].Value, CultureInfo.InvariantCulture),
+						Convert.ToBoolean(short.Parse(typeNode.Attributes["SelectedAll"].Value, CultureInfo.InvariantCulture),
 							CultureInfo.InvariantCulture);
 					ObjectType selectedType = SqlObjectUtil.GetObjectTypeByName(name);
 					Options.SrvObjectTypeSelection.IsAnalyzableType[selectedType] = selectedForAnalyze;
@@ -263,22 +263,22 @@ namespace SelsaRen.Common.Documenter.Classes
 					enumerator = selectNodes.GetEnumerator();
 					while (enumerator.MoveNext())
 					{
-						XmlNode node4 = enumerator.Current as XmlNode;
-						XmlAttribute attribNode = node4.Attributes["id"];
+						XmlNode serverNode = enumerator.Current as XmlNode;
+						XmlAttribute attribNode = serverNode.Attributes["id"];
 						// Server keys are lowercased with the current culture, so lookups against
 						// this collection must lowercase the same way.
 						var srv = attribNode.Value.ToLower(CultureInfo.CurrentCulture);
-						IEnumerator enumerator2 = node4.SelectNodes("Object").GetEnumerator();
-						while (enumerator2.MoveNext())
+						IEnumerator objectEnumerator = serverNode.SelectNodes("Object").GetEnumerator();
+						while (objectEnumerator.MoveNext())
 						{
-							XmlNode node5 = enumerator2.Current as XmlNode;
-							attribNode = node5.Attributes["id"];
-							XmlAttribute attribute2 = node5.Attributes["val"];
-							XmlAttribute attribute3 = node5.Attributes["type"];
+							XmlNode objectNode = objectEnumerator.Current as XmlNode;
+							attribNode = objectNode.Attributes["id"];
+							XmlAttribute valAttribute = objectNode.Attributes["val"];
+							XmlAttribute typeAttribute = objectNode.Attributes["type"];
 							bool val =
-								Convert.ToBoolean(short.Parse(attribute2.Value, CultureInfo.InvariantCulture),
+								Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture),
 									CultureInfo.InvariantCulture);
-							ObjectType type = SqlObjectUtil.GetObjectTypeByNamePlural(attribute3.Value);
+							ObjectType type = SqlObjectUtil.GetObjectTypeByNamePlural(typeAttribute.Value);
 							string name = attribNode.Value;
 							//Check that if object is selected for parsing then it is include
 							if ((loading == LoadingPartSelectionObject.All) ||
@@ -288,9 +288,9 @@ namespace SelsaRen.Common.Documenter.Classes
 								// Object nodes gets no entry at all.
 								if (!m_srvSelectedTemplateColl.ContainsKey(srv))
 								{
-									var toReturn1 = SqlObjectUtil.GetServerObjectTypes(SqlVersion.Sql2005).ToArray();
-									m_srvSelectedTemplateColl.Add(srv, new ObjectSelection(toReturn1,
-										new ObjectTypeSelection(toReturn1)));
+									var serverTypes = SqlObjectUtil.GetServerObjectTypes(SqlVersion.Sql2005).ToArray();
+									m_srvSelectedTemplateColl.Add(srv, new ObjectSelection(serverTypes,
+										new ObjectTypeSelection(serverTypes)));
 								}
 
 								m_srvSelectedTemplateColl[srv].ObjectsByType[type].Add(
@@ -311,32 +311,32 @@ namespace SelsaRen.Common.Documenter.Classes
 			IEnumerator enumerator = node.SelectNodes("OptionDB").GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				XmlNode node2 = enumerator.Current as XmlNode;
-				XmlAttribute attribNode = node2.Attributes["id"];
-				XmlAttribute attribute2 = node2.Attributes["val"];
+				XmlNode optionNode = enumerator.Current as XmlNode;
+				XmlAttribute attribNode = optionNode.Attributes["id"];
+				XmlAttribute valAttribute = optionNode.Attributes["val"];
 				if (attribNode.Value == "DbName")
 				{
 					if (m_sources.Count > 0)
 					{
-						ImportFromXmlTsqlSourceFileNamesOnDatabaseLevel(node2, m_sources[0].ServerName,
-							attribute2.Value);
+						ImportFromXmlTsqlSourceFileNamesOnDatabaseLevel(optionNode, m_sources[0].ServerName,
+							valAttribute.Value);
 					}
 				}
 				else
 				{
 					if (attribNode.Value == "SrvName")
 					{
-						string srvName = attribute2.Value;
+						string srvName = valAttribute.Value;
 
-						IEnumerator enumerator2 = node2.SelectNodes("OptionDB").GetEnumerator();
-						while (enumerator2.MoveNext())
+						IEnumerator databaseEnumerator = optionNode.SelectNodes("OptionDB").GetEnumerator();
+						while (databaseEnumerator.MoveNext())
 						{
-							XmlNode node3 = enumerator2.Current as XmlNode;
-							XmlAttribute attribNode2 = node3.Attributes["id"];
-							XmlAttribute attribute3 = node3.Attributes["val"];
+							XmlNode databaseNode = databaseEnumerator.Current as XmlNode;
+							XmlAttribute attribNode2 = databaseNode.Attributes["id"];
+							XmlAttribute databaseNameAttribute = databaseNode.Attributes["val"];
 							if (attribNode2.Value == "DbName")
 							{
-								ImportFromXmlTsqlSourceFileNamesOnDatabaseLevel(node3, srvName, attribute3.Value);
+								ImportFromXmlTsqlSourceFileNamesOnDatabaseLevel(databaseNode, srvName, databaseNameAttribute.Value);
 							}
 						}
 					}
@@ -364,11 +364,11 @@ namespace SelsaRen.Common.Documenter.Classes
 			{
 				node = enumerator.Current as XmlNode;
 				XmlAttribute attribNode = node.Attributes["id"];
-				XmlAttribute attribute2 = node.Attributes["val"];
+				XmlAttribute valAttribute = node.Attributes["val"];
 				if (attribNode.Value == "Filename")
 				{
-					if (!TsqlSourceFileNames[server][database].Contains(attribute2.Value))
-						TsqlSourceFileNames[server][database].Add(attribute2.Value);
+					if (!TsqlSourceFileNames[server][database].Contains(valAttribute.Value))
+						TsqlSourceFileNames[server][database].Add(valAttribute.Value);
 				}
 			}
 		}
@@ -432,8 +432,8 @@ namespace SelsaRen.Common.Documenter.Classes
 				IEnumerator enumerator = dbNode.SelectNodes(XS_OPTIONS_PROFILE).GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					XmlNode node3 = enumerator.Current as XmlNode;
-					switch (node3.Attributes["id"].Value)
+					XmlNode profileNode = enumerator.Current as XmlNode;
+					switch (profileNode.Attributes["id"].Value)
 					{
 						case "SelectedObjects":
 							// Database-level selections load for a single-object request only when
@@ -443,7 +443,7 @@ namespace SelsaRen.Common.Documenter.Classes
 								loading == PartForLoad.ObjectTypes
 								|| loading == PartForLoad.All)
 							{
-								ImportFromXmlSelectedObjects(node3,
+								ImportFromXmlSelectedObjects(profileNode,
 									loading == PartForLoad.ObjectSelection
 										? LoadingPartSelectionObject.Object
 										: loading == PartForLoad.ObjectTypes
@@ -458,7 +458,7 @@ namespace SelsaRen.Common.Documenter.Classes
 								loading == PartForLoad.ServerObjectTypes
 								|| loading == PartForLoad.All)
 							{
-								ImportFromXmlServerLevelSelectedObjects(node3,
+								ImportFromXmlServerLevelSelectedObjects(profileNode,
 									loading == PartForLoad.ObjectSelection
 										? LoadingPartSelectionObject.Object
 										: loading == PartForLoad.ServerObjectTypes
@@ -473,7 +473,7 @@ namespace SelsaRen.Common.Documenter.Classes
 								loading == PartForLoad.ServerObjectTypes
 								|| loading == PartForLoad.All)
 							{
-								ImportFromXmlServerEngineLevelSelectedObjects(node3,
+								ImportFromXmlServerEngineLevelSelectedObjects(profileNode,
 									loading == PartForLoad.ObjectSelection
 										? LoadingPartSelectionObject.Object
 										: loading == PartForLoad.ServerObjectTypes
@@ -486,7 +486,7 @@ namespace SelsaRen.Common.Documenter.Classes
 								loading == PartForLoad.ObjectTypes
 								|| loading == PartForLoad.All)
 							{
-								ImportFromXmlDbObjectOptions(node3);
+								ImportFromXmlDbObjectOptions(profileNode);
 							}
 							break;
 					}
@@ -523,9 +523,9 @@ namespace SelsaRen.Common.Documenter.Classes
 				IEnumerator enumerator = node.SelectNodes(XS_OPTIONS_PROFILE).GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					XmlNode node3 = enumerator.Current as XmlNode;
-					if (node3.Attributes["id"].Value == "SelectedObjects")
-						ImportFromXmlSelectedObjects(node3, LoadingPartSelectionObject.All, ObjectType.Assembly, 2008);
+					XmlNode profileNode = enumerator.Current as XmlNode;
+					if (profileNode.Attributes["id"].Value == "SelectedObjects")
+						ImportFromXmlSelectedObjects(profileNode, LoadingPartSelectionObject.All, ObjectType.Assembly, 2008);
 				}
 			}
 			catch (XmlException)
@@ -553,9 +553,9 @@ namespace SelsaRen.Common.Documenter.Classes
 				IEnumerator enumerator = node.SelectNodes(XS_OPTIONS_PROFILE).GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					XmlNode node3 = enumerator.Current as XmlNode;
-					if (node3.Attributes["id"].Value == "SelectedServerEngineLevelObjects")
-						ImportFromXmlServerEngineLevelSelectedObjects(node3, LoadingPartSelectionObject.All,
+					XmlNode profileNode = enumerator.Current as XmlNode;
+					if (profileNode.Attributes["id"].Value == "SelectedServerEngineLevelObjects")
+						ImportFromXmlServerEngineLevelSelectedObjects(profileNode, LoadingPartSelectionObject.All,
 							ObjectType.Alert);
 				}
 			}
@@ -584,9 +584,9 @@ namespace SelsaRen.Common.Documenter.Classes
 				IEnumerator enumerator = node.SelectNodes(XS_OPTIONS_PROFILE).GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					XmlNode node3 = enumerator.Current as XmlNode;
-					if (node3.Attributes["id"].Value == "SelectedServerLevelObjects")
-						ImportFromXmlServerLevelSelectedObjects(node3, LoadingPartSelectionObject.All, ObjectType.Alert);
+					XmlNode profileNode = enumerator.Current as XmlNode;
+					if (profileNode.Attributes["id"].Value == "SelectedServerLevelObjects")
+						ImportFromXmlServerLevelSelectedObjects(profileNode, LoadingPartSelectionObject.All, ObjectType.Alert);
 				}
 			}
 			catch (XmlException)
