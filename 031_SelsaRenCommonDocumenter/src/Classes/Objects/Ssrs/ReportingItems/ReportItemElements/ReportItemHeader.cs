@@ -438,28 +438,28 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.ReportI
             {
                 // The checks are separate rather than else-if, so an item that matched more than
                 // one interface would be added once per match.
-                var tmp = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.ITextbox;
-                if (tmp != null)
+                var textbox = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.ITextbox;
+                if (textbox != null)
                 {
-                    Items.Add(new PageItems.Textbox(tmp, ParentReport, null));
+                    Items.Add(new PageItems.Textbox(textbox, ParentReport, null));
                 }
 
-                var tmp2 = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.IRectangle;
-                if (tmp2 != null)
+                var rectangle = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.IRectangle;
+                if (rectangle != null)
                 {
-                    Items.Add(new PageItems.Rectangle(tmp2, ParentReport, null));
+                    Items.Add(new PageItems.Rectangle(rectangle, ParentReport, null));
                 }
 
-                var tmp3 = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.ITablix;
-                if (tmp3 != null)
+                var tablix = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.ITablix;
+                if (tablix != null)
                 {
-                    Items.Add(new PageItems.Tablix(tmp3, ParentReport, null));
+                    Items.Add(new PageItems.Tablix(tablix, ParentReport, null));
                 }
 
-                var tmp4 = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.IChart;
-                if (tmp4 != null)
+                var chart = item as SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.IChart;
+                if (chart != null)
                 {
-                    Items.Add(new PageItems.Chart(tmp4, ParentReport, null));
+                    Items.Add(new PageItems.Chart(chart, ParentReport, null));
                 }
             }
         }
