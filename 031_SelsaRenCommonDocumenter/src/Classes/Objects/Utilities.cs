@@ -235,10 +235,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         public static string GetFileName(string fileName, string extPart, string extPartPrefix)
         {
             int index = fileName.IndexOf(".", StringComparison.Ordinal);
-            string s1 = fileName.Substring(0, index);
-            string s2 = fileName.Substring(index);
+            string baseName = fileName.Substring(0, index);
+            string extension = fileName.Substring(index);
             return DocFiles.EncodeFileName(string.Format(CultureInfo.InvariantCulture, 
-                "{0}_{1}_{2}{3}", s1, extPartPrefix, extPart, s2));
+                "{0}_{1}_{2}{3}", baseName, extPartPrefix, extPart, extension));
         }
 
         /// <summary>
