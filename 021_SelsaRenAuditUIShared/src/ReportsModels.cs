@@ -8,7 +8,7 @@ using SelsaRen.Audit.UI.Shared.Reports.ViewModel;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Reports
 {
-    /// <summary>A report column as the column chooser lists it: the output column and whether it is shown. Written from its callers.</summary>
+    /// <summary>A report column as the column chooser lists it: the output column and whether it is shown.</summary>
     public class ColumnWrapper
     {
         public ColumnWrapper(OutputColumn column, bool isChecked)
@@ -24,7 +24,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Reports
         public string Text => Column.Column?.NameForReport ?? Column.ColumnType.ToString();
     }
 
-    /// <summary>One event of the report preview and what its preview row draws. Written from its callers.</summary>
+    /// <summary>One event of the report preview and what its preview row draws.</summary>
     public class PreviewGridItemWrapper
     {
         public PreviewGridItemWrapper(EventView eventView)
@@ -54,7 +54,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Reports
 
 namespace SelsaRen.Audit.UI.Shared.Reports.ViewModel
 {
-    /// <summary>The reports (or templates) tree: each element is a root node, a node's children are its own. Written from its callers.</summary>
+    /// <summary>The reports (or templates) tree: each element is a root node, a node's children are its own.</summary>
     public class ReportsDataSource : List<ReportWrapper>, TreeList.IVirtualTreeListData
     {
         void TreeList.IVirtualTreeListData.VirtualTreeGetCellValue(VirtualTreeGetCellValueInfo e)
@@ -79,7 +79,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports.ViewModel
 
 namespace SelsaRen.Audit.UI.Shared.CommonClasses
 {
-    /// <summary>A report as exported to a file or kept as a template: its name, definition and the user's report options. Written from its callers.</summary>
+    /// <summary>A report as exported to a file or kept as a template: its name, definition and the user's report options.</summary>
     [Serializable]
     public class ExportReportDefinition
     {

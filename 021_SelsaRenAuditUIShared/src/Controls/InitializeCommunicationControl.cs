@@ -14,7 +14,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls
     /// Shown in place of a window's pages while the connection to the central server is made: it connects through
     /// Communication to the host and port of CentralConfig, asks the central server whether this program needs an
     /// update (CommCheckGuiUpdate), and reports the outcome; when the server cannot be reached it says so and offers
-    /// to try again. Written from its callers (the main form and the reports form).
+    /// to try again. Used by the main form and the reports form.
     /// </summary>
     public class InitializeCommunicationControl : XtraUserControl
     {

@@ -7,7 +7,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls
     /// <summary>
     /// A wait indicator drawn over one control (a page or a form) while an action runs on the calling thread:
     /// the pages that load in the background start their work from the action and refresh themselves when it ends.
-    /// Written from its callers (alert history, alert actions, alerts management).
+    /// Used by alert history, alert actions and alerts management.
     /// </summary>
     public class IntegratedWait
     {

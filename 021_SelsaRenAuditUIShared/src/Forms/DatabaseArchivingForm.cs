@@ -5,7 +5,7 @@ using SelsaRen.Audit.UI.Shared.Controls.DatabaseArchiving;
 namespace SelsaRen.Audit.UI.Shared.Forms
 {
     /// <summary>
-    /// The database archiving dialog, written from its caller (the main form): hosts the archiving page; Archive starts
+    /// The database archiving dialog, opened by the main form: hosts the archiving page; Archive starts
     /// the run, and the dialog cannot be closed while it runs.
     /// </summary>
     public class DatabaseArchivingForm : Form

@@ -6,7 +6,7 @@ using SelsaRen.Audit.UI.Shared.Controls.Options;
 namespace SelsaRen.Audit.UI.Shared.Forms
 {
     /// <summary>
-    /// The application options dialog, written from its callers (main form, reports form, alert wizard): hosts the
+    /// The application options dialog, opened by the main form, reports form and alert wizard: hosts the
     /// Options pages. Opened whole it saves every page; opened on one page it saves that page. Save stores and
     /// closes, Defaults resets the pages that have defaults, Cancel closes.
     /// </summary>

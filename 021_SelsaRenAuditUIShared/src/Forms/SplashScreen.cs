@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Audit.UI.Shared.Forms
 {
     /// <summary>
-    /// The wait form the main and reports windows show while they load, written from its callers: the application's
+    /// The wait form the main and reports windows show while they load: the application's
     /// title (set once at start), a caption and a description.
     /// </summary>
     public class SplashScreen : DevExpress.XtraWaitForm.WaitForm

@@ -1,6 +1,6 @@
 namespace SelsaRen.Audit.UI.Shared.Properties
 {
-    /// <summary>The help addresses, written from their use: the address is not among the files (empty).</summary>
+    /// <summary>The help addresses: the address is not among the files (empty).</summary>
     public static class HelpLinks
     {
         public static string MainHelpURL => string.Empty;

@@ -1,7 +1,7 @@
 namespace SelsaRen.Audit.UI.Shared.Properties
 {
     /// <summary>
-    /// The reports screen's strings, written from their uses: the keys only, their texts are not among the files (empty).
+    /// The reports screen's strings: the keys only, their texts are not among the files (empty).
     /// </summary>
     public static class ReportsString
     {
@@ -34,7 +34,7 @@ namespace SelsaRen.Audit.UI.Shared.Properties
         public static string SomeFilterExpressionsDontHaveAValue => string.Empty;
     }
 
-    /// <summary>The categories of the report templates, written from their uses: named after their keys.</summary>
+    /// <summary>The categories of the report templates, named after their keys.</summary>
     public static class ReportsCategories
     {
         public const string General = "General";

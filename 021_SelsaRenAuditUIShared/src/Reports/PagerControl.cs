@@ -7,7 +7,6 @@ namespace SelsaRen.Audit.UI.Shared.Reports
     /// <summary>
     /// Moves through the pages of a long list (alert history, report preview): first, previous, a page number the
     /// user may type, next and last. The owner keeps the page index; the pager reports which move was asked for.
-    /// Written from its callers.
     /// </summary>
     public class PagerControl : UserControl
     {

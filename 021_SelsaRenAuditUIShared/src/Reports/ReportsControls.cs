@@ -12,7 +12,7 @@ using SelsaRen.Audit.UI.Shared.Controls.Reports.ReportEditControl;
 namespace SelsaRen.Audit.UI.Shared.Reports
 {
     /// <summary>
-    /// The bar above a report's filter, written from its callers (the reports screen): switches between the simple and
+    /// The bar above a report's filter on the reports screen: switches between the simple and
     /// the advanced filter editor, shows the one the report's filter fits, and offers Save and Discard while the
     /// report has unsaved changes. The editors share the reports model given through SetReportModel.
     /// </summary>
@@ -105,7 +105,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
     }
 
     /// <summary>
-    /// The drop-down that picks one end of a report's date range, written from its callers (the reports screen): a date
+    /// The drop-down that picks one end of a report's date range on the reports screen: a date
     /// and time, OK to take it, Clear to drop it. Both report themselves as the sender.
     /// </summary>
     public class DateTimePickerSimpleFilter : XtraUserControl
@@ -137,7 +137,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
     }
 
     /// <summary>
-    /// The drop-down that chooses a report's columns, written from its callers (the reports screen): the column wrappers
+    /// The drop-down that chooses a report's columns on the reports screen: the column wrappers
     /// as a checked tree; checking or unchecking one marks it and reports the change.
     /// </summary>
     public class ColumnsPopupControl : XtraUserControl
@@ -166,12 +166,12 @@ namespace SelsaRen.Audit.UI.Shared.Reports
         }
     }
 
-    /// <summary>The report preview's grid control (written from its callers).</summary>
+    /// <summary>The report preview's grid control.</summary>
     public class PreviewGridControl : DevExpress.XtraGrid.GridControl
     {
     }
 
-    /// <summary>The report preview's grid view: rows with a preview area below them (written from its callers).</summary>
+    /// <summary>The report preview's grid view: rows with a preview area below them.</summary>
     public class PreviewGridView : DevExpress.XtraGrid.Views.Grid.GridView
     {
     }

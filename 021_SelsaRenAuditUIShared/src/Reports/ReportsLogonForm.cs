@@ -6,7 +6,7 @@ using SelsaRen.Audit.UI.Shared.Reports.UserOptions;
 namespace SelsaRen.Audit.UI.Shared.Reports
 {
     /// <summary>
-    /// The reports data source logon dialog, written from its callers (the reporting settings page): edits the
+    /// The reports data source logon dialog, opened by the reporting settings page: edits the
     /// data source's name, server, database and login of the given view model; OK sets them on its connection
     /// parameters (the caller then saves the view model).
     /// </summary>

@@ -6,8 +6,8 @@ using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 {
     /// <summary>
-    /// Chooses where a predefined compliance profile is applied, written from its caller (the auditing filter
-    /// screen): the server and its databases as a checked list, and whether the profile is merged with the
+    /// Chooses where a predefined compliance profile is applied, for the auditing filter
+    /// screen: the server and its databases as a checked list, and whether the profile is merged with the
     /// existing filter. The checked items are given back as SelectedItems.
     /// </summary>
     public class AuditingFilterImportApplyProfileFrom : Form

@@ -6,7 +6,7 @@ using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 namespace SelsaRen.Audit.UI.Shared.Controls.ServerOverview
 {
     /// <summary>
-    /// The main window's status page, written from its callers: loads the overview of the node chosen in the
+    /// The main window's status page: loads the overview of the node chosen in the
     /// servers tree through ServerOverviewViewModel (on a worker) and shows the central instance's global and
     /// own status, an audited instance's status, or the fix-server panel when the server cannot be reached.
     /// Reports whether the loaded data holds a problem.

@@ -4,7 +4,7 @@ using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
 {
-    // Written from the wizard's summary and advanced-conditions pages: the summary composed of the view model's
+    // For the wizard's summary and advanced-conditions pages: the summary composed of the view model's
     // own parts, and the data alert's conditions moved between the alert and the advanced filter's model.
     public partial class AlertSetupViewModel
     {

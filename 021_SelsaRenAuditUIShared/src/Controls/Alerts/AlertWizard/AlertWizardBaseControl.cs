@@ -7,7 +7,6 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
     /// <summary>
     /// Base of the alert wizard and of its pages: a page takes the wizard's view model, fills its controls, and
     /// validates itself when the wizard page that holds it is left forward (or the wizard is finished on it).
-    /// Written from its subclasses.
     /// </summary>
     public class AlertWizardBaseControl : XtraUserControl
     {

@@ -3,7 +3,7 @@ using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
 {
-    // Written from the alerts page: the summary of the selected alert composed of the view model's own parts.
+    // For the alerts page: the summary of the selected alert composed of the view model's own parts.
     public partial class AlertsManagementViewModel
     {
         /// <summary>

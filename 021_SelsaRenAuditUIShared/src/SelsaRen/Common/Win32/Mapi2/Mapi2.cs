@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace SelsaRen.Common.Win32.Mapi2
 {
     /// <summary>
-    /// Simple MAPI mail, written from its callers: collects "to" recipients and attachments and opens the
+    /// Simple MAPI mail: collects "to" recipients and attachments and opens the
     /// default mail client's compose window through MAPISendMail (mapi32.dll, Windows only). Returns the MAPI
     /// result code (0 success, 1 user abort).
     /// </summary>
