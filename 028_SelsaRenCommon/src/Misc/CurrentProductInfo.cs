@@ -1,4 +1,4 @@
-// The process-wide product (ProductInfo.Instance) as the IProductInfo that LayoutStorage.Instance opens its file for (written from that caller).
+// The process-wide product (ProductInfo.Instance) as the IProductInfo that LayoutStorage.Instance opens its file for.
 using System;
 
 namespace SelsaRen.Common.Misc
