@@ -1,3 +1,3 @@
-// Namespaces the files import that hold nothing they use (no file of the first commit declares them).
+// Namespaces the files import that hold nothing they use.
 namespace SelsaRen.Common.DependencyViewer.UI { }
 namespace Crainiate.ERM4.Layouts { }
