@@ -1,8 +1,8 @@
 namespace SelsaRen.QueryExecutionPlan.ViewModel.SelsaRenOpenQueryStore
 {
     /// <summary>
-    /// The scripts that install the Open Query Store collector into a database and remove it again,
-    /// written from the code that runs them and the queries that read what they create: the oqs schema
+    /// The scripts that install the Open Query Store collector into a database and remove it again:
+    /// the oqs schema
     /// (collection settings, intervals, plans, queries, runtime and wait statistics), the statistics
     /// gathering, a Service Broker conversation timer that gathers every collection interval, and in
     /// master a certificate login that lets the signed gathering read the server's statistics and a
