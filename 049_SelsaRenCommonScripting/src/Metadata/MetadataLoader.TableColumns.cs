@@ -32,8 +32,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// such rows are skipped.
 					if (dbDataReader[1] != DBNull.Value)
 					{
-						int num = (int)dbDataReader[1];
-						if (m_scripting.GetTopObjectById(num) is Sql2008Table sql2008Table)
+						int objectId = (int)dbDataReader[1];
+						if (m_scripting.GetTopObjectById(objectId) is Sql2008Table sql2008Table)
 						{
 							Sql2008CDCInformation cDCInformationById = sql2008Table.GetCDCInformationById((int)dbDataReader[0]);
 							if (cDCInformationById != null)
@@ -83,8 +83,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int num = (int)dbDataReader[0];
-					if (m_scripting.GetTopObjectById(num) is SqlView sqlView)
+					int objectId = (int)dbDataReader[0];
+					if (m_scripting.GetTopObjectById(objectId) is SqlView sqlView)
 					{
 						sqlView.RowCount = (long)dbDataReader[2];
 					}
@@ -128,8 +128,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// Each field is unboxed with an exact cast, so the catalog query must return
 					// these exact SQL types: int, tinyint, smallint and bit. A widened type throws
 					// InvalidCastException.
-					int num = (int)dbDataReader[0];
-					if (!(m_scripting.GetTopObjectById(num) is ITabledObject tabledObject))
+					int objectId = (int)dbDataReader[0];
+					if (!(m_scripting.GetTopObjectById(objectId) is ITabledObject tabledObject))
 					{
 						continue;
 					}
@@ -143,9 +143,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// The user type id equals the native type id for built-in types, so a
 					// difference marks a user-defined type.
 					sql2005Column.HasUserType = sql2005Column.UserTypeId != sql2005Column.NativeTypeId;
-					string text = dbDataReader[33] as string;
-					string text2 = dbDataReader[4] as string;
-					sql2005Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(text2);
+					string userTypeSchema = dbDataReader[33] as string;
+					string userTypeName = dbDataReader[4] as string;
+					sql2005Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(userTypeName);
 					ISqlObject sqlObject = m_scripting.types[sql2005Column.UserTypeId] as ISqlObject;
 					// The comparison relies on SquareQuoted wrapping the name in brackets:
 					// "sysname" becomes "[SYSNAME]" after ToUpper. A sysname column keeps its
@@ -158,9 +158,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2005Column.HasAssemblyType = sql2005Type.IsAssemblyType;
 						}
 					}
-					else if (sqlObject == null && sql2005Column.UserTypeId > 0 && !string.IsNullOrEmpty(text) && sql2005Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
+					else if (sqlObject == null && sql2005Column.UserTypeId > 0 && !string.IsNullOrEmpty(userTypeSchema) && sql2005Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
 					{
-						sql2005Column.UserTypeName = $"{FormatProvider.SquareQuoted(text)}.{FormatProvider.SquareQuoted(text2)}";
+						sql2005Column.UserTypeName = $"{FormatProvider.SquareQuoted(userTypeSchema)}.{FormatProvider.SquareQuoted(userTypeName)}";
 					}
 					else
 					{
@@ -170,7 +170,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// When the row has no native type name, the user type name stands in for it.
 					if (string.IsNullOrEmpty(sql2005Column.NativeTypeName))
 					{
-						sql2005Column.NativeTypeName = text2;
+						sql2005Column.NativeTypeName = userTypeName;
 					}
 					sql2005Column.Collation = dbDataReader[7] as string;
 					sql2005Column.Precision = (byte)dbDataReader[8];
@@ -188,8 +188,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// Seed and increment come from the owning table, not from the row. A zero
 					// increment leaves IsIdentity unset even when the row flags an identity.
 					// Owners other than Sql2005Table never produce identity columns here.
-					bool flag = (int)dbDataReader[12] == 1;
-					if (flag)
+					bool isIdentity = (int)dbDataReader[12] == 1;
+					if (isIdentity)
 					{
 						if (tabledObject is Sql2005Table sql2005Table)
 						{
@@ -197,7 +197,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2005Column.IdentIncr = sql2005Table.IdentIncr;
 							if (sql2005Column.IdentIncr != 0m)
 							{
-								sql2005Column.IsIdentity = flag;
+								sql2005Column.IsIdentity = isIdentity;
 							}
 						}
 					}
@@ -226,9 +226,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					else
 					{
-						string text3 = dbDataReader[34] as string;
-						string text4 = dbDataReader[35] as string;
-						sql2005Column.XmlCollectionName = (string.IsNullOrEmpty(text4) ? string.Empty : ((!string.IsNullOrEmpty(text3)) ? FormatProvider.BuildQualifiedName(text3, text4) : FormatProvider.BuildQualifiedName(text4)));
+						string xmlCollectionSchema = dbDataReader[34] as string;
+						string xmlCollectionName = dbDataReader[35] as string;
+						sql2005Column.XmlCollectionName = (string.IsNullOrEmpty(xmlCollectionName) ? string.Empty : ((!string.IsNullOrEmpty(xmlCollectionSchema)) ? FormatProvider.BuildQualifiedName(xmlCollectionSchema, xmlCollectionName) : FormatProvider.BuildQualifiedName(xmlCollectionName)));
 					}
 					// An id of 0 means no default is bound. The default object may be null if it
 					// was not loaded, but a bound-default entry is still recorded whenever the row
@@ -238,12 +238,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 					if (sql2005Column.DefaultId > 0)
 					{
 						sql2005Column.Default = m_scripting.GetTopObjectById(sql2005Column.DefaultId) as SqlDefault;
-						string text5 = dbDataReader[15] as string;
-						if (text5 != null && text5.Length > 0)
+						string defaultName = dbDataReader[15] as string;
+						if (defaultName != null && defaultName.Length > 0)
 						{
 							SqlBoundDefault sqlBoundDefault = new SqlBoundDefault();
 							sqlBoundDefault.Id = sql2005Column.DefaultId;
-							sqlBoundDefault.Name = text5;
+							sqlBoundDefault.Name = defaultName;
 							sqlBoundDefault.OwnerName = dbDataReader[16] as string;
 							sqlBoundDefault.ColumnName = sql2005Column.Name;
 							sqlBoundDefault.Parent = tabledObject as Sql2005Table;
@@ -260,12 +260,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// carries a rule name.
 					if (sql2005Column.RuleId > 0)
 					{
-						string text6 = dbDataReader[18] as string;
-						if (text6 != null && text6.Length > 0)
+						string ruleName = dbDataReader[18] as string;
+						if (ruleName != null && ruleName.Length > 0)
 						{
 							SqlBoundRule sqlBoundRule = new SqlBoundRule();
 							sqlBoundRule.Id = sql2005Column.RuleId;
-							sqlBoundRule.Name = text6;
+							sqlBoundRule.Name = ruleName;
 							sqlBoundRule.OwnerName = dbDataReader[19] as string;
 							sqlBoundRule.ColumnName = sql2005Column.Name;
 							sqlBoundRule.Parent = tabledObject as Sql2005Table;
@@ -324,8 +324,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int num = (int)dbDataReader[0];
-					if (!(m_scripting.GetTopObjectById(num) is ITabledObject tabledObject))
+					int objectId = (int)dbDataReader[0];
+					if (!(m_scripting.GetTopObjectById(objectId) is ITabledObject tabledObject))
 					{
 						continue;
 					}
@@ -336,9 +336,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 					sql2008Column.Name = dbDataReader[2] as string;
 					sql2008Column.UserTypeId = (int)dbDataReader[3];
 					sql2008Column.NativeTypeId = (byte)dbDataReader[5];
-					string text = dbDataReader[37] as string;
-					string text2 = dbDataReader[4] as string;
-					sql2008Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(text2);
+					string userTypeSchema = dbDataReader[37] as string;
+					string userTypeName = dbDataReader[4] as string;
+					sql2008Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(userTypeName);
 					ISqlObject sqlObject = m_scripting.types[sql2008Column.UserTypeId] as ISqlObject;
 					if (sqlObject != null && sql2008Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
 					{
@@ -348,13 +348,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2008Column.HasAssemblyType = sql2008Type.IsAssemblyType;
 						}
 					}
-					else if (sqlObject == null && sql2008Column.UserTypeId > 0 && !string.IsNullOrEmpty(text) && sql2008Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
+					else if (sqlObject == null && sql2008Column.UserTypeId > 0 && !string.IsNullOrEmpty(userTypeSchema) && sql2008Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
 					{
-						if (text.Equals("sys"))
+						if (userTypeSchema.Equals("sys"))
 						{
-							sql2008Column.UserTypeName = FormatProvider.SquareQuoted(text2);
+							sql2008Column.UserTypeName = FormatProvider.SquareQuoted(userTypeName);
 						}
-						sql2008Column.UserTypeName = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", FormatProvider.SquareQuoted(text), FormatProvider.SquareQuoted(text2));
+						sql2008Column.UserTypeName = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", FormatProvider.SquareQuoted(userTypeSchema), FormatProvider.SquareQuoted(userTypeName));
 					}
 					else
 					{
@@ -363,7 +363,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					sql2008Column.NativeTypeName = dbDataReader[6] as string;
 					if (string.IsNullOrEmpty(sql2008Column.NativeTypeName))
 					{
-						sql2008Column.NativeTypeName = text2;
+						sql2008Column.NativeTypeName = userTypeName;
 					}
 					sql2008Column.Collation = dbDataReader[7] as string;
 					sql2008Column.Precision = (byte)dbDataReader[8];
@@ -391,8 +391,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 						sql2008Column.ComputedText = string.Empty;
 					}
 					sql2008Column.IsTimestamp = sql2008Column.NativeTypeId == 189;
-					bool flag = (int)dbDataReader[12] == 1;
-					if (flag)
+					bool isIdentity = (int)dbDataReader[12] == 1;
+					if (isIdentity)
 					{
 						if (tabledObject is Sql2008Table sql2008Table)
 						{
@@ -400,7 +400,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2008Column.IdentIncr = sql2008Table.IdentIncr;
 							if (sql2008Column.IdentIncr != 0m)
 							{
-								sql2008Column.IsIdentity = flag;
+								sql2008Column.IsIdentity = isIdentity;
 							}
 						}
 						// For a table type, seed and increment come from row fields 14 and 15 and
@@ -414,7 +414,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2008TableTypeObject.IdentSeed = sql2008Column.IdentSeed;
 							if (sql2008Column.IdentIncr != 0m)
 							{
-								sql2008Column.IsIdentity = flag;
+								sql2008Column.IsIdentity = isIdentity;
 							}
 						}
 					}
@@ -440,19 +440,19 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					else
 					{
-						string text3 = dbDataReader[38] as string;
-						string text4 = dbDataReader[39] as string;
-						sql2008Column.XmlCollectionName = (string.IsNullOrEmpty(text4) ? string.Empty : ((!string.IsNullOrEmpty(text3)) ? FormatProvider.BuildQualifiedName(text3, text4) : FormatProvider.BuildQualifiedName(text4)));
+						string xmlCollectionSchema = dbDataReader[38] as string;
+						string xmlCollectionName = dbDataReader[39] as string;
+						sql2008Column.XmlCollectionName = (string.IsNullOrEmpty(xmlCollectionName) ? string.Empty : ((!string.IsNullOrEmpty(xmlCollectionSchema)) ? FormatProvider.BuildQualifiedName(xmlCollectionSchema, xmlCollectionName) : FormatProvider.BuildQualifiedName(xmlCollectionName)));
 					}
 					if (sql2008Column.DefaultId > 0)
 					{
 						sql2008Column.Default = m_scripting.GetTopObjectById(sql2008Column.DefaultId) as SqlDefault;
-						string text5 = dbDataReader[17] as string;
-						if (!string.IsNullOrEmpty(text5))
+						string defaultName = dbDataReader[17] as string;
+						if (!string.IsNullOrEmpty(defaultName))
 						{
 							SqlBoundDefault sqlBoundDefault = new SqlBoundDefault();
 							sqlBoundDefault.Id = sql2008Column.DefaultId;
-							sqlBoundDefault.Name = text5;
+							sqlBoundDefault.Name = defaultName;
 							sqlBoundDefault.OwnerName = dbDataReader[18] as string;
 							sqlBoundDefault.ColumnName = sql2008Column.Name;
 							sqlBoundDefault.Parent = tabledObject as Sql2008Table;
@@ -467,12 +467,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					if (sql2008Column.RuleId > 0)
 					{
-						string text6 = dbDataReader[20] as string;
-						if (!string.IsNullOrEmpty(text6))
+						string ruleName = dbDataReader[20] as string;
+						if (!string.IsNullOrEmpty(ruleName))
 						{
 							SqlBoundRule sqlBoundRule = new SqlBoundRule();
 							sqlBoundRule.Id = sql2008Column.RuleId;
-							sqlBoundRule.Name = text6;
+							sqlBoundRule.Name = ruleName;
 							sqlBoundRule.OwnerName = dbDataReader[21] as string;
 							sqlBoundRule.ColumnName = sql2008Column.Name;
 							sqlBoundRule.Parent = tabledObject as Sql2008Table;
@@ -529,9 +529,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int num = (int)dbDataReader[0];
+					int objectId = (int)dbDataReader[0];
 
-					if (!(m_scripting.GetTopObjectById(num) is ITabledObject tabledObject))
+					if (!(m_scripting.GetTopObjectById(objectId) is ITabledObject tabledObject))
 						continue;
 
 					var columnName = dbDataReader[2] as string;
@@ -587,9 +587,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 					sql2016Column.Name = columnName;
 					sql2016Column.UserTypeId = (int)dbDataReader[3];
 					sql2016Column.NativeTypeId = (byte)dbDataReader[5];
-					string text = dbDataReader[37] as string;
-					string text2 = dbDataReader[4] as string;
-					sql2016Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(text2);
+					string userTypeSchema = dbDataReader[37] as string;
+					string userTypeName = dbDataReader[4] as string;
+					sql2016Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(userTypeName);
 					ISqlObject sqlObject = m_scripting.types[sql2016Column.UserTypeId] as ISqlObject;
 					if (sqlObject != null && sql2016Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
 					{
@@ -599,13 +599,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2016Column.HasAssemblyType = sql2008Type.IsAssemblyType;
 						}
 					}
-					else if (sqlObject == null && sql2016Column.UserTypeId > 0 && !string.IsNullOrEmpty(text) && sql2016Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
+					else if (sqlObject == null && sql2016Column.UserTypeId > 0 && !string.IsNullOrEmpty(userTypeSchema) && sql2016Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
 					{
-						if (text.Equals("sys"))
+						if (userTypeSchema.Equals("sys"))
 						{
-							sql2016Column.UserTypeName = FormatProvider.SquareQuoted(text2);
+							sql2016Column.UserTypeName = FormatProvider.SquareQuoted(userTypeName);
 						}
-						sql2016Column.UserTypeName = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", FormatProvider.SquareQuoted(text), FormatProvider.SquareQuoted(text2));
+						sql2016Column.UserTypeName = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", FormatProvider.SquareQuoted(userTypeSchema), FormatProvider.SquareQuoted(userTypeName));
 					}
 					else
 					{
@@ -614,7 +614,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					sql2016Column.NativeTypeName = dbDataReader[6] as string;
 					if (string.IsNullOrEmpty(sql2016Column.NativeTypeName))
 					{
-						sql2016Column.NativeTypeName = text2;
+						sql2016Column.NativeTypeName = userTypeName;
 					}
 					sql2016Column.Collation = dbDataReader[7] as string;
 					sql2016Column.Precision = (byte)dbDataReader[8];
@@ -639,8 +639,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 						sql2016Column.ComputedText = string.Empty;
 					}
 					sql2016Column.IsTimestamp = sql2016Column.NativeTypeId == 189;
-					bool flag = (int)dbDataReader[12] == 1;
-					if (flag)
+					bool isIdentity = (int)dbDataReader[12] == 1;
+					if (isIdentity)
 					{
 						if (tabledObject is Sql2008Table sql2008Table)
 						{
@@ -648,7 +648,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2016Column.IdentIncr = sql2008Table.IdentIncr;
 							if (sql2016Column.IdentIncr != 0m)
 							{
-								sql2016Column.IsIdentity = flag;
+								sql2016Column.IsIdentity = isIdentity;
 							}
 						}
 						if (tabledObject is Sql2008TableTypeObject sql2008TableTypeObject)
@@ -659,7 +659,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 							sql2008TableTypeObject.IdentSeed = sql2016Column.IdentSeed;
 							if (sql2016Column.IdentIncr != 0m)
 							{
-								sql2016Column.IsIdentity = flag;
+								sql2016Column.IsIdentity = isIdentity;
 							}
 						}
 					}
@@ -685,19 +685,19 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					else
 					{
-						string text3 = dbDataReader[38] as string;
-						string text4 = dbDataReader[39] as string;
-						sql2016Column.XmlCollectionName = (string.IsNullOrEmpty(text4) ? string.Empty : ((!string.IsNullOrEmpty(text3)) ? FormatProvider.BuildQualifiedName(text3, text4) : FormatProvider.BuildQualifiedName(text4)));
+						string xmlCollectionSchema = dbDataReader[38] as string;
+						string xmlCollectionName = dbDataReader[39] as string;
+						sql2016Column.XmlCollectionName = (string.IsNullOrEmpty(xmlCollectionName) ? string.Empty : ((!string.IsNullOrEmpty(xmlCollectionSchema)) ? FormatProvider.BuildQualifiedName(xmlCollectionSchema, xmlCollectionName) : FormatProvider.BuildQualifiedName(xmlCollectionName)));
 					}
 					if (sql2016Column.DefaultId > 0)
 					{
 						sql2016Column.Default = m_scripting.GetTopObjectById(sql2016Column.DefaultId) as SqlDefault;
-						string text5 = dbDataReader[17] as string;
-						if (!string.IsNullOrEmpty(text5))
+						string defaultName = dbDataReader[17] as string;
+						if (!string.IsNullOrEmpty(defaultName))
 						{
 							SqlBoundDefault sqlBoundDefault = new SqlBoundDefault();
 							sqlBoundDefault.Id = sql2016Column.DefaultId;
-							sqlBoundDefault.Name = text5;
+							sqlBoundDefault.Name = defaultName;
 							sqlBoundDefault.OwnerName = dbDataReader[18] as string;
 							sqlBoundDefault.ColumnName = sql2016Column.Name;
 							sqlBoundDefault.Parent = tabledObject as Sql2008Table;
@@ -712,12 +712,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					if (sql2016Column.RuleId > 0)
 					{
-						string text6 = dbDataReader[20] as string;
-						if (!string.IsNullOrEmpty(text6))
+						string ruleName = dbDataReader[20] as string;
+						if (!string.IsNullOrEmpty(ruleName))
 						{
 							SqlBoundRule sqlBoundRule = new SqlBoundRule();
 							sqlBoundRule.Id = sql2016Column.RuleId;
-							sqlBoundRule.Name = text6;
+							sqlBoundRule.Name = ruleName;
 							sqlBoundRule.OwnerName = dbDataReader[21] as string;
 							sqlBoundRule.ColumnName = sql2016Column.Name;
 							sqlBoundRule.Parent = tabledObject as Sql2008Table;
@@ -791,8 +791,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int num = (int)dbDataReader[1];
-					if (!(m_scripting.GetTopObjectById(num) is Sql2008Table sql2008Table))
+					int objectId = (int)dbDataReader[1];
+					if (!(m_scripting.GetTopObjectById(objectId) is Sql2008Table sql2008Table))
 					{
 						continue;
 					}
