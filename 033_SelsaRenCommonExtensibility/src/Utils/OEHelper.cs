@@ -216,32 +216,32 @@ namespace SelsaRen.Common.Extensibility.Utils
 			// parents are collected, deepest first.
 			if ((int)strArray.Length > 1)
 			{
-				int num = 1;
-				while (num > 0)
+				int index = 1;
+				while (index > 0)
 				{
-					num--;
-					for (Urn urn2 = new Urn(strArray[num]); urn2 != null; urn2 = urn2.Parent)
+					index--;
+					for (Urn urn2 = new Urn(strArray[index]); urn2 != null; urn2 = urn2.Parent)
 					{
 						list.Add(urn2);
 					}
 				}
 				string[] parts = strArray[1].Split(new[] { '=' });
 				// The scan starts from the root end, so the first hit is the table urn itself.
-				for (num = list.Count - 1; num >= 0; num--)
+				for (index = list.Count - 1; index >= 0; index--)
 				{
-					if (((string)list[num]).ToString().Contains("/Table[@Name="))
+					if (((string)list[index]).ToString().Contains("/Table[@Name="))
 						break;
 				}
 
 				// The renamed table urn goes just below the original, so both are tried, and
 				// deeper urns get the new name. For example, Column, Table(old), Database, Server
-				// with num 1 becomes Column(new), Table(new), Table(old), Database, Server.
-				if (num >= 0)
+				// with index 1 becomes Column(new), Table(new), Table(old), Database, Server.
+				if (index >= 0)
 				{
-					string updatedUrn = (string)list[num];
+					string updatedUrn = (string)list[index];
 					updatedUrn = updatedUrn.Replace(String.Format("/Table[@Name='{0}'", parts[0]), String.Format("/Table[@Name='{0}'", parts[1]));
-					list.Insert(num, new Urn(updatedUrn));
-					for (int i = 0; i < num; i++)
+					list.Insert(index, new Urn(updatedUrn));
+					for (int i = 0; i < index; i++)
 					{
 						updatedUrn = (string)list[i];
 						updatedUrn = updatedUrn.Replace(String.Format("/Table[@Name='{0}'", parts[0]), String.Format("/Table[@Name='{0}'", parts[1]));
