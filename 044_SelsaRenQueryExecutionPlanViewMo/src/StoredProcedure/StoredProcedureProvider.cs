@@ -28,11 +28,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
         private const string STATEMENT_ADDITIONAL_NAME = "StatementTextSelsaRenAdditional";
         public static async Task ExecudeDebuggerAsync(DbConnectionViewModel dbConnection, StoredProcedureViewModel viewModel)
         {
-            // ProcedureName is expected as "schema.procedure". Without a dot, indexing array[1]
+            // ProcedureName is expected as "schema.procedure". Without a dot, indexing nameParts[1]
             // throws.
-            string[] array = dbConnection.ProcedureName.Split('.');
-            string schemaName = array[0];
-            string procedureName = array[1];
+            string[] nameParts = dbConnection.ProcedureName.Split('.');
+            string schemaName = nameParts[0];
+            string procedureName = nameParts[1];
             List<string> queriesLines = new List<string>();
             StringBuilder queryText = new StringBuilder();
             using (var connection = new SqlConnection(dbConnection.ConnectionString()))
