@@ -45,28 +45,28 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 			{
 				m_indexes = new int[configurator.OrderByExpressions.Count];
 				m_comparers = new IComparer[configurator.OrderByExpressions.Count];
-				for (int num = 0; num < configurator.OrderByExpressions.Count; num++)
+				for (int i = 0; i < configurator.OrderByExpressions.Count; i++)
 				{
 					// Keys are read from these positions, so the comparer at slot i always matches
 					// key i.
-					m_indexes[num] = table.Columns.GetColumnIndexByName(configurator.OrderByExpressions[num].ColumnName);
+					m_indexes[i] = table.Columns.GetColumnIndexByName(configurator.OrderByExpressions[i].ColumnName);
 					IComparer comparer;
 					// Ordinal comparison can only be requested through the internal
 					// OrderByExpression constructor. Every other expression uses the column type's
 					// default comparer.
-					if (!configurator.OrderByExpressions[num].OrdinalCompare)
+					if (!configurator.OrderByExpressions[i].OrdinalCompare)
 					{
-						comparer = SelsaRen.Common.Scripting.Types.TypeHelper.GetComparer(table.Columns[m_indexes[num]].Type, table.Columns[m_indexes[num]].Type, table.Columns[m_indexes[num]].Type);
+						comparer = SelsaRen.Common.Scripting.Types.TypeHelper.GetComparer(table.Columns[m_indexes[i]].Type, table.Columns[m_indexes[i]].Type, table.Columns[m_indexes[i]].Type);
 					}
 					else
 					{
-						comparer = SelsaRen.Common.Scripting.Types.TypeHelper.GetStringComparer(table.Columns[m_indexes[num]].Type, table.Columns[m_indexes[num]].Type, StringComparer.Ordinal);
+						comparer = SelsaRen.Common.Scripting.Types.TypeHelper.GetStringComparer(table.Columns[m_indexes[i]].Type, table.Columns[m_indexes[i]].Type, StringComparer.Ordinal);
 					}
-					if (!configurator.OrderByExpressions[num].IsAscending)
+					if (!configurator.OrderByExpressions[i].IsAscending)
 					{
 						comparer = new InvertComparer(comparer);
 					}
-					m_comparers[num] = comparer;
+					m_comparers[i] = comparer;
 				}
 			}
 

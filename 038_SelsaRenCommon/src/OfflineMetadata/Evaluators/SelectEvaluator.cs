@@ -38,20 +38,20 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 			internal SelsaRen.Common.Scripting.Types.SimpleDataRow GetRow(SelsaRen.Common.Scripting.Types.SimpleDataRow sourceRow)
 			{
 				SelsaRen.Common.Scripting.Types.SimpleDataRow newRow = m_result.NewRow();
-				int num = 0;
+				int columnIndex = 0;
 				// The output slot advances once per entry, so outputColumns must stay in step with
 				// the result's columns.
 				foreach (OutputColumn outputColumn in m_outputColumns)
 				{
 					if (outputColumn.Expression != null)
 					{
-						newRow[num] = outputColumn.Expression.Evaluate(sourceRow);
+						newRow[columnIndex] = outputColumn.Expression.Evaluate(sourceRow);
 					}
 					else
 					{
-						newRow[num] = sourceRow[outputColumn.SourceIndex];
+						newRow[columnIndex] = sourceRow[outputColumn.SourceIndex];
 					}
-					num++;
+					columnIndex++;
 				}
 				return newRow;
 			}
