@@ -356,10 +356,8 @@ namespace SelsaRen.BusinessLayer.Managers
                 if (model.DatabaseId != Guid.Empty)
                 {
                     var database = Communication.Invoke.GetDatabaseById(model.DatabaseId).DatabaseName;
-                    var list = model.ActiveProcessesDetails.Where(x => x.Database == database).ToList();
-                    var list2 = model.ActiveExpensiveQueriesDetails.Where(x => x.Database == database).ToList();
-                    model.ActiveProcessesDetails = list;
-                    model.ActiveExpensiveQueriesDetails = list2;
+                    model.ActiveProcessesDetails = model.ActiveProcessesDetails.Where(x => x.Database == database).ToList();
+                    model.ActiveExpensiveQueriesDetails = model.ActiveExpensiveQueriesDetails.Where(x => x.Database == database).ToList();
                     return model;
                 }
 
