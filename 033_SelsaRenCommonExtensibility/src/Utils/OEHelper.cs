@@ -214,7 +214,7 @@ namespace SelsaRen.Common.Extensibility.Utils
 			string[] strArray = urn1.ToString().Split(separator);
 			// A second line is read as an old=new table name. Only the first line's urn and its
 			// parents are collected, deepest first.
-			if ((int)strArray.Length > 1)
+			if (strArray.Length > 1)
 			{
 				int index = 1;
 				while (index > 0)
@@ -229,7 +229,7 @@ namespace SelsaRen.Common.Extensibility.Utils
 				// The scan starts from the root end, so the first hit is the table urn itself.
 				for (index = list.Count - 1; index >= 0; index--)
 				{
-					if (((string)list[index]).ToString().Contains("/Table[@Name="))
+					if (((string)list[index]).Contains("/Table[@Name="))
 						break;
 				}
 
