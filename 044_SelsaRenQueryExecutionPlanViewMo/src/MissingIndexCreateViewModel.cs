@@ -220,7 +220,7 @@ GO";
                 // group makes the match begin at the start of the text, so the substring drops
                 // everything up to the last GO.
                 if (!DropIndexChecked)
-                    MissingIndexQuery = MissingIndexQuery.Substring((int)dropMatchRegex.Length).TrimStart();
+                    MissingIndexQuery = MissingIndexQuery.Substring(dropMatchRegex.Length).TrimStart();
             }
             else
             {
