@@ -495,14 +495,14 @@ namespace SelsaRen.Common.Scripting.Metadata
         /// </summary>
         internal bool ReloadEncryptedObjectsList2000()
         {
-            bool flag =
+            bool loadsEncryptableObjects =
                 FormatProvider.Options.LoadDefaults ||
                 FormatProvider.Options.LoadRules ||
                 FormatProvider.Options.LoadFunctions ||
                 FormatProvider.Options.LoadProcedures ||
                 FormatProvider.Options.LoadTriggers ||
                 FormatProvider.Options.LoadViews;
-            if (!flag || !FormatProvider.Options.LightLoadingWithoutScript)
+            if (!loadsEncryptableObjects || !FormatProvider.Options.LightLoadingWithoutScript)
             {
                 return true;
             }
@@ -550,8 +550,8 @@ namespace SelsaRen.Common.Scripting.Metadata
         {
             // An empty filter means no object classes are selected, so nothing is read and false
             // tells the caller this step did nothing.
-            bool flag = m_scripting.GetObjectsFilter().Length > 0;
-            if (!flag)
+            bool hasFilter = m_scripting.GetObjectsFilter().Length > 0;
+            if (!hasFilter)
             {
                 return false;
             }
