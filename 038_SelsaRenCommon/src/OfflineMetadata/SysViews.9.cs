@@ -80,7 +80,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     while (tableDataReader.Read())
                     {
                         SimpleDataRow simpleDataRow = source.NewRow();
-                        bool flag = true;
+                        bool keepRow = true;
                         foreach (IField item in tableDataReader.CurrentRow)
                         {
                             // Fields are matched by ColumnId, so this depends on the physical
@@ -116,16 +116,16 @@ namespace SelsaRen.Common.OfflineMetadata
                                         // Only rows whose status value at field 4 has bit 0x2 set
                                         // are kept. For example, 0x16 (22) is kept with
                                         // is_descending_key and is_included_column both true, and
-                                        // 0x04 is dropped. flag starts true, so a row with no
+                                        // 0x04 is dropped. keepRow starts true, so a row with no
                                         // field 4 is kept.
-                                        flag = (value & 2) != 0;
+                                        keepRow = (value & 2) != 0;
                                         simpleDataRow["is_descending_key"] = (value & 4) > 0;
                                         simpleDataRow["is_included_column"] = (value & 0x10) > 0;
                                         break;
                                     }
                             }
                         }
-                        if (flag)
+                        if (keepRow)
                         {
                             source.Rows.Add(simpleDataRow);
                         }
