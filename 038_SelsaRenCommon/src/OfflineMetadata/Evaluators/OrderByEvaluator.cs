@@ -107,12 +107,12 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 
 			internal object[] GetKeys(SelsaRen.Common.Scripting.Types.SimpleDataRow row)
 			{
-				object[] array = new object[m_indexes.Length];
+				object[] keys = new object[m_indexes.Length];
 				for (int i = 0; i < m_indexes.Length; i++)
 				{
-					array[i] = row[m_indexes[i]];
+					keys[i] = row[m_indexes[i]];
 				}
-				return array;
+				return keys;
 			}
 		}
 
@@ -129,15 +129,15 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 		public override OfflineDataTable GetResult()
 		{
 			SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable result = m_source.GetResult();
-			SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable obj = new SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable();
-			obj.Columns.AddRange(result.Columns);
+			SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable sorted = new SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable();
+			sorted.Columns.AddRange(result.Columns);
 			OrderByHelper orderByHelper = new OrderByHelper(m_configurator, result);
 			// With one expression, each key is the bare value, so no array is allocated per row.
 			// Enumerable.OrderBy is stable, so rows with equal keys keep their source order.
 			IEnumerable<SelsaRen.Common.Scripting.Types.SimpleDataRow> rows = ((m_configurator.OrderByExpressions.Count <= 1) ? result.Rows.OrderBy(orderByHelper.GetKey, orderByHelper) : result.Rows.OrderBy(orderByHelper.GetKeys, orderByHelper));
-			obj.Rows.Clear();
-			obj.Rows.AddRange(rows);
-			return obj;
+			sorted.Rows.Clear();
+			sorted.Rows.AddRange(rows);
+			return sorted;
 		}
 	}
 }

@@ -86,10 +86,10 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 				OutputColumn item = default(OutputColumn);
 				if (selector.Expression == null)
 				{
-					string text = selector.ColumnName;
+					string columnName = selector.ColumnName;
 					// "*" expands to every source column with its own name and type, and
 					// NewColumnName is ignored.
-					if (text == "*")
+					if (columnName == "*")
 					{
 						foreach (SelsaRen.Common.Scripting.Types.SimpleDataColumn column in result.Columns)
 						{
@@ -102,17 +102,17 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 						// Add below.
 						continue;
 					}
-					item.SourceIndex = result.Columns.GetColumnIndexByName(text);
+					item.SourceIndex = result.Columns.GetColumnIndexByName(columnName);
 					// An unknown column name fails here, before any rows are produced.
 					if (item.SourceIndex < 0)
 					{
-						throw new ArgumentException("Column [" + text + "] not found in data source.");
+						throw new ArgumentException("Column [" + columnName + "] not found in data source.");
 					}
 					if (!string.IsNullOrEmpty(selector.NewColumnName))
 					{
-						text = selector.NewColumnName;
+						columnName = selector.NewColumnName;
 					}
-					offlineDataTable.Columns.Add(new SelsaRen.Common.Scripting.Types.SimpleDataColumn(text, result.Columns[item.SourceIndex].Type));
+					offlineDataTable.Columns.Add(new SelsaRen.Common.Scripting.Types.SimpleDataColumn(columnName, result.Columns[item.SourceIndex].Type));
 				}
 				else
 				{

@@ -38,12 +38,12 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 					throw new ArgumentException("Couldn't union table with different type of column. Column: [" + result.Columns[i].Name + "]");
 				}
 			}
-			SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable obj = new SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable();
+			SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable union = new SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable();
 			// The result uses the first table's column names.
-			obj.Columns.AddRange(result.Columns);
+			union.Columns.AddRange(result.Columns);
 			IEnumerable<SelsaRen.Common.Scripting.Types.SimpleDataRow> rows = result.Rows.Concat(result2.Rows);
-			obj.Rows.AddRange(rows);
-			return obj;
+			union.Rows.AddRange(rows);
+			return union;
 		}
 	}
 }

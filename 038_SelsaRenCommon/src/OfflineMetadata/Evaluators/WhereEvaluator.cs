@@ -30,10 +30,10 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 			{
 				return result;
 			}
-			OfflineDataTable obj = new OfflineDataTable();
-			obj.Columns.AddRange(result.Columns);
-			obj.Rows.AddRange(result.Rows.Where(m_predicate.IsTrue));
-			return obj;
+			OfflineDataTable filtered = new OfflineDataTable();
+			filtered.Columns.AddRange(result.Columns);
+			filtered.Rows.AddRange(result.Rows.Where(m_predicate.IsTrue));
+			return filtered;
 		}
 
 		private bool IsNeedDelete(SimpleDataRow row)
