@@ -1229,7 +1229,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 						Column.Precision = (short)Reader[9];
 						Column.Scale = (int)Reader[10];
 						// Native type id 189 marks the column as a timestamp column.
-						Column.IsTimestamp = Column.NativeTypeId == 189;
+						Column.IsTimestamp = Column.NativeTypeId == (int)SqlNativeType.TimeStamp;
 						Column.Length = (short)Reader[11];
 
 						AddColumn(i_TabledObject, Column);

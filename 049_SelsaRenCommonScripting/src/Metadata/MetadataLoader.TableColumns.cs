@@ -184,7 +184,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2005Column.ComputedText = string.Empty;
 					}
-					sql2005Column.IsTimestamp = sql2005Column.NativeTypeId == 189;
+					sql2005Column.IsTimestamp = sql2005Column.NativeTypeId == (int)SqlNativeType.TimeStamp;
 					// Seed and increment come from the owning table, not from the row. A zero
 					// increment leaves IsIdentity unset even when the row flags an identity.
 					// Owners other than Sql2005Table never produce identity columns here.
@@ -390,7 +390,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2008Column.ComputedText = string.Empty;
 					}
-					sql2008Column.IsTimestamp = sql2008Column.NativeTypeId == 189;
+					sql2008Column.IsTimestamp = sql2008Column.NativeTypeId == (int)SqlNativeType.TimeStamp;
 					bool isIdentity = (int)dbDataReader[12] == 1;
 					if (isIdentity)
 					{
@@ -638,7 +638,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2016Column.ComputedText = string.Empty;
 					}
-					sql2016Column.IsTimestamp = sql2016Column.NativeTypeId == 189;
+					sql2016Column.IsTimestamp = sql2016Column.NativeTypeId == (int)SqlNativeType.TimeStamp;
 					bool isIdentity = (int)dbDataReader[12] == 1;
 					if (isIdentity)
 					{
