@@ -60,8 +60,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
         {
             if (wrapper.IDE == IDE.SSMS)
             {
-                var test = SQLNode.SelectedNodeType(ssmsCurrentNode);
-                return test;
+                return SQLNode.SelectedNodeType(ssmsCurrentNode);
             }
 
             return ServerObjectType.Unknown;

@@ -66,8 +66,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         {
             if (code < 0)
             {
-                int coo = Win32Methods.CallNextHookEx(HHook, code, wParam, lParam);
-                return coo;
+                return Win32Methods.CallNextHookEx(HHook, code, wParam, lParam);
             }
 
             if (code == Win32Methods.HC_ACTION)
