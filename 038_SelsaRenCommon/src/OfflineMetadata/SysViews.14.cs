@@ -43,12 +43,12 @@ namespace SelsaRen.Common.OfflineMetadata
                         // SqlInt32.Value throws SqlNullValueException on a NULL, so stoplist_id
                         // and language_id are assumed never to be NULL.
                         simpleDataRow["stoplist_id"] =
-                            ((SqlInt32)(object)currentRow[(int)SysFulltextStopwords2008.stoplist_id].GetValue())
+                            ((SqlInt32)currentRow[(int)SysFulltextStopwords2008.stoplist_id].GetValue())
                             .Value;
                         simpleDataRow["stopword"] =
                             currentRow[(int)SysFulltextStopwords2008.stopword].GetValue().ToString();
                         simpleDataRow["language_id"] =
-                            ((SqlInt32)(object)currentRow[(int)SysFulltextStopwords2008.language_id].GetValue())
+                            ((SqlInt32)currentRow[(int)SysFulltextStopwords2008.language_id].GetValue())
                             .Value;
 
                         fulltextStopwordsTable.Rows.Add(simpleDataRow);
@@ -333,7 +333,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
                             // The id is cast straight to SqlInt32, so a NULL id would throw here.
                             simpleDataRow["principal_id"] =
-                                ((SqlInt32)(object)currentRow[(int)SysServerPrincipalsColumn2005.id].GetValue()).Value;
+                                ((SqlInt32)currentRow[(int)SysServerPrincipalsColumn2005.id].GetValue()).Value;
                             simpleDataRow["name"] =
                                 currentRow[(int)SysServerPrincipalsColumn2005.name].GetValue().ToString();
                             // sid is read through ReadSqlBytes rather than GetValue so that the
