@@ -449,7 +449,7 @@ namespace SelsaRen.Common.Scripting
             }
 
             // default
-            return (object)value;
+            return value;
         }
 
         /// <summary>

@@ -144,7 +144,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                StreamReader streamReader = new StreamReader(Assembly.GetAssembly(typeof(Scripting)).GetManifestResourceStream("SelsaRen.Common.Scripting.Queries2005.table_columns_by_id2005.sql"));
                string result = streamReader.ReadToEnd();
                streamReader.Close();
-               return string.Format(CultureInfo.InvariantCulture, result, (object)id);
+               return string.Format(CultureInfo.InvariantCulture, result, id);
           }
      }
 }
