@@ -50,7 +50,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Server
                     // Substring(2) drops the first two characters of the ID, e.g. "KB2553919"
                     // becomes "2553919". An ID shorter than two characters throws
                     // ArgumentOutOfRangeException here.
-                    return string.Format("http://support.microsoft.com/?kbid={0}", (object)this.HotFixID.Substring(2));
+                    return string.Format("http://support.microsoft.com/?kbid={0}", this.HotFixID.Substring(2));
                 }
                 return string.Empty;
             }
