@@ -1,5 +1,4 @@
-// Missing from the first commit: the source-control engine's events the add-in listens to (a link's login failed, an
-// operation threw), written from their caller in 121's PresentationLayer.
+// The source-control engine's events the add-in listens to (a link's login failed, an operation threw).
 using System;
 using SelsaRen.SourceControl.Domain.Options;
 

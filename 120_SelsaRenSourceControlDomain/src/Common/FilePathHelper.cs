@@ -1,4 +1,4 @@
-// Missing from the first commit: where the add-in keeps its files, written from its callers in 121.
+// Where the add-in keeps its files.
 using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.SourceControl.Domain.Common

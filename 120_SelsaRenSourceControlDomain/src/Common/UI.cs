@@ -1,4 +1,4 @@
-// Missing from the first commit: the message an exception shows the user, written from its caller in 121's PresentationLayer.
+// The message an exception shows the user.
 using System;
 
 namespace SelsaRen.SourceControl.Domain.Common

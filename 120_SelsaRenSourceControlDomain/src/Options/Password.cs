@@ -1,4 +1,4 @@
-// Missing from the first commit: the cipher of passwords the new options file keeps encrypted (StoreEncryptedPassword), written from its callers; it is the old options' machine-keyed Crypto2.
+// The cipher of passwords the new options file keeps encrypted (StoreEncryptedPassword); it is the old options' machine-keyed Crypto2.
 using SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions;
 
 namespace SelsaRen.SourceControl.Domain.Options

@@ -1,4 +1,4 @@
-// Missing from the first commit: the old link's comparison options as the comparison engine's options, written from OptionsConverter, its caller.
+// The old link's comparison options as the comparison engine's options.
 using System.Collections.Generic;
 using SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions;
 

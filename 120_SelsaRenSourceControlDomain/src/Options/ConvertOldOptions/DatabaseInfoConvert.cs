@@ -1,4 +1,4 @@
-// Missing from the first commit: an old link's database as the new options' DatabaseInfo, written from OptionsConverter, its caller.
+// An old link's database as the new options' DatabaseInfo.
 using System.IO;
 using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions;
