@@ -1,5 +1,4 @@
-// Missing from the first commit: the action center's event data naming one of its rows, written from its callers
-// (the action center, the migration scripts it opens).
+// The action center's event data naming one of its rows.
 using System;
 using SelsaRen.SourceControl.Domain.ActionCenter;
 

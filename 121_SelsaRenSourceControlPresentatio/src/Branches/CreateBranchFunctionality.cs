@@ -1,6 +1,5 @@
-// Missing from the first commit: gen B's create-branch command (a new branch from the latest version of the link's
-// branch, named in 200's create-branch dialog, which refuses an empty or existing name), written from PresentationLayer,
-// its caller.
+// Gen B's create-branch command (a new branch from the latest version of the link's branch, named in 200's
+// create-branch dialog, which refuses an empty or existing name).
 using System.Windows.Forms;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.UI.Forms;

@@ -1,6 +1,6 @@
-// Missing from the first commit: gen B's merge-branch dialog (source and target branch, the source's changeset to
-// merge; the caller loads the changesets when the source changes and sets the result), written from its caller
-// (MergeBranchesFunctionality). 200's merge dialog lists gen A's versions, gen B's lists changesets.
+// Gen B's merge-branch dialog (source and target branch, the source's changeset to merge; the caller loads the
+// changesets when the source changes and sets the result). 200's merge dialog lists gen A's versions, gen B's
+// lists changesets.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

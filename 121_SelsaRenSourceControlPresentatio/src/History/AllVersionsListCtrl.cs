@@ -1,5 +1,4 @@
-// Missing from the first commit: the history window's list of versions (the changesets bound by the window: version,
-// date, user, comment), written from its caller (HistoryForm and its designer half).
+// The history window's list of versions (the changesets bound by the window: version, date, user, comment).
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;

@@ -1,5 +1,5 @@
-// Missing from the first commit: the history window's small helpers (a column's text at a row, the row whose object
-// has a key, a repository path shown without its project folder and extension), written from their callers.
+// The history window's small helpers (a column's text at a row, the row whose object has a key, a repository path
+// shown without its project folder and extension).
 using System;
 using System.IO;
 using System.Linq;

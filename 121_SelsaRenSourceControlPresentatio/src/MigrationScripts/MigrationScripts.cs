@@ -1,6 +1,6 @@
-// Missing from the first commit: gen B's migration script editor (name, description, deployment order and the script
-// of one object's migration script; save and close, open in a query window, save as), written from its caller
-// (ManageMigrationScripts). 200's editor is gen A's, over the SSMS document and gen A's mapping info.
+// Gen B's migration script editor (name, description, deployment order and the script of one object's migration
+// script; save and close, open in a query window, save as). 200's editor is gen A's, over the SSMS document and gen
+// A's mapping info.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

@@ -1,6 +1,6 @@
-// Missing from the first commit: gen B's migration scripts command (the link's migration scripts, read from their
-// JSON files; edit opens gen B's editor through ManageMigrationScripts, delete removes the file and detaches the script
-// from its object), written from PresentationLayer, its caller; shown in 200's migration scripts dialog.
+// Gen B's migration scripts command (the link's migration scripts, read from their JSON files; edit opens gen B's
+// editor through ManageMigrationScripts, delete removes the file and detaches the script from its object); shown in
+// 200's migration scripts dialog.
 using System;
 using System.Collections.Generic;
 using System.IO;

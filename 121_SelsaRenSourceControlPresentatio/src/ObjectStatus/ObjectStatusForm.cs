@@ -1,6 +1,5 @@
-// Missing from the first commit: gen B's object status command (who has checked out, locked or edited the linked
-// database's objects, read from the shared framework's objects table), written from PresentationLayer, its caller;
-// shown in 200's object status report.
+// Gen B's object status command (who has checked out, locked or edited the linked database's objects, read from
+// the shared framework's objects table); shown in 200's object status report.
 using System.Linq;
 using SelsaRen.Common.Scripting;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service;

@@ -1,5 +1,5 @@
-// Missing from the first commit: gen B's sync review (a sync result's summaries, errors and script; OK applies it) and
-// its error report, written from their callers (the history window, the action center); shown in 200's sync dialog.
+// Gen B's sync review (a sync result's summaries, errors and script; OK applies it) and its error report; shown in
+// 200's sync dialog.
 using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Diff.Engine.Comments;

@@ -1,6 +1,6 @@
-// Missing from the first commit: gen B's options window (the general, local filter, global filter, script options and
-// administration pages; a page may refuse to open; OK saves every page and the options file and marks the options
-// changed, Cancel lets the pages undo), written from PresentationLayer, its caller.
+// Gen B's options window (the general, local filter, global filter, script options and administration pages; a page
+// may refuse to open; OK saves every page and the options file and marks the options changed, Cancel lets the pages
+// undo).
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the presentation's texts (their resource file is lost); each text is its name in words, with the placeholders its callers fill.
+// The presentation's texts (their resource file is lost); each text is its name in words, with the placeholders its callers fill.
 namespace SelsaRen.SourceControl.Presentation.Properties
 {
     internal static class GUIStrings

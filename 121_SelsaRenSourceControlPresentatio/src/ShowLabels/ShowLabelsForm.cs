@@ -1,5 +1,4 @@
-// Missing from the first commit: gen B's labels window (the link's labels, read by ShowLabelsViewModel, in the label
-// list control), written from PresentationLayer, its caller.
+// Gen B's labels window (the link's labels, read by ShowLabelsViewModel, in the label list control).
 using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.SourceControl.Domain.Options;

@@ -1,6 +1,5 @@
-// Missing from the first commit: gen B's static data command (the linked database's tables, each marked when its data
-// is linked; the marks changed on Apply are toggled through 120's StaticDataHandler), written from PresentationLayer,
-// its caller; shown in 200's static data dialog.
+// Gen B's static data command (the linked database's tables, each marked when its data is linked; the marks changed
+// on Apply are toggled through 120's StaticDataHandler); shown in 200's static data dialog.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;

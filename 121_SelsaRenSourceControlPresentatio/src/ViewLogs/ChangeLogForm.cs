@@ -1,6 +1,6 @@
-// Missing from the first commit: gen B's change log window (the framework's database log rows of the linked
-// database, or of one object), written from PresentationLayer, its caller. 200's log viewer runs a query string on a
-// connection, gen B reads the framework's log table through its cache, so the rows are shown in a plain grid.
+// Gen B's change log window (the framework's database log rows of the linked database, or of one object). 200's log
+// viewer runs a query string on a connection, gen B reads the framework's log table through its cache, so the rows
+// are shown in a plain grid.
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
-// Missing from the first commit: the action center's designer half, written in its plainest form from the fields its
-// code-behind declares and the handlers it holds: the toolbar (changes, active branch, refresh, undo, apply), the
-// refresh notice, the differences grid with its context menu, the comment box and the conflict bar over the compare pane
-// (200's MergeDiffTool), and the status bar.
+// The action center's designer half: the toolbar (changes, active branch, refresh, undo, apply), the refresh notice,
+// the differences grid with its context menu, the comment box and the conflict bar over the compare pane (200's
+// MergeDiffTool), and the status bar.
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;

@@ -1,7 +1,7 @@
-// Missing from the first commit: the action center's members that its code-behind and PresentationLayer call and no
-// file holds, written from their callers: showing it for a link in the host's tool window, the refresh notice, the view
-// after going offline or online, the apply button's arrow (commit, apply or both; true when something is committed),
-// the checks before an apply, the context menu's migration script and the static data's table.
+// The action center's members that its code-behind and PresentationLayer call and no file holds: showing it for a link
+// in the host's tool window, the refresh notice, the view after going offline or online, the apply button's arrow
+// (commit, apply or both; true when something is committed), the checks before an apply, the context menu's migration
+// script and the static data's table.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
-// Missing from the first commit: the action center's branch switch (the link's active branch set and its latest
-// version taken through the link's driver; the options saved, or the old branch kept when that fails), written from its
-// caller (ActionCenter.ChangeActiveBranch).
+// The action center's branch switch (the link's active branch set and its latest version taken through the link's
+// driver; the options saved, or the old branch kept when that fails).
 using System;
 using SelsaRen.Common.SC;
 using SelsaRen.SourceControl.Domain.Options;

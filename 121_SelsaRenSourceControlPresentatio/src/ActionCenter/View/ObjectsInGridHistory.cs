@@ -1,6 +1,5 @@
-// Missing from the first commit: the action center's rows kept per link (their action and tick), which its view model
-// reads back when the list is rebuilt, dropped with the link; written from its callers (ActionCenterViewModel, PresentationLayer). Nothing in the sources adds
-// rows to it.
+// The action center's rows kept per link (their action and tick), which its view model reads back when the list is
+// rebuilt, dropped with the link. Nothing in the sources adds rows to it.
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.SourceControl.Domain.ActionCenter;

@@ -1,5 +1,4 @@
-// Missing from the first commit: the shared model's edit policies of one linked database as the administration page
-// edits them, written from its caller (AdministrationViewModel).
+// The shared model's edit policies of one linked database as the administration page edits them.
 namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
 {
     internal class AdministrationModel

@@ -1,6 +1,5 @@
-// Missing from the first commit: the administration page of one linked database (the edit policy, one of optional,
-// permissive and restrictive, and whether changes are logged and others' changes may be committed), over
-// AdministrationViewModel, written from its caller (AdministrationsControl).
+// The administration page of one linked database (the edit policy, one of optional, permissive and restrictive,
+// and whether changes are logged and others' changes may be committed), over AdministrationViewModel.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

@@ -1,5 +1,5 @@
-// Missing from the first commit: one link's script and comparison options editor (077's comparison options control,
-// with a footer that resets the options), written from its callers (ScriptOptions, PresentationLayer's linking).
+// One link's script and comparison options editor (077's comparison options control, with a footer that resets the
+// options).
 using System;
 using System.Reflection;
 using System.Windows.Forms;

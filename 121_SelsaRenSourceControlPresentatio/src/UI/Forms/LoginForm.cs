@@ -1,6 +1,5 @@
-// Missing from the first commit: gen B's log-on prompt, shown when a link's repository refuses its saved
-// credentials (the new ones are kept in the link and the options saved), written from PresentationLayer, its caller;
-// shown in 200's log-on dialog on the UI thread.
+// Gen B's log-on prompt, shown when a link's repository refuses its saved credentials (the new ones are kept in the
+// link and the options saved); shown in 200's log-on dialog on the UI thread.
 using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.SC;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the filter export/import file dialog the dialog services open, written from its caller.
+// The filter export/import file dialog the dialog services open.
 using System.Windows.Forms;
 
 namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering

@@ -1,5 +1,4 @@
-// Missing from the first commit: reading one data-source row of a grid view as the type the view lists, written from
-// its caller (the object filter's row filter).
+// Reading one data-source row of a grid view as the type the view lists.
 using System.Collections;
 using DevExpress.XtraGrid.Views.Grid;
 

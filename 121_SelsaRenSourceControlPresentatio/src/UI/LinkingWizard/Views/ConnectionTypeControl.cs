@@ -1,6 +1,5 @@
-// Missing from the first commit: the linking wizard's connection-type page (a native source control system picked by
-// its description, or a working folder; TFS's check-in policy); written in its plainest form from its caller
-// (LinkingWizardForm, which finds its controls by name and asks which kind was chosen).
+// The linking wizard's connection-type page (a native source control system picked by its description, or a working
+// folder; TFS's check-in policy); LinkingWizardForm finds its controls by name and asks which kind was chosen.
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Navigation;

@@ -1,6 +1,5 @@
-// Missing from the first commit: a page the linking wizard adds as a tab (the object filter, the script options), told
-// of the development model chosen and saved when the wizard finishes; written from its callers (LinkingWizardForm,
-// ObjectFilter, PresentationLayer).
+// A page the linking wizard adds as a tab (the object filter, the script options), told of the development model
+// chosen and saved when the wizard finishes.
 using System;
 using SelsaRen.Common.SC.Enums;
 

@@ -1,5 +1,4 @@
-// Missing from the first commit: gen B's project picker (the folders of the link's repository, through its driver,
-// in gen A's SelectProjectForm); written from its caller (ProjectSelector).
+// Gen B's project picker (the folders of the link's repository, through its driver, in gen A's SelectProjectForm).
 using System;
 using System.Windows.Forms;
 using SelsaRen.Common.SC;

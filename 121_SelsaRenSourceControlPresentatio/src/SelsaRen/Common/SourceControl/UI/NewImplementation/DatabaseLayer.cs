@@ -1,5 +1,5 @@
-// Missing from the first commit: the databases of the linked server that the login may open (system databases left
-// out), as 036's MsSQLConnection lists them; written from its callers (DevelopmentModelControl, ConnectionImporter).
+// The databases of the linked server that the login may open (system databases left out), as 036's MsSQLConnection
+// lists them.
 using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
 

@@ -1,4 +1,4 @@
-// Missing from the first commit: the database side of the linking wizard's setup, written from its callers.
+// The database side of the linking wizard's setup.
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC.Enums;
 

@@ -1,5 +1,4 @@
-// Missing from the first commit: the linking wizard's split of a missing-permissions message into its database and
-// server lines; written from its caller (DevelopmentModelControl's shared-model message).
+// The linking wizard's split of a missing-permissions message into its database and server lines.
 using System;
 using System.Linq;
 

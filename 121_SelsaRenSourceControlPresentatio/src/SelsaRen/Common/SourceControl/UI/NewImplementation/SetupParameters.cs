@@ -1,4 +1,4 @@
-// Missing from the first commit: what the linking wizard is set up with and hands back (the database, the link's source control, the user's permissions), written from its callers.
+// What the linking wizard is set up with and hands back (the database, the link's source control, the user's permissions).
 using SelsaRen.Common.Misc;
 using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Options;

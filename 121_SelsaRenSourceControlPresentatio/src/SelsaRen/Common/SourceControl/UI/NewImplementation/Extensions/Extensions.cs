@@ -1,4 +1,4 @@
-// Missing from the first commit: the linking wizard's small extensions (copies (casts are the DevExpress.Utils stand-in's CastTo), JSON and file text, object-class names), written from their callers.
+// The linking wizard's small extensions (copies (casts are the DevExpress.Utils stand-in's CastTo), JSON and file text, object-class names).
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;

@@ -1,6 +1,5 @@
-// Missing from the first commit: the gen-B login views' and pages' small extensions (the project path with and
-// without its root sign, a model per protocol filled from the recent connections, the branch list, the fluent
-// binding context, combo items); written from their callers.
+// The gen-B login views' and pages' small extensions (the project path with and without its root sign, a model
+// per protocol filled from the recent connections, the branch list, the fluent binding context, combo items).
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -1,6 +1,5 @@
-// Missing from the first commit: the linking wizard's connection test (the link's repository mapped through its
-// driver) and its check that a repository folder is free for the scripts; written from their callers (the gen-B
-// login pages, LinkingWizardForm).
+// The linking wizard's connection test (the link's repository mapped through its driver) and its check that a
+// repository folder is free for the scripts.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Missing from the first commit: a linking wizard page or view that checks its input (silently, or telling the user
-// what is wrong) before the wizard moves on; written from its callers (MenuNavigator, the gen-B login views and pages).
+// A linking wizard page or view that checks its input (silently, or telling the user what is wrong) before the wizard
+// moves on.
 namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard
 {
     public interface IValidatable

@@ -1,5 +1,4 @@
-// Missing from the first commit: whether a login page's repository must be mapped again (its settings differ from
-// those last tested or picked); written from its callers (the gen-B login pages, ProjectSelector).
+// Whether a login page's repository must be mapped again (its settings differ from those last tested or picked).
 using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard

@@ -1,6 +1,5 @@
-// Missing from the first commit: the linking wizard's recent source control connections (newest first, one per
-// source control type and protocol), kept as JSON beside the options; written from its callers (LinkingWizardForm,
-// the login views' FillRecent/FillSpecific).
+// The linking wizard's recent source control connections (newest first, one per source control type and protocol),
+// kept as JSON beside the options.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
-// Missing from the first commit: the Git login view's HTTPS page (repository, credentials); written in its plainest
-// form from its caller (GitLoginControl: its ViewModel's model, Validate, the designer's FinishButtonClicked).
+// The Git login view's HTTPS page (repository, credentials).
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;

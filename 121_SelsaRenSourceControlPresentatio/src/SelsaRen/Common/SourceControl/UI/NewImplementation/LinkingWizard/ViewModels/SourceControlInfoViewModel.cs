@@ -1,5 +1,5 @@
-// Missing from the first commit: the view model of a linking wizard login view or page, the link's source control
-// connection that its fields are bound to; written from its callers (LinkingWizardForm, the gen-B login views and pages).
+// The view model of a linking wizard login view or page, the link's source control connection that its fields are bound
+// to.
 using DevExpress.Mvvm;
 using SelsaRen.SourceControl.Domain.Options;
 

@@ -1,6 +1,4 @@
-// Missing from the first commit: the linking wizard's TFS login view (server collection, credentials, project);
-// written in its plainest form from its caller (LinkingWizardForm: created with the link's connection info, its
-// ViewModel's model bound to the connection-type page's check-in policy box).
+// The linking wizard's TFS login view (server collection, credentials, project).
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using SelsaRen.Common.SourceControl.Interfaces.Types;

@@ -1,5 +1,4 @@
-// Missing from the first commit: the linking wizard's working-folder view (the folder the scripts are kept in);
-// written in its plainest form from its caller (LinkingWizardForm: created with the link's connection info).
+// The linking wizard's working-folder view (the folder the scripts are kept in).
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
