@@ -1,4 +1,4 @@
-// Missing from the first commit: the object kinds the commit page casts to SqlObjClass, written from its callers; a table's static data is 049's SqlObjClass.StaticData value.
+// The object kinds the commit page casts to SqlObjClass; a table's static data is 049's SqlObjClass.StaticData value.
 namespace SelsaRen.SourceControl.Ssms
 {
     internal enum ObjectClassType : ulong

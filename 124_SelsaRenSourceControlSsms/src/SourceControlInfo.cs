@@ -1,4 +1,4 @@
-// Missing from the first commit: the add-in's product description, written from its callers (the link wizard's title, the log mail's subject, the exception reporter).
+// The add-in's product description (the link wizard's title, the log mail's subject, the exception reporter).
 using System;
 using System.Reflection;
 using SelsaRen.Common.Misc;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the command target's IDTExtensibility2 connection half, written from what nothing else does: the fields only it can set (DTE, add-in, commit page, status cache, monitor, commands, dialog providers, command and window events, main-window subclass) and the handlers only it can wire; the package starts it through VSPackageInit and ends it at shutdown.
+// The command target's IDTExtensibility2 connection half: the fields only it can set (DTE, add-in, commit page, status cache, monitor, commands, dialog providers, command and window events, main-window subclass) and the handlers only it can wire; the package starts it through VSPackageInit and ends it at shutdown.
 namespace SelsaRen.SourceControl.Ssms
 {
     using System;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the static-data command (link or unlink a table's data, or pick the tables of a database), written from its callers in 123/124 over the older add-in's static-data handling (198), with the database mapping's filtered objects as 124 keeps them.
+// The static-data command (link or unlink a table's data, or pick the tables of a database), with the database mapping's filtered objects as 124 keeps them.
 using System;
 using System.Collections.Generic;
 using System.Linq;

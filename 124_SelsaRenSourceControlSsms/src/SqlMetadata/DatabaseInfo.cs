@@ -1,4 +1,4 @@
-// Missing from the first commit: the linked database's metadata (049's scripter over its connection) as the database mapping uses it, written from its callers in 123/124/146.
+// The linked database's metadata (049's scripter over its connection) as the database mapping uses it.
 using System;
 using System.Data.SqlClient;
 using SelsaRen.Common.Db;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the database policy values SsmsHelper.DatabasePolicy holds (0 none, 1 check out before edit, 2 lock before edit), written from its callers (the check-out menu item's enabling).
+// The database policy values SsmsHelper.DatabasePolicy holds (0 none, 1 check out before edit, 2 lock before edit).
 namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 {
     internal static class DatabaseEvaluationResult

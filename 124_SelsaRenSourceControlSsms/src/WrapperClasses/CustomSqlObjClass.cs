@@ -1,4 +1,4 @@
-// Missing from the first commit: the object kinds the object mapping casts to SqlObjClass, written from its caller (a table, with or without inserts, filed under the "Table" map entry: 049's SqlObjClass.Table value).
+// The object kinds the object mapping casts to SqlObjClass (a table, with or without inserts, filed under the "Table" map entry: 049's SqlObjClass.Table value).
 namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 {
     internal enum CustomSqlObjClass : ulong

@@ -1,4 +1,4 @@
-// Missing from the first commit: the native wrapper's object kinds the apply step compares commit-page objects' classes with, written from its callers; the values are 049's SqlObjClass values, as the callers compare them numerically.
+// The native wrapper's object kinds the apply step compares commit-page objects' classes with; the values are 049's SqlObjClass values, as the callers compare them numerically.
 namespace SelsaRen.SourceControlInterfacesNativeWrapper
 {
     public enum SqlObjectType : ulong

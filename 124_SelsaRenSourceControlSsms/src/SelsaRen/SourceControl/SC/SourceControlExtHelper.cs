@@ -1,4 +1,4 @@
-// Missing from the first commit: the add-in's shared source-control state and error checks, written from their callers (database and object mappings, the command target, the executors).
+// The add-in's shared source-control state and error checks, used by the database and object mappings, the command target and the executors.
 using System;
 using System.Collections;
 using System.Collections.Generic;

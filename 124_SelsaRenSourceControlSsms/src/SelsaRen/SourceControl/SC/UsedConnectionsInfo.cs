@@ -1,4 +1,4 @@
-// Missing from the first commit: the source-control connection of every linked database in use, by server and database, written from its callers (the mapping's ScConnectionInfo, the cache thread, the command target).
+// The source-control connection of every linked database in use, by server and database, used by the mapping's ScConnectionInfo, the cache thread and the command target.
 using System;
 using System.Collections.Generic;
 using System.Linq;

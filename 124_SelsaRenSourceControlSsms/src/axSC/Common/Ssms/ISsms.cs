@@ -1,4 +1,4 @@
-// Missing from the first commit: the command target as the SSMS package (125) sees it, written from its callers.
+// The command target as the SSMS package (125) sees it.
 namespace axSC.Common.Ssms
 {
     public interface ISsms

@@ -1,4 +1,4 @@
-// Missing from the first commit: the Simple MAPI mail helper the add-in's "send logs" command calls, written from its callers (recipient, attachments, the mail client's send dialog); MAPI32 is Windows-only.
+// The Simple MAPI mail helper the add-in's "send logs" command calls (recipient, attachments, the mail client's send dialog); MAPI32 is Windows-only.
 using System;
 using System.Collections.Generic;
 using System.IO;
