@@ -1,5 +1,5 @@
-// Missing from the first commit: the package SSMS 2016 and later create for the Generate add-in; written after 118's
-// package: it hands a new Addin to 033's VsPackageLoader, with QueryClose handed on.
+// The package SSMS 2016 and later create for the Generate add-in; it hands a new Addin to 033's VsPackageLoader,
+// with QueryClose handed on.
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.Shell;
