@@ -71,8 +71,8 @@ namespace SelsaRen.Common.ServerLoader
                     {
                         // A non-matching element becomes null through the cast and is still handed
                         // to GetDestinationObject.
-                        Microsoft.SqlServer.Management.Smo.Broker.MessageType item1 = item as Microsoft.SqlServer.Management.Smo.Broker.MessageType;
-                        yield return this.GetDestinationObject(item1);
+                        Microsoft.SqlServer.Management.Smo.Broker.MessageType messageType = item as Microsoft.SqlServer.Management.Smo.Broker.MessageType;
+                        yield return this.GetDestinationObject(messageType);
                     }
                 }
             }

@@ -69,8 +69,8 @@ namespace SelsaRen.Common.ServerLoader
                     {
                         // The as-cast yields null for an element of another type, and that null is
                         // still passed on.
-                        Microsoft.SqlServer.Management.Smo.Broker.MessageTypeMapping item1 = item as Microsoft.SqlServer.Management.Smo.Broker.MessageTypeMapping;
-                        yield return this.GetDestinationObject(item1);
+                        Microsoft.SqlServer.Management.Smo.Broker.MessageTypeMapping mapping = item as Microsoft.SqlServer.Management.Smo.Broker.MessageTypeMapping;
+                        yield return this.GetDestinationObject(mapping);
                     }
                 }
             }

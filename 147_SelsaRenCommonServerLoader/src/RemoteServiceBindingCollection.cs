@@ -69,8 +69,8 @@ namespace SelsaRen.Common.ServerLoader
                     {
                         // Elements not of the binding type turn into null and are yielded through
                         // GetDestinationObject.
-                        Microsoft.SqlServer.Management.Smo.Broker.RemoteServiceBinding item1 = item as Microsoft.SqlServer.Management.Smo.Broker.RemoteServiceBinding;
-                        yield return this.GetDestinationObject(item1);
+                        Microsoft.SqlServer.Management.Smo.Broker.RemoteServiceBinding binding = item as Microsoft.SqlServer.Management.Smo.Broker.RemoteServiceBinding;
+                        yield return this.GetDestinationObject(binding);
                     }
                 }
             }

@@ -68,8 +68,8 @@ namespace SelsaRen.Common.ServerLoader
                     foreach (object item in this.OriginalCollection)
                     {
                         // A wrong-typed element becomes null and is still yielded.
-                        Microsoft.SqlServer.Management.Smo.Broker.ServiceContract item1 = item as Microsoft.SqlServer.Management.Smo.Broker.ServiceContract;
-                        yield return this.GetDestinationObject(item1);
+                        Microsoft.SqlServer.Management.Smo.Broker.ServiceContract contract = item as Microsoft.SqlServer.Management.Smo.Broker.ServiceContract;
+                        yield return this.GetDestinationObject(contract);
                     }
                 }
             }

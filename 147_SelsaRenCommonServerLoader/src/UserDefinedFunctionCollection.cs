@@ -83,8 +83,8 @@ public class UserDefinedFunctionCollection : SqlObjectsCollection<Microsoft.SqlS
             {
                 foreach (var obj in OriginalCollection)
                 {
-                    var obj2 = obj as Microsoft.SqlServer.Management.Smo.UserDefinedFunction;
-                    yield return GetDestinationObject(obj2);
+                    var function = obj as Microsoft.SqlServer.Management.Smo.UserDefinedFunction;
+                    yield return GetDestinationObject(function);
                 }
             }
         }

@@ -54,8 +54,8 @@ public class UserDefinedTableTypeCollection : SqlObjectsCollection<Microsoft.Sql
             if (Count == 0) yield break;
             foreach (var obj in OriginalCollection)
             {
-                var obj2 = obj as Microsoft.SqlServer.Management.Smo.UserDefinedTableType;
-                yield return GetDestinationObject(obj2);
+                var tableType = obj as Microsoft.SqlServer.Management.Smo.UserDefinedTableType;
+                yield return GetDestinationObject(tableType);
             }
         }
 	}

@@ -51,8 +51,8 @@ public class XmlSchemaCollectionCollection : SqlObjectsCollection<Microsoft.SqlS
         if (OriginalCollection == null || Count == 0) yield break;
         foreach (var obj in OriginalCollection)
         {
-            var obj2 = obj as Microsoft.SqlServer.Management.Smo.XmlSchemaCollection;
-            yield return GetDestinationObject(obj2);
+            var schemaCollection = obj as Microsoft.SqlServer.Management.Smo.XmlSchemaCollection;
+            yield return GetDestinationObject(schemaCollection);
         }
 	}
 

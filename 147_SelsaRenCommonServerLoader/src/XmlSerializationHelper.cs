@@ -326,9 +326,9 @@ namespace SelsaRen.Common.ServerLoader
 					{
 						if (val == null)
 						{
-							var obj3 = default(T);
-							cache.Add(key, obj3);
-							return obj3;
+							var defaultValue = default(T);
+							cache.Add(key, defaultValue);
+							return defaultValue;
 						}
 						var data = GetDecodedValue(typeof(T), val);
 						cache.Add(key, data);
