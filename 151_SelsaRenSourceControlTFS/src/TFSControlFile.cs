@@ -62,7 +62,7 @@ namespace SelsaRen.SourceControl.TFS
             {
                 CheckObsoleteStatus();
                 TFSControlResponse action = new TFSControlResponse();
-                bool flag = false;
+                bool lockTaken = false;
                 try
                 {
                     // ValidCheckOutFile takes setLock by reference and may clear it; everything
@@ -80,16 +80,16 @@ namespace SelsaRen.SourceControl.TFS
                         TFSImplementor.ResponseMessageFormat = Properties.Resources.SETLOCKEXECUTED;
                         TFSImplementor.Workspace.SetLock(FullRepositoryPath, Microsoft.TeamFoundation.VersionControl.Client.LockLevel.CheckOut);
                         TFSImplementor.ResponseMessageFormat = null;
-                        // flag records that this call placed the lock itself, so the finally
+                        // lockTaken records that this call placed the lock itself, so the finally
                         // releases only a lock it took and never one held before.
-                        flag = true;
+                        lockTaken = true;
                     }
-                    string str = LocalPath;
+                    string localPath = LocalPath;
                     // With overwrite the local copy is deleted first, so the following Get writes
                     // a fresh file instead of keeping a modified one.
-                    if (overwrite && File.Exists(str))
+                    if (overwrite && File.Exists(localPath))
                     {
-                        IOHelper.DeleteFile(str);
+                        IOHelper.DeleteFile(localPath);
                     }
                     // errorOnFileExist is false here: an existing local file without overwrite is
                     // not an error during checkout, the get just returns without downloading.
@@ -109,9 +109,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str1 = Properties.Resources.CHECKOUTFAILED;
+                    string errorMessage = Properties.Resources.CHECKOUTFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    action.AddError(str1, exceptionInfo);
+                    action.AddError(errorMessage, exceptionInfo);
                 }
                 finally
                 {
@@ -121,7 +121,7 @@ namespace SelsaRen.SourceControl.TFS
                     TFSImplementor.Response = null;
                     // Rolls back the lock taken above when any part of the checkout failed, so a
                     // failed checkout does not leave the file locked.
-                    if (flag && action.IsError)
+                    if (lockTaken && action.IsError)
                     {
                         TFSImplementor.ResponseMessageFormat = Properties.Resources.RELEASELOCKEXECUTED;
                         action.Join(UnlockItems(new string[] { FullRepositoryPath }));
@@ -222,9 +222,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str = Properties.Resources.UNDOCHECKOUTFAILED;
+                    string errorMessage = Properties.Resources.UNDOCHECKOUTFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
                 finally
                 {
@@ -318,9 +318,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str = Properties.Resources.CHECKINFAILED;
+                    string errorMessage = Properties.Resources.CHECKINFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
                 finally
                 {
@@ -395,9 +395,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str = Properties.Resources.GETBYLABELFAILED;
+                    string errorMessage = Properties.Resources.GETBYLABELFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
                 // Merged after the catch as well, so messages raised before a failure are still
                 // returned.
@@ -462,9 +462,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str = Properties.Resources.GETBYVERSIONFAILED;
+                    string errorMessage = Properties.Resources.GETBYVERSIONFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
                 if (TFSImplementor.Response != null)
                 {
@@ -545,9 +545,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str = Properties.Resources.GETLATESTVERSIONFAILED;
+                    string errorMessage = Properties.Resources.GETLATESTVERSIONFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
                 if (TFSImplementor.Response != null)
                 {
@@ -619,9 +619,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str = Properties.Resources.DELETEFAILED2;
+                    string errorMessage = Properties.Resources.DELETEFAILED2;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
 
                 Logger.Trace("Response '{0}'", new object[] { response });
@@ -713,13 +713,13 @@ namespace SelsaRen.SourceControl.TFS
                         // Without overwrite the workspace mapping of the server path is checked;
                         // an existing local file stops the get, as an error only when
                         // errorOnFileExist is set.
-                        string str = TFSImplementor.LocalPathHelper.GetLocalPath(FullRepositoryPath);
+                        string localPath = TFSImplementor.LocalPathHelper.GetLocalPath(FullRepositoryPath);
 
-                        if (File.Exists(str))
+                        if (File.Exists(localPath))
                         {
                             if (errorOnFileExist)
                             {
-                                response.AddError(Properties.Resources.FILEEXISTS, str);
+                                response.AddError(Properties.Resources.FILEEXISTS, localPath);
                             }
 
                             // Returns an empty response without downloading when errorOnFileExist
@@ -740,9 +740,9 @@ namespace SelsaRen.SourceControl.TFS
                 }
                 catch (Exception ex)
                 {
-                    string str2 = Properties.Resources.GETFAILED;
+                    string errorMessage = Properties.Resources.GETFAILED;
                     object[] exceptionInfo = new object[] { ExceptionHelper.GetExceptionInfo(ex) };
-                    response.AddError(str2, exceptionInfo);
+                    response.AddError(errorMessage, exceptionInfo);
                 }
                 Logger.Trace("Response '{0}'", new object[] { response });
 
