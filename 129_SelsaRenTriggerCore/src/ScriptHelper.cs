@@ -568,24 +568,24 @@ namespace SelsaRen.Trigger.Core
             }
             else
             {
-                bool flag;
+                bool hasClosingTag;
 
                 // In code context, text up to "%}" is copied as a VBScript line and the rest of
                 // the line goes back to text context.
                 int leftChars = line.IndexOf("%}");
                 if (leftChars == -1)
                 {
-                    flag = false;
+                    hasClosingTag = false;
                     leftChars = line.Length;
                 }
                 else
                 {
-                    flag = true;
+                    hasClosingTag = true;
                 }
                 string text = line.Substring(0, leftChars);
                 vbScript.AppendFormat("{0}\n", text);
 
-                if (flag)
+                if (hasClosingTag)
                 {
                     ScriptContext = true;
                     ProcessScriptLineChangeScriptContext(line.Substring(leftChars + "{%".Length), vbScript, ref ScriptContext);
