@@ -643,8 +643,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 					break;
 				case "menuOnlineStatus":
 					item.Visible = SsmsHelper.IsDatabase(m_context) && SsmsHelper.IsDatabaseMapped(m_context);
-					string text2 = SsmsHelper.IsConnectedToRepo(m_context) ? "Go offline" : "Go online";
-					item.Text = text2;
+					string onlineStatusText = SsmsHelper.IsConnectedToRepo(m_context) ? "Go offline" : "Go online";
+					item.Text = onlineStatusText;
 					break;
 				case "Object history...":
 				case "menuViewHistory":
@@ -668,8 +668,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 					break;
 				case "menuStaticDataSingle":
 					item.Visible = SsmsHelper.IsDatabaseMapped(m_context) && SsmsHelper.IsTable(m_context) && SsmsHelper.IsObjectCurrentlyMapped(m_context);
-					string text1 = SsmsHelper.IsStaticDataLinked(m_context) ? "Unlink static data" : "Link static data";
-					item.Text = text1;
+					string staticDataLinkText = SsmsHelper.IsStaticDataLinked(m_context) ? "Unlink static data" : "Link static data";
+					item.Text = staticDataLinkText;
 					break;
 				case "menuStatus":
 					item.Visible = SsmsHelper.IsDatabaseMapped(m_context);
@@ -711,8 +711,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 			{
 				case "menuOnlineStatus":
 					item.Visible = SsmsHelper.IsDatabase(m_context) && SsmsHelper.IsDatabaseMapped(m_context);
-					string text2 = SsmsHelper.IsConnectedToRepo(m_context) ? "Go offline" : "Go online";
-					item.Text = text2;
+					string onlineStatusText = SsmsHelper.IsConnectedToRepo(m_context) ? "Go offline" : "Go online";
+					item.Text = onlineStatusText;
 					break;
 				case "Create label...":
 				// In dedicated mode a mapped object enables labeling even inside a FileTable.
@@ -758,8 +758,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 					break;
 				case "menuStaticDataSingle":
 					item.Visible = SsmsHelper.IsDatabaseMapped(m_context) && SsmsHelper.IsTable(m_context) && SsmsHelper.IsObjectCurrentlyMapped(m_context);
-					string text1 = SsmsHelper.IsStaticDataLinked(m_context) ? "Unlink static data" : "Link static data";
-					item.Text = text1;
+					string staticDataLinkText = SsmsHelper.IsStaticDataLinked(m_context) ? "Unlink static data" : "Link static data";
+					item.Text = staticDataLinkText;
 					break;
 				case "menuCommit":
 					bool isCurrentlyMapped = SsmsHelper.IsObjectCurrentlyMapped(m_context);
