@@ -182,7 +182,7 @@ namespace SelsaRen.Common.ServerLoader
 					if (value != null && Type == typeof(DateTime))
 					{
 						//SMO fix
-						return DateTime.ParseExact((string)value.ToString(), "MM/dd/yyyy HH:mm:ss.ffff", DateTimeFormatInfo.InvariantInfo);
+						return DateTime.ParseExact(value.ToString(), "MM/dd/yyyy HH:mm:ss.ffff", DateTimeFormatInfo.InvariantInfo);
 					}
 					// Non-DateTime values come back as the cached object without conversion to
 					// Type.
