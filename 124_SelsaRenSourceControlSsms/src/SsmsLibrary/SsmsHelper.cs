@@ -540,7 +540,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 								{
 									if ((bool)reader[Resource.COL_LOCK_BEFORE_EDIT])
 									{
-										DatabasePolicy = 2;
+										DatabasePolicy = DatabaseEvaluationResult.ModifyLocked;
 										break;
 									}
 									else
