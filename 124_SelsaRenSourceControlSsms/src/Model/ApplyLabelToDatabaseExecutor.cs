@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.Scripting;
 using SelsaRen.SourceControl.StaticData;
 using SelsaRen.SourceControl.Ssms.Properties;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
@@ -30,7 +31,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             foreach (var item in changesForDatabase)
             {
                 // Any single item with this object type value enables the table data step.
-                if ((long)item.ObjectType == 4611686018427387904)
+                if (item.ObjectType == SqlObjClass.StaticData)
                 {
                     m_staticCheckedObjectsCollection = true;
                     break;

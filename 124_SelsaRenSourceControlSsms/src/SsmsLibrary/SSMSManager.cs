@@ -757,7 +757,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                                 {
                                     // For this object type the names dbo and guest are skipped and
                                     // never count as filtered.
-                                    if ((long)context.ObjectType == 8192 && (context.Name == "dbo" || context.Name == "guest"))
+                                    if (context.ObjectType == SqlObjClass.User && (context.Name == "dbo" || context.Name == "guest"))
                                     {
                                         continue;
                                     }
