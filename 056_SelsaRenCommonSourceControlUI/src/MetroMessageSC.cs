@@ -1,4 +1,4 @@
-// Missing from the first commit: the source-control message box, with the members the built code calls, over the WinForms message box.
+// The source-control message box, over the WinForms message box.
 using System;
 using System.Windows.Forms;
 

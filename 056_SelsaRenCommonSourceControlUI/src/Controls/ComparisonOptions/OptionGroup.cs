@@ -1,4 +1,4 @@
-// Missing from the first commit: the option and option-group classes the comparison options and their groups derive from, written from their callers.
+// The option and option-group classes the comparison options and their groups derive from.
 using System;
 using System.Collections;
 using System.Text;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the general, header and output-script option groups that ComparisonOptions holds, written from its properties.
+// The general, header and output-script option groups that ComparisonOptions holds.
 namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.OptionsFolder
 {
     public class OptionsCommonGeneral : OptionGroup

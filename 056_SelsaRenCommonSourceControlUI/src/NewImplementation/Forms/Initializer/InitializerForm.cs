@@ -1,4 +1,4 @@
-// Missing from the first commit: the small progress window Initializer shows on its own thread, written from its caller.
+// The small progress window Initializer shows on its own thread.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
