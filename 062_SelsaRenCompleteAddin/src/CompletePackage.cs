@@ -1,5 +1,5 @@
-// Missing from the first commit: the package SSMS 2016 and later create for the autocomplete add-in; written after 118's
-// package: it hands a new Addin to 033's VsPackageLoader, with QueryClose and the add-in's two tool windows handed on.
+// The package SSMS 2016 and later create for the autocomplete add-in, like 118's package: it hands a new Addin to
+// 033's VsPackageLoader, with QueryClose and the add-in's two tool windows handed on.
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.Shell;
