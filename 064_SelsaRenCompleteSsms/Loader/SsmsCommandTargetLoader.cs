@@ -1,5 +1,5 @@
-// Missing from the first commit: the SSMS loader that 202's registrator names in its .Addin file
-// (SelsaRen.Complete.SsmsLoader.dll, class SelsaRen.Complete.Ssms.SsmsCommandTargetLoader); written as 072's loader is:
+// The SSMS loader that 202's registrator names in its .Addin file
+// (SelsaRen.Complete.SsmsLoader.dll, class SelsaRen.Complete.Ssms.SsmsCommandTargetLoader), like 072's loader:
 // SSMS takes the Complete add-in (062's Addin), which 033's loader starts as a COM add-in and hands the host's calls.
 using System;
 using EnvDTE;

@@ -3,7 +3,7 @@ using System;
 namespace SelsaRen.Complete.Ssms
 {
     /// <summary>
-    /// Written from its callers: writes the SSMS helpers' messages to the Complete log.
+    /// Writes the SSMS helpers' messages to the Complete log.
     /// </summary>
     internal static class LogHelper
     {

@@ -5,7 +5,7 @@ using SelsaRen.Complete.Helpers;
 namespace SelsaRen.Complete.Ssms
 {
     /// <summary>
-    /// Written from its caller (ObjectExplorerManager): the name of the object a wrapped object belongs to.
+    /// The name of the object a wrapped object belongs to.
     /// </summary>
     internal static class SqlObjectWrapperExtensions
     {
