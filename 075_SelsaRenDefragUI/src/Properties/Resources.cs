@@ -3,8 +3,8 @@ using System.Drawing;
 namespace SelsaRen.Defrag.UI.Properties
 {
 	/// <summary>
-	/// The console's strings and images. The resource file is not among the files: the texts are written from the way each
-	/// string is used (messages, captions, file dialog filters and default names), the images are blank 16x16 bitmaps.
+	/// The console's strings and images (messages, captions, file dialog filters and default names); the images are blank
+	/// 16x16 bitmaps.
 	/// </summary>
 	internal static class Resources
 	{
