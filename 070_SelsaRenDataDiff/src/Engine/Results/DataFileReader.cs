@@ -65,7 +65,7 @@ namespace SelsaRen.DataDiff.Engine.Results
             // built in that same order, so the two must stay aligned. For example, 2 key columns
             // and 3 compare columns give 5 slots.
             TypeCode[] types = new TypeCode[m_co.Key.ComparisonKeyColumns.Length + compareColumns.Length];
-            int num = 0;
+            int typeIndex = 0;
             CatalogDataColumn[] comparisonKeyColumns = m_co.Key.ComparisonKeyColumns;
             foreach (CatalogDataColumn catalogDataColumn in comparisonKeyColumns)
             {
@@ -75,48 +75,48 @@ namespace SelsaRen.DataDiff.Engine.Results
                 {
                     valueTypeCode = Type.GetTypeCode(GetMappedType(m_isSource ? catalogDataColumn.Column1 : catalogDataColumn.Column2));
                 }
-                types[num++] = valueTypeCode;
+                types[typeIndex++] = valueTypeCode;
             }
             CatalogDataColumn[] array = compareColumns;
-            foreach (CatalogDataColumn catalogDataColumn2 in array)
+            foreach (CatalogDataColumn catalogDataColumn in array)
             {
-                if (!SerializationMap.GetDataType(m_isSource ? catalogDataColumn2.Column1 : catalogDataColumn2.Column2, out var _, out var valueTypeCode2))
+                if (!SerializationMap.GetDataType(m_isSource ? catalogDataColumn.Column1 : catalogDataColumn.Column2, out var _, out var valueTypeCode))
                 {
-                    valueTypeCode2 = Type.GetTypeCode(GetMappedType(m_isSource ? catalogDataColumn2.Column1 : catalogDataColumn2.Column2));
+                    valueTypeCode = Type.GetTypeCode(GetMappedType(m_isSource ? catalogDataColumn.Column1 : catalogDataColumn.Column2));
                 }
-                types[num++] = valueTypeCode2;
+                types[typeIndex++] = valueTypeCode;
             }
             DataSerializerSort dataSerializerSort = new DataSerializerSort(CacheName, m_co.Key.ComparisonKeyColumns, m_co.CurrentProject);
             dataSerializerSort.Init(types);
-            int num2 = 0;
+            int recordCount = 0;
             dataSerializerSort.BeginWrite();
             // Reading stops at the first null record as well as at the end of the file.
             while (dataScriptReader.Read() && dataScriptReader.CurrentRecord != null)
             {
-                num2++;
+                recordCount++;
                 string sQLTableName = dataScriptReader.GetSQLTableName();
                 List<int> list = new List<int>();
                 // Ordinals are looked up again for every record. This follows GetSQLTableName,
                 // which is called for each record.
                 comparisonKeyColumns = m_co.Key.ComparisonKeyColumns;
-                foreach (CatalogDataColumn catalogDataColumn3 in comparisonKeyColumns)
+                foreach (CatalogDataColumn catalogDataColumn in comparisonKeyColumns)
                 {
-                    int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn3.ColumnName1 : catalogDataColumn3.ColumnName2);
+                    int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2);
                     // A missing key column is fatal, because rows could not be sorted or matched
                     // without it.
                     if (ordinal < 0)
                     {
-                        throw new ApplicationException($"Cannot find column '{(m_isSource ? catalogDataColumn3.ColumnName1 : catalogDataColumn3.ColumnName2)}' in file '{m_file}'");
+                        throw new ApplicationException($"Cannot find column '{(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2)}' in file '{m_file}'");
                     }
                     list.Add(ordinal);
                 }
                 array = compareColumns;
-                foreach (CatalogDataColumn catalogDataColumn4 in array)
+                foreach (CatalogDataColumn catalogDataColumn in array)
                 {
-                    int ordinal2 = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn4.ColumnName1 : catalogDataColumn4.ColumnName2);
-                    if (ordinal2 >= 0)
+                    int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2);
+                    if (ordinal >= 0)
                     {
-                        list.Add(ordinal2);
+                        list.Add(ordinal);
                     }
                     else
                     {
@@ -125,23 +125,23 @@ namespace SelsaRen.DataDiff.Engine.Results
                         list.Add(-1);
                     }
                 }
-                object[] array2 = new object[list.Count];
+                object[] rowValues = new object[list.Count];
                 for (int j = 0; j < list.Count; j++)
                 {
                     try
                     {
-                        int num3 = list[j];
-                        if (num3 < 0)
+                        int columnOrdinal = list[j];
+                        if (columnOrdinal < 0)
                         {
-                            array2[j] = null;
+                            rowValues[j] = null;
                             continue;
                         }
-                        string name = dataScriptReader.GetName(num3);
-                        object obj = dataScriptReader.GetValue(num3);
-                        if (dataScriptReader.IsBlob(num3))
+                        string name = dataScriptReader.GetName(columnOrdinal);
+                        object obj = dataScriptReader.GetValue(columnOrdinal);
+                        if (dataScriptReader.IsBlob(columnOrdinal))
                         {
-                            string dataTypeName = dataScriptReader.GetDataTypeName(num3);
-                            Type fieldType = dataScriptReader.GetFieldType(num3);
+                            string dataTypeName = dataScriptReader.GetDataTypeName(columnOrdinal);
+                            Type fieldType = dataScriptReader.GetFieldType(columnOrdinal);
                             // Binary blobs and null blob values are stored as read. Only the other
                             // large types are wrapped.
                             if (obj != null && !(dataTypeName == "binary"))
@@ -153,99 +153,99 @@ namespace SelsaRen.DataDiff.Engine.Results
                                     // and then Reset for each later row. This means a wrapped big
                                     // value is only backed by its storage until the next row
                                     // reuses it.
-                                    if (!m_storages.Keys.Contains(num3))
+                                    if (!m_storages.Keys.Contains(columnOrdinal))
                                     {
                                         bigValueStorage = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
                                         bigValueStorage.Open();
-                                        m_storages.Add(num3, bigValueStorage);
+                                        m_storages.Add(columnOrdinal, bigValueStorage);
                                     }
                                     else
                                     {
-                                        bigValueStorage = m_storages[num3];
+                                        bigValueStorage = m_storages[columnOrdinal];
                                         bigValueStorage.Reset();
                                     }
-                                    obj = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage, false));
+                                    obj = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false));
                                 }
                                 else if (dataTypeName == "text" || dataTypeName == "ntext" || dataTypeName == "varchar" || dataTypeName == "nvarchar" || dataTypeName == "xml")
                                 {
-                                    BigValueStorage bigValueStorage2;
-                                    if (!m_storages.Keys.Contains(num3))
+                                    BigValueStorage bigValueStorage;
+                                    if (!m_storages.Keys.Contains(columnOrdinal))
                                     {
-                                        bigValueStorage2 = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
-                                        bigValueStorage2.Open();
-                                        m_storages.Add(num3, bigValueStorage2);
+                                        bigValueStorage = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                        bigValueStorage.Open();
+                                        m_storages.Add(columnOrdinal, bigValueStorage);
                                     }
                                     else
                                     {
-                                        bigValueStorage2 = m_storages[num3];
-                                        bigValueStorage2.Reset();
+                                        bigValueStorage = m_storages[columnOrdinal];
+                                        bigValueStorage.Reset();
                                     }
-                                    obj = new BigString(SqlReaderStringProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage2));
+                                    obj = new BigString(SqlReaderStringProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage));
                                 }
                             }
                         }
                         else
                         {
-                            string dataTypeName2 = dataScriptReader.GetDataTypeName(num3);
-                            if (dataTypeName2.ToLower() == "date")
+                            string dataTypeName = dataScriptReader.GetDataTypeName(columnOrdinal);
+                            if (dataTypeName.ToLower() == "date")
                             {
                                 // A date column's value is cast straight to DateTime. Any other
                                 // value type would throw here and be logged, leaving null in this
                                 // slot.
                                 obj = new SqlDate((DateTime)obj);
                             }
-                            else if (dataTypeName2.ToLower() == "geography" || dataTypeName2.ToLower() == "[geography]" || dataTypeName2.ToLower() == "geometry" || dataTypeName2.ToLower() == "[geometry]")
+                            else if (dataTypeName.ToLower() == "geography" || dataTypeName.ToLower() == "[geography]" || dataTypeName.ToLower() == "geometry" || dataTypeName.ToLower() == "[geometry]")
                             {
-                                BigValueStorage bigValueStorage3;
-                                if (!m_storages.Keys.Contains(num3))
+                                BigValueStorage bigValueStorage;
+                                if (!m_storages.Keys.Contains(columnOrdinal))
                                 {
-                                    bigValueStorage3 = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
-                                    bigValueStorage3.Open();
-                                    m_storages.Add(num3, bigValueStorage3);
+                                    bigValueStorage = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                    bigValueStorage.Open();
+                                    m_storages.Add(columnOrdinal, bigValueStorage);
                                 }
                                 else
                                 {
-                                    bigValueStorage3 = m_storages[num3];
-                                    bigValueStorage3.Reset();
+                                    bigValueStorage = m_storages[columnOrdinal];
+                                    bigValueStorage.Reset();
                                 }
                                 // Passes useMaxSize false for spatial and hierarchyid data, unlike
                                 // the blob wrappers. The value's text form is kept alongside its
                                 // binary provider.
-                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName2.ToLower() == "geography" || dataTypeName2.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage3, false), obj.ToString())
+                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName.ToLower() == "geography" || dataTypeName.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false), obj.ToString())
                                 {
                                     Text = obj.ToString()
                                 };
                                 obj = spatialCLRType;
                             }
-                            else if (dataTypeName2.ToLower() == "hierarchyid" || dataTypeName2.ToLower() == "[hierarchyid]")
+                            else if (dataTypeName.ToLower() == "hierarchyid" || dataTypeName.ToLower() == "[hierarchyid]")
                             {
-                                BigValueStorage bigValueStorage4;
-                                if (!m_storages.Keys.Contains(num3))
+                                BigValueStorage bigValueStorage;
+                                if (!m_storages.Keys.Contains(columnOrdinal))
                                 {
-                                    bigValueStorage4 = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
-                                    bigValueStorage4.Open();
-                                    m_storages.Add(num3, bigValueStorage4);
+                                    bigValueStorage = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                    bigValueStorage.Open();
+                                    m_storages.Add(columnOrdinal, bigValueStorage);
                                 }
                                 else
                                 {
-                                    bigValueStorage4 = m_storages[num3];
-                                    bigValueStorage4.Reset();
+                                    bigValueStorage = m_storages[columnOrdinal];
+                                    bigValueStorage.Reset();
                                 }
-                                CLR cLR = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage4, false), obj.ToString())
+                                CLR clrValue = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false), obj.ToString())
                                 {
                                     Text = obj.ToString()
                                 };
-                                obj = cLR;
+                                obj = clrValue;
                             }
                         }
-                        array2[j] = obj;
+                        rowValues[j] = obj;
                     }
                     catch (Exception ex)
                     {
                         Logger.Exception(ex);
                     }
                 }
-                dataSerializerSort.Write(array2);
+                dataSerializerSort.Write(rowValues);
             }
             // Big-value storages are closed before the sort writer finishes. m_storages is then
             // set to null, so Read cannot be called again on the same instance.
@@ -260,7 +260,7 @@ namespace SelsaRen.DataDiff.Engine.Results
             dataScriptReader.Close();
             // The row count counts every record read, including those with failed columns. The
             // flag tells the catalog object whether this table is the master one.
-            m_co.UpdateRowCount(num2, m_co.MasterObject == m_table);
+            m_co.UpdateRowCount(recordCount, m_co.MasterObject == m_table);
         }
 
         private void dsc_ParsingErrorDetected(string error)
