@@ -133,9 +133,9 @@ namespace SelsaRen.DataDiff.Engine
 
         public static string GetQualifiedName(string owner, string name)
         {
-            string str1 = (owner != null && Commons.IllegalName(owner) ? "[" + owner + "]" : owner) + ".";
-            string str2 = string.IsNullOrEmpty(owner) || SelsaRen.DataDiff.Common.StrUtilsEx.AreEqual(owner, "dbo") ? string.Empty : str1;
-            return str2 + (Commons.IllegalName(name) ? "[" + name + "]" : name);
+            string ownerPart = (owner != null && Commons.IllegalName(owner) ? "[" + owner + "]" : owner) + ".";
+            string ownerPrefix = string.IsNullOrEmpty(owner) || SelsaRen.DataDiff.Common.StrUtilsEx.AreEqual(owner, "dbo") ? string.Empty : ownerPart;
+            return ownerPrefix + (Commons.IllegalName(name) ? "[" + name + "]" : name);
         }
 
         internal static string GetCompanyNameAsFolderName() => "SelsaRen";

@@ -28,8 +28,8 @@ namespace SelsaRen.DataDiff.Engine
         {
             if (string.IsNullOrEmpty(fullFileName))
                 return string.Empty;
-            int num = fullFileName.Length - 1;
-            int startIndex = fullFileName.LastIndexOf("\\", num, num);
+            int lastIndex = fullFileName.Length - 1;
+            int startIndex = fullFileName.LastIndexOf("\\", lastIndex, lastIndex);
             return startIndex == -1 ? fullFileName : fullFileName.Substring(startIndex + 1, fullFileName.Length - startIndex - 1);
         }
 
@@ -37,8 +37,8 @@ namespace SelsaRen.DataDiff.Engine
         {
             if (string.IsNullOrEmpty(fullFileName))
                 return string.Empty;
-            int num = fullFileName.Length - 1;
-            int length = fullFileName.LastIndexOf("\\", num, num);
+            int lastIndex = fullFileName.Length - 1;
+            int length = fullFileName.LastIndexOf("\\", lastIndex, lastIndex);
             return length == -1 ? string.Empty : fullFileName.Substring(0, length);
         }
 

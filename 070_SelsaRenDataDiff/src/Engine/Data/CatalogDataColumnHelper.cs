@@ -234,10 +234,10 @@ namespace SelsaRen.DataDiff.Engine.Data
             
 			// The null check must run before the typed comparer, because typed comparers cast
 			// without testing for DBNull.
-			int num = CatalogDataColumnHelper.CompareNulls(masterValue, targetValue);
-			if (num != 2)
+			int nullComparison = CatalogDataColumnHelper.CompareNulls(masterValue, targetValue);
+			if (nullComparison != 2)
 			{
-				return num;
+				return nullComparison;
 			}
 			return masterToTargetColumnComparer.Invoke(masterValue, targetValue);
 		}
@@ -287,10 +287,10 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// </summary>
 		protected static int CompareAnythings(object obj1, object obj2)
 		{
-			int num = CatalogDataColumnHelper.CompareNulls(obj1, obj2);
-			if (num != 2)
+			int nullComparison = CatalogDataColumnHelper.CompareNulls(obj1, obj2);
+			if (nullComparison != 2)
 			{
-				return num;
+				return nullComparison;
 			}
 
 			// Strings compare ordinally, so case and culture are not folded here.
@@ -2131,8 +2131,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 
 		internal static bool IsColumnTypesCompatible(ISqlColumn sourceColumn, ISqlColumn destinationColumn)
 		{
-			bool flag;
-			return CatalogDataColumnHelper.IsColumnTypesCompatible(sourceColumn, destinationColumn, out flag);
+			bool implicitConversion;
+			return CatalogDataColumnHelper.IsColumnTypesCompatible(sourceColumn, destinationColumn, out implicitConversion);
 		}
 
 		/// <summary>
@@ -2723,17 +2723,17 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// </summary>
 		private string FormatBigValue()
 		{
-			int num;
+			int chunkLength;
 			if (bigValueLength - bigValuePosition >= bigValueBlockSize)
 			{
-				num = bigValueBlockSize;
+				chunkLength = bigValueBlockSize;
 			}
 			else
 			{
-				num = bigValueLength - bigValuePosition;
+				chunkLength = bigValueLength - bigValuePosition;
 			}
-			string result = bigValueFormatter.GetFormattedValue(bigValuePosition, num);
-			bigValuePosition += num;
+			string result = bigValueFormatter.GetFormattedValue(bigValuePosition, chunkLength);
+			bigValuePosition += chunkLength;
 			return result;
 		}
 

@@ -63,10 +63,10 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// <summary>
 		/// Lists accepted SRID values; anything not listed returns false.
 		/// </summary>
-		internal static bool AllowSridValue(int num1)
+		internal static bool AllowSridValue(int srid)
 		{
 			// Known SRIDs
-			switch (num1)
+			switch (srid)
 			{
 				case 4120:
 				case 4121:
