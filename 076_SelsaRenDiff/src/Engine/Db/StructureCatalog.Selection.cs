@@ -90,17 +90,17 @@ namespace SelsaRen.Diff.Engine.Db
 				}
 				PushChecked();
 				bool manageOwners = CurrentProject.Options.ManageOwners;
-				int num = 0;
-				int num2 = 0;
-				List<CatalogObject> list = new List<CatalogObject>();
+				int orderedObjectCount = 0;
+				int objectCount = 0;
+				List<CatalogObject> checkedObjects = new List<CatalogObject>();
 				foreach (CatalogObject @object in objects)
 				{
 					@object.EnforceCreate = false;
 					@object.EnforceDrop = false;
 					if (@object.IncludeInSyncScript)
 					{
-						list.Add(@object);
-						num2++;
+						checkedObjects.Add(@object);
+						objectCount++;
 					}
 					// This count leaves out users (when invalid objects are ignored) and several
 					// storage and assembly classes. Parsing both databases runs only when more
@@ -108,10 +108,10 @@ namespace SelsaRen.Diff.Engine.Db
 					// management are requested.
 					if (@object.IncludeInSyncScript && (@object.ObjectClass != SqlObjClass.User || !CurrentProject.Options.IgnoreInvalidObjects) && @object.ObjectClass != SqlObjClass.Unknown && @object.ObjectClass != SqlObjClass.PartitionScheme && @object.ObjectClass != SqlObjClass.PartitionFunction && @object.ObjectClass != SqlObjClass.Service && @object.ObjectClass != SqlObjClass.Assembly && @object.ObjectClass != SqlObjClass.Assembly)
 					{
-						num++;
+						orderedObjectCount++;
 					}
 				}
-				if (num > 1 || CurrentProject.Options.IncludeDependentObjects || CurrentProject.Options.ManageOwners)
+				if (orderedObjectCount > 1 || CurrentProject.Options.IncludeDependentObjects || CurrentProject.Options.ManageOwners)
 				{
 					if (CoreProject.IsGuiMode)
 					{
@@ -140,53 +140,53 @@ namespace SelsaRen.Diff.Engine.Db
 					AppLog.Info(strings.DependentObjectsChecked);
 				}
 				CurrentProject.UpdateProgress(strings.SortingDependencies);
-				List<CatalogObject> list2 = new List<CatalogObject>();
-				num2 = 0;
+				List<CatalogObject> allObjects = new List<CatalogObject>();
+				objectCount = 0;
 				{
-					foreach (CatalogObject object2 in Objects)
+					foreach (CatalogObject @object in Objects)
 					{
-						if (object2.IncludeInSyncScript)
+						if (@object.IncludeInSyncScript)
 						{
-							list2.Add(object2);
-							num2++;
+							allObjects.Add(@object);
+							objectCount++;
 						}
 					}
 					// The first list holds the objects the user checked before dependency
 					// investigation, and the second holds everything included afterwards. The
 					// difference between them is the set of dependents that were added. For
 					// example, 3 checked plus 5 included gives 2 dependents in the third list.
-					int num3 = list2.Count - list.Count;
-					List<CatalogObject> list3 = new List<CatalogObject>();
-					if (num3 > 0)
+					int addedCount = allObjects.Count - checkedObjects.Count;
+					List<CatalogObject> dependentObjects = new List<CatalogObject>();
+					if (addedCount > 0)
 					{
-						num2 = 0;
-						foreach (CatalogObject item in list2)
+						objectCount = 0;
+						foreach (CatalogObject includedObject in allObjects)
 						{
-							bool flag = false;
-							foreach (CatalogObject item2 in list)
+							bool wasChecked = false;
+							foreach (CatalogObject checkedObject in checkedObjects)
 							{
-								if (item == item2)
+								if (includedObject == checkedObject)
 								{
-									flag = true;
+									wasChecked = true;
 									break;
 								}
 							}
-							if (!flag)
+							if (!wasChecked)
 							{
-								list3.Add(item);
-								num2++;
+								dependentObjects.Add(includedObject);
+								objectCount++;
 							}
 						}
 					}
-					SortCatalogObjectsArray(ref list);
-					SortCatalogObjectsArray(ref list2);
-					SortCatalogObjectsArray(ref list3);
-					ObjectsCheckedForSync = new CatalogObject[list.Count];
-					list.CopyTo(ObjectsCheckedForSync);
-					AllObjectsForSync = new CatalogObject[list2.Count];
-					list2.CopyTo(AllObjectsForSync);
-					DependentObjects = new CatalogObject[list3.Count];
-					list3.CopyTo(DependentObjects);
+					SortCatalogObjectsArray(ref checkedObjects);
+					SortCatalogObjectsArray(ref allObjects);
+					SortCatalogObjectsArray(ref dependentObjects);
+					ObjectsCheckedForSync = new CatalogObject[checkedObjects.Count];
+					checkedObjects.CopyTo(ObjectsCheckedForSync);
+					AllObjectsForSync = new CatalogObject[allObjects.Count];
+					allObjects.CopyTo(AllObjectsForSync);
+					DependentObjects = new CatalogObject[dependentObjects.Count];
+					dependentObjects.CopyTo(DependentObjects);
 					// ManageOwners is put back to the value it had on entry, in case investigation
 					// changed it.
 					CurrentProject.Options.ManageOwners = manageOwners;
