@@ -452,19 +452,19 @@ namespace SelsaRen.Diff.Engine.Helper
         /// </summary>
         internal static string Bytes2HEX(byte[] data)
         {
-            int num = 1000000;
-            int num2 = data.Length / num;
-            string text = "";
-            int num3;
-            for (num3 = 0; num3 < num2; num3++)
+            int chunkSize = 1000000;
+            int chunkCount = data.Length / chunkSize;
+            string hex = "";
+            int chunkIndex;
+            for (chunkIndex = 0; chunkIndex < chunkCount; chunkIndex++)
             {
-                text += BitConverter.ToString(data, num3 * num, num).Replace("-", "");
+                hex += BitConverter.ToString(data, chunkIndex * chunkSize, chunkSize).Replace("-", "");
             }
             // This runs after the loop for the tail, which can be zero bytes when the length is an
             // exact multiple of the chunk size. BitConverter returns an empty string for a zero
             // count at the end of the array.
-            text += BitConverter.ToString(data, num3 * num, data.Length - num3 * num).Replace("-", "");
-            return text;
+            hex += BitConverter.ToString(data, chunkIndex * chunkSize, data.Length - chunkIndex * chunkSize).Replace("-", "");
+            return hex;
         }
 
         /// <summary>
@@ -474,9 +474,9 @@ namespace SelsaRen.Diff.Engine.Helper
         /// </summary>
         internal static bool CheckBit(object bitsfield, object bitsval)
         {
-            ulong num = Convert.ToUInt64(bitsfield);
-            ulong num2 = Convert.ToUInt64(bitsval);
-            return (num & num2) == num2;
+            ulong field = Convert.ToUInt64(bitsfield);
+            ulong bits = Convert.ToUInt64(bitsval);
+            return (field & bits) == bits;
         }
 
         internal static bool IsNull(object value)
