@@ -348,10 +348,10 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
                 {
                     // The child controls present at this moment are wired; children added later
                     // get no handlers.
-                    foreach (Control num in (control as NumericUpDown).Controls)
+                    foreach (Control child in (control as NumericUpDown).Controls)
                     {
-                        num.MouseEnter += AxMouseEnter;
-                        num.MouseLeave += AxMouseLeave;
+                        child.MouseEnter += AxMouseEnter;
+                        child.MouseLeave += AxMouseLeave;
                     }
                 }
                 // Controls are never removed from this table, so the handlers and references last
