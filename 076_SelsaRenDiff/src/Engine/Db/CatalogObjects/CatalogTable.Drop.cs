@@ -43,7 +43,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 			StreamWriter swr = new StreamWriter(mstream, t.Formater.Options.ScriptEncoding);
 			ScriptDrop(t, swr);
 			swr.Flush();
-			mstream.Seek((long)0, SeekOrigin.Begin);
+			mstream.Seek(0, SeekOrigin.Begin);
 			ScriptFormatProvider.MemoryStreamToString(mstream, out script);
 			swr.Close();
 		}
