@@ -580,22 +580,22 @@ namespace SelsaRen.Complete.Ssms
                     return null;
                 }
 
-                var type1 = service.GetType();
+                var serviceType = service.GetType();
 
-                MethodInfo methodInfo = type1.GetMethod("GetHierarchy", BindingFlags.Instance | BindingFlags.NonPublic);
+                MethodInfo methodInfo = serviceType.GetMethod("GetHierarchy", BindingFlags.Instance | BindingFlags.NonPublic);
                 // When the service has no non-public GetHierarchy method, the hierarchy is taken
                 // from the tree's non-public Hierarchies dictionary instead. The first entry whose
                 // key contains the server name is used.
                 if (methodInfo == null)
                 {
-                    MethodInfo getTreeInfo = type1.GetMethod("get_Tree", BindingFlags.Instance | BindingFlags.NonPublic);
+                    MethodInfo getTreeInfo = serviceType.GetMethod("get_Tree", BindingFlags.Instance | BindingFlags.NonPublic);
 
                     var tree = getTreeInfo.Invoke(service, null);
                     if (tree != null)
                     {
-                        var type2 = tree.GetType();
-                        var methodInfo2 = type2.GetMethod("GetHierarchy");
-                        if (methodInfo2 != null)
+                        var treeType = tree.GetType();
+                        var treeGetHierarchy = treeType.GetMethod("GetHierarchy");
+                        if (treeGetHierarchy != null)
                         {
                             var hierarchiesInfo = tree.GetType().GetProperty("Hierarchies", BindingFlags.Instance | BindingFlags.NonPublic);
                             if (hierarchiesInfo != null)
