@@ -142,7 +142,6 @@ namespace SelsaRen.Diff.Engine.Db
                 {
                     case SqlObjClass.Function:
                         {
-                            // TASK501
                             // create script action for every computed column so it can be recreated using new function definition
                             SqlFunction function = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlFunction : null;
                             if (sqlTable != null && function != null)
@@ -163,7 +162,6 @@ namespace SelsaRen.Diff.Engine.Db
                                         dep.Obj.Different &&
                                         dep.Obj.Diff.Get(DiffCode.Body))
                                     {
-                                        // TASK501
                                         // There is already a drop and create script action for a table. It is enough to keep it.
                                         dep.Obj.EnforceDrop = true;
                                         if (dep.Obj.InSource && dep.Obj.SqlObjectSource != null)
@@ -241,7 +239,6 @@ namespace SelsaRen.Diff.Engine.Db
                         break;
                     case SqlObjClass.Rule:
                         {
-                            // TASK501
                             // create script action for every rule bound to a column
                             SqlRule rule = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlRule : null;
                             if (sqlTable != null && rule != null)
@@ -262,7 +259,6 @@ namespace SelsaRen.Diff.Engine.Db
                         break;
                     case SqlObjClass.Default:
                         {
-                            // TASK501
                             // create script action for every default bound to a column
                             SqlDefault global = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlDefault : null;
                             if (sqlTable != null && global != null)
@@ -281,7 +277,6 @@ namespace SelsaRen.Diff.Engine.Db
                         break;
                     case SqlObjClass.DataType:
                         {
-                            // TASK501
                             // add script action for every column of this data type, 
                             // or recreate the table if the column type cannot be scripted
                             SqlDataType udt = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlDataType : null;
@@ -323,7 +318,6 @@ namespace SelsaRen.Diff.Engine.Db
                 }
             }
 
-            // TASK501
             // if parent is a schema bound function or view and the referenced object is changed,
             // schemabinding of the parent has to be removed
             if (dep.Parent.ObjectClass == SqlObjClass.Function ||
@@ -359,7 +353,6 @@ namespace SelsaRen.Diff.Engine.Db
                 }
             }
 
-            // TASK501
             // if parent is functions and corresponding object is user data type -
             // function with parameters or returning type referencing user data type should be dropped and recreated
             if (dep.Parent.ObjectClass == SqlObjClass.Function &&
@@ -403,7 +396,6 @@ namespace SelsaRen.Diff.Engine.Db
                 }
             }
 
-            // TASK501
             // if parent is procedures and corresponding object is user data type -
             // procedure with parameters referencing user data type should be dropped and recreated
             if (dep.Parent.ObjectClass == SqlObjClass.Procedure &&
@@ -442,7 +434,6 @@ namespace SelsaRen.Diff.Engine.Db
                 }
             }
 
-            // TASK501
             // if parent is user data type and dependent is rule or default
             // than script action for the rule / default bound to the data type
             if (dep.Parent.ObjectClass == SqlObjClass.DataType &&
@@ -530,7 +521,7 @@ namespace SelsaRen.Diff.Engine.Db
                                     (!dep.Parent.IncludeInSyncScript && IncludeDependentObjects) &&
                                     !dep.Parent.EnforceDrop)
                                 {
-                                    foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep); // task 501
+                                    foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep);
                                 }
                                 break;
 
@@ -540,7 +531,7 @@ namespace SelsaRen.Diff.Engine.Db
                                     (!dep.Parent.IncludeInSyncScript && IncludeDependentObjects) &&
                                     !dep.Parent.EnforceDrop)
                                 {
-                                    foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep); // task 501
+                                    foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep);
                                 }
                                 break;
 
@@ -560,7 +551,7 @@ namespace SelsaRen.Diff.Engine.Db
                                         // The return value is not kept here, so
                                         // foundScriptForParentDep stays false. The generic
                                         // handling below still runs for this dependency.
-                                        GetAppropriateScriptActionForParentDep(dep); // task 501
+                                        GetAppropriateScriptActionForParentDep(dep);
                                     }
                                 }
                                 else if ((dep.Parent.ObjectClass == SqlObjClass.View ||
@@ -571,7 +562,7 @@ namespace SelsaRen.Diff.Engine.Db
                                     ISql2005ModuleObject module = dep.Parent.SqlObjectDestination as ISql2005ModuleObject;
                                     if (module != null && module.IsSchemaBound)
                                     {
-                                        GetAppropriateScriptActionForParentDep(dep); // task 501
+                                        GetAppropriateScriptActionForParentDep(dep);
                                     }
                                 }
                                 break;
@@ -582,7 +573,7 @@ namespace SelsaRen.Diff.Engine.Db
                                      dep.Parent.ObjectClass == SqlObjClass.Procedure)
                                     && !dep.Parent.EnforceDrop)
                                 {
-                                    foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep); // task 501
+                                    foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep);
                                 }
                                 break;
 
@@ -595,7 +586,7 @@ namespace SelsaRen.Diff.Engine.Db
                                     ISql2005ModuleObject module = dep.Parent.SqlObjectDestination as ISql2005ModuleObject;
                                     if (module != null && module.IsSchemaBound)
                                     {
-                                        GetAppropriateScriptActionForParentDep(dep); // task 501
+                                        GetAppropriateScriptActionForParentDep(dep);
                                     }
                                 }
                                 break;
@@ -612,7 +603,6 @@ namespace SelsaRen.Diff.Engine.Db
                                 continue;
                             }
 
-                            // task 600
                             // only extended properties are different
                             if (dep.Obj.InBoth &&
                                 dep.Obj.Different && 
