@@ -369,7 +369,7 @@ namespace SelsaRen.Defrag.UI
                     catch (ApplicationException ex)
                     {
                         HideProgress();
-                        //handled exception (#11951)
+                        //handled exception
                         MetroMessage.Info(this, ex.Message.RemoveLastDot());
                     }
                     catch (Exception ex)
