@@ -66,8 +66,7 @@ namespace SelsaRen.DataDiff.Engine.Results
             // and 3 compare columns give 5 slots.
             TypeCode[] types = new TypeCode[m_co.Key.ComparisonKeyColumns.Length + compareColumns.Length];
             int typeIndex = 0;
-            CatalogDataColumn[] comparisonKeyColumns = m_co.Key.ComparisonKeyColumns;
-            foreach (CatalogDataColumn catalogDataColumn in comparisonKeyColumns)
+            foreach (CatalogDataColumn catalogDataColumn in m_co.Key.ComparisonKeyColumns)
             {
                 // Prefers the serialization map's type code. It falls back to the native-type
                 // mapping in GetMappedType only when the map does not know the column.
@@ -77,8 +76,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                 }
                 types[typeIndex++] = valueTypeCode;
             }
-            CatalogDataColumn[] array = compareColumns;
-            foreach (CatalogDataColumn catalogDataColumn in array)
+            foreach (CatalogDataColumn catalogDataColumn in compareColumns)
             {
                 if (!SerializationMap.GetDataType(m_isSource ? catalogDataColumn.Column1 : catalogDataColumn.Column2, out var _, out var valueTypeCode))
                 {
@@ -98,8 +96,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                 List<int> list = new List<int>();
                 // Ordinals are looked up again for every record. This follows GetSQLTableName,
                 // which is called for each record.
-                comparisonKeyColumns = m_co.Key.ComparisonKeyColumns;
-                foreach (CatalogDataColumn catalogDataColumn in comparisonKeyColumns)
+                foreach (CatalogDataColumn catalogDataColumn in m_co.Key.ComparisonKeyColumns)
                 {
                     int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2);
                     // A missing key column is fatal, because rows could not be sorted or matched
@@ -110,8 +107,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                     }
                     list.Add(ordinal);
                 }
-                array = compareColumns;
-                foreach (CatalogDataColumn catalogDataColumn in array)
+                foreach (CatalogDataColumn catalogDataColumn in compareColumns)
                 {
                     int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2);
                     if (ordinal >= 0)
