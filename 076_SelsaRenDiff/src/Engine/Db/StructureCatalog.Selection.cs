@@ -68,8 +68,7 @@ namespace SelsaRen.Diff.Engine.Db
 						PopChecked();
 					}
 					PushChecked();
-					CatalogObject[] dependentObjects = DependentObjects;
-					foreach (CatalogObject catalogObject in dependentObjects)
+					foreach (CatalogObject catalogObject in DependentObjects)
 					{
 						catalogObject.CheckedForSynchronize = true;
 					}
