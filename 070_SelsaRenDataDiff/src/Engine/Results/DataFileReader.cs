@@ -92,7 +92,7 @@ namespace SelsaRen.DataDiff.Engine.Results
             while (dataScriptReader.Read() && dataScriptReader.CurrentRecord != null)
             {
                 recordCount++;
-                string sQLTableName = dataScriptReader.GetSQLTableName();
+                string sqlTableName = dataScriptReader.GetSQLTableName();
                 List<int> list = new List<int>();
                 // Ordinals are looked up again for every record. This follows GetSQLTableName,
                 // which is called for each record.
