@@ -2674,9 +2674,9 @@ namespace SelsaRen.DataDiff.Engine.Data
 			}
 			bigValueFormatter = (IBigValueFormatter)obj;
 
-            if (!catalog.IsInComparisonKey && bigValueFormatter.Length > 8000)
+            if (!catalog.IsInComparisonKey && bigValueFormatter.Length > BinaryBlockSize)
 			{
-				bigValueBlockSize = 8000;
+				bigValueBlockSize = BinaryBlockSize;
 				bigValueLength = bigValueFormatter.Length;
 				bigValuePosition = bigValueBlockSize;
 				OnScriptSplittedData = new ScriptSplittedData(this.FormatBigValue);
@@ -2697,7 +2697,7 @@ namespace SelsaRen.DataDiff.Engine.Data
             // precision. Key columns are never split.
             if (!catalog.IsInComparisonKey && bigValueFormatter.Length > ((SqlColumn)catalog.DestinationColumn).Precision)
             {
-				bigValueBlockSize = 4000;
+				bigValueBlockSize = CharBlockSize;
 				bigValueLength = bigValueFormatter.Length;
 				bigValuePosition = bigValueBlockSize;
 				OnScriptSplittedData = new ScriptSplittedData(this.FormatBigValue);
