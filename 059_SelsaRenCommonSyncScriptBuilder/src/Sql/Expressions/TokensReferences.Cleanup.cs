@@ -38,12 +38,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 				// being cleaned twice.
 				if (statement.GetType() == typeof(CreateServiceStatement) || statement.GetType().IsSubclassOf(typeof(CreateServiceStatement)))
 				{
-					Clean((CreateServiceStatement)(object)statement, true);
+					Clean((CreateServiceStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(AlterServiceStatement) || statement.GetType().IsSubclassOf(typeof(AlterServiceStatement)))
 				{
-					Clean((AlterServiceStatement)(object)statement, true);
+					Clean((AlterServiceStatement)statement, true);
 					return;
 				}
 			}
@@ -188,32 +188,32 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(SimpleAlterFullTextIndexAction) || statement.GetType().IsSubclassOf(typeof(SimpleAlterFullTextIndexAction)))
 				{
-					CleanType((SimpleAlterFullTextIndexAction)(object)statement, true);
+					CleanType((SimpleAlterFullTextIndexAction)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(SetStopListAlterFullTextIndexAction) || statement.GetType().IsSubclassOf(typeof(SetStopListAlterFullTextIndexAction)))
 				{
-					CleanType((SetStopListAlterFullTextIndexAction)(object)statement, true);
+					CleanType((SetStopListAlterFullTextIndexAction)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(SetSearchPropertyListAlterFullTextIndexAction) || statement.GetType().IsSubclassOf(typeof(SetSearchPropertyListAlterFullTextIndexAction)))
 				{
-					CleanType((SetSearchPropertyListAlterFullTextIndexAction)(object)statement, true);
+					CleanType((SetSearchPropertyListAlterFullTextIndexAction)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(DropAlterFullTextIndexAction) || statement.GetType().IsSubclassOf(typeof(DropAlterFullTextIndexAction)))
 				{
-					CleanType((DropAlterFullTextIndexAction)(object)statement, true);
+					CleanType((DropAlterFullTextIndexAction)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(AddAlterFullTextIndexAction) || statement.GetType().IsSubclassOf(typeof(AddAlterFullTextIndexAction)))
 				{
-					CleanType((AddAlterFullTextIndexAction)(object)statement, true);
+					CleanType((AddAlterFullTextIndexAction)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(AlterColumnAlterFullTextIndexAction) || statement.GetType().IsSubclassOf(typeof(AlterColumnAlterFullTextIndexAction)))
 				{
-					CleanType((AlterColumnAlterFullTextIndexAction)(object)statement, true);
+					CleanType((AlterColumnAlterFullTextIndexAction)statement, true);
 					return;
 				}
 			}
@@ -322,12 +322,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(AddSearchPropertyListAction) || statement.GetType().IsSubclassOf(typeof(AddSearchPropertyListAction)))
 				{
-					CleanType((AddSearchPropertyListAction)(object)statement, true);
+					CleanType((AddSearchPropertyListAction)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(DropSearchPropertyListAction) || statement.GetType().IsSubclassOf(typeof(DropSearchPropertyListAction)))
 				{
-					CleanType((DropSearchPropertyListAction)(object)statement, true);
+					CleanType((DropSearchPropertyListAction)statement, true);
 					return;
 				}
 			}
@@ -387,22 +387,22 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(PasswordCreateLoginSource) || statement.GetType().IsSubclassOf(typeof(PasswordCreateLoginSource)))
 				{
-					CleanType((PasswordCreateLoginSource)(object)statement, true);
+					CleanType((PasswordCreateLoginSource)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(WindowsCreateLoginSource) || statement.GetType().IsSubclassOf(typeof(WindowsCreateLoginSource)))
 				{
-					CleanType((WindowsCreateLoginSource)(object)statement, true);
+					CleanType((WindowsCreateLoginSource)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(CertificateCreateLoginSource) || statement.GetType().IsSubclassOf(typeof(CertificateCreateLoginSource)))
 				{
-					CleanType((CertificateCreateLoginSource)(object)statement, true);
+					CleanType((CertificateCreateLoginSource)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(AsymmetricKeyCreateLoginSource) || statement.GetType().IsSubclassOf(typeof(AsymmetricKeyCreateLoginSource)))
 				{
-					CleanType((AsymmetricKeyCreateLoginSource)(object)statement, true);
+					CleanType((AsymmetricKeyCreateLoginSource)statement, true);
 					return;
 				}
 			}
@@ -471,17 +471,17 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(AlterLoginOptionsStatement) || statement.GetType().IsSubclassOf(typeof(AlterLoginOptionsStatement)))
 				{
-					CleanType((AlterLoginOptionsStatement)(object)statement, true);
+					CleanType((AlterLoginOptionsStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(AlterLoginEnableDisableStatement) || statement.GetType().IsSubclassOf(typeof(AlterLoginEnableDisableStatement)))
 				{
-					CleanType((AlterLoginEnableDisableStatement)(object)statement, true);
+					CleanType((AlterLoginEnableDisableStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(AlterLoginAddDropCredentialStatement) || statement.GetType().IsSubclassOf(typeof(AlterLoginAddDropCredentialStatement)))
 				{
-					CleanType((AlterLoginAddDropCredentialStatement)(object)statement, true);
+					CleanType((AlterLoginAddDropCredentialStatement)statement, true);
 					return;
 				}
 			}
@@ -555,12 +555,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(AddSignatureStatement) || statement.GetType().IsSubclassOf(typeof(AddSignatureStatement)))
 				{
-					CleanType((AddSignatureStatement)(object)statement, true);
+					CleanType((AddSignatureStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(DropSignatureStatement) || statement.GetType().IsSubclassOf(typeof(DropSignatureStatement)))
 				{
-					CleanType((DropSignatureStatement)(object)statement, true);
+					CleanType((DropSignatureStatement)statement, true);
 					return;
 				}
 			}
@@ -726,12 +726,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(ScalarExpressionDialogOption) || statement.GetType().IsSubclassOf(typeof(ScalarExpressionDialogOption)))
 				{
-					CleanType((ScalarExpressionDialogOption)(object)statement, true);
+					CleanType((ScalarExpressionDialogOption)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(OnOffDialogOption) || statement.GetType().IsSubclassOf(typeof(OnOffDialogOption)))
 				{
-					CleanType((OnOffDialogOption)(object)statement, true);
+					CleanType((OnOffDialogOption)statement, true);
 					return;
 				}
 			}
@@ -787,22 +787,22 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(BackupServiceMasterKeyStatement) || statement.GetType().IsSubclassOf(typeof(BackupServiceMasterKeyStatement)))
 				{
-					CleanType((BackupServiceMasterKeyStatement)(object)statement, true);
+					CleanType((BackupServiceMasterKeyStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(RestoreServiceMasterKeyStatement) || statement.GetType().IsSubclassOf(typeof(RestoreServiceMasterKeyStatement)))
 				{
-					CleanType((RestoreServiceMasterKeyStatement)(object)statement, true);
+					CleanType((RestoreServiceMasterKeyStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(BackupMasterKeyStatement) || statement.GetType().IsSubclassOf(typeof(BackupMasterKeyStatement)))
 				{
-					CleanType((BackupMasterKeyStatement)(object)statement, true);
+					CleanType((BackupMasterKeyStatement)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(RestoreMasterKeyStatement) || statement.GetType().IsSubclassOf(typeof(RestoreMasterKeyStatement)))
 				{
-					CleanType((RestoreMasterKeyStatement)(object)statement, true);
+					CleanType((RestoreMasterKeyStatement)statement, true);
 					return;
 				}
 			}
