@@ -73,12 +73,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 				// from one of these two must be tested before its base.
 				if (statement.GetType() == typeof(UnqualifiedJoin) || statement.GetType().IsSubclassOf(typeof(UnqualifiedJoin)))
 				{
-					CleanType((UnqualifiedJoin)(object)statement, true);
+					CleanType((UnqualifiedJoin)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(QualifiedJoin) || statement.GetType().IsSubclassOf(typeof(QualifiedJoin)))
 				{
-					CleanType((QualifiedJoin)(object)statement, true);
+					CleanType((QualifiedJoin)statement, true);
 					return;
 				}
 			}
@@ -184,32 +184,32 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(ExpressionGroupingSpecification) || statement.GetType().IsSubclassOf(typeof(ExpressionGroupingSpecification)))
 				{
-					CleanType((ExpressionGroupingSpecification)(object)statement, true);
+					CleanType((ExpressionGroupingSpecification)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(CompositeGroupingSpecification) || statement.GetType().IsSubclassOf(typeof(CompositeGroupingSpecification)))
 				{
-					CleanType((CompositeGroupingSpecification)(object)statement, true);
+					CleanType((CompositeGroupingSpecification)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(CubeGroupingSpecification) || statement.GetType().IsSubclassOf(typeof(CubeGroupingSpecification)))
 				{
-					CleanType((CubeGroupingSpecification)(object)statement, true);
+					CleanType((CubeGroupingSpecification)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(RollupGroupingSpecification) || statement.GetType().IsSubclassOf(typeof(RollupGroupingSpecification)))
 				{
-					CleanType((RollupGroupingSpecification)(object)statement, true);
+					CleanType((RollupGroupingSpecification)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(GrandTotalGroupingSpecification) || statement.GetType().IsSubclassOf(typeof(GrandTotalGroupingSpecification)))
 				{
-					CleanType((GrandTotalGroupingSpecification)(object)statement, true);
+					CleanType((GrandTotalGroupingSpecification)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(GroupingSetsGroupingSpecification) || statement.GetType().IsSubclassOf(typeof(GroupingSetsGroupingSpecification)))
 				{
-					CleanType((GroupingSetsGroupingSpecification)(object)statement, true);
+					CleanType((GroupingSetsGroupingSpecification)statement, true);
 					return;
 				}
 			}
@@ -356,27 +356,27 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(BrowseForClause) || statement.GetType().IsSubclassOf(typeof(BrowseForClause)))
 				{
-					CleanType((BrowseForClause)(object)statement, true);
+					CleanType((BrowseForClause)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(ReadOnlyForClause) || statement.GetType().IsSubclassOf(typeof(ReadOnlyForClause)))
 				{
-					CleanType((ReadOnlyForClause)(object)statement, true);
+					CleanType((ReadOnlyForClause)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(XmlForClause) || statement.GetType().IsSubclassOf(typeof(XmlForClause)))
 				{
-					CleanType((XmlForClause)(object)statement, true);
+					CleanType((XmlForClause)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(XmlForClauseOption) || statement.GetType().IsSubclassOf(typeof(XmlForClauseOption)))
 				{
-					CleanType((XmlForClauseOption)(object)statement, true);
+					CleanType((XmlForClauseOption)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(UpdateForClause) || statement.GetType().IsSubclassOf(typeof(UpdateForClause)))
 				{
-					CleanType((UpdateForClause)(object)statement, true);
+					CleanType((UpdateForClause)statement, true);
 					return;
 				}
 			}
@@ -884,12 +884,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			{
 				if (statement.GetType() == typeof(ExecutableProcedureReference) || statement.GetType().IsSubclassOf(typeof(ExecutableProcedureReference)))
 				{
-					CleanType((ExecutableProcedureReference)(object)statement, true);
+					CleanType((ExecutableProcedureReference)statement, true);
 					return;
 				}
 				if (statement.GetType() == typeof(ExecutableStringList) || statement.GetType().IsSubclassOf(typeof(ExecutableStringList)))
 				{
-					CleanType((ExecutableStringList)(object)statement, true);
+					CleanType((ExecutableStringList)statement, true);
 					return;
 				}
 			}
