@@ -92,27 +92,27 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         /// </summary>
         internal static bool Load(string folderPath, out string collation, out ScriptCompatibilityLevel serverVersion, out string serverName, out string databaseName)
         {
-            string text = folderPath + "\\" + DatabaseSettingsFileName;
+            string settingsFilePath = folderPath + "\\" + DatabaseSettingsFileName;
             collation = Collations.DefaultCollation;
             serverVersion = ScriptCompatibilityLevel.Sql2019;
             serverName = "";
             databaseName = "";
-            if (!File.Exists(text))
+            if (!File.Exists(settingsFilePath))
             {
                 return false;
             }
             try
             {
                 XmlDocument xmlDocument = new XmlDocument();
-                xmlDocument.Load(text);
+                xmlDocument.Load(settingsFilePath);
                 // Takes the first child of the document as the settings root. A leading XML
                 // declaration or comment would become that first node, and its children would not
                 // be searched.
-                XmlNode xmlNode = xmlDocument.ChildNodes[0];
-                XmlNodeList childNodes = xmlNode.ChildNodes;
-                foreach (XmlNode xmlNode2 in childNodes)
+                XmlNode rootNode = xmlDocument.ChildNodes[0];
+                XmlNodeList childNodes = rootNode.ChildNodes;
+                foreach (XmlNode childNode in childNodes)
                 {
-                    XmlElement xmlElement = xmlNode2 as XmlElement;
+                    XmlElement xmlElement = childNode as XmlElement;
                     if (xmlElement != null)
                     {
                         // Element names are matched case-insensitively and in any order. A
@@ -191,31 +191,31 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         /// </summary>
         internal static void Save(string folderPath, string collation, ScriptCompatibilityLevel serverVersion, string serverName, string databaseName)
         {
-            string text = folderPath + "\\" + DatabaseSettingsFileName;
+            string settingsFilePath = folderPath + "\\" + DatabaseSettingsFileName;
             // Clears the read-only flag first so saving over a file checked out read-only from
             // source control does not throw.
-            if (File.Exists(text))
+            if (File.Exists(settingsFilePath))
             {
-                File.SetAttributes(text, File.GetAttributes(text) & ~FileAttributes.ReadOnly);
+                File.SetAttributes(settingsFilePath, File.GetAttributes(settingsFilePath) & ~FileAttributes.ReadOnly);
             }
             XmlDocument xmlDocument = new XmlDocument();
-            XmlElement xmlElement = xmlDocument.CreateElement("DatabaseSettings");
-            xmlDocument.AppendChild(xmlElement);
-            XmlElement xmlElement2 = xmlDocument.CreateElement("Collation");
-            xmlElement2.InnerText = collation;
-            xmlElement.AppendChild(xmlElement2);
-            xmlElement2 = xmlDocument.CreateElement("ServerVersion");
+            XmlElement rootElement = xmlDocument.CreateElement("DatabaseSettings");
+            xmlDocument.AppendChild(rootElement);
+            XmlElement settingElement = xmlDocument.CreateElement("Collation");
+            settingElement.InnerText = collation;
+            rootElement.AppendChild(settingElement);
+            settingElement = xmlDocument.CreateElement("ServerVersion");
             // Writes the enum name. Load compares against its own short tokens, so a value saved
             // here may read back as the default.
-            xmlElement2.InnerText = serverVersion.ToString();
-            xmlElement.AppendChild(xmlElement2);
-            xmlElement2 = xmlDocument.CreateElement("ServerName");
-            xmlElement2.InnerText = serverName;
-            xmlElement.AppendChild(xmlElement2);
-            xmlElement2 = xmlDocument.CreateElement("DatabaseName");
-            xmlElement2.InnerText = databaseName;
-            xmlElement.AppendChild(xmlElement2);
-            xmlDocument.Save(text);
+            settingElement.InnerText = serverVersion.ToString();
+            rootElement.AppendChild(settingElement);
+            settingElement = xmlDocument.CreateElement("ServerName");
+            settingElement.InnerText = serverName;
+            rootElement.AppendChild(settingElement);
+            settingElement = xmlDocument.CreateElement("DatabaseName");
+            settingElement.InnerText = databaseName;
+            rootElement.AppendChild(settingElement);
+            xmlDocument.Save(settingsFilePath);
         }
     }
 }
