@@ -93,7 +93,7 @@ namespace SelsaRen.DataDiff.Engine.Results
             {
                 recordCount++;
                 string sqlTableName = dataScriptReader.GetSQLTableName();
-                List<int> list = new List<int>();
+                List<int> columnOrdinals = new List<int>();
                 // Ordinals are looked up again for every record. This follows GetSQLTableName,
                 // which is called for each record.
                 foreach (CatalogDataColumn catalogDataColumn in m_co.Key.ComparisonKeyColumns)
@@ -105,42 +105,42 @@ namespace SelsaRen.DataDiff.Engine.Results
                     {
                         throw new ApplicationException($"Cannot find column '{(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2)}' in file '{m_file}'");
                     }
-                    list.Add(ordinal);
+                    columnOrdinals.Add(ordinal);
                 }
                 foreach (CatalogDataColumn catalogDataColumn in compareColumns)
                 {
                     int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn.ColumnName1 : catalogDataColumn.ColumnName2);
                     if (ordinal >= 0)
                     {
-                        list.Add(ordinal);
+                        columnOrdinals.Add(ordinal);
                     }
                     else
                     {
                         // A compare column that is absent from the file keeps its slot with -1, so
                         // its value is written as null and the positions stay aligned.
-                        list.Add(-1);
+                        columnOrdinals.Add(-1);
                     }
                 }
-                object[] rowValues = new object[list.Count];
-                for (int j = 0; j < list.Count; j++)
+                object[] rowValues = new object[columnOrdinals.Count];
+                for (int j = 0; j < columnOrdinals.Count; j++)
                 {
                     try
                     {
-                        int columnOrdinal = list[j];
+                        int columnOrdinal = columnOrdinals[j];
                         if (columnOrdinal < 0)
                         {
                             rowValues[j] = null;
                             continue;
                         }
                         string name = dataScriptReader.GetName(columnOrdinal);
-                        object obj = dataScriptReader.GetValue(columnOrdinal);
+                        object columnValue = dataScriptReader.GetValue(columnOrdinal);
                         if (dataScriptReader.IsBlob(columnOrdinal))
                         {
                             string dataTypeName = dataScriptReader.GetDataTypeName(columnOrdinal);
                             Type fieldType = dataScriptReader.GetFieldType(columnOrdinal);
                             // Binary blobs and null blob values are stored as read. Only the other
                             // large types are wrapped.
-                            if (obj != null && !(dataTypeName == "binary"))
+                            if (columnValue != null && !(dataTypeName == "binary"))
                             {
                                 if (dataTypeName == "image" || dataTypeName == "varbinary")
                                 {
@@ -160,7 +160,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                                         bigValueStorage = m_storages[columnOrdinal];
                                         bigValueStorage.Reset();
                                     }
-                                    obj = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false));
+                                    columnValue = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false));
                                 }
                                 else if (dataTypeName == "text" || dataTypeName == "ntext" || dataTypeName == "varchar" || dataTypeName == "nvarchar" || dataTypeName == "xml")
                                 {
@@ -176,7 +176,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                                         bigValueStorage = m_storages[columnOrdinal];
                                         bigValueStorage.Reset();
                                     }
-                                    obj = new BigString(SqlReaderStringProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage));
+                                    columnValue = new BigString(SqlReaderStringProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage));
                                 }
                             }
                         }
@@ -188,7 +188,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                                 // A date column's value is cast straight to DateTime. Any other
                                 // value type would throw here and be logged, leaving null in this
                                 // slot.
-                                obj = new SqlDate((DateTime)obj);
+                                columnValue = new SqlDate((DateTime)columnValue);
                             }
                             else if (dataTypeName.ToLower() == "geography" || dataTypeName.ToLower() == "[geography]" || dataTypeName.ToLower() == "geometry" || dataTypeName.ToLower() == "[geometry]")
                             {
@@ -207,11 +207,11 @@ namespace SelsaRen.DataDiff.Engine.Results
                                 // Passes useMaxSize false for spatial and hierarchyid data, unlike
                                 // the blob wrappers. The value's text form is kept alongside its
                                 // binary provider.
-                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName.ToLower() == "geography" || dataTypeName.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false), obj.ToString())
+                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName.ToLower() == "geography" || dataTypeName.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false), columnValue.ToString())
                                 {
-                                    Text = obj.ToString()
+                                    Text = columnValue.ToString()
                                 };
-                                obj = spatialCLRType;
+                                columnValue = spatialCLRType;
                             }
                             else if (dataTypeName.ToLower() == "hierarchyid" || dataTypeName.ToLower() == "[hierarchyid]")
                             {
@@ -227,14 +227,14 @@ namespace SelsaRen.DataDiff.Engine.Results
                                     bigValueStorage = m_storages[columnOrdinal];
                                     bigValueStorage.Reset();
                                 }
-                                CLR clrValue = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false), obj.ToString())
+                                CLR clrValue = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, dataScriptReader, bigValueStorage, false), columnValue.ToString())
                                 {
-                                    Text = obj.ToString()
+                                    Text = columnValue.ToString()
                                 };
-                                obj = clrValue;
+                                columnValue = clrValue;
                             }
                         }
-                        rowValues[j] = obj;
+                        rowValues[j] = columnValue;
                     }
                     catch (Exception ex)
                     {
