@@ -162,8 +162,7 @@ namespace SelsaRen.DataDiff.Engine.Data
                 }
             } while (realLen > 0);
 
-            BigDataProvider<char> result = new BinaryReaderStringProvider(offset, storage.Reader, pos, false);
-            return result;
+            return new BinaryReaderStringProvider(offset, storage.Reader, pos, false);
         }
 
         /// <summary>

@@ -349,8 +349,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         {
             try
             {
-                string str = (string)GetValue(i);
-                return str;
+                return (string)GetValue(i);
             }
             catch
             {
