@@ -40,8 +40,7 @@ namespace SelsaRen.Diff.Common
 			// caller's table stays where it is.
 			ds.Tables.Add(dt.Copy());
 
-			string ret = DataSetToXml(ds);
-			return ret;
+			return DataSetToXml(ds);
 		}
 
 		public static DataSet DataSetFromXml(string xml)

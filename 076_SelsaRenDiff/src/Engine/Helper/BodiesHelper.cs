@@ -729,8 +729,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
         private static string ReduceBlanks(IScriptFormatProvider formater, string sql)
         {
-            string result = ReduceBlanksInternal(formater, sql);
-            return result;
+            return ReduceBlanksInternal(formater, sql);
         }
 
         private static string ReduceBlanksInternal(IScriptFormatProvider formater, string sql)
