@@ -293,10 +293,9 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                 {
                     if (!type.IsIncluded)
                     {
-                        var type1 = type;
                         // Items are matched to types by their description text, so the Type string
                         // must be unique for this lookup to hit the right item.
-                        var cbType = cbTypes.Properties.GetItems().Where(o => o.Description == type1.Type).FirstOrDefault();
+                        var cbType = cbTypes.Properties.GetItems().Where(o => o.Description == type.Type).FirstOrDefault();
 
                         if (cbType != null)
                             cbType.CheckState = CheckState.Unchecked;
