@@ -568,12 +568,12 @@ namespace SelsaRen.Defrag.UI
 			{
 				var connection = ((DataContext)m_dataContextFactory.Create()).Database.Connection;
 
-				var builder2 = new SqlConnectionStringBuilder(connection.ConnectionString);
+				var builder = new SqlConnectionStringBuilder(connection.ConnectionString);
 				// The catalog is cleared so that the dialog opens at server level.
-				builder2.InitialCatalog = "";
+				builder.InitialCatalog = "";
 
 				ConnectionDialog connectionDialog = new ConnectionDialog(
-						new Server {Name = connection.DataSource, ConnectionString = builder2.ConnectionString }, true);
+						new Server {Name = connection.DataSource, ConnectionString = builder.ConnectionString }, true);
 				connectionDialog.Text = "Edit central repository connection";
 				var result = connectionDialog.ShowDialog();
 
