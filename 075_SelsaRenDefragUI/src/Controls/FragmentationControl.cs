@@ -424,9 +424,9 @@ namespace SelsaRen.Defrag.UI.Controls
 
             // The fetched rows are materialized once so Distinct and both filter passes work on
             // the same items.
-            var tempList2 = await m_strategy.FetchAsync(sqlObjectId, cancellationToken);
+            var fetchedIndexes = await m_strategy.FetchAsync(sqlObjectId, cancellationToken);
 
-            var tempList = tempList2.ToList();
+            var tempList = fetchedIndexes.ToList();
             var tempindexes = tempList.Distinct();
                            
             m_dataSource = FilterIndexes(tempindexes);
