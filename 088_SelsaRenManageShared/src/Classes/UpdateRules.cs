@@ -1,4 +1,4 @@
-// Written from its callers (the console's start and upgrade): rebuilds the health check rules file the checks read
+// Used by the console's start and upgrade: rebuilds the health check rules file the checks read
 // (the default rules with the user's own) through RunRulesUtils.
 using SelsaRen.Manage.Shared.RunRules;
 
