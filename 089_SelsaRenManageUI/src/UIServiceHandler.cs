@@ -1,4 +1,4 @@
-// Written from its callers (UIService, MainForm) on 086's callback contract IUI: the console's handler of the agent's
+// Used by UIService and MainForm, on 086's callback contract IUI: the console's handler of the agent's
 // callbacks, one for the console; it answers Ping and logs the job status and command results the agent reports.
 using System;
 using SelsaRen.Common.Logging;

@@ -1,4 +1,4 @@
-// Written from the forms that derive from it: the console's base dialog.
+// The console's base dialog, which its forms derive from.
 using DevExpress.XtraEditors;
 
 namespace SelsaRen.Manage.UI

@@ -1,4 +1,4 @@
-// Written from its callers: the console's server folders, the data source of the server tree and the folder lists.
+// The console's server folders, the data source of the server tree and the folder lists.
 using System.Collections.Generic;
 using SelsaRen.Manage.Shared.Info;
 

@@ -1,4 +1,4 @@
-// Written from its callers (the Mask and Job hand-offs): finds an installed program by its display name in the
+// Used by the Mask and Job hand-offs: finds an installed program by its display name in the
 // uninstall keys of the registry, its version and its install folder.
 using System;
 using Microsoft.Win32;

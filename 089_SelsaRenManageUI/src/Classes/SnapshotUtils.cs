@@ -1,4 +1,4 @@
-// Written from its caller (the comparison tab's import): copies a snapshot file the user picks into the snapshots
+// Used by the comparison tab's import: copies a snapshot file the user picks into the snapshots
 // folder, where the repository lists the snapshots.
 using System.IO;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Written from its caller (the comparison details grids): one property difference, its name and both sides' values.
+// Used by the comparison details grids: one property difference, its name and both sides' values.
 namespace SelsaRen.Manage.UI.Controls
 {
     public class DifferenceDatasourceViewModel

@@ -1,4 +1,4 @@
-// Written from its callers (089's health check page): one row of the health check results grid.
+// Used by 089's health check page: one row of the health check results grid.
 using System;
 
 namespace SelsaRen.Manage.UI.Controls

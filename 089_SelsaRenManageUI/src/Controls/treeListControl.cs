@@ -1,4 +1,4 @@
-// Written from its callers (089's comparison form and the quick action defaults): a filter check list. Its nodes are
+// Used by 089's comparison form and the quick action defaults: a filter check list. Its nodes are
 // the comparer's object types (051's ObjectType), the snapshot object types (147's SnapObjectType) or the documenter's
 // filter names (those QuickActionsController maps), each node named as the filter; the checked names are the filter
 // list that jobs, quick actions and the repository's activity log keep. Check*FilterNodes checks the saved quick action

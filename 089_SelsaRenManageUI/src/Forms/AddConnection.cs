@@ -1,4 +1,4 @@
-// Written from its callers (MainForm's scan and schedule paths), as 079's dialog of the same name: lists the instances
+// Used by MainForm's scan and schedule paths, like 079's dialog of the same name: lists the instances
 // a scan found (all checked) for adding to the server list, asking for credentials when AskForCredential is set, and
 // optionally into a folder.
 using System.Collections.Generic;

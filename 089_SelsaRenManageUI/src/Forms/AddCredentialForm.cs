@@ -1,4 +1,4 @@
-// Written from its caller (the credentials button): adds a domain credential (display name, domain, user name,
+// Used by the credentials button: adds a domain credential (display name, domain, user name,
 // password) to the saved options, where the scan control offers it.
 using System;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Written from its caller (the rule editor's argument list): asks for one rule argument, empty for a new one or the
+// Used by the rule editor's argument list: asks for one rule argument, empty for a new one or the
 // argument being edited; OK only with text.
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

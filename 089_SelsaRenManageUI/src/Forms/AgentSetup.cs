@@ -1,4 +1,4 @@
-// Written from its callers (InstallAgentForm, AutomaticUpgradeForm), on 075's agent update form: runs the agent's
+// Used by InstallAgentForm and AutomaticUpgradeForm, like 075's agent update form: runs the agent's
 // setup that lies beside the console, silently, and tells whether it ended well.
 using System;
 using System.Diagnostics;

@@ -1,5 +1,5 @@
-// Written from its callers (the console's start and the repository install when the agent or the repository is
-// older than the console): upgrades the agent with the agent's setup; OK when it ends well, Abort when it fails.
+// Used by the console's start and the repository install when the agent or the repository is
+// older than the console: upgrades the agent with the agent's setup; OK when it ends well, Abort when it fails.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

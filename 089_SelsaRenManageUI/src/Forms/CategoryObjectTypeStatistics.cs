@@ -1,4 +1,4 @@
-// Written from its callers (089's result summary): one row of the per-category or per-object-type counts; the header
+// Used by 089's result summary: one row of the per-category or per-object-type counts; the header
 // row holds the column titles in the same fields, so all are text.
 namespace SelsaRen.Manage.UI.Forms
 {

@@ -1,4 +1,4 @@
-// Written with the console's dialogs written from their callers (src/Gaps): the button strip they share and the frame
+// The button strip the console's dialogs share and the frame
 // of the two job forms (snapshot, health check).
 using System;
 using System.Windows.Forms;

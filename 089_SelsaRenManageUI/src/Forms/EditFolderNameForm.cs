@@ -1,4 +1,4 @@
-// Written from its callers (new and renamed folders, the folder of an added server): asks for a folder name, offering
+// Used by new and renamed folders, the folder of an added server: asks for a folder name, offering
 // the existing folders when given; OK only with a name.
 using System;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Written from its callers (the edit server button, the connection retry of the inventory), on 079's form of the
+// Used by the edit server button, the connection retry of the inventory, like 079's form of the
 // same name: edits how a registered instance is connected to (Windows or SQL Server authentication, login and
 // password) and saves it with its server in the central repository.
 using System;

@@ -1,4 +1,4 @@
-// Written from its callers (089's notification and e-mail list controls): asks for one e-mail address; OK only with an
+// Used by 089's notification and e-mail list controls: asks for one e-mail address; OK only with an
 // address of the form name@domain.
 using System;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Written from its callers (the e-mail button, the notification and e-mail list controls), on 079's form of the same
+// Used by the e-mail button, the notification and e-mail list controls, like 079's form of the same
 // name: edits the mail server the notifications are sent through and saves it in the central repository.
 using System;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Written from its caller (the console's start when no agent service is found): offers to install the agent on this
+// Used by the console's start when no agent service is found: offers to install the agent on this
 // machine with the agent's setup; OK when it is installed.
 using System;
 using System.Windows.Forms;

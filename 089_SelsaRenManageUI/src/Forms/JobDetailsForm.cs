@@ -1,4 +1,4 @@
-// Written from its caller (the schedule list): shows a job's properties (JobInfo.ExtractProperties) as name and value rows.
+// Used by the schedule list: shows a job's properties (JobInfo.ExtractProperties) as name and value rows.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;

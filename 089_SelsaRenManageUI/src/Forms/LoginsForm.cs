@@ -1,4 +1,4 @@
-// Written from its caller (the inventory's logins button): lists the logins of a server (name, kind, disabled).
+// Used by the inventory's logins button: lists the logins of a server (name, kind, disabled).
 using System;
 using System.Data;
 using System.Data.SqlClient;

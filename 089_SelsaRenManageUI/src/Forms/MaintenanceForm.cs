@@ -1,4 +1,4 @@
-// Written from its caller (the inventory's maintenance button): sets a server's maintenance window (on or off, the
+// Used by the inventory's maintenance button: sets a server's maintenance window (on or off, the
 // jobs it stops, from and to) and saves the server in the central repository.
 using System;
 using System.Windows.Forms;

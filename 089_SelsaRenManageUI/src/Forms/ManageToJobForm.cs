@@ -1,4 +1,4 @@
-// Written from its caller (the hand-off of a server to the Job tool): picks what the Job tool does on the server
+// Used by the hand-off of a server to the Job tool: picks what the Job tool does on the server
 // (create, edit or delete a job) and the job's name, filled into the hand-off parameters.
 using System;
 using System.Collections.Generic;

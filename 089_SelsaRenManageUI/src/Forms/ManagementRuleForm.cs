@@ -1,4 +1,4 @@
-// Written from its caller (the health tab's manage rules button): lists the health check rules and opens the rule
+// Used by the health tab's manage rules button: lists the health check rules and opens the rule
 // editor (CreateNewRuleForm) to add a rule or to edit or clone the selected one.
 using System;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
-// Written from its callers (the health check schedule and run buttons, the rerun of a server's checks, the schedule
-// list's edit): picks the servers and the health check rules and hands the health check job to the agent, scheduled
+// Used by the health check schedule and run buttons, the rerun of a server's checks, the schedule
+// list's edit: picks the servers and the health check rules and hands the health check job to the agent, scheduled
 // or, after SetupQuickActionDisplay, run now.
 using System;
 using System.Collections.Generic;

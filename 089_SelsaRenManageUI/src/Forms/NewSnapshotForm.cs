@@ -1,4 +1,4 @@
-// Written from its callers (the snapshot schedule and new snapshot buttons, the schedule list's edit): picks the
+// Used by the snapshot schedule and new snapshot buttons, the schedule list's edit: picks the
 // servers, the snapshot's name template and object types and hands one snapshot job per server to the agent,
 // scheduled or, after SetupNoScheduleDisplay, run now.
 using System;

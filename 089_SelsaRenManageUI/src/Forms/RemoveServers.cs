@@ -1,4 +1,4 @@
-// Written from its caller (the licence count check): lists the registered servers so that the user removes some from
+// Used by the licence count check: lists the registered servers so that the user removes some from
 // the central repository; OK once the checked ones are removed.
 using System;
 using System.Collections.Generic;

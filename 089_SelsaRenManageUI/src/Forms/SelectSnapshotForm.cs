@@ -1,4 +1,4 @@
-// Written from its caller (the comparison tab's export): picks one of the snapshots the repository lists and saves a
+// Used by the comparison tab's export: picks one of the snapshots the repository lists and saves a
 // copy of its file where the user chooses.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Written from its callers (089's comparison, discovery schedule and documentation dialogs): hands the jobs to the
+// Used by 089's comparison, discovery schedule and documentation dialogs: hands the jobs to the
 // agent (XController: scheduled, or run now when asked) and lists each job's outcome; the audit servers go with a
 // scheduled discovery.
 using System;

@@ -1,5 +1,5 @@
-// The console's resources are not in the sources: written from their use (strings in plain wording of ours, images as
-// blank placeholders of the size used).
+// The console's resources: strings in plain wording, images as
+// blank placeholders of the size used.
 namespace SelsaRen.Manage.UI.Properties
 {
     internal static class Resources

@@ -1,4 +1,4 @@
-// Written from its caller (the console's start): whether the central repository is older than the version the
+// Used by the console's start: whether the central repository is older than the version the
 // console's upgrade steps bring it to (4); throws when there is no repository to read.
 using System;
 using SelsaRen.Manage.UI.Classes.Controller;

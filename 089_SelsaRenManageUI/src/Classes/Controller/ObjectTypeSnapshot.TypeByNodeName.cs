@@ -1,4 +1,4 @@
-// Written from its callers (QuickActionsController), by the agent's rule for snapshot filters (085's
+// Used by QuickActionsController, with the agent's rule for snapshot filters (085's
 // DiscoveryManager.GetSnapObjectType): a filter node names the type whose name is the node's name without spaces
 // (singular or plural, any case); null when no type has that name.
 using System;

@@ -1,4 +1,4 @@
-// Written from its callers (the repository install of the add server form, the /Control=DeleteRepository start):
+// Used by the repository install of the add server form, the /Control=DeleteRepository start:
 // creates, overwrites and deletes the repository database and saves the connection file.
 using System;
 using System.Data.Entity.Core.EntityClient;

@@ -1,4 +1,4 @@
-// Written from its caller (089's quick action defaults): the quick documentation's file name template, output folder,
+// Used by 089's quick action defaults: the quick documentation's file name template, output folder,
 // output format (the index of the documentation output list: help file, HTML, Word 97, Word 2007, PDF) and filters,
 // shown from the saved quick options.
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Written from its caller (089's quick action defaults): the health check rules a quick health check runs, as a check
+// Used by 089's quick action defaults: the health check rules a quick health check runs, as a check
 // list of rule ids in the order of the product's default list (an id that has children is a category, the ids after it
 // its rules); checked are the ids of the options being edited (ManageOptions.QuickHealthCheckOptionsTemp when set, as
 // the defaults button sets it, else the saved quick options).

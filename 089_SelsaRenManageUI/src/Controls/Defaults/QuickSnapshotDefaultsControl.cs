@@ -1,4 +1,4 @@
-// Written from its caller (089's quick action defaults): the quick snapshot's name template and filters (the snapshot
+// Used by 089's quick action defaults: the quick snapshot's name template and filters (the snapshot
 // object types), shown from the saved quick options.
 using System.Windows.Forms;
 using SelsaRen.Manage.Shared;

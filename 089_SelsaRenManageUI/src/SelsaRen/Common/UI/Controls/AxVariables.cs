@@ -1,4 +1,4 @@
-// Written from its callers (089's documentation output and quick-action forms): a file name editor whose variables are
+// Used by 089's documentation output and quick-action forms: a file name editor whose variables are
 // inserted at the caret by a button each; every change of the text asks the owner for its preview, shown below.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Written from its caller (the health tab's Fix SQL editor): the text editor's connection to a SQL Server, opened
+// Used by the health tab's Fix SQL editor: the text editor's connection to a SQL Server, opened
 // with 036's MsSQLConnection; the flag says whether the editor offers to execute the script.
 using System;
 using SelsaRen.Common.Logging;
