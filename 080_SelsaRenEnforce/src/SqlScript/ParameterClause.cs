@@ -50,7 +50,7 @@ namespace SelsaRen.Enforce.SqlScript
 
         public Module Module {
             get {
-                return ((CreateParametrizedModuleStatement)Statement).Module;
+                return Statement.Module;
             }
         }
 

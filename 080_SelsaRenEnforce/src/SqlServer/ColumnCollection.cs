@@ -35,7 +35,7 @@ namespace SelsaRen.Enforce.SqlServer
                 //create columns from tables or views
                 if (t is Table)
                 {
-                    foreach (Sql2005Column c in ((SqlTable)((Table)t).ScripterTable).Columns)
+                    foreach (Sql2005Column c in ((Table)t).ScripterTable.Columns)
                     {
                         Column col = new Column(c, Parent, t.Parent);
                         this.Add(col);
@@ -45,7 +45,7 @@ namespace SelsaRen.Enforce.SqlServer
                 {
                     // Anything that is not a Table is cast to View, so t must be a Table or View
                     // or this cast throws.
-                    foreach (Sql2005Column c in ((SqlCommentedObject)((View)t).ScripterView).Columns)
+                    foreach (Sql2005Column c in ((View)t).ScripterView.Columns)
                     {
                         Column col = new Column(c, Parent, t.Parent);
                         this.Add(col);

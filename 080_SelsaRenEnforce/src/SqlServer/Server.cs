@@ -52,7 +52,7 @@ namespace SelsaRen.Enforce.SqlServer
                             break;
                     }
                 }
-                return (SqlMetaData.ServerAuditLevel) this.auditLevel.Value;
+                return this.auditLevel.Value;
             }
         }
 
@@ -118,7 +118,7 @@ namespace SelsaRen.Enforce.SqlServer
                             break;
                     }
                 }
-                return (SqlMetaData.ServerAuthenticationType) this.loginMode.Value;
+                return this.loginMode.Value;
             }
         }
 
@@ -158,7 +158,7 @@ namespace SelsaRen.Enforce.SqlServer
                             throw new MetadataLoadException(string.Format("The value '{0}' can't be resolved for PerfMonMode.", this.Parent.SmoServer.Settings.PerfMonMode));
                     }
                 }
-                return (PerfMonMode) this.perfMonMode.Value;
+                return this.perfMonMode.Value;
             }
         }
 
@@ -208,7 +208,7 @@ namespace SelsaRen.Enforce.SqlServer
             get
             {
                 if (this.extendedProperties == null)
-                    this.extendedProperties = new ExtendedPropertyCollection((SelsaRen.Common.Scripting.SqlObject) this.scripterAssembly, this);
+                    this.extendedProperties = new ExtendedPropertyCollection(this.scripterAssembly, this);
                 return this.extendedProperties;
             }
         }

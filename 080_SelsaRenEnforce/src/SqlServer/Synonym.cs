@@ -175,7 +175,7 @@ namespace SelsaRen.Enforce.SqlServer
         public string Script()
         {
     		string s;
-    		((SqlObject)(scripterSynonym)).ScriptCreate(out s);
+    		scripterSynonym.ScriptCreate(out s);
     		return s;
         }
     	private readonly Sql2005Synonym scripterSynonym;

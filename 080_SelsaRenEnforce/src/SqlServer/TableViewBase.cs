@@ -25,7 +25,7 @@ namespace SelsaRen.Enforce.SqlServer
             {
                 if (columns == null)
                 {
-                    columns = new ColumnCollection((TableViewBase) this, true);
+                    columns = new ColumnCollection(this, true);
                 }
                 return columns;
             }
@@ -40,7 +40,7 @@ namespace SelsaRen.Enforce.SqlServer
             {
                 if (extendedProperties == null)
                 {
-                    extendedProperties = new ExtendedPropertyCollection((SqlObject) scripterSqlObject, (RuledObjectBase) this);
+                    extendedProperties = new ExtendedPropertyCollection((SqlObject) scripterSqlObject, this);
                 }
                 return extendedProperties;
             }
@@ -75,7 +75,7 @@ namespace SelsaRen.Enforce.SqlServer
             {
                 if (indexes == null)
                 {
-                    indexes = new IndexCollection((TableViewBase) this);
+                    indexes = new IndexCollection(this);
                 }
                 return indexes;
             }
