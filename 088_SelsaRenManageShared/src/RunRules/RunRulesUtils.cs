@@ -244,7 +244,7 @@ namespace SelsaRen.Manage.Shared.RunRules
                 Controller controller1 = sender as Controller;
                 // The impact score is checked after every rule, so the run stops as soon as the
                 // score rises above the limit.
-                if ((long)controller1.CurrentResultset.ImpactScore > impact)
+                if (controller1.CurrentResultset.ImpactScore > impact)
                 {
                     controller1.Stop();
                 }
