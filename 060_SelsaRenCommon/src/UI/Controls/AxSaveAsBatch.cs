@@ -164,18 +164,18 @@ namespace SelsaRen.Common.UI.Controls
 		{
 			get
 			{
-				string text = string.Empty;
+				string prefix = string.Empty;
 				// Only batch gets the "@" so the echo command does not print itself. PowerShell
 				// gets plain "echo on" or "echo off".
 				if (EditorType == BatchEditorType.Batch)
 				{
-					text = "@";
+					prefix = "@";
 				}
 				if (!chkDisableEcho.Checked)
 				{
-					return text + "echo on";
+					return prefix + "echo on";
 				}
-				return text + "echo off";
+				return prefix + "echo off";
 			}
 		}
 
@@ -387,22 +387,22 @@ namespace SelsaRen.Common.UI.Controls
 		{
 			try
 			{
-				string text = ".bat";
+				string extension = ".bat";
 				string filter = "Batch script | *.bat";
 				if (EditorType == BatchEditorType.PowerShell)
 				{
-					text = ".ps1";
+					extension = ".ps1";
 					filter = "PowerShell script | *.ps1";
 				}
 				// The extension and filter follow the current script type, so a PowerShell script
 				// is offered as .ps1.
-				string text2 = DialogHelper.ShowSaveFileDialog(this, GuiStrings.SaveToFile, filter, name + text, ScriptOutputDirPath);
-				if (!string.IsNullOrEmpty(text2))
+				string fileName = DialogHelper.ShowSaveFileDialog(this, GuiStrings.SaveToFile, filter, name + extension, ScriptOutputDirPath);
+				if (!string.IsNullOrEmpty(fileName))
 				{
 					// The chosen folder and file name are kept so the next save starts there.
-					ScriptOutputDirPath = Path.GetDirectoryName(text2);
-					ScriptFilename = Path.GetFileName(text2);
-					using (StreamWriter streamWriter = new StreamWriter(text2))
+					ScriptOutputDirPath = Path.GetDirectoryName(fileName);
+					ScriptFilename = Path.GetFileName(fileName);
+					using (StreamWriter streamWriter = new StreamWriter(fileName))
 					{
 						try
 						{
@@ -420,13 +420,13 @@ namespace SelsaRen.Common.UI.Controls
 							streamWriter.Close();
 						}
 					}
-					MetroMessage.Info(this, GuiStrings.BatchScriptSaved + "\n" + text2);
+					MetroMessage.Info(this, GuiStrings.BatchScriptSaved + "\n" + fileName);
 					return true;
 				}
 			}
-			catch (Exception exception2)
+			catch (Exception exception)
 			{
-				Logger.Exception(exception2);
+				Logger.Exception(exception);
 			}
 			return false;
 		}
