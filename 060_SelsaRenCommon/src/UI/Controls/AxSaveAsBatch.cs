@@ -190,7 +190,7 @@ namespace SelsaRen.Common.UI.Controls
 					// The format takes the product name as {0} and relies on the shell to fill in
 					// %errorlevel% or $lastexitcode when the script runs. The value is empty when
 					// the box is unchecked, so the script ends with no line after it.
-					string format = ((EditorType == BatchEditorType.PowerShell) ? "Write-Host {0} return code: $lastexitcode" : "@echo {0} return code: %errorlevel%");
+					string format = ((EditorType == BatchEditorType.PowerShell) ? PS_ERR_CODE_LINE : BATCH_ERR_CODE_LINE);
 					return string.Format(CultureInfo.InvariantCulture, format, ProductInfo.Instance.ProductName);
 				}
 				return string.Empty;
@@ -388,11 +388,11 @@ namespace SelsaRen.Common.UI.Controls
 			try
 			{
 				string extension = ".bat";
-				string filter = "Batch script | *.bat";
+				string filter = BATCH_FILTER;
 				if (EditorType == BatchEditorType.PowerShell)
 				{
 					extension = ".ps1";
-					filter = "PowerShell script | *.ps1";
+					filter = PS_FILTER;
 				}
 				// The extension and filter follow the current script type, so a PowerShell script
 				// is offered as .ps1.
