@@ -69,25 +69,25 @@ namespace SelsaRen.Common.Discovery.WMI
                             cancel.ThrowIfCancellationRequested();
 
                             var properties = service.Properties;
-                            var list2 = new Dictionary<string, PropertyData>();
+                            var propertiesByName = new Dictionary<string, PropertyData>();
                             foreach (PropertyData p in properties)
                             {
-                                list2.Add(p.Name, p);
+                                propertiesByName.Add(p.Name, p);
                             }
 
                             // Services missing any of these three properties are skipped, because
                             // the casts below need them.
-                            if (!list2.ContainsKey("Name") || !list2.ContainsKey("DisplayName") || !list2.ContainsKey("Started"))
+                            if (!propertiesByName.ContainsKey("Name") || !propertiesByName.ContainsKey("DisplayName") || !propertiesByName.ContainsKey("Started"))
                                 continue;
 
-                            Logger.Info("{0} => {1} =>{2}     {3} ", list2["Name"].Value as string, list2["DisplayName"].Value as string, (bool) list2["Started"].Value, machineName);
+                            Logger.Info("{0} => {1} =>{2}     {3} ", propertiesByName["Name"].Value as string, propertiesByName["DisplayName"].Value as string, (bool) propertiesByName["Started"].Value, machineName);
 
-                            if (!(bool) list2["Started"].Value)
+                            if (!(bool) propertiesByName["Started"].Value)
                                 continue;
 
-                            var name = list2["Name"].Value as string;
-                            var pathName = list2["PathName"].Value as string;
-                            var displayName = list2["DisplayName"].Value as string;
+                            var name = propertiesByName["Name"].Value as string;
+                            var pathName = propertiesByName["PathName"].Value as string;
+                            var displayName = propertiesByName["DisplayName"].Value as string;
 
                             // && binds tighter than ||, so the DisplayName check applies only to
                             // the "MSSQL$" case.
@@ -95,7 +95,7 @@ namespace SelsaRen.Common.Discovery.WMI
                             {
                                 var item = new ServiceInstance();
                                 item.Type = InstanceType.SqlServer;
-                                item.ComputerName = list2.ContainsKey("SystemName") ? list2["SystemName"].Value as string : null;
+                                item.ComputerName = propertiesByName.ContainsKey("SystemName") ? propertiesByName["SystemName"].Value as string : null;
 
                                 // Only named services ("MSSQL$INST") get a Name. The default
                                 // instance keeps an empty Name.
@@ -114,7 +114,7 @@ namespace SelsaRen.Common.Discovery.WMI
                             {
                                 var item = new ServiceInstance();
                                 item.Type = InstanceType.SSAS;
-                                item.ComputerName = list2.ContainsKey("SystemName") ? list2["SystemName"].Value as string : null;
+                                item.ComputerName = propertiesByName.ContainsKey("SystemName") ? propertiesByName["SystemName"].Value as string : null;
                                 item.Name = name.Split('$')[1];
                                 
                                 list.Add(item);
@@ -124,7 +124,7 @@ namespace SelsaRen.Common.Discovery.WMI
                             {
                                 var item = new ServiceInstance();
                                 item.Type = InstanceType.SSRS;
-                                item.ComputerName = list2.ContainsKey("SystemName") ? list2["SystemName"].Value as string : null;
+                                item.ComputerName = propertiesByName.ContainsKey("SystemName") ? propertiesByName["SystemName"].Value as string : null;
                                 item.Name = name.Split('$')[1];
                                 
                                 list.Add(item);
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Discovery.WMI
                             {
                                 var item = new ServiceInstance();
                                 item.Type = InstanceType.SSIS;
-                                item.ComputerName = list2.ContainsKey("SystemName") ? list2["SystemName"].Value as string : null;
+                                item.ComputerName = propertiesByName.ContainsKey("SystemName") ? propertiesByName["SystemName"].Value as string : null;
 
                                 list.Add(item);
                             }
