@@ -606,17 +606,17 @@ namespace SelsaRen.Complete.Forms
             int length = str.Length;
             foreach (KeyValuePair<QuoteType, char> pair in dictionary)
             {
-                int num2 = 0;
+                int trailingQuotes = 0;
                 int i;
                 for (i = length - 1; (i >= 0) && (str[i] == pair.Value); i--)
                 {
-                    num2++;
+                    trailingQuotes++;
                 }
                 if (((length > 0) && (i < 0)) && (beginningQuoteType == pair.Key))
                 {
-                    num2--;
+                    trailingQuotes--;
                 }
-                if ((num2 % 2) == 1)
+                if ((trailingQuotes % 2) == 1)
                 {
                     return pair.Key;
                 }
@@ -1711,12 +1711,12 @@ namespace SelsaRen.Complete.Forms
             string[] split = nameString.Split('.');
             string partToAdd = string.Empty;
             QuoteType beginningQuote = QuoteType.None;
-            foreach (string str3 in split)
+            foreach (string part in split)
             {
                 if (beginningQuote != QuoteType.None)
                 {
-                    partToAdd = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", partToAdd, str3);
-                    if (beginningQuote == GetEndingQuoteType(str3, QuoteType.None))
+                    partToAdd = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", partToAdd, part);
+                    if (beginningQuote == GetEndingQuoteType(part, QuoteType.None))
                     {
                         list.Add(partToAdd);
                         partToAdd = string.Empty;
@@ -1725,16 +1725,16 @@ namespace SelsaRen.Complete.Forms
                     continue;
                 }
 
-                QuoteType type2 = GetBeginningQuoteType(str3);
-                QuoteType type3 = GetEndingQuoteType(str3, type2);
-                if ((type2 == QuoteType.None) || (type2 == type3))
+                QuoteType partBeginningQuote = GetBeginningQuoteType(part);
+                QuoteType partEndingQuote = GetEndingQuoteType(part, partBeginningQuote);
+                if ((partBeginningQuote == QuoteType.None) || (partBeginningQuote == partEndingQuote))
                 {
-                    list.Add(str3);
+                    list.Add(part);
                 }
                 else
                 {
-                    partToAdd = str3;
-                    beginningQuote = type2;
+                    partToAdd = part;
+                    beginningQuote = partBeginningQuote;
                 }
             }
             return list;
