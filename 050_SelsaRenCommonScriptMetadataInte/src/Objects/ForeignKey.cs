@@ -90,9 +90,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 			bool isValid = true;
 			// Takes the first unique index found on the referenced table, which need not be the
 			// primary key despite the error text below.
-			foreach (DataObject obj1 in this.DataObjectsStore.FindAllSubObjects(SqlTypes.Index, this.TableId))
+			foreach (DataObject dataObject in this.DataObjectsStore.FindAllSubObjects(SqlTypes.Index, this.TableId))
 			{
-				if ((obj1 is IndexConstraint constraint) && constraint.IsUnique)
+				if ((dataObject is IndexConstraint constraint) && constraint.IsUnique)
 				{
 					this.ReferencedKeyId = constraint.IndexId;
 					break;

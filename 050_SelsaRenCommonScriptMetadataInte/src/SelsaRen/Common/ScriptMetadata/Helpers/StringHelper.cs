@@ -102,10 +102,10 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 
 		// convert two hex string to one byte
 		private static byte Hex2Byte(char ch1, char ch2) {
-			byte num1 = Hex2Byte(ch1);
-			byte num2 = Hex2Byte(ch2);
+			byte high = Hex2Byte(ch1);
+			byte low = Hex2Byte(ch2);
 
-			return (byte)((byte)(num1 << 4) + num2);
+			return (byte)((byte)(high << 4) + low);
 		}
 
 		/// <summary>
