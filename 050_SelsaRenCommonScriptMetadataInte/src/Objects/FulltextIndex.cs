@@ -168,8 +168,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 			}
 			// Columns and the unique key are only resolved once the parent table id is known and
 			// generate is true.
-			bool flag2 = (this.ParentId != 0) && generate;
-			if (flag2)
+			if ((this.ParentId != 0) && generate)
 			{
 				if (!string.IsNullOrEmpty(this.m_uniqueIndexName))
 				{

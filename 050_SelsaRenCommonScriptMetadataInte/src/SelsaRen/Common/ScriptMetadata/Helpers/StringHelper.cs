@@ -105,7 +105,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			byte high = Hex2Byte(ch1);
 			byte low = Hex2Byte(ch2);
 
-			return (byte)((byte)(high << 4) + low);
+			return (byte)((high << 4) + low);
 		}
 
 		/// <summary>
