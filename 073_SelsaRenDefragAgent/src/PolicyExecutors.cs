@@ -330,18 +330,18 @@ namespace SelsaRen.Defrag.Agent
                             throw new AggregateException(exceptions);
                         }
                     }
-                    catch (PolicyDelayException ex5)
+                    catch (PolicyDelayException ex)
                     {
-                        objectException = ex5;
+                        objectException = ex;
                         policy.LastRunResult = PolicyRunResult.Delay;
-                        policy.LastRunMessage = ex5.Message;
+                        policy.LastRunMessage = ex.Message;
                         policy.CurrentStatus = PolicyStatus.Finished;
 
                         #region Insert delay policy alert
-                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyDelay, policy.Name), policy.Name, ex5.Message, ServiceLogEntryLevel.Warning));
+                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyDelay, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Warning));
                         #endregion
 
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, ex5.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, ex.Message);
 
                     }
                     catch (AggregateException ex)
@@ -429,28 +429,28 @@ namespace SelsaRen.Defrag.Agent
                         SetPolicyExceptionMessage(policy, ex);
                         policy.CurrentStatus = PolicyStatus.Finished;
                     }
-                    catch (OperationCanceledException ex2)
+                    catch (OperationCanceledException ex)
                     {
-                        objectException = ex2;
+                        objectException = ex;
                         policy.LastRunResult = PolicyRunResult.Cancelled;
                         #region Insert canceled alert
 
-                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyCancelled, policy.Name), policy.Name, ex2.Message, ServiceLogEntryLevel.Cancel));
+                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyCancelled, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Cancel));
                         #endregion
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancel, ex2.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancel, ex.Message);
                         policy.CurrentStatus = PolicyStatus.Finished;
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
-                        objectException = ex3;
+                        objectException = ex;
                         policy.LastRunResult = PolicyRunResult.Failure;
-                        policy.LastRunMessage = ex3.Message;
+                        policy.LastRunMessage = ex.Message;
 
                         #region Insert failed alert
-                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, ex3.Message, ServiceLogEntryLevel.Error));
+                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Error));
                         #endregion
 
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, ex3.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, ex.Message);
 
                         policy.CurrentStatus = PolicyStatus.Finished;
                     }
