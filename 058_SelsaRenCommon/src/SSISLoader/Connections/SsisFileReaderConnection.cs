@@ -115,14 +115,14 @@ namespace SelsaRen.Common.SsisLoader.Connections
                     return;
                 }
 
-                var exception1 = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
+                var loadFaultException = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
                     ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception); 
-                exception1.DataSource = GetDataSource();
-                exception1.PackageName = package.PackagePath;
+                loadFaultException.DataSource = GetDataSource();
+                loadFaultException.PackageName = package.PackagePath;
 
-                if (loadBreakProvider == null || loadBreakProvider.BreakLoad(exception1))
+                if (loadBreakProvider == null || loadBreakProvider.BreakLoad(loadFaultException))
                 {
-                    throw exception1;
+                    throw loadFaultException;
                 }
                 return; 
             }
@@ -147,14 +147,14 @@ namespace SelsaRen.Common.SsisLoader.Connections
                     return;
                 }
 
-                var exception1 = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
+                var loadFaultException = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
                     ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception); 
-                exception1.DataSource = GetDataSource();
-                exception1.PackageName = package.PackagePath;
+                loadFaultException.DataSource = GetDataSource();
+                loadFaultException.PackageName = package.PackagePath;
 
-                if (loadBreakProvider == null || loadBreakProvider.BreakLoad(exception1))
+                if (loadBreakProvider == null || loadBreakProvider.BreakLoad(loadFaultException))
                 {
-                    throw exception1;
+                    throw loadFaultException;
                 }
                 return; 
             }
