@@ -452,17 +452,17 @@ namespace SelsaRen.Common.Formatting.UI.Controls
         /// </summary>
         private void ShowHideTooltip(Control control, bool value)
         {
-            foreach (Control control2 in control.Controls)
+            foreach (Control childControl in control.Controls)
             {
-                if (control2 is TableLayoutPanel)
+                if (childControl is TableLayoutPanel)
                 {
-                    this.ShowHideTooltip(control2, value);
+                    this.ShowHideTooltip(childControl, value);
                 }
                 else
                 {
-                    if (control2 is AxInfoTip)
+                    if (childControl is AxInfoTip)
                     {
-                        control2.Visible = value;
+                        childControl.Visible = value;
                     }
                 }
             }
@@ -516,16 +516,16 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 
         private void SetToolTipText(Control control, string value)
         {
-            foreach (Control control2 in control.Controls)
+            foreach (Control childControl in control.Controls)
             {
                 // Unlike ShowHideTooltip, this has no else branch. A TableLayoutPanel is still
                 // checked for being an AxInfoTip after its contents are visited.
-                if (control2 is TableLayoutPanel)
+                if (childControl is TableLayoutPanel)
                 {
-                    this.SetToolTipText(control2, value);
+                    this.SetToolTipText(childControl, value);
                 }
 
-                AxInfoTip axInfoTip = control2 as AxInfoTip;
+                AxInfoTip axInfoTip = childControl as AxInfoTip;
 
                 if (axInfoTip != null)
                 {
