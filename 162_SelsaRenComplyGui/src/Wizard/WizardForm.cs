@@ -71,10 +71,10 @@ namespace SelsaRen.Comply.Gui.Wizard
 				do
 				{
 					stepEventHandler = changingStep;
-					EventHandler<InstallStepEventArgs> value2 = stepEventHandler + value;
+					EventHandler<InstallStepEventArgs> combined = stepEventHandler + value;
 
 					changingStep =
-						Interlocked.CompareExchange(ref m_changingStep, value2, stepEventHandler);
+						Interlocked.CompareExchange(ref m_changingStep, combined, stepEventHandler);
 				} while (changingStep != stepEventHandler);
 			}
 			remove
@@ -87,10 +87,10 @@ namespace SelsaRen.Comply.Gui.Wizard
 				do
 				{
 					stepEventHandler = changingStep;
-					EventHandler<InstallStepEventArgs> value2 = stepEventHandler - value;
+					EventHandler<InstallStepEventArgs> remaining = stepEventHandler - value;
 
 					changingStep =
-						Interlocked.CompareExchange(ref m_changingStep, value2, stepEventHandler);
+						Interlocked.CompareExchange(ref m_changingStep, remaining, stepEventHandler);
 				} while (changingStep != stepEventHandler);
 			}
 		}
@@ -108,10 +108,10 @@ namespace SelsaRen.Comply.Gui.Wizard
 				do
 				{
 					eventHandler = finishPressed;
-					EventHandler<EventArgs> value2 = eventHandler + value;
+					EventHandler<EventArgs> combined = eventHandler + value;
 
 					finishPressed =
-						Interlocked.CompareExchange(ref m_finishPressed, value2, eventHandler);
+						Interlocked.CompareExchange(ref m_finishPressed, combined, eventHandler);
 				} while (finishPressed != eventHandler);
 			}
 			remove
@@ -122,10 +122,10 @@ namespace SelsaRen.Comply.Gui.Wizard
 				do
 				{
 					eventHandler = finishPressed;
-					EventHandler<EventArgs> value2 = eventHandler - value;
+					EventHandler<EventArgs> remaining = eventHandler - value;
 
 					finishPressed =
-						Interlocked.CompareExchange(ref m_finishPressed, value2, eventHandler);
+						Interlocked.CompareExchange(ref m_finishPressed, remaining, eventHandler);
 				} while (finishPressed != eventHandler);
 			}
 		}
@@ -143,10 +143,10 @@ namespace SelsaRen.Comply.Gui.Wizard
 				do
 				{
 					eventHandler = closingWizard;
-					EventHandler<CancelEventArgs> value2 = eventHandler + value;
+					EventHandler<CancelEventArgs> combined = eventHandler + value;
 
 					closingWizard =
-						Interlocked.CompareExchange(ref m_closingWizard, value2, eventHandler);
+						Interlocked.CompareExchange(ref m_closingWizard, combined, eventHandler);
 				} while (closingWizard != eventHandler);
 			}
 			remove
@@ -157,10 +157,10 @@ namespace SelsaRen.Comply.Gui.Wizard
 				do
 				{
 					eventHandler = closingWizard;
-					EventHandler<CancelEventArgs> value2 = eventHandler - value;
+					EventHandler<CancelEventArgs> remaining = eventHandler - value;
 
 					closingWizard =
-						Interlocked.CompareExchange(ref m_closingWizard, value2, eventHandler);
+						Interlocked.CompareExchange(ref m_closingWizard, remaining, eventHandler);
 				} while (closingWizard != eventHandler);
 			}
 		}
