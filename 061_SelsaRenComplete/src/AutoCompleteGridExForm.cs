@@ -1028,10 +1028,8 @@ namespace SelsaRen.Complete
                 
                 if (dataRow != null && dataRowNext != null)
                 {
-                    var row1 = dataRow;
-                    var row2 = dataRowNext;
-                    if (row1 != null && row2 != null && (bool) row1[FIELD_SHOW_CHECK_BOX_POSITION] &&
-                        (bool) row2[FIELD_SHOW_CHECK_BOX_POSITION])
+                    if (dataRow != null && dataRowNext != null && (bool) dataRow[FIELD_SHOW_CHECK_BOX_POSITION] &&
+                        (bool) dataRowNext[FIELD_SHOW_CHECK_BOX_POSITION])
                     {
                         // An empty relation name returns the parent through the first parent
                         // relation of the table.
