@@ -262,13 +262,13 @@ namespace SelsaRen.SourceControl.Subversion
                 if (!string.IsNullOrEmpty(item))
                 {
                     var sublist = GetBranches(item);
-                    foreach (var item2 in sublist)
+                    foreach (var child in sublist)
                     {
-                        if (!string.IsNullOrEmpty(item2))
+                        if (!string.IsNullOrEmpty(child))
                         {
                             // Child names are joined to the parent, e.g. "branches" and "v1"
                             // become "branches/v1".
-                            directories.Add(item + "/" + item2);
+                            directories.Add(item + "/" + child);
                         }
                     }
                 }

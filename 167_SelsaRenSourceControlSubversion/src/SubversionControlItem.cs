@@ -720,10 +720,10 @@ namespace SelsaRen.SourceControl.Subversion
             Collection<SvnLogEventArgs> logItems;
             if (SubversionImplementor.SvnClient.GetLog(((SvnUriTarget) item.Item).Uri, out logItems))
             {
-                foreach (SvnLogEventArgs item2 in logItems)
+                foreach (SvnLogEventArgs logEntry in logItems)
                 {
-                    DateTime dt = TimeZoneInfo.ConvertTime(item2.Time, TimeZoneInfo.Local);
-                    versions.Add(new SubversionControlVersion(item2.Revision, item2.Author, item2.LogMessage, dt));
+                    DateTime dt = TimeZoneInfo.ConvertTime(logEntry.Time, TimeZoneInfo.Local);
+                    versions.Add(new SubversionControlVersion(logEntry.Revision, logEntry.Author, logEntry.LogMessage, dt));
                 }
             }
 
