@@ -19,10 +19,10 @@ namespace SelsaRen.Common.Discovery.Helpers
         {
             var ipres = new List<IPAddress>();
 
-            uint i1 = _ipToLong(from);
-            uint i2 = _ipToLong(to);
+            uint first = _ipToLong(from);
+            uint last = _ipToLong(to);
 
-            for (uint i = i1; i <= i2; i++)
+            for (uint i = first; i <= last; i++)
             {
                 // BitConverter uses the machine's byte order, which is little-endian on common
                 // platforms. The reverse puts the first octet first again, so 167772162 gives
