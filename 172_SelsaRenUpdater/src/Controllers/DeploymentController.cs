@@ -146,7 +146,7 @@ namespace SelsaRen.Updater.Controllers
         private static bool IsSafeToUpdate(InstalledApplication availableApp)
         {
             var app = availableApp.Application;
-            if (app.ProductId == (ProductIdentifier)300551133 || app.ProductId == (ProductIdentifier)300100680) return false;
+            if (app.ProductId == ProductIdentifier.Defrag || app.ProductId == ProductIdentifier.Audit) return false;
 
             //only check addins, applications will get closed in an update
             if (!app.IsAddin)

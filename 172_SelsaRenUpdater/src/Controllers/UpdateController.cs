@@ -34,7 +34,7 @@ namespace SelsaRen.Updater.Controllers
             {
                 AvailableVersion downloadItem =
                     ApplicationController.Instance.GetAvailableUpdates(false).FirstOrDefault(update =>
-                        update.InstalledApplication.Application.ProductId == (ProductIdentifier)300661007);
+                        update.InstalledApplication.Application.ProductId == ProductIdentifier.Updater);
                 if (downloadItem == null) return;
 
                 //new version of updater available
