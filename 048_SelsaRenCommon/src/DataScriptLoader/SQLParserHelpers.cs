@@ -1343,7 +1343,7 @@ namespace SelsaRen.Common.DataScriptLoader
                     // The style text NULL makes the xml result null.
                     if (style != null && style.ToUpper() == "NULL")
                     {
-                        value = (string)null;
+                        value = null;
                         break;
                     }
                     if (expression is string)
