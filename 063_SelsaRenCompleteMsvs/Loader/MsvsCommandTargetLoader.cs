@@ -1,6 +1,6 @@
-// Missing from the first commit: the Visual Studio loader that 202's registrator names in its .Addin file
-// (SelsaRen.Complete.MsvsLoader.dll, class SelsaRen.Complete.Msvs.MsvsCommandTargetLoader); written as 108's and 113's
-// loaders are: Visual Studio 2005 to 2013 all take 063's command target, which gets every call of the host.
+// The Visual Studio loader that 202's registrator names in its .Addin file
+// (SelsaRen.Complete.MsvsLoader.dll, class SelsaRen.Complete.Msvs.MsvsCommandTargetLoader); as with 108's and 113's
+// loaders, Visual Studio 2005 to 2013 all take 063's command target, which gets every call of the host.
 using System;
 using EnvDTE;
 using Extensibility;

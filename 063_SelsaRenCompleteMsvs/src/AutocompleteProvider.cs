@@ -14,7 +14,7 @@ using SelsaRen.Complete.Types;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the Visual Studio side of the autocomplete engine. It reads and edits the
+    /// The Visual Studio side of the autocomplete engine. It reads and edits the
     /// query documents through DTE and hands the work on to 061's helper (hint lists), 154's engine and syntax
     /// highlighter, and 061's code-structure provider.
     /// </summary>

@@ -6,7 +6,7 @@ using SelsaRen.Complete.Types;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: auto-replacement in Visual Studio's query documents. On and off go
+    /// Auto-replacement in Visual Studio's query documents. On and off go
     /// through 061's options as 061's integrator does; the replacements are 061's (AutoReplacement's file).
     /// </summary>
     public sealed class AutoreplaceProvider

@@ -5,7 +5,7 @@ using SelsaRen.Complete.Types;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's call: the query document's connection dialog. It edits the settings it is
+    /// The query document's connection dialog. It edits the settings it is
     /// given (server, database, Windows or SQL Server login); OK keeps them.
     /// </summary>
     public class ConnectToDatabaseForm : Form

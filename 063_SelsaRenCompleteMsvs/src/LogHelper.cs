@@ -3,7 +3,7 @@ using System;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from its callers: writes the Visual Studio add-in's messages to the Complete log.
+    /// Writes the Visual Studio add-in's messages to the Complete log.
     /// </summary>
     internal static class LogHelper
     {

@@ -10,8 +10,7 @@ using SelsaRen.Complete.Types;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// The host's half of the add-in (in no version; written from the command target's fields and the methods they
-    /// feed): Visual Studio hands in its DTE and the add-in object.
+    /// The host's half of the add-in: Visual Studio hands in its DTE and the add-in object.
     /// </summary>
     public sealed partial class MsvsCommandTarget
     {

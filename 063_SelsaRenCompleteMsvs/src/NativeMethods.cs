@@ -5,7 +5,7 @@ using System.Text;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from its callers: the user32 calls the add-in places its panes and popups with (Windows only).
+    /// The user32 calls the add-in places its panes and popups with (Windows only).
     /// </summary>
     internal static class NativeMethods
     {

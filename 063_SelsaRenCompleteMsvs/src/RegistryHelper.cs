@@ -4,7 +4,7 @@ using Microsoft.Win32;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from its caller: whether a program is installed, from the machine's uninstall entries (registry).
+    /// Whether a program is installed, from the machine's uninstall entries (registry).
     /// </summary>
     internal static class RegistryHelper
     {

@@ -3,7 +3,7 @@ using SelsaRen.Complete.Properties;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the add-in's menu captions, tooltips and messages, read from 061's
+    /// The add-in's menu captions, tooltips and messages, read from 061's
     /// strings (the same texts 062's menus show). 061 has no texts for the on/off tooltips of its two toggles: they
     /// are written here.
     /// </summary>

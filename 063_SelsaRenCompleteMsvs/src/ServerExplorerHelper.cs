@@ -5,7 +5,7 @@ using EnvDTE80;
 namespace SelsaRen.Complete.Msvs
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the query windows Server Explorer opens and their connection.
+    /// The query windows Server Explorer opens and their connection.
     /// </summary>
     internal static class ServerExplorerHelper
     {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Complete.Msvs.IdeIntegration
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: docks the add-in's panes beside the script editor of a Visual Studio
+    /// Docks the add-in's panes beside the script editor of a Visual Studio
     /// 2010 query window (a WinForms editor), in the editor's own container.
     /// </summary>
     internal static class ControlsIntegrator

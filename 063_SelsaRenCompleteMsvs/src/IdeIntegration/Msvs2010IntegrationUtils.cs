@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Complete.Msvs.IdeIntegration
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's call: finds the WinForms script editor inside a Visual Studio 2010 query
+    /// Finds the WinForms script editor inside a Visual Studio 2010 query
     /// window (user32, Windows only).
     /// </summary>
     internal static class Msvs2010IntegrationUtils

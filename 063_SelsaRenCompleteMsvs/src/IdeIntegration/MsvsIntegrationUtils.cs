@@ -4,7 +4,7 @@ using System.Text;
 namespace SelsaRen.Complete.Msvs.IdeIntegration
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's call: finds a Visual Studio 2005/2008 query window's native container under
+    /// Finds a Visual Studio 2005/2008 query window's native container under
     /// the IDE's main window (user32, Windows only).
     /// </summary>
     internal static class MsvsIntegrationUtils

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SelsaRen.Complete.Msvs.IdeIntegration
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: shows one of the add-in's panes inside a native window of a
+    /// Shows one of the add-in's panes inside a native window of a
     /// Visual Studio 2005/2008 query window (user32, Windows only).
     /// </summary>
     internal sealed class NativeControlIntegrator : IDisposable

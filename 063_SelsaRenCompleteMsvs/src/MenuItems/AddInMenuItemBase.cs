@@ -5,7 +5,7 @@ using Microsoft.VisualStudio.CommandBars;
 namespace SelsaRen.Complete.Msvs.MenuItems
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: one command of the add-in's menu. It registers the named command
+    /// One command of the add-in's menu. It registers the named command
     /// (which the command target's QueryStatus and Exec answer), binds its shortcut and places its button.
     /// </summary>
     public abstract class AddInMenuItemBase

@@ -3,7 +3,7 @@ using SelsaRen.Complete.Properties;
 namespace SelsaRen.Complete.Msvs.MenuItems
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the "CreateSnippetMenu" command of the SQL editor's context menu.
+    /// The "CreateSnippetMenu" command of the SQL editor's context menu.
     /// </summary>
     public sealed class CreateSnippetMenu : AddInMenuItemBase
     {

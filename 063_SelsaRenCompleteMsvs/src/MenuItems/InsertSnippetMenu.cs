@@ -3,7 +3,7 @@ using SelsaRen.Complete.Properties;
 namespace SelsaRen.Complete.Msvs.MenuItems
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the "InsertSnippetMenu" command of the SQL editor's context menu.
+    /// The "InsertSnippetMenu" command of the SQL editor's context menu.
     /// </summary>
     public sealed class InsertSnippetMenu : AddInMenuItemBase
     {

@@ -3,7 +3,7 @@ using SelsaRen.Complete.Properties;
 namespace SelsaRen.Complete.Msvs.MenuItems
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the "SyntaxHighlighterErrorList" command of the add-in's menu.
+    /// The "SyntaxHighlighterErrorList" command of the add-in's menu.
     /// </summary>
     public sealed class ShowErrorListMenu : AddInMenuItemBase
     {

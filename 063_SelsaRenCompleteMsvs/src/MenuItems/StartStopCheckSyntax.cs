@@ -3,7 +3,7 @@ using SelsaRen.Complete.Properties;
 namespace SelsaRen.Complete.Msvs.MenuItems
 {
     /// <summary>
-    /// Written from MsvsCommandTarget's calls: the "StartStopSyntaxCheck" command of the add-in's menu.
+    /// The "StartStopSyntaxCheck" command of the add-in's menu.
     /// </summary>
     public sealed class StartStopCheckSyntax : AddInMenuItemBase
     {
