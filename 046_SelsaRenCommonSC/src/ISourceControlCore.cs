@@ -1,4 +1,4 @@
-// Missing from the first commit: gen B's view of a linked repository (what SourceControlDriver.Driver gives its callers), written from its callers in 120 and 121.
+// Gen B's view of a linked repository (what SourceControlDriver.Driver gives its callers).
 using System.Collections.Generic;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.Common.SourceControl.Interfaces.NewImplementation;

@@ -1,4 +1,4 @@
-// Missing from the first commit: gen B's driver over the registered drivers (a logged-in implementor of one link), written from its callers in 120 and 121.
+// Gen B's driver over the registered drivers (a logged-in implementor of one link).
 using System;
 using System.Collections.Generic;
 using System.IO;

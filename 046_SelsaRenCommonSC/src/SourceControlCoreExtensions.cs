@@ -1,4 +1,4 @@
-// Missing from the first commit: gen B's InvokeSafe, one call at a time on a link's driver, written from its callers in 120 and 121.
+// Gen B's InvokeSafe, one call at a time on a link's driver.
 using System;
 using SelsaRen.Common.ISourceControl;
 using SelsaRen.Common.SourceControl.Interfaces;
