@@ -1,4 +1,4 @@
-// Missing from the first commit: the gen-A logging helper, written from its callers over the core library's Logger.
+// The gen-A logging helper over the core library's Logger.
 using System;
 using SelsaRen.Common.Logging;
 

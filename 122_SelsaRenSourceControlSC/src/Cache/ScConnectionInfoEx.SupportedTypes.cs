@@ -1,4 +1,4 @@
-// Missing from the first commit: the object types a linked database maps to files (the default map's types), read by the map setter and the linking screens.
+// The object types a linked database maps to files (the default map's types), read by the map setter and the linking screens.
 using System.Linq;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the gen-A source-control system over the registered drivers (the only ISourceControlSystem), written from its callers.
+// The gen-A source-control system over the registered drivers (the only ISourceControlSystem).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the exception the gen-A layer throws for a failed repository response, written from its callers.
+// The exception the gen-A layer throws for a failed repository response.
 using System;
 using SelsaRen.Common.SourceControl.Interfaces;
 

@@ -1,4 +1,4 @@
-// Missing from the first commit: the part's string resource class, with the one string its code reads.
+// The part's string resource class, with the one string its code reads.
 namespace SelsaRen.SourceControl.SC.Properties
 {
     internal static class Resources

@@ -1,4 +1,4 @@
-// Missing from the first commit: the string helpers the gen-A layer calls, written from their callers.
+// The string helpers the gen-A layer calls.
 using System;
 using System.Globalization;
 
