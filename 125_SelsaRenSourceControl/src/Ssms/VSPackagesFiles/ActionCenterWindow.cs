@@ -1,4 +1,4 @@
-// Missing from the first commit: the Action Center tool window the package registers and fills, written from its callers.
+// The Action Center tool window the package registers and fills.
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Shell;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the conflict tool window the package fills, written from its callers.
+// The conflict tool window the package fills.
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Shell;

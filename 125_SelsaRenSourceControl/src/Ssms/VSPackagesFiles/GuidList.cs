@@ -1,4 +1,4 @@
-// Missing from the first commit: the package's command-set GUID, written from its callers (the menu commands and the DTE command lookup name it).
+// The package's command-set GUID, named by the menu commands and the DTE command lookup.
 using System;
 
 namespace SelsaRen.SourceControl.Ssms.VSPackagesFiles

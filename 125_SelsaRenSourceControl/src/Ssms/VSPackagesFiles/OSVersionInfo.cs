@@ -1,4 +1,4 @@
-// Missing from the first commit: the operating system details the package logs, as 161's package has them (internal there).
+// The operating system details the package logs, as 161's package has them (internal there).
 using System;
 using Microsoft.Win32;
 
