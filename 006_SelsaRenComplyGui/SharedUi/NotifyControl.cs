@@ -12,7 +12,7 @@ namespace SelsaRen.Comply.Gui.Shared.Controls
 {
     /// <summary>
     /// A part of a notification's message that can be clicked: the characters from Start for Length; Data tells the
-    /// handler which link it was. Written from its callers (006's screens).
+    /// handler which link it was.
     /// </summary>
     public class NotificationLink
     {
@@ -28,7 +28,7 @@ namespace SelsaRen.Comply.Gui.Shared.Controls
         }
     }
 
-    /// <summary>A notification: its message, kind and the links in its text. Written from its callers.</summary>
+    /// <summary>A notification: its message, kind and the links in its text.</summary>
     public class NotificationItem
     {
         public string Message { get; set; }
@@ -37,7 +37,7 @@ namespace SelsaRen.Comply.Gui.Shared.Controls
     }
 
     /// <summary>
-    /// The notification bar above a screen, written from its callers (006's screens): shows one notification at a time
+    /// The notification bar above a screen: shows one notification at a time
     /// (info, error or progress) with its clickable links, for a number of milliseconds (0: until cleared or replaced),
     /// with a close button where allowed. May be called from any thread.
     /// </summary>
