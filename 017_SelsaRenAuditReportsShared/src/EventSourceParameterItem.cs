@@ -3,8 +3,8 @@ using SelsaRen.Audit.Shared.Event;
 namespace SelsaRen.Audit.Reports.Shared
 {
     /// <summary>
-    /// One event source of a report's simple filter and whether it is chosen. Written from its callers (021's
-    /// reports screen).
+    /// One event source of a report's simple filter and whether it is chosen, as 021's
+    /// reports screen shows it.
     /// </summary>
     public class EventSourceParameterItem
     {

@@ -2,7 +2,7 @@ namespace SelsaRen.Audit.Reports.Shared
 {
     /// <summary>
     /// A user's report options: how dates are shown, whether text filters match case, and the quick export format.
-    /// Stored for each user in the repository as XML (the report user options messages carry it). Written from its callers.
+    /// Stored for each user in the repository as XML (the report user options messages carry it).
     /// </summary>
     public class UserOptionsData
     {

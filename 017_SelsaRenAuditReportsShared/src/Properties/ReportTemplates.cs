@@ -1,7 +1,7 @@
 namespace SelsaRen.Audit.Reports.Shared.Properties
 {
     /// <summary>
-    /// The report templates (exported report definitions) that 021's reports screen offers, written from their uses: the
+    /// The report templates (exported report definitions) that 021's reports screen offers: the
     /// template files are not among the files, so each is empty and the screen logs it as unreadable.
     /// </summary>
     public static class ReportTemplates
