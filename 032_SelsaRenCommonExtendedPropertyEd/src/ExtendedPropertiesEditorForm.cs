@@ -1,4 +1,4 @@
-// Written from its callers (the search add-ins' "Edit extended properties"): the editor of one extended property over the objects of a database; the first commit holds no copy of it.
+// The editor of one extended property over the objects of a database (the search add-ins' "Edit extended properties").
 using System;
 using System.Collections.Generic;
 using System.Data;
