@@ -7,7 +7,7 @@ using DevExpress.XtraLayout;
 
 namespace SelsaRen.Common.UI.Controls
 {
-    // The designer half of AxSchedule, written from the control's code: the editors it reads, the frequency pages, the
+    // The designer half of AxSchedule: the editors it reads, the frequency pages, the
     // daily frequency and duration groups it shows and hides, and the events it handles.
     partial class AxSchedule
     {

@@ -5,7 +5,7 @@ namespace SelsaRen.Common.UI.Controls
 {
     /// <summary>
     /// Lets the user pick the application theme: the choice is written to the product's options and applied at once.
-    /// Written from its callers (the options pages of 021 and 089), which set ThemeOptions and read its Theme back.
+    /// Its callers (the options pages of 021 and 089) set ThemeOptions and read its Theme back.
     /// </summary>
     public class ThemeChooser : UserControl
     {

@@ -4,7 +4,7 @@ namespace SelsaRen.Common.UI.Controls
 {
     /// <summary>
     /// A placeholder the user can insert into a text (an alert's title or e-mail, say): the title and tooltip shown on
-    /// its button, the placeholder text inserted, and an icon. Written from its callers (021's alert wizard).
+    /// its button, the placeholder text inserted, and an icon. Used by 021's alert wizard.
     /// </summary>
     public class Variable
     {
