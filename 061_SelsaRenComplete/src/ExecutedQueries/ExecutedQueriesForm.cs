@@ -11,7 +11,7 @@ using SelsaRen.Complete.Types;
 namespace SelsaRen.Complete.ExecutedQueries
 {
 	/// <summary>
-	/// The query history window (AddinIntegrator.ExecutedQueries), written from its caller: one form at a time, listing
+	/// The query history window (AddinIntegrator.ExecutedQueries): one form at a time, listing
 	/// the queries logged in the executed-queries folder (a folder per day), newest first; a double-click focuses the
 	/// query window that already holds the query, or opens it in a new one on its connection.
 	/// </summary>

@@ -5,7 +5,7 @@ using DevExpress.XtraEditors;
 namespace SelsaRen.Complete.Forms
 {
 	/// <summary>
-	/// The execution-alert question (AddinIntegrator), written from its caller: an image, the message, and two buttons
+	/// The execution-alert question (AddinIntegrator): an image, the message, and two buttons
 	/// whose captions are set beforehand; the dialog grows by the height the caller adds for each further alert.
 	/// </summary>
 	public class CompleteMessageDialog : XtraForm

@@ -29,7 +29,7 @@ namespace SelsaRen.Complete.GoToObject
         }
 
         /// <summary>
-        /// The one go-to-object window (AddinIntegrator.GoToObject), written from its caller: made anew once closed.
+        /// The one go-to-object window (AddinIntegrator.GoToObject): made anew once closed.
         /// </summary>
         public static GoToObjectForm GetForm(string dbName, List<SqlObjectWrapper> datasource)
         {
@@ -42,7 +42,7 @@ namespace SelsaRen.Complete.GoToObject
         }
 
         /// <summary>
-        /// Lists the objects of another database in the open window (AddinIntegrator.GoToObject), written from its caller.
+        /// Lists the objects of another database in the open window (AddinIntegrator.GoToObject).
         /// </summary>
         public void ChangeDataSource(string dbName, List<SqlObjectWrapper> datasource)
         {

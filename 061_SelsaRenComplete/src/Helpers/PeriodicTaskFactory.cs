@@ -6,7 +6,7 @@ namespace SelsaRen.Complete.Helpers
 {
 	/// <summary>
 	/// Runs an action every interval on a background task until the token is cancelled (the periodic tab save of
-	/// AddinIntegrator), written from its caller.
+	/// AddinIntegrator).
 	/// </summary>
 	public static class PeriodicTaskFactory
 	{
