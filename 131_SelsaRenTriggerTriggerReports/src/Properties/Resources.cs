@@ -1,7 +1,7 @@
 namespace SelsaRen.Trigger.TriggerReports.Properties
 {
 	/// <summary>
-	/// The report resources the built files use (texts written from their callers); the images are missing, so the info tip image is a blank placeholder of its shown size.
+	/// The report resources the built files use; the images are missing, so the info tip image is a blank placeholder of its shown size.
 	/// </summary>
 	internal static class Resources
 	{
