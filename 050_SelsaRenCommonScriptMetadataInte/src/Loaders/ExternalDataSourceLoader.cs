@@ -52,41 +52,41 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             {
                 if (token is NonterminalToken)
                 {
-                    Token token1 = ParsedTreeHelper.GetFirstChildSkipComments(token as NonterminalToken);
+                    Token keywordToken = ParsedTreeHelper.GetFirstChildSkipComments(token as NonterminalToken);
                     // The value is two tokens after the keyword, skipping the token between them,
                     // so in LOCATION = 'x' the value is 'x'.
-                    Token token2 = ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(token1));
+                    Token valueToken = ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(keywordToken));
 
-                    if (token1.Symbol.Index == SScriptConstants.TypeEDS)
+                    if (keywordToken.Symbol.Index == SScriptConstants.TypeEDS)
                     {
                         // Type and credential are kept as written, while the other options are
                         // quoted strings and lose their quotes.
-                        eds.TypeName = token2.TextNonGarbageNonComment;
+                        eds.TypeName = valueToken.TextNonGarbageNonComment;
                         continue;
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.Location)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.Location)
                     {
-                        eds.Location = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eds.Location = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                         continue;
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.DatabaseName)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.DatabaseName)
                     {
-                        eds.DatabaseName = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eds.DatabaseName = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                         continue;
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.Credential)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.Credential)
                     {
-                        eds.CredentialName = token2.TextNonGarbageNonComment;
+                        eds.CredentialName = valueToken.TextNonGarbageNonComment;
                         continue;
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.ShardMapName)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.ShardMapName)
                     {
-                        eds.ShardMapName = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eds.ShardMapName = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                         continue;
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.ResourceManagerLocation)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.ResourceManagerLocation)
                     {
-                        eds.ResourceManagerLocation = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eds.ResourceManagerLocation = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                         continue;
                     }
                 }

@@ -50,33 +50,33 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             {
                 if (token is NonterminalToken)
                 {
-                    Token token1 = ParsedTreeHelper.GetFirstChildSkipComments(token as NonterminalToken);
-                    Token token2 = ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(token1));
+                    Token keywordToken = ParsedTreeHelper.GetFirstChildSkipComments(token as NonterminalToken);
+                    Token valueToken = ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(keywordToken));
 
-                    if (token1.Symbol.Index == SScriptConstants.FormatType)
+                    if (keywordToken.Symbol.Index == SScriptConstants.FormatType)
                     {
                         // Format type is set only when the value token is a recognised format-type
                         // symbol; otherwise it stays unset.
-                        if (token2.Symbol.Index == SScriptConstants.SomeFormatType)
+                        if (valueToken.Symbol.Index == SScriptConstants.SomeFormatType)
                         {
-                            eff.FormatType = token2.TextNonGarbageNonComment;                            
+                            eff.FormatType = valueToken.TextNonGarbageNonComment;                            
                         }
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.DataCompression)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.DataCompression)
                     {
-                        eff.DataCompression = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eff.DataCompression = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.SerdeMethod)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.SerdeMethod)
                     {
-                        eff.SerdeMethod = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eff.SerdeMethod = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.FileFormatOption)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.FileFormatOption)
                     {
                         // Nested format options are read only when the value is the item list
                         // symbol.
-                        if (token2.Symbol.Index == SScriptConstants.CreateExternalFileFormatOptionItemList)
+                        if (valueToken.Symbol.Index == SScriptConstants.CreateExternalFileFormatOptionItemList)
                         {
-                            ParseFormatOptionList(token2 as NonterminalToken, eff);
+                            ParseFormatOptionList(valueToken as NonterminalToken, eff);
                         }
                     }
                 }
@@ -92,30 +92,30 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             {
                 if (token is NonterminalToken)
                 {
-                    Token token1 = ParsedTreeHelper.GetFirstChildSkipComments(token as NonterminalToken);
-                    Token token2 = ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(token1));
+                    Token keywordToken = ParsedTreeHelper.GetFirstChildSkipComments(token as NonterminalToken);
+                    Token valueToken = ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(keywordToken));
 
-                    if (token1.Symbol.Index == SScriptConstants.FieldTerminator)
+                    if (keywordToken.Symbol.Index == SScriptConstants.FieldTerminator)
                     {
-                        eff.FieldTerminator = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eff.FieldTerminator = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.StringDelimiter)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.StringDelimiter)
                     {
-                        eff.StringDelimiter = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eff.StringDelimiter = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.DateFormat)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.DateFormat)
                     {
-                        eff.DateFormat = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eff.DateFormat = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.UseTypeDefault)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.UseTypeDefault)
                     {
                         // The comparison is ordinal and case-sensitive on the raw token text, so
                         // only the exact text TRUE gives true.
-                        eff.UseTypeDefault = string.Compare(token2.Text, "TRUE")==0;
+                        eff.UseTypeDefault = string.Compare(valueToken.Text, "TRUE")==0;
                     }
-                    else if (token1.Symbol.Index == SScriptConstants.Encoding)
+                    else if (keywordToken.Symbol.Index == SScriptConstants.Encoding)
                     {
-                        eff.Encoding = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(token2));
+                        eff.Encoding = StringHelper.ExtractQuoteString(ParsedTreeHelper.GetTextWithoutComment(valueToken));
                     }
                 }
             }
