@@ -244,9 +244,9 @@ namespace SelsaRen.Comply.Reports.Exporting {
 		/// </summary>
 		public void RemoveAll(string username) {
 			var contextdb = SqlSettings.GetNewEntityModelContextForCurrentDataSource();
-			var username2 = Comply.Shared.Helpers.Utils.GetCurrentUsername();
+			var currentUsername = Comply.Shared.Helpers.Utils.GetCurrentUsername();
 
-			var exportedReportsVarsGroups = contextdb.ExportedReport_Var.Include("ExportedReport_Const").Where(r => r.UserName.Equals(username2, StringComparison.InvariantCultureIgnoreCase)).GroupBy(r => r.ExportedReport_Const);
+			var exportedReportsVarsGroups = contextdb.ExportedReport_Var.Include("ExportedReport_Const").Where(r => r.UserName.Equals(currentUsername, StringComparison.InvariantCultureIgnoreCase)).GroupBy(r => r.ExportedReport_Const);
 			foreach (var exportedReportsVarsGroup in exportedReportsVarsGroups) {
 				foreach (var exportedReportsVar in exportedReportsVarsGroup) {
 					contextdb.DeleteObject(exportedReportsVar);
@@ -259,7 +259,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
 
 			// Pending workers are looked up after the rows are deleted, and each one is dropped
 			// from ExportingItems.
-			foreach(var removed in GetPending(username2)) {
+			foreach(var removed in GetPending(currentUsername)) {
 				RemoveThread(removed.Id);
 			}
 		}

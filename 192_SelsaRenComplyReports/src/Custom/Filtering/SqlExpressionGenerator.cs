@@ -311,18 +311,18 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
 
                         Parameters.Add(dateParameter);
 
-                        var sqlParameter2 = new SqlParameter
+                        var endDateParameter = new SqlParameter
                         {
                             ParameterName = GetParameterName(node.Filter.Column),
                             DbType = DbType.DateTimeOffset,
                             Value = values[1]
                         };
 
-                        Parameters.Add(sqlParameter2);
+                        Parameters.Add(endDateParameter);
 
                         // Both bounds are added as parameters before the BETWEEN text is built, so
                         // the two names come out numbered in order.
-                        return expression.ToParameterizedSqlExpressionBetween(node.Filter.Column.Name, dateParameter.ParameterName, sqlParameter2.ParameterName);
+                        return expression.ToParameterizedSqlExpressionBetween(node.Filter.Column.Name, dateParameter.ParameterName, endDateParameter.ParameterName);
                     }
                     else
                     {
