@@ -105,10 +105,10 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                             {
                                 // Without cached views, this issues one server request per
                                 // workbook for every "View" subscription.
-                                DownloadViewsForWorkbookList results2 = new DownloadViewsForWorkbookList(elem.Id, TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
-                                results2.ExecuteRequest();
+                                DownloadViewsForWorkbookList workbookViews = new DownloadViewsForWorkbookList(elem.Id, TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
+                                workbookViews.ExecuteRequest();
 
-                                foreach (var v in results2.Views)
+                                foreach (var v in workbookViews.Views)
                                 {
                                     if (ContentId == v.Id)
                                         this.ContentName = v.Name;
@@ -139,10 +139,10 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                         case "View":
                             // One views request per workbook is made even after the match is
                             // found, because the loop never exits early.
-                            DownloadViewsForWorkbookList results2 = new DownloadViewsForWorkbookList(elem.Id, TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
-                            results2.ExecuteRequest();
+                            DownloadViewsForWorkbookList workbookViews = new DownloadViewsForWorkbookList(elem.Id, TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
+                            workbookViews.ExecuteRequest();
 
-                            foreach (var v in results2.Views)
+                            foreach (var v in workbookViews.Views)
                             {
                                 if (ContentId == v.Id)
                                     this.ContentName = v.Name;
