@@ -1005,10 +1005,10 @@ namespace SelsaRen.SourceControl.Subversion
             }
             else
             {
-                var path1 = path.Split('/');
-                if (path1.Length > 1)
+                var segments = path.Split('/');
+                if (segments.Length > 1)
                 {
-                    formattedPath = path1[path1.Length - 2] + "/" + path1[path1.Length - 1];
+                    formattedPath = segments[segments.Length - 2] + "/" + segments[segments.Length - 1];
                 }
                 else
                     formattedPath = path;

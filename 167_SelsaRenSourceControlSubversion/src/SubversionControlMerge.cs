@@ -106,14 +106,14 @@ namespace SelsaRen.SourceControl.Subversion
                 // The list is reset here because the conflict handler appends to it during Merge
                 // and the count decides between commit and conflict handling.
                 ConflictFiles = new List<string>();
-                SubversionControlImplementor target2 = (TargetImplementor as SubversionControlImplementor);
+                SubversionControlImplementor targetImplementor = (TargetImplementor as SubversionControlImplementor);
                 // Subscribed before Merge so every conflict reported during the merge is recorded;
                 // the finally block removes it so repeated calls do not add duplicate handlers.
-                target2.SvnClient.Conflict += SvnClientConflict;
+                targetImplementor.SvnClient.Conflict += SvnClientConflict;
 
 
                 // everything in place now lets perform the merge
-                if (!target2.SvnClient.Merge(TargetRoot.LocalPath, sourceSvnTarget, svnRevisionRange))
+                if (!targetImplementor.SvnClient.Merge(TargetRoot.LocalPath, sourceSvnTarget, svnRevisionRange))
                 {
                     // A false return from Merge ends the session and reports a generic failure; no
                     // commit and no reset of files happens on this path.
