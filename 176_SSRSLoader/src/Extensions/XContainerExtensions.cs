@@ -253,9 +253,9 @@ if (values == null)
 return ret;
 }
 
-var values2 = values.Select(e => converter(e));
+var converted = values.Select(e => converter(e));
 
-ret.AddRange(values2);
+ret.AddRange(converted);
 return ret;
 }
 }
