@@ -1206,15 +1206,15 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 
                         break;
                     case SystemVersioningParametersRule:
-                        foreach (var option1 in ParsedTreeHelper.FindTokens(option.Tokens[i].AsNonterminal, VersioningParamRule, true))
+                        foreach (var versioningParam in ParsedTreeHelper.FindTokens(option.Tokens[i].AsNonterminal, VersioningParamRule, true))
                         {
-                            ParseVersioningParam(option1 as NonterminalToken, table, source);
+                            ParseVersioningParam(versioningParam as NonterminalToken, table, source);
                         }
                         break;
                     case SystemVersioningOnOffRule:
-                        foreach (var option1 in ParsedTreeHelper.FindTokens(option.Tokens[i].AsNonterminal, VersioningParamRule, true))
+                        foreach (var versioningParam in ParsedTreeHelper.FindTokens(option.Tokens[i].AsNonterminal, VersioningParamRule, true))
                         {
-                            ParseVersioningParam(option1 as NonterminalToken, table, source);
+                            ParseVersioningParam(versioningParam as NonterminalToken, table, source);
                         }
                         break;
                 }
