@@ -113,7 +113,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             ILoader ldr;
             switch (constraintword)
             {
-                case "DEFAULT":
+                case DEFAULT:
                     this.source.GetLoaderForToken(SqlLanguage.DEFAULT, out ldr);
                     ColumnConstraintLoader defValue = ldr as ColumnConstraintLoader;
                     if (defValue != null)
@@ -125,8 +125,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         defValue.LoadObject(constraintToken.AsNonterminal);
                     }
                     break;
-                case "PRIMARY":
-                case "UNIQUE":
+                case PRIMARY:
+                case UNIQUE:
                     // PRIMARY KEY and UNIQUE share one loader, which is given the column and the
                     // parent table before loading.
                     this.source.GetLoaderForToken(SqlLanguage.PRIMARY, out ldr);
@@ -140,13 +140,13 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         keyValue.LoadObject(constraintToken.AsNonterminal);
                     }
                     break;
-                case "NOTNULL":
+                case NOTNULL:
                     column.IsNullable = false;
                     break;
-                case "NULL":
+                case NULL:
                     column.IsNullable = true;
                     break;
-                case "IDENTITY":
+                case IDENTITY:
                     {
                         column.IsIdentity = true;
                         List<Token> identityIntegers = (constraintToken as NonterminalToken).FindTokensNonRecursive(SqlLanguage.SignedInteger);
@@ -168,7 +168,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         }
                         break;
                     }
-                case "ROWGUIDCOL":
+                case ROWGUIDCOL:
                     column.IsRowGuidCol = true;
                     break;
                 default:
