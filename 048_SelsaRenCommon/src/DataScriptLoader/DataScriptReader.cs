@@ -2105,7 +2105,7 @@ namespace SelsaRen.Common.DataScriptLoader
         /// <param name="endsWithNewLine">Always set to true.</param>
         /// <param name="bufferSize">The size of the bufer to read at one for calculating the size of the page.</param>
         /// <returns>Returns the next chunk of Script Text.</returns>
-        private List<string> ReadNextPage(FileStream reader, Encoding encoding, out bool endsWithNewLine, int bufferSize = 512)
+        private List<string> ReadNextPage(FileStream reader, Encoding encoding, out bool endsWithNewLine, int bufferSize = BUFFER_SIZE)
         {
             // Reads whole lines until at least BUFFER_SIZE characters are gathered. A single long
             // line is never split, so a page can be much larger than 512.
