@@ -87,8 +87,8 @@ namespace SelsaRen.Complete
             // These override the designer widths of the Line and Column headers (LINE and
             // DISPLAY_COLUMN). This must happen before AutoSizeColumn, which fits Description into
             // the space left.
-            ErrorListView.Columns[3].Width = 80;
-            ErrorListView.Columns[4].Width = 80;
+            ErrorListView.Columns[LINE].Width = 80;
+            ErrorListView.Columns[DISPLAY_COLUMN].Width = 80;
 
             AutoSizeColumn(DESCRIPTION);
         }
