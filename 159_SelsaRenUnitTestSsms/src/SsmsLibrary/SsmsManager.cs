@@ -929,7 +929,7 @@ namespace SelsaRen.UnitTest.Ssms.SsmsLibrary
             {
                 // First throws if the configuration defines no "menuInstalltSQLt" item. That
                 // exception reaches the caller of GetMenuItems.
-                var installtSQLt = m_menuItems.Where(m => m.Key.Equals("menuInstalltSQLt")).First();
+                var installtSQLt = m_menuItems.Where(m => m.Key.Equals(MENU_INSTALL_TSQLT)).First();
                 var automationInstall = CreateWinformsMenuItem(installtSQLt.Value.Text, installtSQLt.Value);
                 topMenuItem.DropDownItems.Add(automationInstall);
                 topMenuItem.Visible = true;
