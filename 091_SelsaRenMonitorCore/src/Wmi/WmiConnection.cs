@@ -43,19 +43,19 @@ namespace SelsaRen.Monitor.Core.Wmi
             {
                 m_counter = new PerformanceCounter(categoryName, counterName, instanceName, connectionParams.IP);
             }
-            catch (Exception ex)
+            catch (Exception ipException)
             {
                 try
                 {
                     m_counter = new PerformanceCounter(categoryName, counterName, instanceName, connectionParams.MachineName);
                 }
-                catch (Exception ex1)
+                catch (Exception nameException)
                 {
                     // Both failure messages are logged so the reason for each attempt stays
                     // visible.
                     Logger.Error("Cannot connect to machine '{0}' ('{1}'); IP: {2}; Name: {3}",
                                  connectionParams.MachineName.GetValueWithNullCheck(), connectionParams.IP.GetValueWithNullCheck(),
-                                 ex.Message, ex1.Message);
+                                 ipException.Message, nameException.Message);
 
                     base.Dispose();
 
