@@ -111,14 +111,14 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
             m_rightFile = rightFile;
             var generateFileLeft = String.IsNullOrWhiteSpace(m_leftFile);
             var generateFileRight = String.IsNullOrWhiteSpace(m_rightFile);
-            using (TextReader textReader1 = (generateFileLeft)?TextReader.Null:new StreamReader(m_leftFile, Encoding.UTF8))
+            using (TextReader leftReader = (generateFileLeft)?TextReader.Null:new StreamReader(m_leftFile, Encoding.UTF8))
             {
-                using (TextReader textReader2 = (generateFileRight)?TextReader.Null:new StreamReader(m_rightFile, Encoding.UTF8))
+                using (TextReader rightReader = (generateFileRight)?TextReader.Null:new StreamReader(m_rightFile, Encoding.UTF8))
                 {
                     // The left side must be read before the right, because GetReaderPos and the
                     // delta fields are shared between the two reads.
-                    m_RawLeftLines = ReadLines(textReader1, out m_Text1Length, m_leftPos, m_leftLen);
-                    m_RawRightLines = ReadLines(textReader2, out m_Text2Length, m_rightPos, m_rightLen);
+                    m_RawLeftLines = ReadLines(leftReader, out m_Text1Length, m_leftPos, m_leftLen);
+                    m_RawRightLines = ReadLines(rightReader, out m_Text2Length, m_rightPos, m_rightLen);
                 }
             }
 
@@ -357,12 +357,12 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                 // The source files are re-read so that lines whose stored offset and length still
                 // match get their text cached in memory. Matched lines have their file reader
                 // dropped.
-                using (TextReader textReader1 = blankLeft ? TextReader.Null : new StreamReader(diffInOut.m_leftFile, Encoding.UTF8))
+                using (TextReader leftReader = blankLeft ? TextReader.Null : new StreamReader(diffInOut.m_leftFile, Encoding.UTF8))
                 {
-                    using (TextReader textReader2 = blankRight ? TextReader.Null : new StreamReader(diffInOut.m_rightFile, Encoding.UTF8))
+                    using (TextReader rightReader = blankRight ? TextReader.Null : new StreamReader(diffInOut.m_rightFile, Encoding.UTF8))
                     {
-                        ReadLinesEx(diffInOut.LeftLineList, textReader1, diffInOut.m_leftPos, diffInOut.m_leftLen);
-                        ReadLinesEx(diffInOut.RightLineList, textReader2, diffInOut.m_rightPos, diffInOut.m_rightLen);
+                        ReadLinesEx(diffInOut.LeftLineList, leftReader, diffInOut.m_leftPos, diffInOut.m_leftLen);
+                        ReadLinesEx(diffInOut.RightLineList, rightReader, diffInOut.m_rightPos, diffInOut.m_rightLen);
                     }
                 }
                 // Merge blocks are not serialized and are always rebuilt from the loaded lines.
