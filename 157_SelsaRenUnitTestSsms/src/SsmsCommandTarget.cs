@@ -3014,17 +3014,17 @@ namespace SelsaRen.UnitTest.Ssms
 
         private void AddSeparators()
         {
-            foreach (CommandBarControl cmdBarControl1 in m_addInMenu.Controls)
+            foreach (CommandBarControl menuControl in m_addInMenu.Controls)
             {
-                cmdBarControl1.BeginGroup = DoesCommandBeginGroup(cmdBarControl1.Caption, s_menus);
+                menuControl.BeginGroup = DoesCommandBeginGroup(menuControl.Caption, s_menus);
 
-                var cmdBarControlPopup = cmdBarControl1 as CommandBarPopup;
+                var cmdBarControlPopup = menuControl as CommandBarPopup;
 
                 if (cmdBarControlPopup != null)
                 {
-                    foreach (CommandBarControl cmdBarControl2 in cmdBarControlPopup.Controls)
+                    foreach (CommandBarControl popupItem in cmdBarControlPopup.Controls)
                     {
-                        cmdBarControl2.BeginGroup = DoesCommandBeginGroup(cmdBarControl2.Caption, s_menus);
+                        popupItem.BeginGroup = DoesCommandBeginGroup(popupItem.Caption, s_menus);
                     }
                 }
             }
@@ -3037,16 +3037,16 @@ namespace SelsaRen.UnitTest.Ssms
 
         private void AddSubMenuSeparators(CommandBarPopup addInResourcesSubMenu)
         {
-            foreach (CommandBarControl cmdBarControl1 in addInResourcesSubMenu.Controls)
+            foreach (CommandBarControl menuControl in addInResourcesSubMenu.Controls)
             {
-                cmdBarControl1.BeginGroup = DoesCommandBeginGroup(cmdBarControl1.Caption, s_menus);
+                menuControl.BeginGroup = DoesCommandBeginGroup(menuControl.Caption, s_menus);
 
-                var cmdBarControlPopup = cmdBarControl1 as CommandBarPopup;
+                var cmdBarControlPopup = menuControl as CommandBarPopup;
                 if (cmdBarControlPopup != null)
                 {
-                    foreach (CommandBarControl cmdBarControl2 in cmdBarControlPopup.Controls)
+                    foreach (CommandBarControl popupItem in cmdBarControlPopup.Controls)
                     {
-                        cmdBarControl2.BeginGroup = DoesCommandBeginGroup(cmdBarControl2.Caption, s_menus);
+                        popupItem.BeginGroup = DoesCommandBeginGroup(popupItem.Caption, s_menus);
                     }
                 }
             }
