@@ -916,13 +916,13 @@ namespace SelsaRen.Common.DataScriptLoader
                     // the divisor: "$1.05" gives 5 / 10^2 = 0.05, so the result is 1.05.
                     if (m_Value is Int64)
                     {
-                      decimal iv1 = Convert.ToDecimal(m_Value);
-                      Int64 iv2 = 0;
+                      decimal integerPart = Convert.ToDecimal(m_Value);
+                      Int64 fractionDigits = 0;
 
-                      if (Int64.TryParse(text, out iv2))
+                      if (Int64.TryParse(text, out fractionDigits))
                       {
-                        double dblRes = iv2;
-                        double dblVal = iv2;
+                        double dblRes = fractionDigits;
+                        double dblVal = fractionDigits;
                         double factor = 1;
                         for (int i = 0; i < text.Length; i++)
                         {
@@ -931,7 +931,7 @@ namespace SelsaRen.Common.DataScriptLoader
                         }
                         dblRes = dblRes / factor;
                         // The sign also applies to the fraction, so -1.05 is -1 + (-0.05).
-                        m_Value = iv1 + (decimal)(dblRes * m_sign);
+                        m_Value = integerPart + (decimal)(dblRes * m_sign);
                       }
                       else
                       {
@@ -1013,12 +1013,12 @@ namespace SelsaRen.Common.DataScriptLoader
                       // 2.5.
                       if (m_Value is Int64)
                       {
-                        double iv1 = Convert.ToDouble(m_Value);
-                        Int64 iv2 = 0;
-                        if (Int64.TryParse(text, out iv2))
+                        double integerPart = Convert.ToDouble(m_Value);
+                        Int64 fractionDigits = 0;
+                        if (Int64.TryParse(text, out fractionDigits))
                         {
-                          double dblRes = iv2;
-                          double dblVal1 = iv2;
+                          double dblRes = fractionDigits;
+                          double dblVal1 = fractionDigits;
                           double factor = 1;
                           for (int i = 0; i < text.Length; i++)
                           {
@@ -1026,7 +1026,7 @@ namespace SelsaRen.Common.DataScriptLoader
                             factor *= 10;
                           }
                           dblRes = dblRes / factor;
-                          m_Value = iv1 + dblRes * m_sign;
+                          m_Value = integerPart + dblRes * m_sign;
                         }
                         else
                         {
