@@ -653,7 +653,7 @@ namespace SelsaRen.Comply.Install.Helper.Logging
 
             // Any run of CR and LF characters collapses into a single line break in the indented
             // output.
-            bool haveSeenNewLineChar1 = false;
+            bool lineBreakPending = false;
             bool inNewLineSequence = false;
 
             foreach (char c in stackTrace)
@@ -664,7 +664,7 @@ namespace SelsaRen.Comply.Install.Helper.Logging
                         {
                             if (!inNewLineSequence)
                             {
-                                haveSeenNewLineChar1 = true;
+                                lineBreakPending = true;
                             }
                             inNewLineSequence = true;
                             break;
@@ -673,7 +673,7 @@ namespace SelsaRen.Comply.Install.Helper.Logging
                         {
                             if (!inNewLineSequence)
                             {
-                                haveSeenNewLineChar1 = true;
+                                lineBreakPending = true;
                             }
                             inNewLineSequence = true;
                             break;
@@ -687,10 +687,10 @@ namespace SelsaRen.Comply.Install.Helper.Logging
 
                 if (inNewLineSequence)
                 {
-                    if (haveSeenNewLineChar1)
+                    if (lineBreakPending)
                     {
                         w.WriteLine();
-                        haveSeenNewLineChar1 = false;
+                        lineBreakPending = false;
                     }
                     continue;
                 }
