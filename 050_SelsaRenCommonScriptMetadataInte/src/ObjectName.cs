@@ -339,52 +339,52 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             // "c" follows.
             string[] splitDotList = id.Split(new char[] { '.' });
             bool hasSeparatorSymbol = false;
-            string tmp1 = string.Empty;
-            int tmpPos = -1;
-            foreach (string tmp in splitDotList)
+            string joinedPart = string.Empty;
+            int openingSymbol = -1;
+            foreach (string piece in splitDotList)
             {
                 if (hasSeparatorSymbol)
                 {
-                    tmp1 = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", tmp1, tmp);
+                    joinedPart = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", joinedPart, piece);
                     // Continuation pieces hold no opening symbol, so -1 is passed and every
                     // trailing closer counts.
-                    int numSubfix = NumSeparateSymbolEnd(tmp, -1);
+                    int numSubfix = NumSeparateSymbolEnd(piece, -1);
                     // The part ends only when the closer matches the symbol that opened it.
-                    if (tmpPos >= 0 && tmpPos == numSubfix)
+                    if (openingSymbol >= 0 && openingSymbol == numSubfix)
                     {
-                        splitList.Add(tmp1);
+                        splitList.Add(joinedPart);
                         hasSeparatorSymbol = false;
-                        tmp1 = string.Empty;
-                        tmpPos = -1;
+                        joinedPart = string.Empty;
+                        openingSymbol = -1;
                     }
                 }
                 else
                 {
-                    int numPrefix = NumSeparateSymbolBegin(tmp);
-                    int numSubfix = NumSeparateSymbolEnd(tmp, numPrefix);
+                    int numPrefix = NumSeparateSymbolBegin(piece);
+                    int numSubfix = NumSeparateSymbolEnd(piece, numPrefix);
                     // A piece that opens a delimiter without closing it starts a part that spans
                     // the following dots.
                     if (numPrefix >= 0 && numPrefix != numSubfix)
                     {
                         hasSeparatorSymbol = true;
-                        tmpPos = numPrefix;
-                        tmp1 = tmp;
+                        openingSymbol = numPrefix;
+                        joinedPart = piece;
                     }
                     else
                         if (numPrefix >= 0 && numPrefix == numSubfix)
                         {
-                            splitList.Add(tmp);
+                            splitList.Add(piece);
                         }
                         else
                         {
-                            splitList.Add(tmp);
+                            splitList.Add(piece);
                         }
                 }
             }
 
             if (hasSeparatorSymbol)
             {
-                splitList.Add(tmp1);
+                splitList.Add(joinedPart);
             }
 
             return splitList;
