@@ -285,7 +285,7 @@ namespace SelsaRen.SourceControl.SC.Interfaces
             try
             {
                 // Get the list of all changes objects in repository during the revision
-                Dictionary<string, CommitChangeType> tmp = new Dictionary<string, CommitChangeType>();
+                Dictionary<string, CommitChangeType> changes = new Dictionary<string, CommitChangeType>();
                 // Only a folder can list per-revision changes; calling this on a file is a caller
                 // error.
                 if (Item is ISourceControlFile)
@@ -297,14 +297,14 @@ namespace SelsaRen.SourceControl.SC.Interfaces
                 ISourceControlFolder folder = Item as ISourceControlFolder;
                 if (folder != null)
                 {
-                    // If Item is neither file nor folder, tmp stays empty and an empty dictionary
+                    // If Item is neither file nor folder, changes stays empty and an empty dictionary
                     // is returned.
-                    tmp = folder.GetListOfChangesForVersion(targetVersion.VersionNumber, tempPath);
+                    changes = folder.GetListOfChangesForVersion(targetVersion.VersionNumber, tempPath);
                 }
 
                 Dictionary<string, string> objects = new Dictionary<string, string>();
 
-                foreach (var pair in tmp)
+                foreach (var pair in changes)
                 {
                     string sModificationType;
                     // Convert modification type into appropriate string
