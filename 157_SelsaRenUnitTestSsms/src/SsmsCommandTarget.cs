@@ -1335,13 +1335,13 @@ namespace SelsaRen.UnitTest.Ssms
 
             foreach (IVsWindowFrame frame in frames)
             {
-                object tmp;
+                object frameWindow;
 
-                frame.GetProperty((int)__VSFPROPID.VSFPROPID_ExtWindowObject, out tmp);
+                frame.GetProperty((int)__VSFPROPID.VSFPROPID_ExtWindowObject, out frameWindow);
                 // This is a reference comparison between the frame's automation Window object and
                 // the one passed in. It works only because both come from the same DTE object
                 // model.
-                if (tmp == window)
+                if (frameWindow == window)
                 {
                     return frame;
                 }
