@@ -332,9 +332,9 @@ namespace SelsaRen.Common.Documenter.Classes
 						while (databaseEnumerator.MoveNext())
 						{
 							XmlNode databaseNode = databaseEnumerator.Current as XmlNode;
-							XmlAttribute attribNode2 = databaseNode.Attributes["id"];
+							XmlAttribute idAttribute = databaseNode.Attributes["id"];
 							XmlAttribute databaseNameAttribute = databaseNode.Attributes["val"];
-							if (attribNode2.Value == "DbName")
+							if (idAttribute.Value == "DbName")
 							{
 								ImportFromXmlTsqlSourceFileNamesOnDatabaseLevel(databaseNode, srvName, databaseNameAttribute.Value);
 							}
