@@ -2,8 +2,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.SelsaRenOpenQueryStore
 {
     /// <summary>
     /// The scripts that install the Open Query Store collector into a database and remove it again:
-    /// the oqs schema
-    /// (collection settings, intervals, plans, queries, runtime and wait statistics), the statistics
+    /// the oqs schema (collection settings, intervals, plans, queries, runtime and wait statistics), the statistics
     /// gathering, a Service Broker conversation timer that gathers every collection interval, and in
     /// master a certificate login that lets the signed gathering read the server's statistics and a
     /// startup procedure that restarts the collecting databases.
