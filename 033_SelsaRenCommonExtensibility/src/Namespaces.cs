@@ -1,4 +1,4 @@
-// namespaces the files import and that hold nothing they use
+// Namespaces that files of this part import but take no type from; declared so that their using directives resolve.
 namespace SelsaRen.Common.Exceptions { }
 namespace SelsaRen.Common.Extensibility.Menu { }
 namespace SelsaRen.Common.Shared { }
