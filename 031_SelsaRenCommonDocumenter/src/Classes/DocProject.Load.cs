@@ -11,7 +11,7 @@ using SelsaRen.Common.Misc;
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
-    /// The members of the project that its other parts call: the
+    /// The members of the project that its other parts call and no other part declares: the
     /// project's XML document, the options profile it writes (read back by ImportProfileFromXml and OptionsFromXml),
     /// the defaults a new project takes, and reading a project file.
     /// </summary>
