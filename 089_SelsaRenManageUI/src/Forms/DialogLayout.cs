@@ -1,5 +1,4 @@
-// The button strip the console's dialogs share and the frame
-// of the two job forms (snapshot, health check).
+// The button strip the console's dialogs share and the frame of the two job forms (snapshot, health check).
 using System;
 using System.Windows.Forms;
 using SelsaRen.Manage.Shared.Info;

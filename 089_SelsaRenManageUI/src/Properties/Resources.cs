@@ -1,5 +1,5 @@
-// The console's resources: strings in plain wording, images as
-// blank placeholders of the size used.
+// The console's resources, held in code rather than in a resource file: strings in plain wording, images as blank
+// placeholders of the size used.
 namespace SelsaRen.Manage.UI.Properties
 {
     internal static class Resources
