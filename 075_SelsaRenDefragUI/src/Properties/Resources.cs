@@ -3,8 +3,8 @@ using System.Drawing;
 namespace SelsaRen.Defrag.UI.Properties
 {
 	/// <summary>
-	/// The console's strings and images (messages, captions, file dialog filters and default names); the images are blank
-	/// 16x16 bitmaps.
+	/// The console's strings and images, held in code rather than in a resource file: the strings are messages, captions,
+	/// file dialog filters and default names; the images are blank 16x16 bitmaps.
 	/// </summary>
 	internal static class Resources
 	{
