@@ -1,4 +1,4 @@
-// The source-control message box, over the WinForms message box.
+// The source-control message box, with the members its callers use, over the WinForms message box.
 using System;
 using System.Windows.Forms;
 
