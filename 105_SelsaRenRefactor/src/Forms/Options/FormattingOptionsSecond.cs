@@ -129,7 +129,7 @@ namespace SelsaRen.Refactor.Forms.Options
             // the Shown or Load handlers run.
             pgShortcutOptions.OnLoad(null, null);
 
-            // The icon is shown only when CallerId is 0.
+            // The icon is shown only when CallerId is RefactorCallerId.UI.
             ShowIcon = Helper.CallerId == RefactorCallerId.UI;
 
             m_help = Properties.HelpLinks.HELP_FORMATTING2_GENERAL;

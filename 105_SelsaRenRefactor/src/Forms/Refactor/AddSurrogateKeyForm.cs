@@ -430,7 +430,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         /// <param name="e">Event argument</param>
         private void AddSurrogateKeyFormLoad(object sender, EventArgs e)
         {
-            // The form icon is shown only when Helper.CallerId is 0.
+            // The form icon is shown only when Helper.CallerId is RefactorCallerId.UI.
             ShowIcon = (Helper.CallerId == RefactorCallerId.UI);
 
             //there must be at least 1 primary key on table, otherwise form is closed
@@ -520,7 +520,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     RefactorLogger.Instance.Info(GuiStrings.addSurrogateKeyGeneralError);
                     RefactorLogger.Instance.Exception(ex);
 
-                    // When Helper.CallerId is 0, the failure is only logged. Otherwise it is
+                    // When Helper.CallerId is RefactorCallerId.UI, the failure is only logged. Otherwise it is
                     // rethrown to the caller.
                     if (Helper.CallerId == RefactorCallerId.UI)
                         return;
@@ -681,7 +681,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 RefactorLogger.Instance.Info(GuiStrings.addSurrogateKeyGeneralError);
                 RefactorLogger.Instance.Exception(ex);
 
-                // When Helper.CallerId is 0, the dialog is marked cancelled and stays open.
+                // When Helper.CallerId is RefactorCallerId.UI, the dialog is marked cancelled and stays open.
                 // Otherwise the exception propagates.
                 if (Helper.CallerId == RefactorCallerId.UI)
                 {

@@ -105,7 +105,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         /// <param name="e">Event arguments.</param>
         private void EncapsulationFormLoad(object sender, EventArgs e)
         {
-            // The form icon is shown only when Helper.CallerId is 0; any other caller gets a form
+            // The form icon is shown only when Helper.CallerId is RefactorCallerId.UI; any other caller gets a form
             // without an icon.
             ShowIcon = Helper.CallerId == RefactorCallerId.UI;
             toolTip2.SetToolTip(btnPreview, Properties.GuiStrings.GUI_ENCAPSULATE_AS_GENERATE_PREVIEW_TOOLTIP);
@@ -329,7 +329,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             {
                 RefactorLogger.Instance.Info("EncapsulateAs: btnEncapsulateNow - ");
                 RefactorLogger.Instance.Exception(exc);
-                // When the caller id is 0, an error cancels the dialog. For any other caller it is
+                // When the caller id is RefactorCallerId.UI, an error cancels the dialog. For any other caller it is
                 // logged and then rethrown to that caller.
                 if (Helper.CallerId == RefactorCallerId.UI)
                 {

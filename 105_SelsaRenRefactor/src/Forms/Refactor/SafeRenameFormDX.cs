@@ -390,7 +390,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 }
                 else
                 {
-                    // With CallerId 0 unexpected errors just cancel the dialog. Otherwise they
+                    // With CallerId RefactorCallerId.UI unexpected errors just cancel the dialog. Otherwise they
                     // propagate to the caller.
                     if (Helper.CallerId == RefactorCallerId.UI)
                     {
@@ -965,7 +965,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         /// <param name="e">      Event information.</param>   
         private void SmartRenameFormLoad(object sender, EventArgs e)
         {
-            // The icon shows only when CallerId is 0, the same condition the click handlers use to
+            // The icon shows only when CallerId is RefactorCallerId.UI, the same condition the click handlers use to
             // cancel instead of rethrowing.
             ShowIcon = Helper.CallerId == RefactorCallerId.UI;
 
