@@ -747,7 +747,7 @@ namespace SelsaRen.Refactor.Msvs
 			return false;
 		}
 		/// <summary>
-		/// Sets Enabled to the flag but always sets Visible to true. Callers hide unsuitable items
+		/// Sets Enabled to <paramref name="enabled"/> but always sets Visible to true. Callers hide unsuitable items
 		/// afterwards, and items that were never created (null) are skipped.
 		/// </summary>
 		private void EnableAll(bool enabled)
