@@ -30,7 +30,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
             foreach (var item in changesForDatabase)
             {
-                // Any single item with this object type value enables the table data step.
+                // Any single static-data item enables the table data step.
                 if (item.ObjectType == SqlObjClass.StaticData)
                 {
                     m_staticCheckedObjectsCollection = true;

@@ -755,7 +755,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                                 // list holds owners only.
                                 if (filteredObjects.Contains(context.Schema + "." + context.Name) || filteredSchemas.Contains(context.Name))
                                 {
-                                    // For this object type the names dbo and guest are skipped and
+                                    // For users the names dbo and guest are skipped and
                                     // never count as filtered.
                                     if (context.ObjectType == SqlObjClass.User && (context.Name == "dbo" || context.Name == "guest"))
                                     {
