@@ -1,4 +1,4 @@
-// The add-in's product description (the link wizard's title, the log mail's subject, the exception reporter).
+// The add-in's product description, used for the link wizard's title, the log mail's subject and the exception reporter.
 using System;
 using System.Reflection;
 using SelsaRen.Common.Misc;
