@@ -1,6 +1,6 @@
-// The Visual Studio add-in's refactor manager (114 holds the SSMS one),
-// over 110's AddinWrapper: about, view dependencies, safe rename (its script opened in a new query file, as the
-// Refactor add-in 107 opens its scripts), and the shortcut check of the options screen.
+// The Visual Studio add-in's refactor manager (114 holds the SSMS one), over 110's AddinWrapper: about, view
+// dependencies, safe rename (its script opened in a new query file, as the Refactor add-in 107 opens its scripts), and
+// the shortcut check of the options screen.
 using System;
 using System.Windows.Forms;
 using EnvDTE;

@@ -1,8 +1,8 @@
-// The Visual Studio add-in's utilities, like this
-// generation's copy in the Refactor add-in (107's Utils, for its own Server Explorer object): the exception report,
-// the owner window, the password of a Server Explorer connection that keeps none (asked once per connection and kept
-// for the session), the Visual Studio 2005 check, the tool-window pool (a hidden search window stops searching and is
-// kept for reuse) and the new query window the search screens open their scripts in.
+// The Visual Studio add-in's utilities, like this generation's copy in the Refactor add-in (107's Utils, for its own
+// Server Explorer object): the exception report, the owner window, the password of a Server Explorer connection that
+// keeps none (asked once per connection and kept for the session), the Visual Studio 2005 check, the tool-window pool
+// (a hidden search window stops searching and is kept for reuse) and the new query window the search screens open their
+// scripts in.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
