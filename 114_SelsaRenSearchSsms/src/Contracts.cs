@@ -1,5 +1,5 @@
-// The contracts the add-in registers for the
-// search screens: the host's explorer navigation and its refactor manager, one of each.
+// The contracts the add-in registers for the search screens: the host's explorer navigation and its refactor manager,
+// one of each.
 using SelsaRen.Common.Db;
 
 namespace SelsaRen.Search.Contracts

@@ -1,5 +1,4 @@
-// The tool-window pool's taking side and the new query window the search screens open
-// their scripts in (SSMS's).
+// The tool-window pool's taking side and the new query window the search screens open their scripts in (SSMS's).
 using System;
 using System.Collections.Generic;
 using EnvDTE;

@@ -1,5 +1,4 @@
-// The menu command that updates its own state (the Object
-// Explorer menu hands each of its commands the state update).
+// The menu command that updates its own state (the Object Explorer menu hands each of its commands the state update).
 using System.ComponentModel.Design;
 
 namespace SelsaRen.Search.Ssms.SsmsLibrary

@@ -1,6 +1,5 @@
-// The picture and shortcut text of an Object
-// Explorer menu item. The items are named as the add-in's commands (as the menu file
-// SsmsMenuConfig.xml names them); the shortcuts are the ones set in the search options.
+// The picture and shortcut text of an Object Explorer menu item. The items are named as the add-in's commands (as the
+// menu file SsmsMenuConfig.xml names them); the shortcuts are the ones set in the search options.
 using System.Drawing;
 using SelsaRen.Search.Ssms.MenuItems;
 
