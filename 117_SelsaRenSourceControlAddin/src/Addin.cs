@@ -1,6 +1,5 @@
-// Gen B's add-in, the Wrapper 118's package hands to 033's VsPackageLoader (its
-// main menu and Object Explorer menu, each command sent to 121's PresentationLayer with the selected node's object,
-// link and session), with 117's texts.
+// Gen B's add-in, the Wrapper 118's package hands to 033's VsPackageLoader (its main menu and Object Explorer menu,
+// each command sent to 121's PresentationLayer with the selected node's object, link and session), with 117's texts.
 using System;
 using System.Threading;
 using System.Windows.Forms;
