@@ -619,7 +619,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             if (triggersNamesList != null)
             {
                 ItemClass itemClass = isDdlTrigger ? ItemClass.DDLTrigger : ItemClass.Trigger;
-                // PERF: SPEED: Common Dependency Explorer takes 2 minutes to analyze a database
+                // Fix for "PERF: SPEED: Common Dependency Explorer takes 2 minutes to analyze a database"
                 foreach (Token token in triggersNamesList.AsNonterminal.FindTokens(
                     new int[] { (int)SQLParser.Symbol.ObjectName },
                     new int[] { (int)SQLParser.Symbol.ParenthesizedNameList },
