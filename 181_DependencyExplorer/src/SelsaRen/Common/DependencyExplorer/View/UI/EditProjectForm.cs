@@ -1,4 +1,4 @@
-// Used by the explorer control's New and Edit buttons: the project dialog. It edits
+// Used by the explorer control's New and Edit buttons: the project dialog, in its plainest form. It edits
 // the server and database of the current project's session (a new project starts from the defaults and the last session);
 // OK keeps the project as the current one, Cancel leaves the current project as it was.
 using System;
