@@ -44,9 +44,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 				List<Token> tokenList = selectList.AsNonterminal.FindTokens(tokenIndexes, new int[2] { 2566, 2565 }, tokenIndexes);
 				bool hasAssignment = false;
 				bool hasOtherItem = false;
-				foreach (NonterminalToken item in tokenList)
+				foreach (NonterminalToken selectItem in tokenList)
 				{
-					if (IsAssignmentOperation(item) && HasAssignVariable(item))
+					if (IsAssignmentOperation(selectItem) && HasAssignVariable(selectItem))
 					{
 						hasAssignment = true;
 						if (!IsEmptyInto(intoClause))
