@@ -31,13 +31,13 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DeclareStatemen
       Token cursorOptions = token.AsNonterminal.FindTokenNonRecursive(2013);
       // The search doesn't descend into the two given nonterminals, so a FOR clause nested in
       // those subtrees isn't picked up.
-      Token query = token.AsNonterminal.FindToken(new int[1]
+      Token selectStatement = token.AsNonterminal.FindToken(new int[1]
       {
         2568
       }, new int[2]{ 2741, 2740 }, (int[]) null);
-      if (query == null)
+      if (selectStatement == null)
         return;
-      Token forClause = query.AsNonterminal.FindTokenNonRecursive(2242);
+      Token forClause = selectStatement.AsNonterminal.FindTokenNonRecursive(2242);
       if (cursorOptions == null || forClause == null)
         return;
       // In the READ ONLY branch, only the first conflicting option is reported, and the method
