@@ -24,10 +24,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			case 1739:
 			case 2002:
 			{
-				Token objectName = token.AsNonterminal.FindTokenNonRecursive(2398);
-				if (objectName != null)
+				Token nameToken = token.AsNonterminal.FindTokenNonRecursive(2398);
+				if (nameToken != null)
 				{
-					names.Add(objectName);
+					names.Add(nameToken);
 				}
 				break;
 			}
