@@ -396,13 +396,13 @@ namespace SelsaRen.Common.UI.Controls
 				}
 				// The extension and filter follow the current script type, so a PowerShell script
 				// is offered as .ps1.
-				string fileName = DialogHelper.ShowSaveFileDialog(this, GuiStrings.SaveToFile, filter, name + extension, ScriptOutputDirPath);
-				if (!string.IsNullOrEmpty(fileName))
+				string filePath = DialogHelper.ShowSaveFileDialog(this, GuiStrings.SaveToFile, filter, name + extension, ScriptOutputDirPath);
+				if (!string.IsNullOrEmpty(filePath))
 				{
 					// The chosen folder and file name are kept so the next save starts there.
-					ScriptOutputDirPath = Path.GetDirectoryName(fileName);
-					ScriptFilename = Path.GetFileName(fileName);
-					using (StreamWriter streamWriter = new StreamWriter(fileName))
+					ScriptOutputDirPath = Path.GetDirectoryName(filePath);
+					ScriptFilename = Path.GetFileName(filePath);
+					using (StreamWriter streamWriter = new StreamWriter(filePath))
 					{
 						try
 						{
@@ -420,7 +420,7 @@ namespace SelsaRen.Common.UI.Controls
 							streamWriter.Close();
 						}
 					}
-					MetroMessage.Info(this, GuiStrings.BatchScriptSaved + "\n" + fileName);
+					MetroMessage.Info(this, GuiStrings.BatchScriptSaved + "\n" + filePath);
 					return true;
 				}
 			}
