@@ -302,14 +302,14 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
                     {
                         var values = expression.GetValueAsDateTimeOffsetPair(TreatTimeAsUtc).ToArray();
 
-                        var dateParameter = new SqlParameter
+                        var startDateParameter = new SqlParameter
                         {
                             ParameterName = GetParameterName(node.Filter.Column),
                             DbType = DbType.DateTimeOffset,
                             Value = values[0]
                         };
 
-                        Parameters.Add(dateParameter);
+                        Parameters.Add(startDateParameter);
 
                         var endDateParameter = new SqlParameter
                         {
@@ -322,7 +322,7 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
 
                         // Both bounds are added as parameters before the BETWEEN text is built, so
                         // the two names come out numbered in order.
-                        return expression.ToParameterizedSqlExpressionBetween(node.Filter.Column.Name, dateParameter.ParameterName, endDateParameter.ParameterName);
+                        return expression.ToParameterizedSqlExpressionBetween(node.Filter.Column.Name, startDateParameter.ParameterName, endDateParameter.ParameterName);
                     }
                     else
                     {
