@@ -1028,8 +1028,7 @@ namespace SelsaRen.Complete
                 
                 if (dataRow != null && dataRowNext != null)
                 {
-                    if (dataRow != null && dataRowNext != null && (bool) dataRow[FIELD_SHOW_CHECK_BOX_POSITION] &&
-                        (bool) dataRowNext[FIELD_SHOW_CHECK_BOX_POSITION])
+                    if ((bool) dataRow[FIELD_SHOW_CHECK_BOX_POSITION] && (bool) dataRowNext[FIELD_SHOW_CHECK_BOX_POSITION])
                     {
                         // An empty relation name returns the parent through the first parent
                         // relation of the table.
