@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace SelsaRen.Complete.Forms
 {
 	/// <summary>
-	/// The loading splash the autocomplete shows while a database's objects load
-	/// (AutocompleteHelper, AddinIntegrator): a status line on its own UI thread; a
+	/// The loading splash the autocomplete (AutocompleteHelper, AddinIntegrator) shows while a database's objects
+	/// load: a status line on its own UI thread; a
 	/// double-click closes it and raises StopLoading.
 	/// </summary>
 	public class ProgressSplashScreen : Form
