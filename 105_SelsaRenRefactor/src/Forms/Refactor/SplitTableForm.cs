@@ -617,7 +617,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     SetButtonTags(errProvider.GetError(edtNewName));
                     return;
                 }
-                else if (Helper.CallerId == 0)
+                else if (Helper.CallerId == RefactorCallerId.UI)
                 {
                     DialogResult = DialogResult.Cancel;
                 }
@@ -703,7 +703,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         DialogResult = DialogResult.None;
                         return;
                     }
-                    if(Helper.CallerId == 0)
+                    if(Helper.CallerId == RefactorCallerId.UI)
                     {
                         DialogResult = DialogResult.Cancel;
                         return;
@@ -725,7 +725,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 RefactorLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
                 RefactorLogger.Instance.Exception(ex);
 
-                if (Helper.CallerId == 0)
+                if (Helper.CallerId == RefactorCallerId.UI)
                 {
                     DialogResult = DialogResult.Cancel;
                 }
@@ -784,7 +784,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         {
 
             // The icon shows only when Helper.CallerId is 0.
-            ShowIcon = (Helper.CallerId == 0);
+            ShowIcon = (Helper.CallerId == RefactorCallerId.UI);
 
             SetButtonTags(this.errProvider.GetError(this.edtNewName));
             this.edtNewName.Focus();
@@ -818,7 +818,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     errProvider.SetError(edtNewName, Properties.GuiStrings.splitTableParameterNameInvalidWithSpaces);
                     SetButtonTags(errProvider.GetError(edtNewName));
                 }
-                else if (Helper.CallerId == 0)
+                else if (Helper.CallerId == RefactorCallerId.UI)
                 {
                     DialogResult = DialogResult.Cancel;
                 }
