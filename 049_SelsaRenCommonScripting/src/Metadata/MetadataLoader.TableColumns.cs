@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// Each field is unboxed with an exact cast, so the catalog query must return
 					// these exact SQL types: int, tinyint, smallint and bit. A widened type throws
 					// InvalidCastException.
-					int objectId = (int)dbDataReader[0];
+					int objectId = (int)dbDataReader[TableColumns2005.TABLE_ID];
 					if (!(m_scripting.GetTopObjectById(objectId) is ITabledObject tabledObject))
 					{
 						continue;
@@ -136,15 +136,15 @@ namespace SelsaRen.Common.Scripting.Metadata
 					Sql2005Column sql2005Column = new Sql2005Column();
 					sql2005Column.Parent = tabledObject;
 					sql2005Column.Formater = FormatProvider;
-					sql2005Column.ColumnId = (int)dbDataReader[1];
-					sql2005Column.Name = dbDataReader[2] as string;
-					sql2005Column.UserTypeId = (int)dbDataReader[3];
-					sql2005Column.NativeTypeId = (byte)dbDataReader[5];
+					sql2005Column.ColumnId = (int)dbDataReader[TableColumns2005.COLUMN_ID];
+					sql2005Column.Name = dbDataReader[TableColumns2005.COLUMN_NAME] as string;
+					sql2005Column.UserTypeId = (int)dbDataReader[TableColumns2005.USER_TYPE_ID];
+					sql2005Column.NativeTypeId = (byte)dbDataReader[TableColumns2005.NATIVE_TYPE_ID];
 					// The user type id equals the native type id for built-in types, so a
 					// difference marks a user-defined type.
 					sql2005Column.HasUserType = sql2005Column.UserTypeId != sql2005Column.NativeTypeId;
-					string userTypeSchema = dbDataReader[33] as string;
-					string userTypeName = dbDataReader[4] as string;
+					string userTypeSchema = dbDataReader[TableColumns2005.USER_TYPE_SCHEMA_NAME] as string;
+					string userTypeName = dbDataReader[TableColumns2005.USER_TYPE_NAME] as string;
 					sql2005Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(userTypeName);
 					ISqlObject sqlObject = m_scripting.types[sql2005Column.UserTypeId] as ISqlObject;
 					// The comparison relies on SquareQuoted wrapping the name in brackets:
@@ -166,19 +166,19 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2005Column.UserTypeName = sql2005Column.UnqualifiedUserTypeName;
 					}
-					sql2005Column.NativeTypeName = dbDataReader[6] as string;
+					sql2005Column.NativeTypeName = dbDataReader[TableColumns2005.NATIVE_TYPE_NAME] as string;
 					// When the row has no native type name, the user type name stands in for it.
 					if (string.IsNullOrEmpty(sql2005Column.NativeTypeName))
 					{
 						sql2005Column.NativeTypeName = userTypeName;
 					}
-					sql2005Column.Collation = dbDataReader[7] as string;
-					sql2005Column.Precision = (byte)dbDataReader[8];
-					sql2005Column.Scale = (byte)dbDataReader[9];
-					sql2005Column.IsNullable = (bool)dbDataReader[10];
-					if (dbDataReader[29] != DBNull.Value)
+					sql2005Column.Collation = dbDataReader[TableColumns2005.COLLATION_NAME] as string;
+					sql2005Column.Precision = (byte)dbDataReader[TableColumns2005.COLUMN_PRECISION];
+					sql2005Column.Scale = (byte)dbDataReader[TableColumns2005.COLUMN_SCALE];
+					sql2005Column.IsNullable = (bool)dbDataReader[TableColumns2005.IS_NULLABLE];
+					if (dbDataReader[TableColumns2005.COMPUTED_DEFINITION] != DBNull.Value)
 					{
-						sql2005Column.ComputedText = dbDataReader[29] as string;
+						sql2005Column.ComputedText = dbDataReader[TableColumns2005.COMPUTED_DEFINITION] as string;
 					}
 					else
 					{
@@ -188,7 +188,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// Seed and increment come from the owning table, not from the row. A zero
 					// increment leaves IsIdentity unset even when the row flags an identity.
 					// Owners other than Sql2005Table never produce identity columns here.
-					bool isIdentity = (int)dbDataReader[12] == 1;
+					bool isIdentity = (int)dbDataReader[TableColumns2005.IS_IDENTITY_COLUMN] == 1;
 					if (isIdentity)
 					{
 						if (tabledObject is Sql2005Table sql2005Table)
@@ -201,21 +201,21 @@ namespace SelsaRen.Common.Scripting.Metadata
 							}
 						}
 					}
-					sql2005Column.IsIdentityNotForReplication = (int)dbDataReader[13] == 1;
-					sql2005Column.IsRowGuidCol = (bool)dbDataReader[21];
-					sql2005Column.DefaultId = (int)dbDataReader[14];
-					sql2005Column.RuleId = (int)dbDataReader[17];
-					sql2005Column.Length = (short)dbDataReader[20];
-					sql2005Column.MaxLength = (short)dbDataReader[20];
-					sql2005Column.IsXmlDocument = (bool)dbDataReader[27];
-					sql2005Column.XmlCollectionId = (int)dbDataReader[28];
-					sql2005Column.IsFilestream = (bool)dbDataReader[22];
-					sql2005Column.IsReplicated = (bool)dbDataReader[23];
-					sql2005Column.IsNonsqlSubscribed = (bool)dbDataReader[24];
-					sql2005Column.IsMergerPublished = (bool)dbDataReader[25];
-					sql2005Column.IsDTSReplicated = (bool)dbDataReader[26];
-					sql2005Column.UsesDatabaseCollation = (bool)dbDataReader[30];
-					sql2005Column.IsPersisted = (bool)dbDataReader[31];
+					sql2005Column.IsIdentityNotForReplication = (int)dbDataReader[TableColumns2005.IS_IDENTITY_NOT_FOR_REPLICATION] == 1;
+					sql2005Column.IsRowGuidCol = (bool)dbDataReader[TableColumns2005.IS_ROWGUIDCOL];
+					sql2005Column.DefaultId = (int)dbDataReader[TableColumns2005.BOUND_DEFAULT_ID];
+					sql2005Column.RuleId = (int)dbDataReader[TableColumns2005.BOUND_RULE_ID];
+					sql2005Column.Length = (short)dbDataReader[TableColumns2005.MAX_LENGTH];
+					sql2005Column.MaxLength = (short)dbDataReader[TableColumns2005.MAX_LENGTH];
+					sql2005Column.IsXmlDocument = (bool)dbDataReader[TableColumns2005.IS_XML_DOCUMENT];
+					sql2005Column.XmlCollectionId = (int)dbDataReader[TableColumns2005.XML_COLLECTION_ID];
+					sql2005Column.IsFilestream = (bool)dbDataReader[TableColumns2005.IS_FILESTREAM];
+					sql2005Column.IsReplicated = (bool)dbDataReader[TableColumns2005.IS_REPLICATED];
+					sql2005Column.IsNonsqlSubscribed = (bool)dbDataReader[TableColumns2005.IS_NON_SQL_SUBSCRIBED];
+					sql2005Column.IsMergerPublished = (bool)dbDataReader[TableColumns2005.IS_MERGE_PUBLISHED];
+					sql2005Column.IsDTSReplicated = (bool)dbDataReader[TableColumns2005.IS_DTS_REPLICATED];
+					sql2005Column.UsesDatabaseCollation = (bool)dbDataReader[TableColumns2005.USES_DATABASE_COLLATION];
+					sql2005Column.IsPersisted = (bool)dbDataReader[TableColumns2005.IS_PERSISTED];
 					ISqlObject objectById = m_scripting.GetObject(SqlObjClass.XmlSchemaCollection, sql2005Column.XmlCollectionId);
 					// A collection found in the loaded model supplies its qualified name.
 					// Otherwise the name is built from the row's schema and name fields, and it
@@ -226,8 +226,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					else
 					{
-						string xmlCollectionSchema = dbDataReader[34] as string;
-						string xmlCollectionName = dbDataReader[35] as string;
+						string xmlCollectionSchema = dbDataReader[TableColumns2005.XML_COLLECTION_SCHEMA_NAME] as string;
+						string xmlCollectionName = dbDataReader[TableColumns2005.XML_COLLECTION_NAME] as string;
 						sql2005Column.XmlCollectionName = (string.IsNullOrEmpty(xmlCollectionName) ? string.Empty : ((!string.IsNullOrEmpty(xmlCollectionSchema)) ? FormatProvider.BuildQualifiedName(xmlCollectionSchema, xmlCollectionName) : FormatProvider.BuildQualifiedName(xmlCollectionName)));
 					}
 					// An id of 0 means no default is bound. The default object may be null if it
@@ -238,13 +238,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 					if (sql2005Column.DefaultId > 0)
 					{
 						sql2005Column.Default = m_scripting.GetTopObjectById(sql2005Column.DefaultId) as SqlDefault;
-						string defaultName = dbDataReader[15] as string;
+						string defaultName = dbDataReader[TableColumns2005.BOUND_DEFAULT_NAME] as string;
 						if (defaultName != null && defaultName.Length > 0)
 						{
 							SqlBoundDefault sqlBoundDefault = new SqlBoundDefault();
 							sqlBoundDefault.Id = sql2005Column.DefaultId;
 							sqlBoundDefault.Name = defaultName;
-							sqlBoundDefault.OwnerName = dbDataReader[16] as string;
+							sqlBoundDefault.OwnerName = dbDataReader[TableColumns2005.BOUND_DEFAULT_OWNER_NAME] as string;
 							sqlBoundDefault.ColumnName = sql2005Column.Name;
 							sqlBoundDefault.Parent = tabledObject as Sql2005Table;
 							sqlBoundDefault.Formater = FormatProvider;
@@ -260,13 +260,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 					// carries a rule name.
 					if (sql2005Column.RuleId > 0)
 					{
-						string ruleName = dbDataReader[18] as string;
+						string ruleName = dbDataReader[TableColumns2005.BOUND_RULE_NAME] as string;
 						if (ruleName != null && ruleName.Length > 0)
 						{
 							SqlBoundRule sqlBoundRule = new SqlBoundRule();
 							sqlBoundRule.Id = sql2005Column.RuleId;
 							sqlBoundRule.Name = ruleName;
-							sqlBoundRule.OwnerName = dbDataReader[19] as string;
+							sqlBoundRule.OwnerName = dbDataReader[TableColumns2005.BOUND_RULE_OWNER_NAME] as string;
 							sqlBoundRule.ColumnName = sql2005Column.Name;
 							sqlBoundRule.Parent = tabledObject as Sql2005Table;
 							sqlBoundRule.Formater = FormatProvider;
@@ -280,7 +280,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					// The flag is only ever set to true here, so a single qualifying column marks
 					// the table. Views and other owners are left unchanged.
-					if ((int)dbDataReader[32] == 1 || sql2005Column.IsComputed)
+					if ((int)dbDataReader[TableColumns2005.IS_ANSI_PADDING_ON] == 1 || sql2005Column.IsComputed)
 					{
 						if (tabledObject is SqlTable sqlTable)
 						{
