@@ -324,7 +324,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int objectId = (int)dbDataReader[0];
+					int objectId = (int)dbDataReader[TableColumns2008.TABLE_ID];
 					if (!(m_scripting.GetTopObjectById(objectId) is ITabledObject tabledObject))
 					{
 						continue;
@@ -332,12 +332,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 					Sql2008Column sql2008Column = CreateColumn200x();
 					sql2008Column.Parent = tabledObject;
 					sql2008Column.Formater = FormatProvider;
-					sql2008Column.ColumnId = (int)dbDataReader[1];
-					sql2008Column.Name = dbDataReader[2] as string;
-					sql2008Column.UserTypeId = (int)dbDataReader[3];
-					sql2008Column.NativeTypeId = (byte)dbDataReader[5];
-					string userTypeSchema = dbDataReader[37] as string;
-					string userTypeName = dbDataReader[4] as string;
+					sql2008Column.ColumnId = (int)dbDataReader[TableColumns2008.COLUMN_ID];
+					sql2008Column.Name = dbDataReader[TableColumns2008.COLUMN_NAME] as string;
+					sql2008Column.UserTypeId = (int)dbDataReader[TableColumns2008.USER_TYPE_ID];
+					sql2008Column.NativeTypeId = (byte)dbDataReader[TableColumns2008.NATIVE_TYPE_ID];
+					string userTypeSchema = dbDataReader[TableColumns2008.USER_TYPE_SCHEMA_NAME] as string;
+					string userTypeName = dbDataReader[TableColumns2008.USER_TYPE_NAME] as string;
 					sql2008Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(userTypeName);
 					ISqlObject sqlObject = m_scripting.types[sql2008Column.UserTypeId] as ISqlObject;
 					if (sqlObject != null && sql2008Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
@@ -360,15 +360,15 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2008Column.UserTypeName = sql2008Column.UnqualifiedUserTypeName;
 					}
-					sql2008Column.NativeTypeName = dbDataReader[6] as string;
+					sql2008Column.NativeTypeName = dbDataReader[TableColumns2008.NATIVE_TYPE_NAME] as string;
 					if (string.IsNullOrEmpty(sql2008Column.NativeTypeName))
 					{
 						sql2008Column.NativeTypeName = userTypeName;
 					}
-					sql2008Column.Collation = dbDataReader[7] as string;
-					sql2008Column.Precision = (byte)dbDataReader[8];
-					sql2008Column.Scale = (byte)dbDataReader[9];
-					sql2008Column.IsNullable = (bool)dbDataReader[10];
+					sql2008Column.Collation = dbDataReader[TableColumns2008.COLLATION_NAME] as string;
+					sql2008Column.Precision = (byte)dbDataReader[TableColumns2008.COLUMN_PRECISION];
+					sql2008Column.Scale = (byte)dbDataReader[TableColumns2008.COLUMN_SCALE];
+					sql2008Column.IsNullable = (bool)dbDataReader[TableColumns2008.IS_NULLABLE];
 					// These three types are forced to count as native. Without this, the
 					// user-type-id versus native-type-id comparison below would treat them as
 					// user-defined types. NativeTypeName takes the bracketed name, for example
@@ -382,16 +382,16 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2008Column.HasUserType = sql2008Column.UserTypeId != sql2008Column.NativeTypeId;
 					}
-					if (dbDataReader[31] != DBNull.Value)
+					if (dbDataReader[TableColumns2008.COMPUTED_DEFINITION] != DBNull.Value)
 					{
-						sql2008Column.ComputedText = dbDataReader[31] as string;
+						sql2008Column.ComputedText = dbDataReader[TableColumns2008.COMPUTED_DEFINITION] as string;
 					}
 					else
 					{
 						sql2008Column.ComputedText = string.Empty;
 					}
 					sql2008Column.IsTimestamp = sql2008Column.NativeTypeId == (int)SqlNativeType.TimeStamp;
-					bool isIdentity = (int)dbDataReader[12] == 1;
+					bool isIdentity = (int)dbDataReader[TableColumns2008.IS_IDENTITY_COLUMN] == 1;
 					if (isIdentity)
 					{
 						if (tabledObject is Sql2008Table sql2008Table)
@@ -408,8 +408,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 						// increment leaves IsIdentity unset.
 						if (tabledObject is Sql2008TableTypeObject sql2008TableTypeObject)
 						{
-							sql2008Column.IdentSeed = Convert.ToDecimal(dbDataReader[14]);
-							sql2008Column.IdentIncr = Convert.ToDecimal(dbDataReader[15]);
+							sql2008Column.IdentSeed = Convert.ToDecimal(dbDataReader[TableColumns2008.IDENTITY_SEED]);
+							sql2008Column.IdentIncr = Convert.ToDecimal(dbDataReader[TableColumns2008.IDENTITY_INCREMENT]);
 							sql2008TableTypeObject.IdentIncr = sql2008Column.IdentIncr;
 							sql2008TableTypeObject.IdentSeed = sql2008Column.IdentSeed;
 							if (sql2008Column.IdentIncr != 0m)
@@ -418,21 +418,21 @@ namespace SelsaRen.Common.Scripting.Metadata
 							}
 						}
 					}
-					sql2008Column.IsIdentityNotForReplication = (int)dbDataReader[13] == 1;
-					sql2008Column.IsRowGuidCol = (bool)dbDataReader[23];
-					sql2008Column.DefaultId = (int)dbDataReader[16];
-					sql2008Column.RuleId = (int)dbDataReader[19];
-					sql2008Column.Length = (short)dbDataReader[22];
-					sql2008Column.MaxLength = (short)dbDataReader[22];
-					sql2008Column.IsXmlDocument = (bool)dbDataReader[29];
-					sql2008Column.XmlCollectionId = (int)dbDataReader[30];
-					sql2008Column.IsFilestream = (bool)dbDataReader[24];
-					sql2008Column.IsReplicated = (bool)dbDataReader[25];
-					sql2008Column.IsNonsqlSubscribed = (bool)dbDataReader[26];
-					sql2008Column.IsMergerPublished = (bool)dbDataReader[27];
-					sql2008Column.IsDTSReplicated = (bool)dbDataReader[28];
-					sql2008Column.UsesDatabaseCollation = (bool)dbDataReader[32];
-					sql2008Column.IsPersisted = (bool)dbDataReader[33];
+					sql2008Column.IsIdentityNotForReplication = (int)dbDataReader[TableColumns2008.IS_IDENTITY_NOT_FOR_REPLICATION] == 1;
+					sql2008Column.IsRowGuidCol = (bool)dbDataReader[TableColumns2008.IS_ROWGUIDCOL];
+					sql2008Column.DefaultId = (int)dbDataReader[TableColumns2008.BOUND_DEFAULT_ID];
+					sql2008Column.RuleId = (int)dbDataReader[TableColumns2008.BOUND_RULE_ID];
+					sql2008Column.Length = (short)dbDataReader[TableColumns2008.MAX_LENGTH];
+					sql2008Column.MaxLength = (short)dbDataReader[TableColumns2008.MAX_LENGTH];
+					sql2008Column.IsXmlDocument = (bool)dbDataReader[TableColumns2008.IS_XML_DOCUMENT];
+					sql2008Column.XmlCollectionId = (int)dbDataReader[TableColumns2008.XML_COLLECTION_ID];
+					sql2008Column.IsFilestream = (bool)dbDataReader[TableColumns2008.IS_FILESTREAM];
+					sql2008Column.IsReplicated = (bool)dbDataReader[TableColumns2008.IS_REPLICATED];
+					sql2008Column.IsNonsqlSubscribed = (bool)dbDataReader[TableColumns2008.IS_NON_SQL_SUBSCRIBED];
+					sql2008Column.IsMergerPublished = (bool)dbDataReader[TableColumns2008.IS_MERGE_PUBLISHED];
+					sql2008Column.IsDTSReplicated = (bool)dbDataReader[TableColumns2008.IS_DTS_REPLICATED];
+					sql2008Column.UsesDatabaseCollation = (bool)dbDataReader[TableColumns2008.USES_DATABASE_COLLATION];
+					sql2008Column.IsPersisted = (bool)dbDataReader[TableColumns2008.IS_PERSISTED];
 					ISqlObject objectById = m_scripting.GetObject(SqlObjClass.XmlSchemaCollection, sql2008Column.XmlCollectionId);
 					if (objectById != null)
 					{
@@ -440,20 +440,20 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					else
 					{
-						string xmlCollectionSchema = dbDataReader[38] as string;
-						string xmlCollectionName = dbDataReader[39] as string;
+						string xmlCollectionSchema = dbDataReader[TableColumns2008.XML_COLLECTION_SCHEMA_NAME] as string;
+						string xmlCollectionName = dbDataReader[TableColumns2008.XML_COLLECTION_NAME] as string;
 						sql2008Column.XmlCollectionName = (string.IsNullOrEmpty(xmlCollectionName) ? string.Empty : ((!string.IsNullOrEmpty(xmlCollectionSchema)) ? FormatProvider.BuildQualifiedName(xmlCollectionSchema, xmlCollectionName) : FormatProvider.BuildQualifiedName(xmlCollectionName)));
 					}
 					if (sql2008Column.DefaultId > 0)
 					{
 						sql2008Column.Default = m_scripting.GetTopObjectById(sql2008Column.DefaultId) as SqlDefault;
-						string defaultName = dbDataReader[17] as string;
+						string defaultName = dbDataReader[TableColumns2008.BOUND_DEFAULT_NAME] as string;
 						if (!string.IsNullOrEmpty(defaultName))
 						{
 							SqlBoundDefault sqlBoundDefault = new SqlBoundDefault();
 							sqlBoundDefault.Id = sql2008Column.DefaultId;
 							sqlBoundDefault.Name = defaultName;
-							sqlBoundDefault.OwnerName = dbDataReader[18] as string;
+							sqlBoundDefault.OwnerName = dbDataReader[TableColumns2008.BOUND_DEFAULT_OWNER_NAME] as string;
 							sqlBoundDefault.ColumnName = sql2008Column.Name;
 							sqlBoundDefault.Parent = tabledObject as Sql2008Table;
 							sqlBoundDefault.Formater = FormatProvider;
@@ -467,13 +467,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					if (sql2008Column.RuleId > 0)
 					{
-						string ruleName = dbDataReader[20] as string;
+						string ruleName = dbDataReader[TableColumns2008.BOUND_RULE_NAME] as string;
 						if (!string.IsNullOrEmpty(ruleName))
 						{
 							SqlBoundRule sqlBoundRule = new SqlBoundRule();
 							sqlBoundRule.Id = sql2008Column.RuleId;
 							sqlBoundRule.Name = ruleName;
-							sqlBoundRule.OwnerName = dbDataReader[21] as string;
+							sqlBoundRule.OwnerName = dbDataReader[TableColumns2008.BOUND_RULE_OWNER_NAME] as string;
 							sqlBoundRule.ColumnName = sql2008Column.Name;
 							sqlBoundRule.Parent = tabledObject as Sql2008Table;
 							sqlBoundRule.Formater = FormatProvider;
@@ -485,15 +485,15 @@ namespace SelsaRen.Common.Scripting.Metadata
 							(tabledObject as Sql2008Table).AddBoundRule(sqlBoundRule);
 						}
 					}
-					if ((int)dbDataReader[34] == 1 || sql2008Column.IsComputed)
+					if ((int)dbDataReader[TableColumns2008.IS_ANSI_PADDING_ON] == 1 || sql2008Column.IsComputed)
 					{
 						if (tabledObject is SqlTable sqlTable)
 						{
 							sqlTable.IsAnsiPaddingOn = true;
 						}
 					}
-					sql2008Column.IsSparse = (bool)dbDataReader[35];
-					sql2008Column.IsColumnSet = (bool)dbDataReader[36];
+					sql2008Column.IsSparse = (bool)dbDataReader[TableColumns2008.IS_SPARSE];
+					sql2008Column.IsColumnSet = (bool)dbDataReader[TableColumns2008.IS_COLUMN_SET];
 					AddColumn(tabledObject, sql2008Column);
 				}
 			}
