@@ -529,12 +529,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int objectId = (int)dbDataReader[0];
+					int objectId = (int)dbDataReader[TableColumns2016.TABLE_ID];
 
 					if (!(m_scripting.GetTopObjectById(objectId) is ITabledObject tabledObject))
 						continue;
 
-					var columnName = dbDataReader[2] as string;
+					var columnName = dbDataReader[TableColumns2016.COLUMN_NAME] as string;
 
 					var table = tabledObject as Sql2017Table;
 
@@ -583,12 +583,12 @@ namespace SelsaRen.Common.Scripting.Metadata
 					Sql2016Column sql2016Column = CreateColumn200x() as Sql2016Column;
 					sql2016Column.Parent = tabledObject;
 					sql2016Column.Formater = FormatProvider;
-					sql2016Column.ColumnId = (int)dbDataReader[1];
+					sql2016Column.ColumnId = (int)dbDataReader[TableColumns2016.COLUMN_ID];
 					sql2016Column.Name = columnName;
-					sql2016Column.UserTypeId = (int)dbDataReader[3];
-					sql2016Column.NativeTypeId = (byte)dbDataReader[5];
-					string userTypeSchema = dbDataReader[37] as string;
-					string userTypeName = dbDataReader[4] as string;
+					sql2016Column.UserTypeId = (int)dbDataReader[TableColumns2016.USER_TYPE_ID];
+					sql2016Column.NativeTypeId = (byte)dbDataReader[TableColumns2016.NATIVE_TYPE_ID];
+					string userTypeSchema = dbDataReader[TableColumns2016.USER_TYPE_SCHEMA_NAME] as string;
+					string userTypeName = dbDataReader[TableColumns2016.USER_TYPE_NAME] as string;
 					sql2016Column.UnqualifiedUserTypeName = FormatProvider.SquareQuoted(userTypeName);
 					ISqlObject sqlObject = m_scripting.types[sql2016Column.UserTypeId] as ISqlObject;
 					if (sqlObject != null && sql2016Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) != "[SYSNAME]")
@@ -611,15 +611,15 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{
 						sql2016Column.UserTypeName = sql2016Column.UnqualifiedUserTypeName;
 					}
-					sql2016Column.NativeTypeName = dbDataReader[6] as string;
+					sql2016Column.NativeTypeName = dbDataReader[TableColumns2016.NATIVE_TYPE_NAME] as string;
 					if (string.IsNullOrEmpty(sql2016Column.NativeTypeName))
 					{
 						sql2016Column.NativeTypeName = userTypeName;
 					}
-					sql2016Column.Collation = dbDataReader[7] as string;
-					sql2016Column.Precision = (byte)dbDataReader[8];
-					sql2016Column.Scale = (byte)dbDataReader[9];
-					sql2016Column.IsNullable = (bool)dbDataReader[10];
+					sql2016Column.Collation = dbDataReader[TableColumns2016.COLLATION_NAME] as string;
+					sql2016Column.Precision = (byte)dbDataReader[TableColumns2016.COLUMN_PRECISION];
+					sql2016Column.Scale = (byte)dbDataReader[TableColumns2016.COLUMN_SCALE];
+					sql2016Column.IsNullable = (bool)dbDataReader[TableColumns2016.IS_NULLABLE];
 					if (sql2016Column.UnqualifiedUserTypeName.ToUpper(CultureInfo.InvariantCulture) is "[GEOGRAPHY]" or "[GEOMETRY]" or "[HIERARCHYID]")
 					{
 						sql2016Column.HasUserType = false;
@@ -630,16 +630,16 @@ namespace SelsaRen.Common.Scripting.Metadata
 						sql2016Column.HasUserType = sql2016Column.UserTypeId != sql2016Column.NativeTypeId;
 					}
 
-					if (dbDataReader[31] != DBNull.Value)
+					if (dbDataReader[TableColumns2016.COMPUTED_DEFINITION] != DBNull.Value)
 					{
-						sql2016Column.ComputedText = dbDataReader[31] as string;
+						sql2016Column.ComputedText = dbDataReader[TableColumns2016.COMPUTED_DEFINITION] as string;
 					}
 					else
 					{
 						sql2016Column.ComputedText = string.Empty;
 					}
 					sql2016Column.IsTimestamp = sql2016Column.NativeTypeId == (int)SqlNativeType.TimeStamp;
-					bool isIdentity = (int)dbDataReader[12] == 1;
+					bool isIdentity = (int)dbDataReader[TableColumns2016.IS_IDENTITY_COLUMN] == 1;
 					if (isIdentity)
 					{
 						if (tabledObject is Sql2008Table sql2008Table)
@@ -653,8 +653,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 						}
 						if (tabledObject is Sql2008TableTypeObject sql2008TableTypeObject)
 						{
-							sql2016Column.IdentSeed = Convert.ToDecimal(dbDataReader[14]);
-							sql2016Column.IdentIncr = Convert.ToDecimal(dbDataReader[15]);
+							sql2016Column.IdentSeed = Convert.ToDecimal(dbDataReader[TableColumns2016.IDENTITY_SEED]);
+							sql2016Column.IdentIncr = Convert.ToDecimal(dbDataReader[TableColumns2016.IDENTITY_INCREMENT]);
 							sql2008TableTypeObject.IdentIncr = sql2016Column.IdentIncr;
 							sql2008TableTypeObject.IdentSeed = sql2016Column.IdentSeed;
 							if (sql2016Column.IdentIncr != 0m)
@@ -663,21 +663,21 @@ namespace SelsaRen.Common.Scripting.Metadata
 							}
 						}
 					}
-					sql2016Column.IsIdentityNotForReplication = (int)dbDataReader[13] == 1;
-					sql2016Column.IsRowGuidCol = (bool)dbDataReader[23];
-					sql2016Column.DefaultId = (int)dbDataReader[16];
-					sql2016Column.RuleId = (int)dbDataReader[19];
-					sql2016Column.Length = (short)dbDataReader[22];
-					sql2016Column.MaxLength = (short)dbDataReader[22];
-					sql2016Column.IsXmlDocument = (bool)dbDataReader[29];
-					sql2016Column.XmlCollectionId = (int)dbDataReader[30];
-					sql2016Column.IsFilestream = (bool)dbDataReader[24];
-					sql2016Column.IsReplicated = (bool)dbDataReader[25];
-					sql2016Column.IsNonsqlSubscribed = (bool)dbDataReader[26];
-					sql2016Column.IsMergerPublished = (bool)dbDataReader[27];
-					sql2016Column.IsDTSReplicated = (bool)dbDataReader[28];
-					sql2016Column.UsesDatabaseCollation = (bool)dbDataReader[32];
-					sql2016Column.IsPersisted = (bool)dbDataReader[33];
+					sql2016Column.IsIdentityNotForReplication = (int)dbDataReader[TableColumns2016.IS_IDENTITY_NOT_FOR_REPLICATION] == 1;
+					sql2016Column.IsRowGuidCol = (bool)dbDataReader[TableColumns2016.IS_ROWGUIDCOL];
+					sql2016Column.DefaultId = (int)dbDataReader[TableColumns2016.BOUND_DEFAULT_ID];
+					sql2016Column.RuleId = (int)dbDataReader[TableColumns2016.BOUND_RULE_ID];
+					sql2016Column.Length = (short)dbDataReader[TableColumns2016.MAX_LENGTH];
+					sql2016Column.MaxLength = (short)dbDataReader[TableColumns2016.MAX_LENGTH];
+					sql2016Column.IsXmlDocument = (bool)dbDataReader[TableColumns2016.IS_XML_DOCUMENT];
+					sql2016Column.XmlCollectionId = (int)dbDataReader[TableColumns2016.XML_COLLECTION_ID];
+					sql2016Column.IsFilestream = (bool)dbDataReader[TableColumns2016.IS_FILESTREAM];
+					sql2016Column.IsReplicated = (bool)dbDataReader[TableColumns2016.IS_REPLICATED];
+					sql2016Column.IsNonsqlSubscribed = (bool)dbDataReader[TableColumns2016.IS_NON_SQL_SUBSCRIBED];
+					sql2016Column.IsMergerPublished = (bool)dbDataReader[TableColumns2016.IS_MERGE_PUBLISHED];
+					sql2016Column.IsDTSReplicated = (bool)dbDataReader[TableColumns2016.IS_DTS_REPLICATED];
+					sql2016Column.UsesDatabaseCollation = (bool)dbDataReader[TableColumns2016.USES_DATABASE_COLLATION];
+					sql2016Column.IsPersisted = (bool)dbDataReader[TableColumns2016.IS_PERSISTED];
 					ISqlObject objectById = m_scripting.GetObject(SqlObjClass.XmlSchemaCollection, sql2016Column.XmlCollectionId);
 					if (objectById != null)
 					{
@@ -685,20 +685,20 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					else
 					{
-						string xmlCollectionSchema = dbDataReader[38] as string;
-						string xmlCollectionName = dbDataReader[39] as string;
+						string xmlCollectionSchema = dbDataReader[TableColumns2016.XML_COLLECTION_SCHEMA_NAME] as string;
+						string xmlCollectionName = dbDataReader[TableColumns2016.XML_COLLECTION_NAME] as string;
 						sql2016Column.XmlCollectionName = (string.IsNullOrEmpty(xmlCollectionName) ? string.Empty : ((!string.IsNullOrEmpty(xmlCollectionSchema)) ? FormatProvider.BuildQualifiedName(xmlCollectionSchema, xmlCollectionName) : FormatProvider.BuildQualifiedName(xmlCollectionName)));
 					}
 					if (sql2016Column.DefaultId > 0)
 					{
 						sql2016Column.Default = m_scripting.GetTopObjectById(sql2016Column.DefaultId) as SqlDefault;
-						string defaultName = dbDataReader[17] as string;
+						string defaultName = dbDataReader[TableColumns2016.BOUND_DEFAULT_NAME] as string;
 						if (!string.IsNullOrEmpty(defaultName))
 						{
 							SqlBoundDefault sqlBoundDefault = new SqlBoundDefault();
 							sqlBoundDefault.Id = sql2016Column.DefaultId;
 							sqlBoundDefault.Name = defaultName;
-							sqlBoundDefault.OwnerName = dbDataReader[18] as string;
+							sqlBoundDefault.OwnerName = dbDataReader[TableColumns2016.BOUND_DEFAULT_OWNER_NAME] as string;
 							sqlBoundDefault.ColumnName = sql2016Column.Name;
 							sqlBoundDefault.Parent = tabledObject as Sql2008Table;
 							sqlBoundDefault.Formater = FormatProvider;
@@ -712,13 +712,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 					}
 					if (sql2016Column.RuleId > 0)
 					{
-						string ruleName = dbDataReader[20] as string;
+						string ruleName = dbDataReader[TableColumns2016.BOUND_RULE_NAME] as string;
 						if (!string.IsNullOrEmpty(ruleName))
 						{
 							SqlBoundRule sqlBoundRule = new SqlBoundRule();
 							sqlBoundRule.Id = sql2016Column.RuleId;
 							sqlBoundRule.Name = ruleName;
-							sqlBoundRule.OwnerName = dbDataReader[21] as string;
+							sqlBoundRule.OwnerName = dbDataReader[TableColumns2016.BOUND_RULE_OWNER_NAME] as string;
 							sqlBoundRule.ColumnName = sql2016Column.Name;
 							sqlBoundRule.Parent = tabledObject as Sql2008Table;
 							sqlBoundRule.Formater = FormatProvider;
@@ -730,29 +730,29 @@ namespace SelsaRen.Common.Scripting.Metadata
 							(tabledObject as Sql2008Table).AddBoundRule(sqlBoundRule);
 						}
 					}
-					if ((int)dbDataReader[34] == 1 || sql2016Column.IsComputed)
+					if ((int)dbDataReader[TableColumns2016.IS_ANSI_PADDING_ON] == 1 || sql2016Column.IsComputed)
 					{
 						if (tabledObject is SqlTable sqlTable)
 						{
 							sqlTable.IsAnsiPaddingOn = true;
 						}
 					}
-					sql2016Column.IsSparse = (bool)dbDataReader[35];
-					sql2016Column.IsColumnSet = (bool)dbDataReader[36];
+					sql2016Column.IsSparse = (bool)dbDataReader[TableColumns2016.IS_SPARSE];
+					sql2016Column.IsColumnSet = (bool)dbDataReader[TableColumns2016.IS_COLUMN_SET];
 
 					// The masking and generated-always fields are read only when the result set
 					// carries them. With FieldCount 42, mask fields 40 and 41 are read and fields
 					// 42 and 43 are skipped. With 44, all four are read.
 					if (dbDataReader.FieldCount > 40)
 					{
-						sql2016Column.IsMasked = (bool)dbDataReader[40];
-						sql2016Column.MaskingFunction = dbDataReader[41] as string;
+						sql2016Column.IsMasked = (bool)dbDataReader[TableColumns2016.IS_MASKED];
+						sql2016Column.MaskingFunction = dbDataReader[TableColumns2016.MASKING_FUNCTION] as string;
 					}
 					
 					if (dbDataReader.FieldCount > 42)
 					{
-						sql2016Column.GeneratedAlwaysType = (dbDataReader[42] != null) ? (byte)dbDataReader[42] : (byte)0;
-						sql2016Column.GeneratedAlwaysTypeDesc = (string)dbDataReader[43];
+						sql2016Column.GeneratedAlwaysType = (dbDataReader[TableColumns2016.GENERATED_ALWAYS_TYPE] != null) ? (byte)dbDataReader[TableColumns2016.GENERATED_ALWAYS_TYPE] : (byte)0;
+						sql2016Column.GeneratedAlwaysTypeDesc = (string)dbDataReader[TableColumns2016.GENERATED_ALWAYS_TYPE_DESC];
 					}
 
 					AddColumn(tabledObject, sql2016Column);
