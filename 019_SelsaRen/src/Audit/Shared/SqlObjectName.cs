@@ -104,8 +104,8 @@ namespace SelsaRen.Audit.Shared
         {
             get
             {
-                string text = Regex.Replace(ObjectType.ToString(), "([a-z](?=[A-Z])|[A-Z](?=[A-Z][a-z]))", "$1 ").ToLower();
-                return text.Length == 0 ? text : char.ToUpper(text[0]) + text.Substring(1);
+                string spacedTypeName = Regex.Replace(ObjectType.ToString(), "([a-z](?=[A-Z])|[A-Z](?=[A-Z][a-z]))", "$1 ").ToLower();
+                return spacedTypeName.Length == 0 ? spacedTypeName : char.ToUpper(spacedTypeName[0]) + spacedTypeName.Substring(1);
             }
         }
 

@@ -29,8 +29,8 @@ namespace SelsaRen.Comply.Shared
             }
             long bytes = Math.Abs(byteCount);
             int place = Convert.ToInt32(Math.Floor(Math.Log(bytes, 1000)));
-            double num = Math.Round(bytes / Math.Pow(1000, place), 1);
-            return (Math.Sign(byteCount) * num) + suf[place];
+            double scaled = Math.Round(bytes / Math.Pow(1000, place), 1);
+            return (Math.Sign(byteCount) * scaled) + suf[place];
         }
 
         public static string StrFormatByteSize(long filesize)

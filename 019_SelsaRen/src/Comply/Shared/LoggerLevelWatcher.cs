@@ -67,16 +67,16 @@ namespace SelsaRen.Comply.Shared
             try
             {
                 Thread.Sleep(10);
-                string text = ReadLoggerLevel();
-                this.CurrentLevel = text.ToEnum<SelsaRen.Common.Logging.LoggingLevel>();
+                string levelName = ReadLoggerLevel();
+                this.CurrentLevel = levelName.ToEnum<SelsaRen.Common.Logging.LoggingLevel>();
             }
             catch
             {
                 try
                 {
                     Thread.Sleep(100);
-                    string text = ReadLoggerLevel();
-                    this.CurrentLevel = text.ToEnum<SelsaRen.Common.Logging.LoggingLevel>();
+                    string levelName = ReadLoggerLevel();
+                    this.CurrentLevel = levelName.ToEnum<SelsaRen.Common.Logging.LoggingLevel>();
                 }
                 catch (Exception ex)
                 {
