@@ -74,7 +74,7 @@ namespace SelsaRen.Audit.Shared.Types
         public string GetDateTimeInfo()
         {
             // One-line description of the active format and time zone mode, for report headers.
-            return String.Format("Date/time format: {0} ({1})", (object)DateTimeFormatString, ShowTimeAsUtc ? "UTC" : "local");
+            return String.Format("Date/time format: {0} ({1})", DateTimeFormatString, ShowTimeAsUtc ? "UTC" : "local");
         }
 
         internal string FormatDate(DateTimeOffset dateTimeOffsetValue)
