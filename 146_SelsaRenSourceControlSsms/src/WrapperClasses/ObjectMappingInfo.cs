@@ -180,7 +180,6 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         {
             get
             {
-                // ssc-1520
             // SCItem per database doesn't have information about user, password etc..
             if (!SelsaRen.SourceControl.SC.SourceControlExtHelper.SCSystemIsPasswordValid(m_sourceControlItem))
             {
@@ -305,7 +304,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     {
                         if (ex.Message.Contains("Unable to connect to the remote server") ||
                             ex.Message.Contains("Could not open a connection to SQL Server")||
-                            ex.Message.Contains("HTTP code 404: Not Found")) //bt-tc-1222
+                            ex.Message.Contains("HTTP code 404: Not Found"))
                         {
                             SelsaRen.Common.SourceControl.UI.MetroMessageSC.Warning(Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache.MainShellWindow, ex.Message, MessageBoxButtons.OK);
                             SourceControlExtHelper.ShowWarningAboutSCUnavailableServer = false;
