@@ -124,7 +124,7 @@ namespace SelsaRen.Audit.Shared
 
         #endregion
 
-        public ReplyMessage<T> SendMessage<T>(T message, CommunicationId id, int timeoutMiliseconds = 30000) where T : CommMessageBase
+        public ReplyMessage<T> SendMessage<T>(T message, CommunicationId id, int timeoutMiliseconds = BaseCommunicationManager.SEND_MESSAGE_TIMEOUT) where T : CommMessageBase
         {
             var client = GetClientWithTimeout(id, ref timeoutMiliseconds);
 
@@ -208,7 +208,7 @@ namespace SelsaRen.Audit.Shared
             {
                 var binding = new NetTcpBinding();
                 binding.Security.Mode = SecurityMode.None;
-                binding.MaxReceivedMessageSize = 1048576000;
+                binding.MaxReceivedMessageSize = BaseCommunicationManager.MAX_BUFFER_SIZE;
                 binding.ReceiveTimeout = TimeSpan.MaxValue;
                 binding.ReaderQuotas.MaxBytesPerRead = int.MaxValue;
                 binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
