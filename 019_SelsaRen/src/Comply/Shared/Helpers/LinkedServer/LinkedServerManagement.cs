@@ -47,7 +47,7 @@ namespace SelsaRen.Comply.Shared.Helpers.LinkedServer
 
         protected void Execute(string query)
         {
-            SqlHelper.ExecuteQuery(this.RepositoryConnectionString, query, 120);
+            SqlHelper.ExecuteQuery(this.RepositoryConnectionString, query, SqlHelper.COMMAND_TIMEOUT);
         }
 
         private static string EscapeLiteral(string value)
