@@ -20,7 +20,7 @@ namespace SelsaRen.Comply.Shared.Helpers
 		/// Runs queued actions on the shared ThreadPool with at most maxThreads running at once,
 		/// and calls the finish action when the queue drains.
 		/// </summary>
-		public ThreadPoolEx(int maxThreads = 16)
+		public ThreadPoolEx(int maxThreads = DEFAULT_MAX_THREADS)
 		{
 			m_maxThreads = maxThreads;
 		}
