@@ -1016,7 +1016,7 @@ AND instance_name = 'model'";
                 var tempFilePath = args[1];
                 Logger.Info("Temp storage used:  " + tempFilePath);
                 File.WriteAllLines(tempFilePath, SSLCertificatesManager.GetAllCertificatesNames().ToArray());
-                return 0;
+                return (int)ReturnCodes.NoError;
             }
             catch (Exception ex)
             {
@@ -1048,7 +1048,7 @@ AND instance_name = 'model'";
                     Logger.Error("{0}", message);
                 }
 
-                return 0;
+                return (int)ReturnCodes.NoError;
             }
             catch (Exception ex)
             {
