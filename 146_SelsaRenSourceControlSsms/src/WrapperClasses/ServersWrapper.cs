@@ -45,11 +45,11 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 FieldInfo fi = null;
                 if (objectExplorerService != null)
                 {
-                    fi = ((IObjectExplorerService)objectExplorerService).GetType().GetField("tree", BindingFlags.Instance | BindingFlags.NonPublic);
+                    fi = objectExplorerService.GetType().GetField("tree", BindingFlags.Instance | BindingFlags.NonPublic);
                 }
                 if (fi == null)
                 {
-                    fi = ((IObjectExplorerService)objectExplorerService).GetType().GetField("objectExplorerTree", BindingFlags.Instance | BindingFlags.NonPublic);
+                    fi = objectExplorerService.GetType().GetField("objectExplorerTree", BindingFlags.Instance | BindingFlags.NonPublic);
                 }
                 TreeView treeView = fi.GetValue(objectExplorerService) as TreeView;
 
