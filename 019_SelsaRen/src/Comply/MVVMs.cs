@@ -306,7 +306,7 @@ namespace SelsaRen.Comply
         /// <summary>
         /// Sends a message and receives a reply.
         /// </summary>
-        public async Task<ReplyMessage<TMessage>> SendMessageAsync<TMessage>(TMessage message, int timeoutMiliseconds = 30000) 
+        public async Task<ReplyMessage<TMessage>> SendMessageAsync<TMessage>(TMessage message, int timeoutMiliseconds = BaseCommunicationManager.SEND_MESSAGE_TIMEOUT) 
             where TMessage : Shared.Messages.CommMessageBase
         {
             EnsureCommunicationManager();
@@ -333,7 +333,7 @@ namespace SelsaRen.Comply
         /// <summary>
         /// Sends a message and receives a reply.
         /// </summary>
-        public ReplyMessage<TMessage> SendMessage<TMessage>(TMessage message, int timeoutMiliseconds = 30000) 
+        public ReplyMessage<TMessage> SendMessage<TMessage>(TMessage message, int timeoutMiliseconds = BaseCommunicationManager.SEND_MESSAGE_TIMEOUT) 
             where TMessage : Shared.Messages.CommMessageBase
         {
             EnsureCommunicationManager();
