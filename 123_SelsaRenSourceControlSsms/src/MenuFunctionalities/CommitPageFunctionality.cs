@@ -780,8 +780,8 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             else if (conflictedObjects.Count > 1)
             {
                 StringBuilder conflictedQuery = new StringBuilder();
-                foreach (string str1 in conflictedObjects)
-                    conflictedQuery.Append(str1);
+                foreach (string conflictedObject in conflictedObjects)
+                    conflictedQuery.Append(conflictedObject);
                 MetroMessageSC.Warning(ServiceCache.MainShellWindow, string.Format(GuiStrings.CONFLICT_WARNING, "s", "s:", conflictedQuery), MessageBoxButtons.OK);
             }
 
@@ -791,8 +791,8 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             else if (differentObjects.Count > 1)
             {
                 StringBuilder differentObjectsQuery = new StringBuilder();
-                foreach (string str2 in differentObjects)
-                    differentObjectsQuery.Append(str2);
+                foreach (string differentObject in differentObjects)
+                    differentObjectsQuery.Append(differentObject);
                 MetroMessageSC.Warning(ServiceCache.MainShellWindow, string.Format(GuiStrings.DIFFERENT_WARNING_MULTIPLE, differentObjects.Count), MessageBoxButtons.OK);
             }
             return false;
