@@ -182,7 +182,7 @@ namespace SelsaRen.SourceControl.Perforce
         /// </summary>
         private List<string> GetAllBranches()
         {
-            var depots = (IEnumerable<Depot>)m_implementor.ServerRepository.GetDepots();
+            var depots = m_implementor.ServerRepository.GetDepots();
             var result = new List<string>();
             GetDepotDirsCmdOptions options = new GetDepotDirsCmdOptions(GetDepotDirsCmdFlags.None, null);
             foreach (var depot in depots)

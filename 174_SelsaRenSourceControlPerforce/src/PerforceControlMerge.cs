@@ -84,7 +84,7 @@ namespace SelsaRen.SourceControl.Perforce
     
                 if (string.IsNullOrEmpty(comment))
                 {
-                    comment = string.Format(Properties.Resources.MERGE_BRANCH_COMMENT, (object)source, (object)target);
+                    comment = string.Format(Properties.Resources.MERGE_BRANCH_COMMENT, source, target);
                 }
     
                 // These paths must be set before TargetImplementor or SourceRoot is first read,
