@@ -333,17 +333,17 @@ namespace SelsaRen.Comply.Installer.Installation.Upgrade
                 throw new Exception(String.Format(@"The specified R1 path (""{0}"") doesn't contain the expected number of levels (it should be more than 4).", r1Path));
             // Only the last two segments are treated as instance and leaf, so the base must end
             // exactly two levels above the end of the path.
-            var parts1 = parts.Take(parts.Length - 2);
-            if (parts1.LastOrDefault() != "SelsaRenComply")
+            var baseParts = parts.Take(parts.Length - 2);
+            if (baseParts.LastOrDefault() != "SelsaRenComply")
                 throw new Exception(@"Base part of R1 path doesn't end with ""SelsaRenComply""");
             var instanceType = isCentral ? "Central" : "Auditing";
-            var parts2 = parts.Skip(parts.Length - 2).ToArray();
+            var instanceParts = parts.Skip(parts.Length - 2).ToArray();
             // A default instance stored under the machine name is renamed to MSSQLSERVER, matching
             // the new folder layout.
-            if (parts2[0] == Environment.MachineName)
-                parts2[0] = "MSSQLSERVER";
-            var parts3 = parts1.Union(new string[] { instanceType }).Union(parts2).ToArray();
-            var replacedPath = string.Join(Path.DirectorySeparatorChar.ToString(), parts3);
+            if (instanceParts[0] == Environment.MachineName)
+                instanceParts[0] = "MSSQLSERVER";
+            var replacedParts = baseParts.Union(new string[] { instanceType }).Union(instanceParts).ToArray();
+            var replacedPath = string.Join(Path.DirectorySeparatorChar.ToString(), replacedParts);
             LogHelper.Log(@"Updating path ""{0}"" to ""{1}"".", r1Path, replacedPath);
             return replacedPath;
         }
