@@ -74,15 +74,15 @@ namespace SelsaRen.Common.GrammarParser
             }
             else
             {
-                int tmp = m_textReader.Peek();
-                if (tmp == -1)
+                int charCode = m_textReader.Peek();
+                if (charCode == -1)
                 {
                     // End of stream is signalled by the null character, which the tokenizer treats
                     // as end of text.
                     return '\x0000';
                 }
 
-                value = (char)tmp;
+                value = (char)charCode;
             }
 
             return value;
@@ -101,14 +101,14 @@ namespace SelsaRen.Common.GrammarParser
             }
             else
             {
-                int tmp = m_textReader.Read();
-                if (tmp == -1)
+                int charCode = m_textReader.Read();
+                if (charCode == -1)
                 {
                     return '\x0000';
                 }
                 else
                 {
-                    value = (char)tmp;
+                    value = (char)charCode;
                 }
             }
 
