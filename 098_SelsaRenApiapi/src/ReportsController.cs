@@ -35,50 +35,50 @@ namespace SelsaRen.Api.api
         [Route("getAllServers/{userId}")]
         public HttpResponseMessage GetAllServers(Guid userId)
         {
-            var reports = _reportsManager.GetAllServers(userId);
+            var servers = _reportsManager.GetAllServers(userId);
 
-            return CreateResponse(reports);
+            return CreateResponse(servers);
         }
 
         [HttpGet]
         [Route("getAllDevices/{serverId}")]
         public HttpResponseMessage GetAllDevices(Guid serverId)
         {
-            var reports = _reportsManager.GetAllDevices(serverId);
+            var devices = _reportsManager.GetAllDevices(serverId);
 
-            return CreateResponse(reports);
+            return CreateResponse(devices);
         }
 
         [HttpGet]
         [Route("getAllDatabasesFromCustomReport/{reportId}")]
         public HttpResponseMessage GetAllDatabasesFromCsutomReport(Guid reportId)
         {
-            var reports = _reportsManager.GetAllDatabasesFromCustomReport(reportId);
+            var databases = _reportsManager.GetAllDatabasesFromCustomReport(reportId);
 
-            return CreateResponse(reports);
+            return CreateResponse(databases);
         }
 
         [HttpPost]
         [Route("generateReport")]
         public HttpResponseMessage GenerateReport(ReportOptionsModel param)
         {
-            var reports = _reportsManager.GenerateReport(param);
+            var report = _reportsManager.GenerateReport(param);
 
-            return CreateResponse(reports);
+            return CreateResponse(report);
         }
 
         [HttpPost]
         [Route("exportReportToPdf")]
         public HttpResponseMessage ExportReport(ReportOptionsModel param)
         {
-            var reports = _reportsManager.ExportReportToPdf(param);
+            var exportedReport = _reportsManager.ExportReportToPdf(param);
 
-            if (reports == null) return CreateResponse(reports);
+            if (exportedReport == null) return CreateResponse(exportedReport);
 
             var result = new HttpResponseMessage(HttpStatusCode.OK);
 
-            result.Content = new ByteArrayContent(reports.FileBytes);
-            result.Content.Headers.ContentType = new MediaTypeHeaderValue(reports.TypeHeaderValue);
+            result.Content = new ByteArrayContent(exportedReport.FileBytes);
+            result.Content.Headers.ContentType = new MediaTypeHeaderValue(exportedReport.TypeHeaderValue);
 
             return result;
         }
@@ -87,9 +87,9 @@ namespace SelsaRen.Api.api
         [Route("emailReport")]
         public HttpResponseMessage EmailReport(SendReportModel model)
         {
-            var reports = _reportsManager.EmailReport(model);
+            var hubResult = _reportsManager.EmailReport(model);
 
-            return CreateResponse(reports);
+            return CreateResponse(hubResult);
         }
 
         [HttpPost]
@@ -112,9 +112,9 @@ namespace SelsaRen.Api.api
         [Route("checkIfReportIsInSchedule/{reportId}")]
         public HttpResponseMessage CheckIfReportIsInSchedule(Guid reportId)
         {
-            var isScheduled = _reportsManager.CheckIfReportIsInSchedule(reportId);
+            var reportSchedules = _reportsManager.CheckIfReportIsInSchedule(reportId);
 
-            return CreateResponse(isScheduled);
+            return CreateResponse(reportSchedules);
         }
 
         [HttpGet]
@@ -148,9 +148,9 @@ namespace SelsaRen.Api.api
         [Route("getAllAdditionalOptions")]
         public HttpResponseMessage GetAllAdditionalOptions()
         {
-            var resources = _reportsManager.GetAllAdditionalOptions();
+            var additionalOptions = _reportsManager.GetAllAdditionalOptions();
 
-            return CreateResponse(resources);
+            return CreateResponse(additionalOptions);
         }
 
         [HttpGet]
@@ -166,9 +166,9 @@ namespace SelsaRen.Api.api
         [Route("getAllReportSchedules")]
         public HttpResponseMessage GetAllReportSchedules()
         {
-            var reports = _reportsManager.GetAllReportSchedules();
+            var schedules = _reportsManager.GetAllReportSchedules();
 
-            return CreateResponse(reports);
+            return CreateResponse(schedules);
         }
 
         [HttpPost]
@@ -184,9 +184,9 @@ namespace SelsaRen.Api.api
         [Route("deleteReportSchedule/{id}")]
         public HttpResponseMessage DeleteReportSchedule(Guid id)
         {
-            var reports = _reportsManager.DeleteReportSchedule(id);
+            var hubResult = _reportsManager.DeleteReportSchedule(id);
 
-            return CreateResponse(reports);
+            return CreateResponse(hubResult);
         }
     }
 }
