@@ -972,7 +972,6 @@ namespace SelsaRen.Manage.CRD
         public void LogComparisonActivity(SqlServerInfo source, SqlServerInfo destination, List<string> filtersList,
             InitializationType initializationType = InitializationType.Manual)
         {
-            var filters = filtersList;
             var instances = new List<string>()
             {
                 source.ToString(),
@@ -985,7 +984,7 @@ namespace SelsaRen.Manage.CRD
                 Instances = instances,
                 Status = StatusType.Started,
                 DateStarted = DateTime.Now,
-                Arguments = filters,
+                Arguments = filtersList,
                 Initialization = initializationType,
                 Message = string.Empty
             });
