@@ -124,12 +124,12 @@ namespace SelsaRen.Engine
     private static void PrepareAllSubstrings(String value, Boolean fragment, int index, StringBuilder sqlPrepared)
     {
       int  prevIndex = 0;
-      bool approach  = true;
+      bool isFirst   = true;
 
       while (index >= 0)
       {
         String cleanSubstring = value.Substring(prevIndex, index - prevIndex);
-        if (!approach)
+        if (!isFirst)
         {
           sqlPrepared.Append(PLUS_SIGN);
         }
@@ -137,7 +137,7 @@ namespace SelsaRen.Engine
         Boolean quoteOpen;
         // Only the first piece may continue a quote that the caller already opened in fragment
         // mode.
-        quoteOpen = (approach) ? fragment : false;
+        quoteOpen = (isFirst) ? fragment : false;
 
         PrepareCleanSubstring(cleanSubstring, quoteOpen,
                               sqlPrepared);
@@ -145,7 +145,7 @@ namespace SelsaRen.Engine
         PrepareSingleChar(value, index, sqlPrepared);
         prevIndex = index + 1;
         index     = value.IndexOf(s_nonPrintCharX00, prevIndex);
-        approach  = false;
+        isFirst   = false;
       }
 
       PrepareLastCleanSubstring(value, prevIndex, fragment,
