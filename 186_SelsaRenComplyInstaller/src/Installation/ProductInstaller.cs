@@ -361,9 +361,9 @@ namespace SelsaRen.Comply.Installer.Installation
                 Assembly.GetExecutingAssembly(),
                 "SelsaRen.Comply.Installer.Installation.Scripts.SetupSqlSecurityForService.sql");
 
-            var list = Utils.ReadLocalServersFromRegistry();
+            var localServers = Utils.ReadLocalServersFromRegistry();
             var failedToCreate = new List<InstanceName>();
-            foreach (var instance in list)
+            foreach (var instance in localServers)
             {
                 bool created = AddServiceAcountLoginOn(instance, credentials, scriptText);
                 if (!created) failedToCreate.Add(instance);
