@@ -180,8 +180,8 @@ namespace SelsaRen.SourceControl.Perforce
         {
             // OtherLock means a different client holds the lock; locks held by this workspace do
             // not count.
-            var m_fileMedata = this.m_implementor.ServerRepository.GetFileMetaData(openedFiles.Select(f => (FileSpec)f).ToList(), null);
-            return m_fileMedata != null && m_fileMedata.Any(m => m.OtherLock);
+            var fileMetadata = this.m_implementor.ServerRepository.GetFileMetaData(openedFiles.Select(f => (FileSpec)f).ToList(), null);
+            return fileMetadata != null && fileMetadata.Any(m => m.OtherLock);
         }
 
         /// <summary>

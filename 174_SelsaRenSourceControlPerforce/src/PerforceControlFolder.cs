@@ -730,7 +730,7 @@ namespace SelsaRen.SourceControl.Perforce
         public void GetSelectedItemForRevision(long versionNumber, string itemName, string temporaryFolderPath)
         {
             string tempItemPath = temporaryFolderPath + "\\" + itemName;
-            var fileOPt = new GetFileContentsCmdOptions(GetFileContentsCmdFlags.None, tempItemPath);
+            var fileOptions = new GetFileContentsCmdOptions(GetFileContentsCmdFlags.None, tempItemPath);
             // Static data tables also have a zip companion, which is fetched next to the sql file.
             bool staticData = itemName.StartsWith("Tables\\StaticData");
             FileSpec[] filespecs = {
@@ -746,7 +746,7 @@ namespace SelsaRen.SourceControl.Perforce
                 // Replace changes every "sql" in the name, not only the extension.
                 string staticDataItemName = itemName.Replace("sql", "zip");
                 tempItemPath = temporaryFolderPath + "\\" + staticDataItemName;
-                var staticFleOPt = new GetFileContentsCmdOptions(GetFileContentsCmdFlags.None, tempItemPath);
+                var staticDataOptions = new GetFileContentsCmdOptions(GetFileContentsCmdFlags.None, tempItemPath);
                 FileSpec[] staticDatafileSpecs = {
                             new FileSpec(
                                                 new DepotPath(LocalPath + "\\" + staticDataItemName),
@@ -755,9 +755,9 @@ namespace SelsaRen.SourceControl.Perforce
                                                 new ChangelistIdVersion(((int)versionNumber))
                                             )
                                         };
-                PerforceImplementor.ServerRepository.GetFileContents(staticFleOPt, staticDatafileSpecs);
+                PerforceImplementor.ServerRepository.GetFileContents(staticDataOptions, staticDatafileSpecs);
             }
-            PerforceImplementor.ServerRepository.GetFileContents(fileOPt, filespecs);
+            PerforceImplementor.ServerRepository.GetFileContents(fileOptions, filespecs);
             // When the file is missing at this change (for example, it was deleted there), the
             // revision from the previous changelist is fetched instead. This is skipped for
             // changelist 1, since 0 is not a valid revision.
@@ -774,7 +774,7 @@ namespace SelsaRen.SourceControl.Perforce
                 if (staticData)
                 {
                     string staticDataItemName = itemName.Replace("sql", "zip");
-                    var staticFleOPt = new GetFileContentsCmdOptions(GetFileContentsCmdFlags.None,
+                    var staticDataOptions = new GetFileContentsCmdOptions(GetFileContentsCmdFlags.None,
                         temporaryFolderPath + "\\" + staticDataItemName);
                     FileSpec[] staticDatafileSpecs = {
                             new FileSpec(
@@ -784,9 +784,9 @@ namespace SelsaRen.SourceControl.Perforce
                                                 new ChangelistIdVersion(((int)versionNumber - 1))
                                             )
                                         };
-                    PerforceImplementor.ServerRepository.GetFileContents(staticFleOPt, staticDatafileSpecs);
+                    PerforceImplementor.ServerRepository.GetFileContents(staticDataOptions, staticDatafileSpecs);
                 }
-                PerforceImplementor.ServerRepository.GetFileContents(fileOPt, filespecs);
+                PerforceImplementor.ServerRepository.GetFileContents(fileOptions, filespecs);
             }
         }
         #region Properties
@@ -825,8 +825,8 @@ namespace SelsaRen.SourceControl.Perforce
                 {
                     // If the implementor is not a Perforce implementor, the property falls back to
                     // "$" instead of throwing.
-                    var impelemntor = Implementor as PerforceControlImplementor;
-                    result = PathHelper.Combine("$", impelemntor.DepotName,
+                    var implementor = Implementor as PerforceControlImplementor;
+                    result = PathHelper.Combine("$", implementor.DepotName,
                         PathNormalizeType.RemoteDelimiter);
                 }
                 catch

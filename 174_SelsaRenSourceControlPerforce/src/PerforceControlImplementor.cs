@@ -112,7 +112,7 @@ namespace SelsaRen.SourceControl.Perforce
                 if (!browse && !string.IsNullOrEmpty(m_depot) && ProductInfoInternal.ProductName == "SelsaRen Data Diff")
                 {
                     var syncPathes = m_repository.GetDepotDirs(new Options(), new[] { "//" + m_depot + "/*" });
-                    bool get = false;
+                    bool hasProjectFolder = false;
                     string snapshot = m_depot + "/Tables";
                     string customSnapshot = m_depot + "/Views";
                     foreach (var path in syncPathes)
@@ -121,11 +121,11 @@ namespace SelsaRen.SourceControl.Perforce
                         // "depot/Tables" or "depot/Views" also matches.
                         if (path.Contains(snapshot) || path.Contains(customSnapshot))
                         {
-                            get = true;
+                            hasProjectFolder = true;
                             break;
                         }
                     }
-                    if (!get)
+                    if (!hasProjectFolder)
                     {
                         throw new FileNotFoundException();
                     }
