@@ -176,17 +176,17 @@ namespace SelsaRen.Manage.CRD
 
                 if (existingHealthCheck == null)
                 {
-                    var ins = ConvertHealthCheckFromViewModel(healthCheck);
+                    var healthCheckRow = ConvertHealthCheckFromViewModel(healthCheck);
 
-                    container.health_checkSQL.Add(ins);
+                    container.health_checkSQL.Add(healthCheckRow);
                 }
                 else
                 {
                     // Only the serialized object is copied onto the existing row; its server_id
                     // already matches.
-                    var ins = ConvertHealthCheckFromViewModel(healthCheck);
+                    var healthCheckRow = ConvertHealthCheckFromViewModel(healthCheck);
 
-                    existingHealthCheck.@object = ins.@object;
+                    existingHealthCheck.@object = healthCheckRow.@object;
                 }
 
                 container.SaveChanges();
