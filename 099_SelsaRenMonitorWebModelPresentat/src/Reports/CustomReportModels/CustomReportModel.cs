@@ -396,7 +396,7 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Reports.CustomReportModel
                 return null;
             }
 
-            var types = SelsaRen.Monitor.Communication.Communication.Invoke.GetAllCustomReportMetrics().ToList();
+            var metrics = SelsaRen.Monitor.Communication.Communication.Invoke.GetAllCustomReportMetrics().ToList();
 
             var validGroups = Enum.GetValues(typeof(MeasurementGroup)).Cast<MeasurementGroup>();
 
@@ -423,7 +423,7 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Reports.CustomReportModel
                 Select(c => new CustomReportResourceCategoryModel { Id = (int)c }).Single();
 
             // Metric ids missing from the current metric list are silently dropped.
-            computedItem.Resources = types.Where(r => xmlItem.Resources.Any(res => res.Equals(r.Id))).
+            computedItem.Resources = metrics.Where(r => xmlItem.Resources.Any(res => res.Equals(r.Id))).
                 Select(r => new CustomReportResourceModel
                 {
                     Id = r.Id,
