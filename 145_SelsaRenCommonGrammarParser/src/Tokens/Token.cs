@@ -185,17 +185,17 @@ namespace SelsaRen.Common.GrammarParser.Tokens
         var terminal = IsNonterminal ? AsNonterminal.LeftmostTerminalNonComment : AsTerminal;
         var precedingGarbage = terminal.PrecedingGarbage;
 
-        var previousTerminalIndex = terminal.PreviousTerminal;
+        var previousTerminal = terminal.PreviousTerminal;
 
         // A token counts as first when a line break precedes it, when nothing precedes it, or when
         // it follows a comma.
         if (precedingGarbage.IsContainLineBreak())
           return true;
 
-        if (previousTerminalIndex == null)
+        if (previousTerminal == null)
           return true;
 
-        if (previousTerminalIndex.Symbol.Index == CommaSymbolIndex)
+        if (previousTerminal.Symbol.Index == CommaSymbolIndex)
           return true;
 
         return false;
