@@ -1506,7 +1506,7 @@ namespace SelsaRen.Common.GrammarParser
             int index = m_lrStackIndex;
             for (; index > 0; index--)
             {
-                bool tempResult = false;
+                bool isRestorePoint = false;
 
                 // s_recoveryStatements is declared at the end of the class. It is a static
                 // readonly array, so it is initialized before any instance exists.
@@ -1514,12 +1514,12 @@ namespace SelsaRen.Common.GrammarParser
                 {
                     if (m_lrStack[index].State[statementSymbolIndex].Action != LRAction.None)
                     {
-                        tempResult = true;
+                        isRestorePoint = true;
                         break;
                     }
                 }
 
-                if (tempResult)
+                if (isRestorePoint)
                 {
                     break;
                 }
@@ -1563,7 +1563,7 @@ namespace SelsaRen.Common.GrammarParser
         /// </summary>
         private void BuildTextFromLRStack(int index, StringBuilder statement, out Location firstTokenLocation)
         {
-            Dictionary<int, int> dict = new Dictionary<int, int>();
+            Dictionary<int, int> emittedPositions = new Dictionary<int, int>();
 
             // Rejects int.MaxValue because index + 1 below would overflow.
             if (index == Int32.MaxValue)
@@ -1571,26 +1571,26 @@ namespace SelsaRen.Common.GrammarParser
                 throw new ArgumentOutOfRangeException("index");
             }
 
-            int _index = index + 1;
+            int stackIndex = index + 1;
             firstTokenLocation = null;
-            for (; _index <= m_lrStackIndex; _index++)
+            for (; stackIndex <= m_lrStackIndex; stackIndex++)
             {
-                if (m_lrStack[_index].Token.CommentTokens != null)
+                if (m_lrStack[stackIndex].Token.CommentTokens != null)
                 {
-                    if (m_lrStack[_index].Token.CommentTokens.Length > 0)
+                    if (m_lrStack[stackIndex].Token.CommentTokens.Length > 0)
                     {
-                        for (int i = 0; i < m_lrStack[_index].Token.CommentTokens.Length; i++)
+                        for (int i = 0; i < m_lrStack[stackIndex].Token.CommentTokens.Length; i++)
                         {
-                            Token commentToken = m_lrStack[_index].Token.CommentTokens[i];
-                            if (!dict.ContainsKey(commentToken.Location.Position))
+                            Token commentToken = m_lrStack[stackIndex].Token.CommentTokens[i];
+                            if (!emittedPositions.ContainsKey(commentToken.Location.Position))
                             {
                                 statement.Append(commentToken.TextWithGarbage);
-                                dict.Add(commentToken.Location.Position, 0);
+                                emittedPositions.Add(commentToken.Location.Position, 0);
                             }
                         }
                     }
                 }
-                Token stackToken = m_lrStack[_index].Token.SyntaxNode as Token;
+                Token stackToken = m_lrStack[stackIndex].Token.SyntaxNode as Token;
                 if (stackToken != null)
                 {
                     if (firstTokenLocation == null)
@@ -1605,19 +1605,19 @@ namespace SelsaRen.Common.GrammarParser
                         TokenHelper.Bind(stackToken.AsNonterminal, null, null);
                         foreach (TerminalToken terminalToken in stackToken.AsNonterminal.FindTerminals())
                         {
-                            if (!dict.ContainsKey(terminalToken.Location.Position))
+                            if (!emittedPositions.ContainsKey(terminalToken.Location.Position))
                             {
                                 statement.Append(terminalToken.TextWithGarbage);
-                                dict.Add(terminalToken.Location.Position, 0);
+                                emittedPositions.Add(terminalToken.Location.Position, 0);
                             }
                         }
                     }
                     else
                     {
-                        if (!dict.ContainsKey(stackToken.Location.Position))
+                        if (!emittedPositions.ContainsKey(stackToken.Location.Position))
                         {
                             statement.Append(stackToken.TextWithGarbage);
-                            dict.Add(stackToken.Location.Position, 0);
+                            emittedPositions.Add(stackToken.Location.Position, 0);
                         }
                     }
                 }
@@ -1714,16 +1714,16 @@ namespace SelsaRen.Common.GrammarParser
             {
                 return true;
             }
-            NonterminalToken ntt = m_lrStack[index].Token.SyntaxNode as NonterminalToken;
+            NonterminalToken lengthToken = m_lrStack[index].Token.SyntaxNode as NonterminalToken;
             NonterminalToken sqlTypeToken = m_lrStack[m_lrStackIndex - rule.SymbolCount].Token.SyntaxNode as NonterminalToken;
-            if (ntt == null || sqlTypeToken == null)
+            if (lengthToken == null || sqlTypeToken == null)
             {
                 return true;
             }
 
             TokenHelper.Bind(sqlTypeToken, null, null);
-            TokenHelper.Bind(ntt, null, null);
-            if (!String.Equals(ntt.Text, "max", StringComparison.OrdinalIgnoreCase) &&
+            TokenHelper.Bind(lengthToken, null, null);
+            if (!String.Equals(lengthToken.Text, "max", StringComparison.OrdinalIgnoreCase) &&
                 !String.Equals(sqlTypeToken.Text, "xml", StringComparison.OrdinalIgnoreCase) &&
                 !String.Equals(sqlTypeToken.Text, "[xml]", StringComparison.OrdinalIgnoreCase) &&
                 !String.Equals(sqlTypeToken.Text, "\"xml\"", StringComparison.OrdinalIgnoreCase))
@@ -1732,9 +1732,9 @@ namespace SelsaRen.Common.GrammarParser
                 AddError(ParserState.SyntaxError,
                     String.Format(CultureInfo.InvariantCulture,
                     Resources.INCORRECTSYNTAXNEAR,
-                    ntt.Text),
-                    ntt.Location,
-                    ntt.Text);
+                    lengthToken.Text),
+                    lengthToken.Location,
+                    lengthToken.Text);
                 return false;
             }
 
@@ -1907,10 +1907,10 @@ namespace SelsaRen.Common.GrammarParser
 
             if (gramaticalStatement != null)
             {
-                NonterminalToken sp = gramaticalStatement.FindToken(new int[] { 1974, 1704 }) as NonterminalToken; //CreateProcedure, ->AlterProcedureCommand<-
-                if (sp != null)
+                NonterminalToken procedureToken = gramaticalStatement.FindToken(new int[] { 1974, 1704 }) as NonterminalToken; //CreateProcedure, ->AlterProcedureCommand<-
+                if (procedureToken != null)
                 {
-                    Token select = sp.FindTokenNonRecursive(2467); //Select
+                    Token select = procedureToken.FindTokenNonRecursive(2467); //Select
                     if (select != null)
                     {
                         AddError(ParserState.SyntaxError,
