@@ -482,7 +482,7 @@ namespace SelsaRen.Common.GrammarParser
         /// </summary>
         private bool ProcessBlockComment()
         {
-            int deep = 1;
+            int nestingDepth = 1;
             char[] characters = new char[2] { ' ', ' ' };
             bool noNext = false;
 
@@ -504,15 +504,15 @@ namespace SelsaRen.Common.GrammarParser
                 }
                 else if (characters[0] == '/' && characters[1] == '*')
                 {
-                    deep++;
+                    nestingDepth++;
                     noNext = true;
                 }
                 else if (characters[0] == '*' && characters[1] == '/')
                 {
-                    deep--;
+                    nestingDepth--;
                     noNext = true;
 
-                    if (deep == 0)
+                    if (nestingDepth == 0)
                     {
                         break;
                     }
