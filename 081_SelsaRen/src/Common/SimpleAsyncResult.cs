@@ -79,7 +79,7 @@ namespace SelsaRen.Common
     private void RunWorkAsynchronously(WorkFunction work)
     {
       ThreadPool.QueueUserWorkItem(
-          param0 =>
+          state =>
           {
             try
             {
