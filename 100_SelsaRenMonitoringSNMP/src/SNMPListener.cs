@@ -22,7 +22,7 @@ namespace SelsaRen.Monitoring.SNMP
         /// The default endpoint binds every local address on port 162. The same community string is
         /// used for both the read and write checks of v1 and v2.
         /// </summary>
-        public void Listen(IPEndPoint EndPoint = null, string Community = "public")
+        public void Listen(IPEndPoint EndPoint = null, string Community = SNMPDefaults.COMMUNITY)
         {
             if (EndPoint == null)
             {

@@ -13,7 +13,7 @@ namespace SelsaRen.Monitoring.SNMP
         /// IpTarget must be a literal IP address, because IPAddress.Parse throws FormatException on
         /// host names or bad text. A Version value other than V1 or V2 sends nothing.
         /// </summary>
-        public static void Trap(List<SNMPVariable> TrapContent, string IpTarget = "127.0.0.1", int Port = SNMPDefaults.PORT, string Community = "public", ProtocolVersion Version = ProtocolVersion.V1)
+        public static void Trap(List<SNMPVariable> TrapContent, string IpTarget = SNMPDefaults.LOCALHOST, int Port = SNMPDefaults.PORT, string Community = SNMPDefaults.COMMUNITY, ProtocolVersion Version = ProtocolVersion.V1)
         {
             //Parse IP & variables
             IPAddress Target = IPAddress.Parse(IpTarget);
@@ -32,13 +32,13 @@ namespace SelsaRen.Monitoring.SNMP
             }
         }
 
-        public static void Trap(string IpTarget = "127.0.0.1", int Port = SNMPDefaults.PORT, string Community = "public", ProtocolVersion Version = ProtocolVersion.V1)
+        public static void Trap(string IpTarget = SNMPDefaults.LOCALHOST, int Port = SNMPDefaults.PORT, string Community = SNMPDefaults.COMMUNITY, ProtocolVersion Version = ProtocolVersion.V1)
         {
             // Sends a trap with no variables.
             Trap(new List<SNMPVariable>(), IpTarget, Port, Community, Version);
         }
 
-        public static void Trap(TrapInfo Info, string IpTarget = "127.0.0.1", int Port = SNMPDefaults.PORT, string Community = "public", ProtocolVersion Version = ProtocolVersion.V1)
+        public static void Trap(TrapInfo Info, string IpTarget = SNMPDefaults.LOCALHOST, int Port = SNMPDefaults.PORT, string Community = SNMPDefaults.COMMUNITY, ProtocolVersion Version = ProtocolVersion.V1)
         {
             Trap(SNMPHelper.TransformTrapInfo(Info), IpTarget, Port, Community, Version);
         }
