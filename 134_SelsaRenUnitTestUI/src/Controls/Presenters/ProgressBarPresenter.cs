@@ -48,30 +48,28 @@ namespace SelsaRen.UnitTest.UI.Controls.Presenters
         /// <param name="obj">IObject</param>
         public virtual void HandleStateChanged(IObject obj)
         {
-            IObject iObj = obj;
-
-            if (IsReportedObject(iObj))
+            if (IsReportedObject(obj))
             {
                 // The first failure latches the view into the failure state; later successes no
                 // longer change it.
                 if (!m_hasFailed)
                 {
-                    m_view.ShowProgressState(iObj.State);
-                    m_hasFailed = iObj.State == Objects.State.Failure;
+                    m_view.ShowProgressState(obj.State);
+                    m_hasFailed = obj.State == Objects.State.Failure;
                 }
 
                 // Counted on every failure report, even for a test already in the reported list,
                 // so a repeated failure raises the failed count again.
-                if (iObj.State == Objects.State.Failure)
+                if (obj.State == Objects.State.Failure)
                 {
                     m_failedCount++;
                 }
 
                 // Contains uses IObject equality, so the progress count depends on how that type
                 // compares instances.
-                if (!m_progressReported.Contains(iObj))
+                if (!m_progressReported.Contains(obj))
                 {
-                    m_progressReported.Add(iObj);
+                    m_progressReported.Add(obj);
                     m_view.ShowProgress(m_progressReported.Count, m_totalCount, m_failedCount);
                 }
             }
