@@ -96,8 +96,7 @@ namespace SelsaRen.QueryExecutionPlan.Interop.Diagram
         var dictProperty = isNodeProcess ? m_processProperties : m_keylockProperties;
         // Reflection order decides the order of data lines, not the order of the dictionary
         // entries.
-        PropertyInfo[] properties = node.BaseStmt.GetType().GetProperties();
-        foreach (PropertyInfo property in properties)
+        foreach (PropertyInfo property in node.BaseStmt.GetType().GetProperties())
         {
           if (!dictProperty.ContainsKey(property.Name))
           {
