@@ -319,14 +319,14 @@ namespace SelsaRen.Monitor.Reporting.Model.ReportParams
             Parameters.Add(en.Name, dict);
             foreach (var e in en.GetEnumValues())
             {
-                var value1 = new List<object>
+                var displayNames = new List<object>
                 {
                     e.ToString().AddSpacesToSentence()
                 };
 
                 // The key is the numeric value as text. Members that share a value overwrite each
                 // other, and the last one wins.
-                dict[((int)e).ToString()] = value1;
+                dict[((int)e).ToString()] = displayNames;
             }
         }
     }
