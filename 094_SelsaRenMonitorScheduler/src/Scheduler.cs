@@ -51,9 +51,8 @@ namespace SelsaRen.Monitor.Scheduler
 		{
 			Initialize();
 
-			// Casting -1 to Dirty sets every bit, which marks all cache parts for reload on the
-			// first pass.
-			RefreshConfig(unchecked((Dirty)(-1)));
+			// Dirty.All sets every bit, which marks all cache parts for reload on the first pass.
+			RefreshConfig(Dirty.All);
 
 			Task.Factory.StartNew(MainLoop, m_mainLoopCancel.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
 			Task.Factory.StartNew(SchedulerLoop, m_schedulerLoop.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
