@@ -318,8 +318,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension
                     case Microsoft.AnalysisServices.Tabular.PartitionSourceType.Calculated:
                     case Microsoft.AnalysisServices.Tabular.PartitionSourceType.CalculationGroup:
                         c.Source.ObjectType = typeof(Microsoft.AnalysisServices.CalculatedMeasureBinding);
-                        var m2 = new Microsoft.AnalysisServices.CalculatedMeasureBinding();
-                        c.Source.TargetObject = m2;
+                        var calculatedBinding = new Microsoft.AnalysisServices.CalculatedMeasureBinding();
+                        c.Source.TargetObject = calculatedBinding;
                         break;
                 }
 
