@@ -671,11 +671,11 @@ namespace SelsaRen.Common.SCC
                     // Numeric arguments are provider capability flags. Any capability not listed
                     // reports false.
                     case Capability.PopulateSubfoldersList:
-                        return m_provider.GetExtendedCapabilities(4);
+                        return m_provider.GetExtendedCapabilities(SccConsts.SCC_EXCAP_POPULATELIST_DIR);
                     case Capability.DirQueryInfo:
-                        return m_provider.GetCapabilities(524288);
+                        return m_provider.GetCapabilities(SccConsts.SCC_CAP_DIRECTORYSTATUS);
                     case Capability.RemoveFolders:
-                        return m_provider.GetExtendedCapabilities(9);
+                        return m_provider.GetExtendedCapabilities(SccConsts.SCC_EXCAP_REMOVE_DIR);
                     case Capability.Reentrant:
                         return m_provider.GetExtendedCapabilities(1073741824);
                     default:
