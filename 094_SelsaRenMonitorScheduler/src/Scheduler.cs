@@ -123,7 +123,7 @@ namespace SelsaRen.Monitor.Scheduler
 					{
 						// TimeSpan.Milliseconds is only the 0-999 part of the gap, so a wait of
 						// 2.3 s sleeps 300 ms; the loop simply checks again.
-						Thread.Sleep(Math.Min(((TimeSpan)(measurement.ScheduleTime - timeNow)).Milliseconds, 1000));
+						Thread.Sleep(Math.Min((measurement.ScheduleTime - timeNow).Milliseconds, 1000));
 						continue;
 					}
 
