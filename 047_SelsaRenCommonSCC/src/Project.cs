@@ -621,17 +621,17 @@ namespace SelsaRen.Common.SCC
                 string auxProjectPath = RealCurrent.AuxProjectPath;
 
                 // Calculate local parent project path
-                string tmpPath = Path.GetDirectoryName(RealCurrent.LocalProjectPath);
-                string tmpPath2 = localParentProjectPath.Substring(tmpPath.Length);
+                string projectFolder = Path.GetDirectoryName(RealCurrent.LocalProjectPath);
+                string parentProjectPath = localParentProjectPath.Substring(projectFolder.Length);
 
                 bool isNew = false;
                 // The path lookup fills in the user name and auxiliary path that are then passed
                 // to CreateSubProject.
-                OperationResult status = m_provider.GetProjectPath(parentForm.Handle, ref userName, ref tmpPath2,
+                OperationResult status = m_provider.GetProjectPath(parentForm.Handle, ref userName, ref parentProjectPath,
                     ref localParentProjectPath, ref auxProjectPath, false, ref isNew);
                 CheckStatus(status, "GetProjectPath");
 
-                status = m_provider.CreateSubProject(parentForm.Handle, ref userName, tmpPath2, subprojectName,
+                status = m_provider.CreateSubProject(parentForm.Handle, ref userName, parentProjectPath, subprojectName,
                     ref auxProjectPath, out subprojectPath);
                 CheckStatus(status, "CreateSubProject");
                 return status;
