@@ -45,15 +45,15 @@ namespace SSASLoader.Extensions
 
             for (int i = 0; i < collection.Count; i++)
             {
-                var obj = collection[i];
+                var relation = collection[i];
 
                 m.Add(new RelationModel
                 {
-                    ParentTable = obj.ParentTable.TableName,
-                    ChildTable = obj.ChildTable.TableName,
-                    ParentColumns = obj.ParentColumns.Select(x => x.ColumnName).ToArray(),
-                    ChildColumns = obj.ChildColumns.Select(x => x.ColumnName).ToArray(),
-                    RelationName = obj.RelationName,
+                    ParentTable = relation.ParentTable.TableName,
+                    ChildTable = relation.ChildTable.TableName,
+                    ParentColumns = relation.ParentColumns.Select(x => x.ColumnName).ToArray(),
+                    ChildColumns = relation.ChildColumns.Select(x => x.ColumnName).ToArray(),
+                    RelationName = relation.RelationName,
                 });
             }
 
