@@ -135,8 +135,8 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
                 string objName = checkedStaticObj.Item1.Substring(0, checkedStaticObj.Item1.IndexOf(" [Data]", StringComparison.Ordinal));
 
                 string objFile = "Insert Into " + objName;
-                var t = new Sql2005Table();
-                m_summaries.Add(new Summary(objFile, "Insert", t, new Sql2005Column()));
+                var table = new Sql2005Table();
+                m_summaries.Add(new Summary(objFile, "Insert", table, new Sql2005Column()));
 
                 string addNew = Environment.NewLine;
                 // Adds a line break only when the script is non-empty and doesn't already end in
@@ -164,9 +164,9 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
                 m_syncScript = m_syncScript.Insert(0, options.MigScriptToBeExecutedFirst);
             }
 
-            foreach (Warning summary in diffProject.Warnings)
+            foreach (Warning warning in diffProject.Warnings)
             {
-                m_warnings.Add(summary);
+                m_warnings.Add(warning);
             }
         }
 
@@ -222,9 +222,9 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
 
             // Turns on loading for every object class; filtering happens only through the checked
             // list.
-            foreach (SqlObjClass obj in Enum.GetValues(typeof(SqlObjClass)))
+            foreach (SqlObjClass objClass in Enum.GetValues(typeof(SqlObjClass)))
             {
-                diffProject.Options.Load[obj] = true;
+                diffProject.Options.Load[objClass] = true;
             }
 
             // set summary collection for the left and right database so summaries and object operations can ba available in the caller
@@ -248,9 +248,9 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
         /// </summary>
         private void InsertSummary(int index)
         {
-            var t = new Sql2005Table();
+            var table = new Sql2005Table();
             var sql2005Column = new Sql2005Column();
-            var summary = new Summary("Exec migration script", "Migration", t, sql2005Column);
+            var summary = new Summary("Exec migration script", "Migration", table, sql2005Column);
             m_summaries.Insert(index, summary);
         }
     }
