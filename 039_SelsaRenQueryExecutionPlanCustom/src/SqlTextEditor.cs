@@ -122,7 +122,7 @@ namespace SelsaRen.QueryExecutionPlan.CustomControls
             var highlightingColors = HighlightingManager.Instance.GetDefinitionByExtension(".sql").NamedHighlightingColors;
 
             var keywordColor = new SimpleHighlightingBrush(isDarkTheme ? (Color) ColorConverter.ConvertFromString("#FF4889CA") : Colors.Blue);
-            var keywordColor2 = new SimpleHighlightingBrush(isDarkTheme ? (Color) ColorConverter.ConvertFromString("#FF9F6BB6") : Colors.Magenta);
+            var operatorKeywordColor = new SimpleHighlightingBrush(isDarkTheme ? (Color) ColorConverter.ConvertFromString("#FF9F6BB6") : Colors.Magenta);
             var textColor = new SimpleHighlightingBrush(isDarkTheme ? (Color) ColorConverter.ConvertFromString("#FFAF342F") : Colors.Red);
             var defaultTextColor = new SimpleHighlightingBrush(isDarkTheme ? (Color) ColorConverter.ConvertFromString("#FFB9E873") : Colors.Green);
 
@@ -133,7 +133,7 @@ namespace SelsaRen.QueryExecutionPlan.CustomControls
             highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "Variable1")).Foreground = keywordColor;
             highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "String")).Foreground = textColor;
             highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "String2")).Foreground = textColor;
-            highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "OperatorKeywords")).Foreground = keywordColor2;
+            highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "OperatorKeywords")).Foreground = operatorKeywordColor;
             highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "SystemTables")).Foreground = defaultTextColor;
             highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "SystemProcedures")).Foreground = defaultTextColor;
             highlightingColors.FirstOrDefault(c => string.Equals(c.Name, "SystemTables")).Foreground = defaultTextColor;
