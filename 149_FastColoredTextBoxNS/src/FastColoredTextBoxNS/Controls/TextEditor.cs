@@ -236,7 +236,7 @@ namespace FastColoredTextBoxNS.Controls
 		void _editor_FileInitializeCompleted(object sender, EventArgs e)
 		{
 			// After loading completes, the view is realigned with the current scroll bar position.
-			GoToLine((int)vScrollBar1.Value, false);
+			GoToLine(vScrollBar1.Value, false);
 		}
 		#endregion Editor events
 
@@ -551,7 +551,7 @@ namespace FastColoredTextBoxNS.Controls
 
 			// In Normal mode regex metacharacters are escaped, and whole-word matching adds \b on
 			// both sides. For example, a.b becomes \ba\.b\b.
-			if ((int)findOptions.SearchType == (int)FindReplaceSearchType.Normal)
+			if (findOptions.SearchType == FindReplaceSearchType.Normal)
 				regexPattern = Regex.Escape(regexPattern);
 
 			if (findOptions.MatchWholeWord)
@@ -635,7 +635,7 @@ namespace FastColoredTextBoxNS.Controls
                 RegexOptions options = findOptions.MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase;
                 string regexPattern = findOptions.FindText;
 
-                if ((int)findOptions.SearchType == (int)FindReplaceSearchType.Normal)
+                if (findOptions.SearchType == FindReplaceSearchType.Normal)
                     regexPattern = Regex.Escape(regexPattern);
 
                 if (findOptions.MatchWholeWord)
@@ -722,7 +722,7 @@ namespace FastColoredTextBoxNS.Controls
                                 || range.Start.iLine >
                                 ((DiskEditor.ActiveWindow.LineNumberStartValue - 1) + DiskEditor.ActiveWindow.LinesCount))
                             {
-                                GoToLine((int)(range.Start.iLine), false);
+                                GoToLine(range.Start.iLine, false);
                             }
 
                             while (range.End.iLine > (DiskEditor.ActiveWindow.LineNumberStartValue - 1) + DiskEditor.ActiveWindow.LinesCount)

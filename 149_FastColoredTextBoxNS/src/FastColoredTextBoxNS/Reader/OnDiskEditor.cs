@@ -567,7 +567,7 @@ namespace FastColoredTextBoxNS.Reader
                         win.LinesCount = nLines;
                         win.LineNumberStartValue = lineNumber;
                         
-                        lineNumber += (long)win.LinesCount;
+                        lineNumber += win.LinesCount;
 
                         // Running total so progress handlers see a growing count. It is recomputed
                         // by UpdateLineNumbers after parsing.
@@ -689,7 +689,7 @@ namespace FastColoredTextBoxNS.Reader
                         win.Size = position - win.StartPosition;
                         win.LinesCount = nLines;
                         win.LineNumberStartValue = lineNumber;
-                        lineNumber += (long)win.LinesCount;
+                        lineNumber += win.LinesCount;
                         TotalLinesCount += nLines;
 
                         AddWindow(win, true);
@@ -733,7 +733,7 @@ namespace FastColoredTextBoxNS.Reader
                     win.Size = position - win.StartPosition;
                     win.LinesCount = nLines;
                     win.LineNumberStartValue = lineNumber;
-                    lineNumber += (long)win.LinesCount;
+                    lineNumber += win.LinesCount;
 
                     AddWindow(win, true);
                 }
