@@ -34,7 +34,7 @@ namespace SelsaRen.Discover.UI.Helpers
             catch (SqlException ex)
             {
                 server.CanConnect = false;
-                int number = ex.Number == 18456 ? ExceptionCodes.LoginRejected : ex.Number == -1 || ex.Number == 53 || ex.Number == 1225 ? ExceptionCodes.UnableToConnect : ex.Number;
+                int number = ex.Number == ExceptionCodes.LoginRejected ? ExceptionCodes.LoginRejected : ex.Number == -1 || ex.Number == ExceptionCodes.UnableToConnect || ex.Number == 1225 ? ExceptionCodes.UnableToConnect : ex.Number;
                 throw new ServerInstanceException(ex.Message, number, ex);
             }
             catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
