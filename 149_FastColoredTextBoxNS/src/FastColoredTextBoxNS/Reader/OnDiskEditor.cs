@@ -544,7 +544,7 @@ namespace FastColoredTextBoxNS.Reader
                     // fresh line.
                     if (isSplit)
                     {
-                        bool fl = i == -1;
+                        bool endOfFile = i == -1;
                         // StreamReader reads ahead, so BaseStream.Position is past the current
                         // character. This reads the reader's private fields charPos and charLen
                         // through reflection to back the position up by the unread part of its
@@ -582,7 +582,7 @@ namespace FastColoredTextBoxNS.Reader
 
                         // End of file reached in the same step as the split. The window just added
                         // already covers the tail, so no final window is added.
-                        if (fl)
+                        if (endOfFile)
                         {
                             isStopped = true;
                             break;
@@ -672,7 +672,7 @@ namespace FastColoredTextBoxNS.Reader
 
                     if (isSplit)
                     {
-                        bool fl = i == -1;
+                        bool endOfFile = i == -1;
                         int charPos = (int)sr.GetType().InvokeMember(s_charPosField,
                 System.Reflection.BindingFlags.DeclaredOnly |
                 System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
@@ -699,7 +699,7 @@ namespace FastColoredTextBoxNS.Reader
                         isSplit = false;
                         nLines = 0;
                         symbCount = 0;
-                        if (fl)
+                        if (endOfFile)
                         {
                             isStopped = true;
                             break;
