@@ -557,7 +557,7 @@ namespace FastColoredTextBoxNS.Controls
 			if (findOptions.MatchWholeWord)
 				regexPattern = @"\b" + regexPattern + @"\b";
 
-			Range searchRange = new Range((FastColoredTextBox)m_enhancedTextBox);
+			Range searchRange = new Range(m_enhancedTextBox);
 
 			if (m_enhancedTextBox.Selection.IsEmpty || !findOptions.SearchInSelection)
 			{
