@@ -143,7 +143,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
                 );
             watcher.EnableRaisingEvents = true;
             // The handler may run on a thread-pool thread. It reads m_processor, so a stop file
-            // created before line 88 assigns it finds null and is not acted on.
+            // created before Main assigns it finds null and is not acted on.
             watcher.Created += (object sender, FileSystemEventArgs e) =>
             {
                 if (e.Name == ComplyFileSystem.ProcessorStopFileName)
