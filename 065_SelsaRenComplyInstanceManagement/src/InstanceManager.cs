@@ -92,9 +92,9 @@ namespace SelsaRen.Comply.InstanceManagement
         {
             var localSqlServerInstances = Utils.ReadLocalServersFromRegistry();
             var auditedInstances = Utils.GetInstalledComplyInstances(false, true);
-            var auditedInstancesLowercase = auditedInstances.Select(p => p.Name);
+            var auditedInstanceNames = auditedInstances.Select(p => p.Name);
 
-            visited.SqlServerInstances = localSqlServerInstances.ToDictionary(instance => instance, instance => auditedInstancesLowercase.Any(audited => audited == instance));
+            visited.SqlServerInstances = localSqlServerInstances.ToDictionary(instance => instance, instance => auditedInstanceNames.Any(audited => audited == instance));
 
             return new ReplyMessage<CommRequestSqlServerInstaces>(visited);
         }
@@ -102,9 +102,9 @@ namespace SelsaRen.Comply.InstanceManagement
         public ReplyMessage<CommComplyAddMessage> Process(CommComplyAddMessage message)
         {
             // check if the specified instance exists already
-            var instanceId = Config.Instances.Any(p => p.Instance == message.Instance.Instance);
+            var instanceExists = Config.Instances.Any(p => p.Instance == message.Instance.Instance);
 
-            if (instanceId)
+            if (instanceExists)
             {
                 return ReplyMessage<CommComplyAddMessage>.Failure(
                     "Comply instance " +
