@@ -41,7 +41,7 @@ namespace SelsaRen.Discover.UI
 		private const int MIN_SUPPORTED_SQL_SERVER_VERSION = 90;
 
 		private string productLevel = "";
-		private string result = "";
+		private string versionName = "";
 		private const string VERSIONS_LINK = "https://www.vendor.example/supported-software.aspx";
 
 		[DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
@@ -117,7 +117,7 @@ namespace SelsaRen.Discover.UI
 						command = conn.CreateCommand();
 						command.CommandType = System.Data.CommandType.Text;
 						command.CommandText = "SELECT SERVERPROPERTY ('productlevel')";
-						// The result and productLevel fields keep the text from the last server
+						// The versionName and productLevel fields keep the text from the last server
 						// checked. AddServers reads them afterwards to build the
 						// unsupported-server message.
 						productLevel = command.ExecuteScalar().ToString();
@@ -126,8 +126,8 @@ namespace SelsaRen.Discover.UI
 						var ver = command.ExecuteScalar().ToString();
 						// Keeps the @@VERSION text before the first '('. If there is no '(',
 						// Substring throws, and the catch below logs it.
-						result = ver.Substring(0, ver.IndexOf('(')).Trim();
-						instance.VName = result;
+						versionName = ver.Substring(0, ver.IndexOf('(')).Trim();
+						instance.VName = versionName;
 
 						command.CommandText = "SELECT SERVERPROPERTY('Edition')";
 						instance.ProductEdition = command.ExecuteScalar().ToString();
@@ -248,7 +248,7 @@ namespace SelsaRen.Discover.UI
 							if (!support && !tooOld)
 							{
 								// Built from the fields set by the IsSupported call just above.
-								var supportText = result + " - " + productLevel;
+								var supportText = versionName + " - " + productLevel;
 								if (!unsupported.Contains(supportText))
 								{
 									unsupported.Add(supportText);
