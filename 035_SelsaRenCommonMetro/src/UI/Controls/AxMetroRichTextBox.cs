@@ -32,15 +32,15 @@ namespace SelsaRen.Common.Metro.UI.Controls
 
         public int CalculateSizeForLines(int lines)
         {
-            int val = 0;
+            int lineHeight = 0;
             using (Graphics dc = this.CreateGraphics())
             {
                 // Line height in pixels is points × DpiX / 72, plus 2. For example, 8.25 pt at 96
                 // DPI gives 11 + 2 = 13.
-                val = ((int) ((this.txtBox.Font.SizeInPoints * dc.DpiX) / 72f)) + 2;
+                lineHeight = ((int) ((this.txtBox.Font.SizeInPoints * dc.DpiX) / 72f)) + 2;
             }
             // For example, 3 lines at 13 px with Padding 3 gives 39 + 3 + 3 = 45.
-            return (((val * lines) + this.Padding.Top) + this.Padding.Bottom);
+            return (((lineHeight * lines) + this.Padding.Top) + this.Padding.Bottom);
         }
 
         public void Copy()
