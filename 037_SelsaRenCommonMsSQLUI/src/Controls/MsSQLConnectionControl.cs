@@ -389,7 +389,7 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 			SetIcons();
 
 			UpdateAuthenticationMethod();
-			cmbAuthentification.SelectedIndex = 0;
+			cmbAuthentification.SelectedIndex = (int)AuthenticationType.Windows;
 			ShowSystemDatabases = true;
 
 			m_initializing = false;
@@ -855,7 +855,7 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 			// reset.
 			if (m_canClearCredentials)
 			{
-				cmbAuthentification.SelectedIndex = 0;
+				cmbAuthentification.SelectedIndex = (int)AuthenticationType.Windows;
 
 				if (IsSelectedAuthentication(AuthenticationType.Windows))
 				{
@@ -1307,18 +1307,18 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 				switch (Session.AuthenticationMethod)
 				{
 					case SqlAuthenticationMethod.ActiveDirectoryPassword:
-						cmbAuthentification.SelectedIndex = 2;
+						cmbAuthentification.SelectedIndex = (int)AuthenticationType.ADPassword;
 						return;
 					case SqlAuthenticationMethod.ActiveDirectoryIntegrated:
-						cmbAuthentification.SelectedIndex = 3;
+						cmbAuthentification.SelectedIndex = (int)AuthenticationType.ADIntegrated;
 						return;
 					case SqlAuthenticationMethod.ActiveDirectoryInteractive:
-						cmbAuthentification.SelectedIndex = 4;
+						cmbAuthentification.SelectedIndex = (int)AuthenticationType.ADInteractive;
 						return;
 				}
 			}
 
-			cmbAuthentification.SelectedIndex = Session.TrustedConnection ? 0 : 1;
+			cmbAuthentification.SelectedIndex = Session.TrustedConnection ? (int)AuthenticationType.Windows : (int)AuthenticationType.SqlServer;
 		}
 		/// <summary>
 		/// Sets the authentication methods according to the enabled Azure options.
