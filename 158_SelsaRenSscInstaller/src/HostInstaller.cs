@@ -310,7 +310,7 @@ namespace SelsaRen.Ssc.Installer
 
 					process.Start();
 					process.WaitForExit();
-					if (process.ExitCode != 0)
+					if (process.ExitCode != ERROR_SUCCESS)
 					{
 						return process.ExitCode;
 					}
@@ -668,7 +668,7 @@ namespace SelsaRen.Ssc.Installer
 				exitCode = InstallHostRemotly(Parent, serverAddress);
 			}
 
-			if (exitCode != 0)
+			if (exitCode != ERROR_SUCCESS)
 			{
 				if (exitCode == -1) 
 				{
