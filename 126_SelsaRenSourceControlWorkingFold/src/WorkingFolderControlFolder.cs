@@ -675,7 +675,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			}
 
 			SourceControlLockStatus result = SourceControlLockStatus.Free;
-			// Combines child states with OR and stops once the result is exactly Partial.
+			// Combines child states with OR and stops once the result is exactly NotFree.
 			foreach (WorkingFolderControlItem item in Items)
 			{
 				result |= item.GetLockStatus(needRefresh);
