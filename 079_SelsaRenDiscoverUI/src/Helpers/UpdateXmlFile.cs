@@ -36,9 +36,9 @@ namespace SelsaRen.Discover.UI.Helpers
                 try
                 {
                     var (serverVersion, localVersion, dateOfUpdate) = CheckVersion(serverFilePath, localFilePath);
-                    var albaniaVersion = Convert.ToInt16(serverVersion);
-                    var localSouthPole = Convert.ToInt16(localVersion);
-                    if (albaniaVersion > localSouthPole)
+                    var serverVersionNumber = Convert.ToInt16(serverVersion);
+                    var localVersionNumber = Convert.ToInt16(localVersion);
+                    if (serverVersionNumber > localVersionNumber)
                     {
                         if (updateChecked != null)
                         {
