@@ -68,8 +68,8 @@ namespace SelsaRen.Discover.UI.Helpers
             {
                 if (updateChecked == null)
                 {
-                    ManualXmlUpdate caspar = new ManualXmlUpdate(updateDirectory);
-                    caspar.ShowDialog();
+                    ManualXmlUpdate manualUpdateForm = new ManualXmlUpdate(updateDirectory);
+                    manualUpdateForm.ShowDialog();
                 }
             }
 
