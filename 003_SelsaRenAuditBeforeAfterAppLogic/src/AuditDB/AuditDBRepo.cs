@@ -33,11 +33,11 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic.AuditDB
             SqlParameter paramTableName = new SqlParameter("TableName", SqlDbType.NVarChar, 250);
             SqlParameter paramColumnName = new SqlParameter("ColumnName", SqlDbType.NVarChar, 250);
             SqlParameter paramChangeType = new SqlParameter("ChangeType", SqlDbType.NVarChar, 30);
-            paramDBName.Value = (object)modified.DBName ?? String.Empty;
-            paramSchema.Value = (object)modified.Schema ?? String.Empty;
-            paramTableName.Value = (object)modified.TableName ?? String.Empty;
-            paramColumnName.Value = (object)modified.ColumnName ?? String.Empty;
-            paramChangeType.Value = (object)modified.ChangeType ?? String.Empty;
+            paramDBName.Value = modified.DBName ?? String.Empty;
+            paramSchema.Value = modified.Schema ?? String.Empty;
+            paramTableName.Value = modified.TableName ?? String.Empty;
+            paramColumnName.Value = modified.ColumnName ?? String.Empty;
+            paramChangeType.Value = modified.ChangeType ?? String.Empty;
 
             m_AuditDB.Database.ExecuteSqlCommand(
                     String.Format("OPEN SYMMETRIC KEY BeforeAfterKey DECRYPTION BY PASSWORD = '{0}'; exec InsertAuditConfig  @DBName, @Schema, @TableName, @ColumnName, @ChangeType",
