@@ -314,7 +314,7 @@ namespace SelsaRen.UnitTest.Data.Helpers
             using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
             {
                 // A null name is sent as an empty string, which matches no row.
-                cmd.Parameters.AddWithValue("@dbName", (object)dbName ?? string.Empty);
+                cmd.Parameters.AddWithValue("@dbName", dbName ?? string.Empty);
                 adapter.Fill(result);
             }
             // Throws IndexOutOfRangeException when no database has this name, because there is no
