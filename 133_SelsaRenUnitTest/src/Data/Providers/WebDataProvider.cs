@@ -250,9 +250,9 @@ namespace SelsaRen.UnitTest.Data.Providers
 
 		private static string ExtractReleaseNotes(string version, string content)
 		{
-			var tmp = content.Split(new[] { NOTES_SPLITTER }, StringSplitOptions.RemoveEmptyEntries);
+			var descriptions = content.Split(new[] { NOTES_SPLITTER }, StringSplitOptions.RemoveEmptyEntries);
 			var data = new Dictionary<string, string>();
-			foreach(var description in tmp.Skip(1))
+			foreach(var description in descriptions.Skip(1))
 			{
 				var key = ExtractVersionFormFirstLine(description);
 				if(data.ContainsKey(key))
@@ -263,23 +263,23 @@ namespace SelsaRen.UnitTest.Data.Providers
 			if(data.ContainsKey(version))
 				return data[version];
 			LogHelper.LogWarning($@"Release version '{version}' not found. Using first entry");
-			return tmp.Skip(1).First(); //As fallback return first element
+			return descriptions.Skip(1).First(); //As fallback return first element
 		}
 
 		private static string ExtractVersionFormFirstLine(string releaseDescription)
 		{
-			var tmp = releaseDescription.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-			if(tmp.Length == 1)
-				tmp = releaseDescription.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
-			var firstLine = tmp.First();
+			var lines = releaseDescription.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			if(lines.Length == 1)
+				lines = releaseDescription.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+			var firstLine = lines.First();
 			if(string.IsNullOrWhiteSpace(firstLine))
-				firstLine = tmp.First();
-			var second = firstLine.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+				firstLine = lines.First();
+			var parts = firstLine.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 			string addedVersion;
-			if(second.Length == 1)
-				addedVersion = second.First().Trim();
+			if(parts.Length == 1)
+				addedVersion = parts.First().Trim();
 			else
-				addedVersion = second.Skip(1).First().Trim();
+				addedVersion = parts.Skip(1).First().Trim();
 			if(addedVersion.StartsWith("V"))
 				addedVersion = addedVersion.Substring(1);
 			return addedVersion;
