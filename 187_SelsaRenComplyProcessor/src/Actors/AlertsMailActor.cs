@@ -66,8 +66,8 @@ namespace SelsaRen.Comply.Processor.Actors
             var system = manager.SystemSettings.FirstOrDefault();
             if (system != null)
             {
-                var temp = system.UnpackSystemSettings();
-                var smtp = temp.AlertingSmtpSettings.FirstOrDefault();
+                var unpackedSettings = system.UnpackSystemSettings();
+                var smtp = unpackedSettings.AlertingSmtpSettings.FirstOrDefault();
                 if (smtp != null)
                 {
                     // Settings are applied through the actor's own queue so that Settings and
