@@ -66,8 +66,8 @@ namespace SelsaRen.Log.Exports
             if (!string.IsNullOrEmpty(errors))
             {
                 HasExecutionErrors = true;
-                byte[] text = Encoding.UTF8.GetBytes(errors + Environment.NewLine);
-                m_errorStream.Write(text, 0, text.Length);
+                byte[] errorBytes = Encoding.UTF8.GetBytes(errors + Environment.NewLine);
+                m_errorStream.Write(errorBytes, 0, errorBytes.Length);
             }
         }
 
