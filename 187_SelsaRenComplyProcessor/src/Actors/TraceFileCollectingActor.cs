@@ -157,7 +157,7 @@ namespace SelsaRen.Comply.Processor.Actors
                 uncollectedFileNames = GetUncollectedTraceFileOrderedByAscendingCreationTime();
             }
 
-            Object obj;
+            Object outstandingRequest;
 
             foreach (var fileName in uncollectedFileNames)
             {
@@ -168,7 +168,7 @@ namespace SelsaRen.Comply.Processor.Actors
                 // as long as we don't have an outstanding collection process
                 // for that file.
 
-                if (!m_outstandingCollectionRequests.TryGetValue(fileName, out obj))
+                if (!m_outstandingCollectionRequests.TryGetValue(fileName, out outstandingRequest))
                 {
                     EnqueueMessage(new CollectTraceFileMessage(fileName), MessagePriority.Normal);
                     // The file is marked outstanding as soon as it is queued, so the next scan
