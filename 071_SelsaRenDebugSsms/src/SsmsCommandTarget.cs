@@ -995,7 +995,7 @@ namespace SelsaRen.Debug.Ssms
         public void QueryStatus(string commandName, EnvDTE.vsCommandStatusTextWanted neededText, ref EnvDTE.vsCommandStatus status, ref object commandText)
         {
             // Every command is reported as supported and enabled, whatever its name.
-            status = (EnvDTE.vsCommandStatus)EnvDTE.vsCommandStatus.vsCommandStatusSupported | EnvDTE.vsCommandStatus.vsCommandStatusEnabled;
+            status = EnvDTE.vsCommandStatus.vsCommandStatusSupported | EnvDTE.vsCommandStatus.vsCommandStatusEnabled;
         }
 
         #region Delegates
