@@ -19,7 +19,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic
         {
             try
             {
-                var clrResult = SqlHelper.ExecuteScalar(connectionString, $"SELECT clr_name FROM sys.assemblies WHERE name = '{SharedConstants.BEFORE_AFTER_CLR_ASSEMBLY_NAME}'", 120);
+                var clrResult = SqlHelper.ExecuteScalar(connectionString, $"SELECT clr_name FROM sys.assemblies WHERE name = '{SharedConstants.BEFORE_AFTER_CLR_ASSEMBLY_NAME}'", SqlHelper.COMMAND_TIMEOUT);
 
                 if (clrResult == null)
                 {
@@ -77,7 +77,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic
                 // yet.
                 var masterConnection = SqlHelper.SetInitialCatalogMaster(connectionString);
 
-                SqlHelper.ExecuteQueries(masterConnection, createDatabaseSql, 120);
+                SqlHelper.ExecuteQueries(masterConnection, createDatabaseSql, SqlHelper.COMMAND_TIMEOUT);
                 // Waits up to 5 rounds of 3 seconds for the new database to accept connections.
                 // Every round runs even after a successful check, though the sleep is skipped once
                 // it connects.
@@ -141,7 +141,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic
         {
             try
             {
-                return new Version((string)SqlHelper.ExecuteScalar(connectionString, "SELECT TOP (1) [Version] FROM [dbo].[Version]", 120));
+                return new Version((string)SqlHelper.ExecuteScalar(connectionString, "SELECT TOP (1) [Version] FROM [dbo].[Version]", SqlHelper.COMMAND_TIMEOUT));
             }
             catch
             {
@@ -153,7 +153,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic
         {
 
             // Keeps exactly one row in the Version table by deleting all rows before inserting.
-            SqlHelper.ExecuteQuery(connectionString, $@"DELETE FROM [dbo].[Version]; INSERT INTO [dbo].[Version] ([Version]) VALUES (N'{Constants.VersionString}')", 120);
+            SqlHelper.ExecuteQuery(connectionString, $@"DELETE FROM [dbo].[Version]; INSERT INTO [dbo].[Version] ([Version]) VALUES (N'{Constants.VersionString}')", SqlHelper.COMMAND_TIMEOUT);
         }
 
         private static bool Upgrade(string connectionString)
@@ -199,7 +199,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic
                 using (var connection = new SqlConnection(connectionString))
                 {
                     connection.Open();
-                    SqlHelper.ExecuteQueries(connection, upgradeScript, 120);
+                    SqlHelper.ExecuteQueries(connection, upgradeScript, SqlHelper.COMMAND_TIMEOUT);
                 }
 
                 return true;
