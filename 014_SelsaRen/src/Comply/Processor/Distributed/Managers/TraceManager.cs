@@ -33,7 +33,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
         {
             using (var con = SqlHelper.OpenConnection(TargetSqlServerConnection))
             {
-                var result = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStopScript(TraceId), 120);
+                var result = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStopScript(TraceId), SqlHelper.COMMAND_TIMEOUT);
                 if (result != 0) throw new TraceException(MiscFormatting.FormatWith("Trace stop error: {0}", result));
 
                 RemoveTrace();
@@ -69,7 +69,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
                 // TraceId is stored before configuration, so a failure in the later steps leaves
                 // it pointing at the created trace and a later RemoveTrace can still reach it.
                 TraceId = result.TraceId;
-                SqlHelper.ExecuteQuery(con, TraceProperties.GenerateConfigurationScript(TraceId, TraceEventIds), 120);
+                SqlHelper.ExecuteQuery(con, TraceProperties.GenerateConfigurationScript(TraceId, TraceEventIds), SqlHelper.COMMAND_TIMEOUT);
                 // Filters must be applied after the events are configured and before the trace is
                 // started; a null or empty filter list leaves the trace unfiltered.
                 if (FilterParameters != null && FilterParameters.Any())
@@ -85,7 +85,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
                     LogHelper.Log("Explicit filter on trace {0} is not specified - raw trace is generated", TraceId);
                 }
 
-                var startResult = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStartScript(TraceId), 120);
+                var startResult = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStartScript(TraceId), SqlHelper.COMMAND_TIMEOUT);
                 if (startResult != 0) throw new TraceException(MiscFormatting.FormatWith("Trace start error: {0}", startResult));
             }
         }
@@ -120,10 +120,10 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
         {
             using (var con = SqlHelper.OpenConnection(connectionString))
             {
-                var result = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStopScript(traceId), 120);
+                var result = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStopScript(traceId), SqlHelper.COMMAND_TIMEOUT);
                 if (result != 0) throw new TraceException(MiscFormatting.FormatWith("Trace stop error: {0}", result));
 
-                SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceCloseScript(traceId), 120);
+                SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceCloseScript(traceId), SqlHelper.COMMAND_TIMEOUT);
             }
         }
 
