@@ -228,7 +228,7 @@ namespace SelsaRen.Comply.Processor.Actors
             try
             {
                 SqlHelper.ExecuteQuery(this.CrdConnectionString,
-                                                          "DELETE FROM [SelsaRen].[AlertReports]", 120);
+                                                          "DELETE FROM [SelsaRen].[AlertReports]", SqlHelper.COMMAND_TIMEOUT);
             }
             catch (Exception ex)
             {
