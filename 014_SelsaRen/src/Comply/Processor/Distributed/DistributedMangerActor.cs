@@ -364,7 +364,7 @@ namespace SelsaRen.Comply.Processor.Distributed
         private SelsaRen.Comply.Shared.Configuration GetConfigurationFromCentral()
         {
             var requestMessage = new CommInstanceConfigurationRequest(new ConfigurationInfo(Data.Instance, null, String.Empty));
-            ReplyMessage<CommInstanceConfigurationRequest> reply = CommunicationManager.SendMessage(requestMessage, 30000);
+            ReplyMessage<CommInstanceConfigurationRequest> reply = CommunicationManager.SendMessage(requestMessage, BaseCommunicationManager.SEND_MESSAGE_TIMEOUT);
             if (reply.Success)
             {
                 // Only the Success flag is checked; a successful reply is assumed to carry a
