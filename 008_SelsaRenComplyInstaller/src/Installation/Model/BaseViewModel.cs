@@ -157,7 +157,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model
                 comm.WaitForConnection(10000);
                 if (comm.Connected)
                 {
-                    var reply = comm.SendMessage(new CommIdMessage(), 30000);
+                    var reply = comm.SendMessage(new CommIdMessage(), BaseCommunicationManager.SEND_MESSAGE_TIMEOUT);
                     if (!IsSuccess(reply))
                     {
                         // A null reply still yields a message here, with nothing added after the
