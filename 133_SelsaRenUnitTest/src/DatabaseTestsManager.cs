@@ -114,7 +114,7 @@ GO";
             DatabaseObject database = new DatabaseObject(server, databaseName);
             if (!m_testsDataProvider.IsFrameworkInstalled(server.ConnectionString, databaseName, out _))
             {
-                return new SqlResult<DatabaseObject>(101, database) { Message = Resources.Testing_framework_not_found };
+                return new SqlResult<DatabaseObject>((int)ReturnCodes.FrameworkNotInstalled, database) { Message = Resources.Testing_framework_not_found };
             }
 
             var classes = this.GetTestClasses(database);
