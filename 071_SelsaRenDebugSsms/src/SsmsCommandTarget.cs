@@ -742,12 +742,12 @@ namespace SelsaRen.Debug.Ssms
                 }
 
                 // Create the debugger window
-                object ojbClass = null;
+                object control = null;
                 // Each window gets a new Guid, so every debug run opens its own tool window
                 // instead of reusing one.
                 SsmsLibrary.SsmsManager.OpenControl
-                    (addInInst, this.GetType().Assembly.Location, "SelsaRen.Debug.Ssms.ucDebugger", string.Format("Debug: [{0}].[{1}]", schema, spName), Guid.NewGuid(), ref ojbClass, true);
-                ucDebugger debuggerWin = ojbClass as ucDebugger;
+                    (addInInst, this.GetType().Assembly.Location, "SelsaRen.Debug.Ssms.ucDebugger", string.Format("Debug: [{0}].[{1}]", schema, spName), Guid.NewGuid(), ref control, true);
+                ucDebugger debuggerWin = control as ucDebugger;
 
                 if (debuggerWin != null)
                 {
@@ -818,11 +818,11 @@ namespace SelsaRen.Debug.Ssms
                 if (frmDebugProc.ShowProfiler)
                 {
                     // Create the profiler window
-                    object ojbClass = null;
+                    object control = null;
 
-                    EnvDTE80.Window2 window = SsmsLibrary.SsmsManager.OpenControl(addInInst, this.GetType().Assembly.Location, "SelsaRen.Debug.Ssms.ucProfiler", string.Format("Profile: {0}.{1}", schema, spName), Guid.NewGuid(), ref ojbClass, false);
+                    EnvDTE80.Window2 window = SsmsLibrary.SsmsManager.OpenControl(addInInst, this.GetType().Assembly.Location, "SelsaRen.Debug.Ssms.ucProfiler", string.Format("Profile: {0}.{1}", schema, spName), Guid.NewGuid(), ref control, false);
 
-                    ucProfiler profilerCtrl = ojbClass as ucProfiler;
+                    ucProfiler profilerCtrl = control as ucProfiler;
 
                     if (profilerCtrl != null)
                     {
@@ -844,9 +844,9 @@ namespace SelsaRen.Debug.Ssms
                 if (frmDebugProc.ShowLazy)
                 {
                     // Create the lazy debugger window
-                    object ojbClass = null;
-                    EnvDTE80.Window2 window = SsmsLibrary.SsmsManager.OpenControl(addInInst, this.GetType().Assembly.Location, "SelsaRen.Debug.Ssms.ucLazyDebugger", string.Format("Debug Report: {0}.{1}", schema, spName), Guid.NewGuid(), ref ojbClass, false);
-                    ucLazyDebugger lazyCtrl = ojbClass as ucLazyDebugger;
+                    object control = null;
+                    EnvDTE80.Window2 window = SsmsLibrary.SsmsManager.OpenControl(addInInst, this.GetType().Assembly.Location, "SelsaRen.Debug.Ssms.ucLazyDebugger", string.Format("Debug Report: {0}.{1}", schema, spName), Guid.NewGuid(), ref control, false);
+                    ucLazyDebugger lazyCtrl = control as ucLazyDebugger;
 
                     if (lazyCtrl != null)
                     {
