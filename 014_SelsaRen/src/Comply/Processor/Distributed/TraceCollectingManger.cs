@@ -104,28 +104,28 @@ namespace SelsaRen.Comply.Processor.Distributed
             var traceEvent = new TraceEvent() { ServerName = serverName };
             // The "as" cast turns DBNull or a non-int value into null, which keeps EventClass null
             // rather than throwing.
-            traceEvent.EventClass  = r.GetValue(0) as int? != null ? (TraceEventId)(r.GetValue(0) as int?) : (TraceEventId?)null;
+            traceEvent.EventClass  = r.GetValue(TraceGetTableQueryProperties.EVENTCLASS) as int? != null ? (TraceEventId)(r.GetValue(TraceGetTableQueryProperties.EVENTCLASS) as int?) : (TraceEventId?)null;
             // A missing subclass becomes 0, not null.
-            traceEvent.EventSubClass = (r.GetValue(1) as int?) ?? 0;
+            traceEvent.EventSubClass = (r.GetValue(TraceGetTableQueryProperties.EVENTSUBCLASS) as int?) ?? 0;
             // The implicit DateTime to DateTimeOffset conversion applies the local machine offset
             // for non-UTC values.
-            traceEvent.StartTime = r.GetValue(15) as DateTime? != null
-                                       ? (DateTimeOffset)(r.GetValue(15) as DateTime?)
+            traceEvent.StartTime = r.GetValue(TraceGetTableQueryProperties.STARTTIME) as DateTime? != null
+                                       ? (DateTimeOffset)(r.GetValue(TraceGetTableQueryProperties.STARTTIME) as DateTime?)
                                        : (DateTimeOffset?)null;
-            traceEvent.Duration = r.GetValue(16) as int?;
-            traceEvent.ApplicationName = r.GetValue(3) as string;
-            traceEvent.HostName = r.GetValue(4) as string;
-            traceEvent.LoginName = r.GetValue(5) as string;
-            traceEvent.DatabaseName = r.GetValue(6) as string;
-            traceEvent.DatabaseId = r.GetValue(7) as int?;
-            traceEvent.ObjectId = r.GetValue(8) as int?;
-            traceEvent.ObjectType = Mappings.GetObjectType(r.GetValue(9) as int?);
-            traceEvent.ParentName = r.GetValue(10) as string;
-            traceEvent.OwnerName = r.GetValue(12) as string;
-            traceEvent.ObjectName = r.GetValue(11) as string;
-            traceEvent.TransactionId = r.GetValue(13) as long?;
-            traceEvent.TextData = r.GetValue(14) as string;
-            traceEvent.Error = r.GetValue(17) as int?;
+            traceEvent.Duration = r.GetValue(TraceGetTableQueryProperties.DURATION) as int?;
+            traceEvent.ApplicationName = r.GetValue(TraceGetTableQueryProperties.APPLICATIONNAME) as string;
+            traceEvent.HostName = r.GetValue(TraceGetTableQueryProperties.HOSTNAME) as string;
+            traceEvent.LoginName = r.GetValue(TraceGetTableQueryProperties.LOGINNAME) as string;
+            traceEvent.DatabaseName = r.GetValue(TraceGetTableQueryProperties.DATABASENAME) as string;
+            traceEvent.DatabaseId = r.GetValue(TraceGetTableQueryProperties.DATABASEID) as int?;
+            traceEvent.ObjectId = r.GetValue(TraceGetTableQueryProperties.OBJECTID) as int?;
+            traceEvent.ObjectType = Mappings.GetObjectType(r.GetValue(TraceGetTableQueryProperties.OBJECTTYPE) as int?);
+            traceEvent.ParentName = r.GetValue(TraceGetTableQueryProperties.PARENTNAME) as string;
+            traceEvent.OwnerName = r.GetValue(TraceGetTableQueryProperties.OWNERNAME) as string;
+            traceEvent.ObjectName = r.GetValue(TraceGetTableQueryProperties.OBJECTNAME) as string;
+            traceEvent.TransactionId = r.GetValue(TraceGetTableQueryProperties.TRANSACTIONID) as long?;
+            traceEvent.TextData = r.GetValue(TraceGetTableQueryProperties.TEXTDATA) as string;
+            traceEvent.Error = r.GetValue(TraceGetTableQueryProperties.ERROR) as int?;
             traceEvent.SessionLoginName = r.GetValue(18) as string;
             traceEvent.Success = r.GetValue(19) as int?;
             traceEvent.ColumnPermissions = r.GetValue(20) as int?;
