@@ -224,26 +224,26 @@ SELECT @rc;
         {
             TraceEvent te = new TraceEvent();
 
-            te.ServerName = r.GetValue(2) as string;
+            te.ServerName = r.GetValue(TraceGetTableQueryProperties.SERVERNAME) as string;
             // The column positions must match the column order of the query from
             // TraceGetTableQueryProperties.GenerateQuery. A missing subclass becomes 0.
-            te.EventClass = (TraceEventId?)(r.GetValue(0) as int?);
-            te.EventSubClass = r.GetValue(1) as int? ?? 0;
-            te.StartTime = r.GetValue(15) as DateTime?;
-            te.Duration = r.GetValue(16) as int?;
-            te.ApplicationName = r.GetValue(3) as string;
-            te.HostName = r.GetValue(4) as string;
-            te.LoginName = r.GetValue(5) as string;
-            te.DatabaseName = r.GetValue(6) as string;
-            te.DatabaseId = r.GetValue(7) as int?;
-            te.ObjectId = r.GetValue(8) as int?;
-            te.ObjectType = Mappings.GetObjectType(r.GetValue(9) as int?);
-            te.ParentName = r.GetValue(10) as string;
-            te.OwnerName = r.GetValue(12) as string;
-            te.ObjectName = r.GetValue(11) as string;
-            te.TransactionId = r.GetValue(13) as long?;
-            te.TextData = r.GetValue(14) as string;
-            te.Error = r.GetValue(17) as int?;
+            te.EventClass = (TraceEventId?)(r.GetValue(TraceGetTableQueryProperties.EVENTCLASS) as int?);
+            te.EventSubClass = r.GetValue(TraceGetTableQueryProperties.EVENTSUBCLASS) as int? ?? 0;
+            te.StartTime = r.GetValue(TraceGetTableQueryProperties.STARTTIME) as DateTime?;
+            te.Duration = r.GetValue(TraceGetTableQueryProperties.DURATION) as int?;
+            te.ApplicationName = r.GetValue(TraceGetTableQueryProperties.APPLICATIONNAME) as string;
+            te.HostName = r.GetValue(TraceGetTableQueryProperties.HOSTNAME) as string;
+            te.LoginName = r.GetValue(TraceGetTableQueryProperties.LOGINNAME) as string;
+            te.DatabaseName = r.GetValue(TraceGetTableQueryProperties.DATABASENAME) as string;
+            te.DatabaseId = r.GetValue(TraceGetTableQueryProperties.DATABASEID) as int?;
+            te.ObjectId = r.GetValue(TraceGetTableQueryProperties.OBJECTID) as int?;
+            te.ObjectType = Mappings.GetObjectType(r.GetValue(TraceGetTableQueryProperties.OBJECTTYPE) as int?);
+            te.ParentName = r.GetValue(TraceGetTableQueryProperties.PARENTNAME) as string;
+            te.OwnerName = r.GetValue(TraceGetTableQueryProperties.OWNERNAME) as string;
+            te.ObjectName = r.GetValue(TraceGetTableQueryProperties.OBJECTNAME) as string;
+            te.TransactionId = r.GetValue(TraceGetTableQueryProperties.TRANSACTIONID) as long?;
+            te.TextData = r.GetValue(TraceGetTableQueryProperties.TEXTDATA) as string;
+            te.Error = r.GetValue(TraceGetTableQueryProperties.ERROR) as int?;
 
             return te;
         }
