@@ -370,7 +370,7 @@ namespace SelsaRen.Common.SourceControl.CLI
                 file.WriteLine(commandLine.Insert(0, s_executableName + " "));
                 file.WriteLine("@echo pause");
 
-                //BUG 48614917 - after failed operation it runs in a loop towards it as it contains
+                //After failed operation it runs in a loop towards it as it contains
                 //the lock file, until the lock file was deleted from the repo. This will remove it after
                 //each failed operation (if it exists)
                 file.WriteLine("rm -f ./.git/index.lock");

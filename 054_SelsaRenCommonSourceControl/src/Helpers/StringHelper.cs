@@ -247,7 +247,7 @@ namespace SelsaRen.Common.SourceControl.Helpers
         /// </summary>
         public static string ToPlural(this string word)
         {
-            //Fix for PluralizationService bug 758136
+            //Fix for a PluralizationService bug
             if (word.ToLower() == "schema")
             {
                 // Bypasses the pluralization service for this word; the result is always
