@@ -181,8 +181,8 @@ namespace SelsaRen.Common.SourceControl.PathAnalyze
 
                 // A folder already queued for adding under its parent counts as present, so later
                 // files do not queue it again.
-                bool c = m_updatedFolders.ContainsKey(oldRemotePath) && m_updatedFolders[oldRemotePath].ContainsItem(localPath);
-                bool isExistOnServer = (SourceControlHelper.Find(remotePath, folder, true, true) != null) || c;
+                bool queuedForAdding = m_updatedFolders.ContainsKey(oldRemotePath) && m_updatedFolders[oldRemotePath].ContainsItem(localPath);
+                bool isExistOnServer = (SourceControlHelper.Find(remotePath, folder, true, true) != null) || queuedForAdding;
 
                 CreateFolder(localPath, remotePath, isExistOnServer, ref systemFolder);
 
