@@ -101,12 +101,12 @@ namespace SelsaRen.Common.SourceControl
         /// </summary>
         protected virtual int Compare(string entity, string solutaionPath)
         {
-            string v1 = $"{PathHelper.Combine(TargetFolder, entity, PathNormalizeType.LocalDelimiter)}";
+            string targetPath = $"{PathHelper.Combine(TargetFolder, entity, PathNormalizeType.LocalDelimiter)}";
             if (string.IsNullOrEmpty(solutaionPath))
             {
                 return 0;
             }
-            else if (string.Compare(v1, solutaionPath, true) == 0)
+            else if (string.Compare(targetPath, solutaionPath, true) == 0)
             {
                 return 0;
             }
