@@ -567,11 +567,9 @@ namespace SelsaRen.Common.SourceControl.Helpers
 
         public static bool IsValidPath(string path)
         {
-            string tempPath = path;
-
-            for (int index = 0; index < tempPath.Length; index++)
+            for (int index = 0; index < path.Length; index++)
             {
-                char testChar = tempPath[index];
+                char testChar = path[index];
 
                 if (Array.BinarySearch(InvalidPathChars, testChar) >= 0)
                 {
