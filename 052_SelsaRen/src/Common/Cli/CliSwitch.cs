@@ -215,7 +215,7 @@ namespace SelsaRen.Common.Cli
                 if (value < MIN_CONSOLE_WIDTH || value > MAX_CONSOLE_WIDTH)
                 {
                     string message = string.Format(CliStrings.ValueOutOfRange, MIN_CONSOLE_WIDTH, MAX_CONSOLE_WIDTH);
-                    throw new CliException(8, message);
+                    throw new CliException(ErrorCodes.ValueOutOfRange, message);
                 }
                 s_consoleWidth = value;
             }
@@ -398,7 +398,7 @@ namespace SelsaRen.Common.Cli
                     string message = string.Format(CliStrings.SwitchesCannotBeUsedTogether, DisplayName, incompatibleSwitch.DisplayName);
                     // Error code 4. The check runs only from a switch that is applied, and it
                     // stops at the first conflicting switch found.
-                    throw new CliException(4, message);
+                    throw new CliException(ErrorCodes.IncompatibleSwitches, message);
                 }
             }
         }
@@ -430,7 +430,7 @@ namespace SelsaRen.Common.Cli
                         ProductInfo.Instance.ProductName);
                     // Error code 6. The requirement is one-way: only this switch demands the
                     // other, not the reverse.
-                    throw new CliException(6, message);
+                    throw new CliException(ErrorCodes.MissingADependentSwitch, message);
                 }
             }
         }
