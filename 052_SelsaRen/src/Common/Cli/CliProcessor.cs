@@ -39,7 +39,7 @@ namespace SelsaRen.Common.Cli
                 if (PreProcess(args))
                 {
                     //nothing to do
-                    return 0;
+                    return ErrorCodes.Success;
                 }
                  
                 // Free editions skip activation. For paid editions a failed or declined activation
@@ -80,7 +80,7 @@ namespace SelsaRen.Common.Cli
                 Logger.Exception(ex);
                 // Any non-CLI exception exits with 1, and its message is suppressed in silent
                 // mode.
-                retCode = 1;
+                retCode = ErrorCodes.GeneralError;
                 if (!m_isSilentMode)
                 {
                     Misc.Console.WriteLine(CliStrings.UnexpectedError);
