@@ -8,19 +8,19 @@ namespace SelsaRen.Common
 		/// </summary>
 		public static void Combine(ref int seed, object value)
 		{
-			seed = seed ^ (value.GetHashCode() + unchecked((int)(0x9e3779b9) + (seed << 6) + (seed >> 2))); ;
+			seed = seed ^ (value.GetHashCode() + unchecked((int)(0x9e3779b9) + (seed << 6) + (seed >> 2)));
 		}
 
 
 		public static void Combine(ref int seed, int value)
 		{
-			seed = seed ^ (value.GetHashCode() + unchecked((int)(0x9e3779b9) + (seed << 6) + (seed >> 2))); ;
+			seed = seed ^ (value.GetHashCode() + unchecked((int)(0x9e3779b9) + (seed << 6) + (seed >> 2)));
 		}
 
 
 		public static void Combine(ref int seed, uint value)
 		{
-			seed = seed ^ (value.GetHashCode() + unchecked((int)(0x9e3779b9) + (seed << 6) + (seed >> 2))); ;
+			seed = seed ^ (value.GetHashCode() + unchecked((int)(0x9e3779b9) + (seed << 6) + (seed >> 2)));
 		}
 
 
