@@ -13,7 +13,7 @@ namespace SelsaRen.Refactor.Msvs2012Registrator
             // args[0] must hold at least five characters, one per version in order 2005, 2008,
             // 2010, 2012, 2013; only a lowercase 't' selects a version, e.g. "tfftf" lists 2005
             // and 2013. A missing argument or shorter string throws.
-            string vs = args[0].ToString();
+            string vs = args[0];
 
             if (vs[0] == 't')
             {
