@@ -228,7 +228,7 @@ namespace SelsaRen.Common.UI.Forms
         /// <returns>The DialogResult value</returns>
         static public DialogResult ShowException(SystemException e, string caption)
         {
-            return ShowException((Exception) e, caption, MessageBoxButtons.OK);
+            return ShowException(e, caption, MessageBoxButtons.OK);
         }
 
         /// <summary>
@@ -406,7 +406,7 @@ namespace SelsaRen.Common.UI.Forms
                             // Without an icon the button stays as it is. An lParam of 1 turns the
                             // shield on.
                             if (shieldIco != null)
-                            WinDialog.SendMessage(yesButton, WinDialog.BCM_SETSHIELD, (IntPtr)shieldIco.Handle, (IntPtr)1);
+                            WinDialog.SendMessage(yesButton, WinDialog.BCM_SETSHIELD, shieldIco.Handle, (IntPtr)1);
                         }
                       
                         // The hook is removed on the first matching activation, whether or not a
