@@ -78,25 +78,25 @@ namespace SelsaRen.Common.Misc
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 System.Text.StringBuilder line = new System.Text.StringBuilder(initial);
                 // Consecutive spaces produce empty words, and each of them still adds a space.
-                string[] arr = text.Split(' ');
+                string[] words = text.Split(' ');
 
                 // Lines after the first are indented with spaces as wide as initial. This slice,
                 // like every padding slice, throws if the requested width is longer than e.
                 string curTab = e.Substring(0, line.Length);
-                foreach (string key in arr)
+                foreach (string word in words)
                 {
                     // A word moves to a new line when the current line plus a space plus the word
                     // would be longer than maxLen. For example, with a 31-character line and
                     // maxLen 80, a 48-character word still fits (80), but a 49-character word
                     // wraps. If initial alone is too long, the first line holds only initial.
-                    if (key.Length + line.Length + 1 > maxLen)
+                    if (word.Length + line.Length + 1 > maxLen)
                     {
                         line.Append("\r\n");
                         sb.Append(line);
                         line = new System.Text.StringBuilder(curTab);
                     }
                     line.Append(" ");
-                    line.Append(key);
+                    line.Append(word);
                 }
                 sb.Append(line);
                 return sb.ToString();
