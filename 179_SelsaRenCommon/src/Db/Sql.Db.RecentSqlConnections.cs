@@ -187,16 +187,16 @@ namespace SelsaRen.Common.Db
                     {
                         if (baseKey.GetValueKind(name) == RegistryValueKind.MultiString)
                         {
-                            var objValue = baseKey.GetValue(name) as string[];
-                            if (objValue == null || objValue.Length == 0) continue;
+                            var savedData = baseKey.GetValue(name) as string[];
+                            if (savedData == null || savedData.Length == 0) continue;
 
                             // A value without the flag element is treated as holding an
                             // unencrypted password.
-                            var encrypted = objValue.Length > 1 && objValue[1] == "1";
+                            var encrypted = savedData.Length > 1 && savedData[1] == "1";
 
                             try
                             {
-                                IPersistentConnection data = LoadConnectionInformation(objValue[0], encrypted);
+                                IPersistentConnection data = LoadConnectionInformation(savedData[0], encrypted);
                                 data.ConnectionName = name;
                                 data.StoreEncryptedPassword = encrypted;
 
