@@ -135,10 +135,10 @@ namespace SelsaRen.Common.Cli
 		{
 			// Compares names, not numbers, so two enum members with the same value still differ
 			// here.
-			var str = Enum.GetName(r_enumType, val);
+			var valueName = Enum.GetName(r_enumType, val);
 			foreach (var o in r_appliedValues)
 			{
-				if (String.Compare(str, o.ToString(), true) == 0)
+				if (String.Compare(valueName, o.ToString(), true) == 0)
 					return true;
 			}
 			return false;
