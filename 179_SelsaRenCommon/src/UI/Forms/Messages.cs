@@ -378,7 +378,7 @@ namespace SelsaRen.Common.UI.Forms
         {
             // The handle is copied before DeActivateButtonShield below sets hHook to 0, so
             // CallNextHookEx still gets the original value.
-            int result = hHook;
+            int hookHandle = hHook;
             // For HCBT_ACTIVATE, wParam is the handle of the window about to be activated.
             if (nCode == WinDialog.HCBT_ACTIVATE)
             {
@@ -418,7 +418,7 @@ namespace SelsaRen.Common.UI.Forms
             }
             
             // Every notification is passed on so that other hooks on the thread still run.
-            return WinDialog.CallNextHookEx(result, nCode, wParam, lParam);
+            return WinDialog.CallNextHookEx(hookHandle, nCode, wParam, lParam);
         }
 
         //
