@@ -13,7 +13,7 @@ namespace SelsaRen.Common.Settings
     {
         private readonly string serverName;
         private string displayName;
-        private int timeout = 15;
+        private int timeout = CurrentSession.DEFAULT_TIMEOUT;
         
         public ServerInfo(IDatabaseInfo dbInfo)
             : this(dbInfo.ServerName)
@@ -131,7 +131,7 @@ namespace SelsaRen.Common.Settings
                 e.SetAttribute("DisplayName", DisplayName);
             }
 
-            if (15 != Timeout)
+            if (CurrentSession.DEFAULT_TIMEOUT != Timeout)
             {
                 e.SetAttribute("Timeout", Timeout.ToString(CultureInfo.InvariantCulture));
             }
