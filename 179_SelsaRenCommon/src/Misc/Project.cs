@@ -211,7 +211,7 @@ namespace SelsaRen.Common.Misc
 		{
 			get
 			{
-				return xe.Attributes["Version"].Value.ToString();
+				return xe.Attributes["Version"].Value;
 			}
 			set
 			{
@@ -228,7 +228,7 @@ namespace SelsaRen.Common.Misc
 				// returns an empty string rather than null.
 				if (xNameAttribute == null)
 					xNameAttribute = doc.CreateAttribute("Name");
-				return xNameAttribute.Value.ToString();
+				return xNameAttribute.Value;
 			}
 			set
 			{
@@ -242,7 +242,7 @@ namespace SelsaRen.Common.Misc
 				XmlAttribute xCommentAttribute = xe.Attributes["Comments"];
 				if (xCommentAttribute == null)
 					xCommentAttribute = doc.CreateAttribute("Comments");
-				return xCommentAttribute.Value.ToString();
+				return xCommentAttribute.Value;
 			}
 			set
 			{
