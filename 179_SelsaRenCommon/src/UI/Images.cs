@@ -304,14 +304,14 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// Creates an empty 32 bits per pixel bitmap with an alpha channel
         /// </summary>
-        /// <param name="index"></param>
+        /// <param name="size"></param>
         /// <returns></returns>
-        private static Bitmap GetBitmap(int index)
+        private static Bitmap GetBitmap(int size)
         {
             // The argument is the side length and is used for both width and height, so 16 gives a
             // 16 x 16 bitmap. A new Format32bppArgb bitmap starts with every pixel zero, which is
             // fully transparent.
-            Bitmap image = new Bitmap(index, index, PixelFormat.Format32bppArgb);
+            Bitmap image = new Bitmap(size, size, PixelFormat.Format32bppArgb);
 
             // The caller owns the result. The Png16 indexer keeps it in its cache, and the
             // constructor hands it to ImageList16.
