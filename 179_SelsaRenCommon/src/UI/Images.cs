@@ -1382,7 +1382,7 @@ namespace SelsaRen.Common.UI
             int before = imageList.Images.Count;
             // Starts true and is cleared by either failure path: a caught exception, or a count
             // that did not grow.
-            bool animated = true;
+            bool added = true;
 
             // Any exception during loading, conversion or the native call is caught here, so a bad
             // resource does not stop construction at this point. The constructor's fallback then
@@ -1456,7 +1456,7 @@ namespace SelsaRen.Common.UI
             {
                 // Any exception counts as a failed load and sends the constructor to its managed
                 // fallback.
-                animated = false;
+                added = false;
             }
 
             // If the image is not added, var after will have the same value as before
@@ -1466,10 +1466,10 @@ namespace SelsaRen.Common.UI
             // Covers a native add that fails without throwing: the count stays the same, for
             // example 5 before and 5 after.
             if (before == after)
-                animated = false;
+                added = false;
 
             // True only if nothing was caught and the list grew.
-            return animated;
+            return added;
         }
 
         /// <summary>
