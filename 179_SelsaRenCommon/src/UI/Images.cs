@@ -1431,7 +1431,7 @@ namespace SelsaRen.Common.UI
                     // so the bytes arrive as blue, green, red, alpha, the order a 32-bit DIB uses.
                     // Reading imageList.Handle creates the native list if it does not exist yet.
                     IntPtr nativeBitmap = CreateDIBSection
-                        (new System.IntPtr(0), flat, (uint)0, out ptrImageBits, System.IntPtr.Zero, 0);
+                        (new System.IntPtr(0), flat, 0, out ptrImageBits, System.IntPtr.Zero, 0);
 
                     // Converting to an native bitmap object
                     BitmapData bmd = source.LockBits
