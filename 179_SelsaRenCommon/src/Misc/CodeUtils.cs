@@ -187,8 +187,8 @@ namespace SelsaRen.Common.Misc
 			if (strTSQLBatch.Length > 255)
 			{
 				bool bolFirst = true;
-				string[] arr = strTSQLBatch.Split((char)10);
-				foreach (string strTSQLBatch_row in arr)
+				string[] rows = strTSQLBatch.Split((char)10);
+				foreach (string strTSQLBatch_row in rows)
 				{
 					string strTSQLBatch_row_2 = strTSQLBatch_row.Replace("\"", "\"\"");
 					// Control characters cannot appear inside a VBScript string literal, so each
@@ -201,7 +201,7 @@ namespace SelsaRen.Common.Misc
 						bolFirst = false;
 						vbscript.Append("   sql=\"");
 						vbscript.Append(strTSQLBatch_row_2);
-						if (arr.Length != 1)
+						if (rows.Length != 1)
 						{
 							vbscript.Append("\" & vbLf\n");
 						}
