@@ -228,7 +228,7 @@ namespace SelsaRen.Common.Cli
 			catch (ArgumentException ex)
 			{
 				string message = String.Format(CliStrings.IcorrectSwitchFormatFmt, m_shortName, r_fullName);
-				throw new CliException(2, message, ex);
+				throw new CliException(ErrorCodes.InvalidSwitch, message, ex);
 			}
 		}
 

@@ -89,7 +89,7 @@ namespace SelsaRen.Common.Cli
 			if (String.IsNullOrEmpty(text))
 			{
 				var message = string.Format(CliStrings.MissingArgument, r_fullName, ProductInfo.Instance.ProductName);
-				throw new CliException(5, message);
+				throw new CliException(ErrorCodes.MissingArgument, message);
 			}
 
 			if (m_values == null)
