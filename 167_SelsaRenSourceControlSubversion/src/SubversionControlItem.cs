@@ -310,10 +310,10 @@ namespace SelsaRen.SourceControl.Subversion
                 // Lock status is a flag set, so an item can be both Locked and Busy and be added
                 // to both lists.
                 if ((status & SourceControlLockStatus.Locked) == SourceControlLockStatus.Locked && lockedFiles != null)
-                    ((List<string>)lockedFiles).Add(FullRepositoryPath);
+                    lockedFiles.Add(FullRepositoryPath);
                 if ((status & SourceControlLockStatus.Busy) == SourceControlLockStatus.Busy && busyFiles != null)
                 {
-                    ((List<string>)busyFiles).Add(FullRepositoryPath);
+                    busyFiles.Add(FullRepositoryPath);
                 }
             }
             else
