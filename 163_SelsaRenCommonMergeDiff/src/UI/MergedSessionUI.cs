@@ -1201,7 +1201,7 @@ namespace SelsaRen.Common.MergeDiff.UI
 
             if (InvokeRequired)
             {
-                BeginInvoke((Delegate)action);
+                BeginInvoke(action);
             }
             else
             {
