@@ -46,7 +46,7 @@ namespace SelsaRen.Comply.Reports.Exporting
             // A null parameter is always allowed; otherwise the report must have a nonzero
             // ExportingStatusId.
             return parameter == null ? true : 
-                ((ExportedReportEntity)parameter).ExportingStatusId != 0;
+                ((ExportedReportEntity)parameter).ExportingStatusId != (int)ExportingStatus.Pending;
         }
 
         public event EventHandler CanExecuteChanged;
