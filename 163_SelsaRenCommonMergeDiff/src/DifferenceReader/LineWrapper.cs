@@ -106,11 +106,11 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
             if (toCompare is ILineWrapper == false)
                 return false;
 
-            var test = (ILineWrapper)toCompare;
+            var other = (ILineWrapper)toCompare;
 
             // This throws if Text is null. GetHashCode is still reference-based, so equal lines
             // can hash differently in a hash set.
-            return Text.Equals(test.Text) && (Index == test.Index);
+            return Text.Equals(other.Text) && (Index == other.Index);
         }
 
         public override int GetHashCode()
