@@ -407,11 +407,11 @@ namespace SelsaRen.Comply.Reports.Common
 
             if (value is Period)
             {
-                Period temp = (Period)value;
-                if (temp.StartDate != null)
-                    result.Add("StartDate", (DateTime)temp.StartDate);
-                if (temp.EndDate != null)
-                    result.Add("EndDate", (DateTime)temp.EndDate);
+                Period period = (Period)value;
+                if (period.StartDate != null)
+                    result.Add("StartDate", (DateTime)period.StartDate);
+                if (period.EndDate != null)
+                    result.Add("EndDate", (DateTime)period.EndDate);
             }
             else
                 result = (Dictionary<string, DateTime>)value;

@@ -55,8 +55,8 @@ namespace SelsaRen.Comply.Reports.Custom
             // back because Node.Operator is derived from depth.
             if (nodeDict.Keys.Contains("Children"))
             {
-                var cidl = (nodeDict["Children"] as object[]);
-                foreach (var item in cidl)
+                var children = (nodeDict["Children"] as object[]);
+                foreach (var item in children)
                     node.AddChild(ImportNode(item as Dictionary<string, object>));
             }
             else
