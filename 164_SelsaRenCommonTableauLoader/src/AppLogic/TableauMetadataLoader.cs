@@ -144,36 +144,36 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
         private void ReloadAllSites(TableauServerUrls url, TableauServerSignIn signIn)
         {
             var originalContentUrl = TableauLoaderSignIn.CONTENTURL;
-            DownloadSitesInfo temp = new DownloadSitesInfo(url, signIn);
-            temp.ExecuteRequest();
+            DownloadSitesInfo sitesRequest = new DownloadSitesInfo(url, signIn);
+            sitesRequest.ExecuteRequest();
 
             Sites = new List<Site>();
-            foreach (var apiSite in temp.SiteInfoSiteList)
+            foreach (var apiSite in sitesRequest.SiteInfoSiteList)
             {
                 // Signs in per site because site details are read under that site's session;
                 // afterwards CONTENTURL is set back to its value before the loop.
                 TableauLoaderSignIn.CONTENTURL = apiSite.ContentUrl;
                 TableauLoaderSignIn.SignIn();
 
-                DownloadSiteInfo tempSi = new DownloadSiteInfo(
+                DownloadSiteInfo siteRequest = new DownloadSiteInfo(
                     TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
-                tempSi.ExecuteRequest();
+                siteRequest.ExecuteRequest();
 
                 var site = new Site()
                 {
-                    Id = tempSi.SiteInfoSite.Id,
-                    Name = tempSi.SiteInfoSite.Name,
-                    ContentUrl = tempSi.SiteInfoSite.ContentUrl,
-                    SiteUrl = tempSi.SiteInfoSite.ContentUrl,
-                    AdminMode = tempSi.SiteInfoSite.AdminMode,
-                    State = tempSi.SiteInfoSite.State,
-                    UserQuota = tempSi.SiteInfoSite.UserQuota,
-                    StorageQuota = tempSi.SiteInfoSite.StorageQuota,
-                    DisableSubscriptioins = tempSi.SiteInfoSite.DisableSubscriptioins,
-                    RevisionHistoryEnabled = tempSi.SiteInfoSite.RevisionHistoryEnabled,
-                    RevisionLimit = tempSi.SiteInfoSite.RevisionLimit,
-                    NumUsers = tempSi.SiteInfoSite.NumUsers,
-                    UsedStorage = tempSi.SiteInfoSite.Storage
+                    Id = siteRequest.SiteInfoSite.Id,
+                    Name = siteRequest.SiteInfoSite.Name,
+                    ContentUrl = siteRequest.SiteInfoSite.ContentUrl,
+                    SiteUrl = siteRequest.SiteInfoSite.ContentUrl,
+                    AdminMode = siteRequest.SiteInfoSite.AdminMode,
+                    State = siteRequest.SiteInfoSite.State,
+                    UserQuota = siteRequest.SiteInfoSite.UserQuota,
+                    StorageQuota = siteRequest.SiteInfoSite.StorageQuota,
+                    DisableSubscriptioins = siteRequest.SiteInfoSite.DisableSubscriptioins,
+                    RevisionHistoryEnabled = siteRequest.SiteInfoSite.RevisionHistoryEnabled,
+                    RevisionLimit = siteRequest.SiteInfoSite.RevisionLimit,
+                    NumUsers = siteRequest.SiteInfoSite.NumUsers,
+                    UsedStorage = siteRequest.SiteInfoSite.Storage
                 };
 
                 Sites.Add(site);
@@ -192,24 +192,24 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
 
             // Uses the shared sign-in state rather than its own parameters, which carry the same
             // values at the only call.
-            DownloadSiteInfo tempSi = new DownloadSiteInfo(TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
-            tempSi.ExecuteRequest();
+            DownloadSiteInfo siteRequest = new DownloadSiteInfo(TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
+            siteRequest.ExecuteRequest();
 
             var site = new Site()
             {
-                Id = tempSi.SiteInfoSite.Id,
-                Name = tempSi.SiteInfoSite.Name,
-                ContentUrl = tempSi.SiteInfoSite.ContentUrl,
-                SiteUrl = tempSi.SiteInfoSite.ContentUrl,
-                AdminMode = tempSi.SiteInfoSite.AdminMode,
-                State = tempSi.SiteInfoSite.State,
-                UserQuota = tempSi.SiteInfoSite.UserQuota,
-                StorageQuota = tempSi.SiteInfoSite.StorageQuota,
-                DisableSubscriptioins = tempSi.SiteInfoSite.DisableSubscriptioins,
-                RevisionHistoryEnabled = tempSi.SiteInfoSite.RevisionHistoryEnabled,
-                RevisionLimit = tempSi.SiteInfoSite.RevisionLimit,
-                NumUsers = tempSi.SiteInfoSite.NumUsers,
-                UsedStorage = tempSi.SiteInfoSite.Storage
+                Id = siteRequest.SiteInfoSite.Id,
+                Name = siteRequest.SiteInfoSite.Name,
+                ContentUrl = siteRequest.SiteInfoSite.ContentUrl,
+                SiteUrl = siteRequest.SiteInfoSite.ContentUrl,
+                AdminMode = siteRequest.SiteInfoSite.AdminMode,
+                State = siteRequest.SiteInfoSite.State,
+                UserQuota = siteRequest.SiteInfoSite.UserQuota,
+                StorageQuota = siteRequest.SiteInfoSite.StorageQuota,
+                DisableSubscriptioins = siteRequest.SiteInfoSite.DisableSubscriptioins,
+                RevisionHistoryEnabled = siteRequest.SiteInfoSite.RevisionHistoryEnabled,
+                RevisionLimit = siteRequest.SiteInfoSite.RevisionLimit,
+                NumUsers = siteRequest.SiteInfoSite.NumUsers,
+                UsedStorage = siteRequest.SiteInfoSite.Storage
             };
 
             Logger.Info("Site loaded: " + site.Name);
