@@ -82,9 +82,9 @@ namespace SelsaRen.Comply.Reports.Exporting
 		{
 			// Expects exactly one backslash separating folder and file; since the folder replaced
 			// backslashes with dots, the original username is not restored.
-			var temp = uniqueInternalKey.Split("\\".ToCharArray());
-			var username = temp[0];
-			var usernameAndDate = temp[1];
+			var parts = uniqueInternalKey.Split("\\".ToCharArray());
+			var username = parts[0];
+			var usernameAndDate = parts[1];
 			var usernameKey = FromUsernameAndFilename(username, usernameAndDate);
 			return usernameKey;
 		}
