@@ -33,7 +33,7 @@ namespace SelsaRen.Common.MergeDiff.Utils
         /// <returns>Executable path for the diff tool</returns>
         public static string OpenPathDialog(IWin32Window owner, MergeTool tool, out bool isMergeScript)
         {
-            string str = null;
+            string toolPath = null;
             string defaultFileName = null;
             isMergeScript = false;
 
@@ -63,7 +63,7 @@ namespace SelsaRen.Common.MergeDiff.Utils
             //Check if selected file is diff tool executable or just a merge script
             if (defaultFileName == name)
             {
-                str = dialog.FileName;
+                toolPath = dialog.FileName;
                 if (tool == MergeTool.BeyComp) MergeToolSettings.BeyCompPath = dialog.FileName;
                 else if (tool == MergeTool.ExamDiff) MergeToolSettings.ExamDiffPath = dialog.FileName;
                 else if (tool == MergeTool.KDiff) MergeToolSettings.KDiffPath = dialog.FileName;
@@ -76,7 +76,7 @@ namespace SelsaRen.Common.MergeDiff.Utils
                 return dialog.FileName;
             }
 
-            return str;
+            return toolPath;
         }
 
         /// <summary>
