@@ -62,10 +62,10 @@ namespace SelsaRen.Common.MergeDiff.Commands
                 Elements.RightTextViewerUI.RemoveLines(lines[0].Line.Index, lines.Count);
             }
             
-            var lines2 = m_Items.Except(lines).OrderBy(i => i.Line.Index).ToList();
-            if (lines2.Count > 0)
+            var remainingLines = m_Items.Except(lines).OrderBy(i => i.Line.Index).ToList();
+            if (remainingLines.Count > 0)
             {
-                Elements.MergedTextViewerUI.UpdateLines(lines2[0].Line.Index, lines2.Count);
+                Elements.MergedTextViewerUI.UpdateLines(remainingLines[0].Line.Index, remainingLines.Count);
             }
         }
 

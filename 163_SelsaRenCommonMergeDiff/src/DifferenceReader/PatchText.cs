@@ -49,9 +49,9 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
 			var patchText = m_diffReader.Dmp.PatchToText(patches);
 			// The patches go through a round trip to text and back before they are applied to the
 			// left text.
-			var patches2 = m_diffReader.Dmp.PatchFromText(patchText);
+			var parsedPatches = m_diffReader.Dmp.PatchFromText(patchText);
 
-			object[] patched = m_diffReader.Dmp.PatchApply(patches2, m_diffReader.DiffIO.Text1);
+			object[] patched = m_diffReader.Dmp.PatchApply(parsedPatches, m_diffReader.DiffIO.Text1);
 
 			// The patched result was produced from whitespace-processed text, so the spacing is
 			// restored from the raw right lines.

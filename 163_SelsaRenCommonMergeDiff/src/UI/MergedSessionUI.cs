@@ -642,15 +642,15 @@ namespace SelsaRen.Common.MergeDiff.UI
                         // generate StyleSpan for every char
                         if (prevChar != 10 /*\n */)
                         {
-                            var style2 = scintilla.GetStyleAt(currPosition);
+                            var currStyle = scintilla.GetStyleAt(currPosition);
 
-                            if (style2 != prevStyle)
+                            if (currStyle != prevStyle)
                             {
                                 if (prevStyle != -1)
                                     body.Append("</span>");
-                                body.Append(string.Format("<span class=\"s{0}\">", style2));
+                                body.Append(string.Format("<span class=\"s{0}\">", currStyle));
 
-                                prevStyle = style2;
+                                prevStyle = currStyle;
                             }
 
                             // \r\n could be replaced by: Environment.NewLine
