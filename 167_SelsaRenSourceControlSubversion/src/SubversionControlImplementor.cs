@@ -23,7 +23,7 @@ namespace SelsaRen.SourceControl.Subversion
         /// <summary>
         /// Maximum length of the comment
         /// </summary>
-        private const int COMMENT_MAX_LENGTH = 2147483647;
+        private const int COMMENT_MAX_LENGTH = int.MaxValue;
 
         #endregion
 
