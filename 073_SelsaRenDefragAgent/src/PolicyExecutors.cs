@@ -85,7 +85,6 @@ namespace SelsaRen.Defrag.Agent
         /// </summary>
         public async Task ExecuteAsync(int policyId, CancellationToken cancellationToken)
         {
-            object objectException = default(object);
             // Reset the fields for each run, because the instance can execute several policies.
             message = "";
             attempt = 0;
@@ -332,7 +331,6 @@ namespace SelsaRen.Defrag.Agent
                     }
                     catch (PolicyDelayException ex)
                     {
-                        objectException = ex;
                         policy.LastRunResult = PolicyRunResult.Delay;
                         policy.LastRunMessage = ex.Message;
                         policy.CurrentStatus = PolicyStatus.Finished;
@@ -346,7 +344,6 @@ namespace SelsaRen.Defrag.Agent
                     }
                     catch (AggregateException ex)
                     {
-                        objectException = ex;
                         // Every selected target failed with its own exception, so the whole run is
                         // a Failure.
                         if (ex.InnerExceptions.Count == finalList.Count && finalList.Count != 0)
@@ -431,7 +428,6 @@ namespace SelsaRen.Defrag.Agent
                     }
                     catch (OperationCanceledException ex)
                     {
-                        objectException = ex;
                         policy.LastRunResult = PolicyRunResult.Cancelled;
                         #region Insert canceled alert
 
@@ -442,7 +438,6 @@ namespace SelsaRen.Defrag.Agent
                     }
                     catch (Exception ex)
                     {
-                        objectException = ex;
                         policy.LastRunResult = PolicyRunResult.Failure;
                         policy.LastRunMessage = ex.Message;
 
