@@ -146,8 +146,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // node.
             var nonElementsContractTokens = new []{ (int)SelsaRen.Common.GrammarParser.SqlSymbol.On_contract };
 
-            var tt = ParsedTreeHelper.FindTokens(onContractToken.AsNonterminal, (int)SelsaRen.Common.GrammarParser.SqlSymbol.Contract_name, nonElementsContractTokens);
-            foreach (var token in tt)
+            var contractNameTokens = ParsedTreeHelper.FindTokens(onContractToken.AsNonterminal, (int)SelsaRen.Common.GrammarParser.SqlSymbol.Contract_name, nonElementsContractTokens);
+            foreach (var token in contractNameTokens)
             {
                 List<TerminalToken> objects = GetNonCommentObjects(token.AsNonterminal);
 
