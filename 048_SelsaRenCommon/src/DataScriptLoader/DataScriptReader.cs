@@ -1364,7 +1364,7 @@ namespace SelsaRen.Common.DataScriptLoader
                                         columnLength = string.Format("{0}", column.Length);
 
                                         //nvarchar and nchar lengths are stored in bytes
-                                        if (column.NativeTypeId == 231 || column.NativeTypeId == 239)
+                                        if (column.NativeTypeId == (int)SQLNativeTypes.Nvarchar || column.NativeTypeId == (int)SQLNativeTypes.Nchar)
                                         {
                                             if (column.Length != -1)
                                             {
