@@ -2146,7 +2146,7 @@ namespace SelsaRen.Common.DataScriptLoader
                 {
                     string endCommentTag = (from w in SQLParserHelpers.OperatorsLookup
                                             where w.Value == SQLKeyword.END_MULTILINE_COMMENT
-                                            select (string)w.Key).FirstOrDefault();
+                                            select w.Key).FirstOrDefault();
 
                     if (text.Trim().Contains(endCommentTag))
                     {
