@@ -1372,7 +1372,7 @@ namespace SelsaRen.Common.DataScriptLoader
                                             }
                                         }
 
-                                        if ((int)sqlTypeKeyword != (int)SQLKeyword.None)
+                                        if (sqlTypeKeyword != SQLKeyword.None)
                                         {
                                             // The value is converted with the schema's length, not
                                             // the literal's length.
