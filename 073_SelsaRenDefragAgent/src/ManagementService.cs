@@ -418,7 +418,7 @@ namespace SelsaRen.Defrag.Agent
 				case (int)IndexAction.Reorganize:
 					currentAction = Resources.IndexReorganizing;
 					break;
-				case 2:
+				case (int)IndexAction.DeleteDuplicate:
 					currentAction = Resources.IndexDeleting;
 					break;
 			}
