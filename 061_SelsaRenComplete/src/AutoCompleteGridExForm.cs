@@ -2198,21 +2198,21 @@ namespace SelsaRen.Complete
                 // cleared for rows whose hint has no children, so no button is drawn.
                 if (e.Column.VisibleIndex == 0)
                 {
-                    bool flag;
+                    bool hideExpandButton;
                     if (view.OptionsDetail.SmartDetailExpandButtonMode ==
                         DetailExpandButtonMode.CheckAllDetails)
                     {
-                        flag = true;
+                        hideExpandButton = true;
                         if (!GetHintByRow(view.GetDataRow(e.RowHandle)).HasChilds)
                         {
-                            flag = false;
+                            hideExpandButton = false;
                         }
                     }
                     else
                     {
-                        flag = !GetHintByRow(view.GetDataRow(e.RowHandle)).HasChilds;
+                        hideExpandButton = !GetHintByRow(view.GetDataRow(e.RowHandle)).HasChilds;
                     }
-                    if (flag)
+                    if (hideExpandButton)
                     {
                         ((GridCellInfo)e.Cell).CellButtonRect =  new Rectangle(0, 0, 0, 0);
                     }
@@ -2642,11 +2642,11 @@ namespace SelsaRen.Complete
             // in green.
             if (e.RowHandle > -1)
             {
-               var obj = GetHintFromRow(grid.GetDataRow(e.RowHandle));
-                if((obj != null)
-                   && (obj.HintStyle != HintStyle.Default))
+               var hint = GetHintFromRow(grid.GetDataRow(e.RowHandle));
+                if((hint != null)
+                   && (hint.HintStyle != HintStyle.Default))
                {
-                   switch(obj.HintStyle)
+                   switch(hint.HintStyle)
                    {
                        case HintStyle.HintFromScript: 
                             e.Appearance.ForeColor = Color.ForestGreen;
