@@ -182,10 +182,9 @@ namespace SelsaRen.Complete.Helpers
                         return;
                 }
               
-                TabInfo obj = value as TabInfo;
-                if (obj != null)
+                TabInfo singleNode = value as TabInfo;
+                if (singleNode != null)
                 {
-                    TabInfo singleNode = obj;
                     UpdateSingleXmlNode(rootNode, singleNode);
                 }
 
