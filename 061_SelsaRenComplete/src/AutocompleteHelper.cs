@@ -943,10 +943,10 @@ namespace SelsaRen.Complete
 
         public object GetSqlObjectFromLocation(Location location, ref string databaseContext)
         {
-            var obj = AutoCompleteCore.GetSqlObjectFromLocation(m_activeTabKey, location, ref databaseContext);
-            if (obj != null)
+            var sqlObject = AutoCompleteCore.GetSqlObjectFromLocation(m_activeTabKey, location, ref databaseContext);
+            if (sqlObject != null)
             {
-                return obj;
+                return sqlObject;
             }
 
             var systemFunction = AutoCompleteCore.GetSqlObjectSystemFunction(m_activeTabKey, location);
