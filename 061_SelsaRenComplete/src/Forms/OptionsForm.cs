@@ -600,11 +600,11 @@ namespace SelsaRen.Complete.Forms
 
         private static QuoteType GetEndingQuoteType(string str, QuoteType beginningQuoteType)
         {
-            Dictionary<QuoteType, char> dictionary = new Dictionary<QuoteType, char>(2);
-            dictionary[QuoteType.SquareBracket] = ']';
-            dictionary[QuoteType.DoubleQuote] = '"';
+            Dictionary<QuoteType, char> closingQuotes = new Dictionary<QuoteType, char>(2);
+            closingQuotes[QuoteType.SquareBracket] = ']';
+            closingQuotes[QuoteType.DoubleQuote] = '"';
             int length = str.Length;
-            foreach (KeyValuePair<QuoteType, char> pair in dictionary)
+            foreach (KeyValuePair<QuoteType, char> pair in closingQuotes)
             {
                 int trailingQuotes = 0;
                 int i;
