@@ -95,7 +95,7 @@ namespace SelsaRen.Common.UI.Forms
             DialogResult[] messageBoxButtonsToDialogResult = XtraMessageBox.MessageBoxButtonsToDialogResults(buttons);
             var bitmap = GetImage(icon);
             var hIcon = IntPtr.Zero;
-            Icon icon1 = null;
+            Icon themedIcon = null;
             DialogResult result;
 
             if (bitmap != null)
@@ -107,12 +107,12 @@ namespace SelsaRen.Common.UI.Forms
                 hIcon = Image.FromHbitmap(bitmap.GetHbitmap(Color.FromArgb(255, globalContolColor.B, globalContolColor.G, globalContolColor.R))).GetHicon();
                 // Icon.FromHandle does not own hIcon, so the handle has to be released by hand
                 // after the dialog closes.
-                icon1 = Icon.FromHandle(hIcon);
+                themedIcon = Icon.FromHandle(hIcon);
             }
 
             // Drops a single trailing period, for example "Saved." is shown and logged as "Saved".
             text = text.EndsWith(".") ? text.Remove(text.Length - 1) : text;
-            result =  XtraMessageBox.Show(owner, text, caption, messageBoxButtonsToDialogResult, icon1, 0, icon);
+            result =  XtraMessageBox.Show(owner, text, caption, messageBoxButtonsToDialogResult, themedIcon, 0, icon);
 
             // Runs after the modal dialog returns; when no themed image exists hIcon stays
             // IntPtr.Zero.
