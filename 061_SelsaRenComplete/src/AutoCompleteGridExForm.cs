@@ -2235,10 +2235,10 @@ namespace SelsaRen.Complete
                 // cell.
                 if (((e.Column.Name == "colCheckBox") && (!(bool)((GridView)sender).GetRowCellValue(e.RowHandle, "ShowCheckBox"))))
                 {
-                    GridCellInfo info2 = e.Cell as GridCellInfo;
-                    if (info2 != null)
+                    GridCellInfo cellInfo = e.Cell as GridCellInfo;
+                    if (cellInfo != null)
                     {
-                        info2.Editor = this.emptyEditor;
+                        cellInfo.Editor = this.emptyEditor;
                         e.Column.MinWidth = 20;
                     }
                 }
