@@ -69,15 +69,15 @@ namespace SelsaRen.Complete.Excel
                         // SqlTypes values expose Value and IsNull. A non-null value whose text
                         // parses as a double is written as a number. Everything else is written as
                         // the raw cell value.
-                        PropertyInfo pi1 = type.GetProperty("Value");
-                        PropertyInfo pi2 = type.GetProperty("IsNull");
+                        PropertyInfo valueProperty = type.GetProperty("Value");
+                        PropertyInfo isNullProperty = type.GetProperty("IsNull");
 
-                        if (pi2 != null)
+                        if (isNullProperty != null)
                         {
-                            IsNull = (bool)pi2.GetValue(currentValue);
+                            IsNull = (bool)isNullProperty.GetValue(currentValue);
                         }
 
-                        if (!IsNull && pi1 != null && double.TryParse(pi1.GetValue(currentValue).ToString(), out number))
+                        if (!IsNull && valueProperty != null && double.TryParse(valueProperty.GetValue(currentValue).ToString(), out number))
                         {
                             ws.Cell(currentRow + 2, currentCol + 1).Value = number;
                         }
