@@ -773,11 +773,11 @@ namespace SelsaRen.Common.UI.Forms
                 // pass scans the whole message collection, so any message can be added more than
                 // once.
                 CollectErrors(m_editorConnection.Database, errorResults);
-                var arrayList = m_editorConnection.Database.ProcessScript(sqlEditor.Text, string.Empty, false);
+                var scriptResults = m_editorConnection.Database.ProcessScript(sqlEditor.Text, string.Empty, false);
                 CollectErrors(m_editorConnection.Database, errorResults);
-                if (arrayList != null)
+                if (scriptResults != null)
                 {
-                    results.AddRange(arrayList);
+                    results.AddRange(scriptResults);
                 }
 
                 // Adds a spacer entry. AppendResult trims it to an empty paragraph.
