@@ -32,8 +32,7 @@ namespace SelsaRen.Common.ExtendedPropertyEditor
             {
                 // These sub-object names are matched as plain strings before any lookup, so they
                 // are level 2 even if the name lookup would fail for them.
-                var objectType = ObjectType;
-                switch (objectType)
+                switch (ObjectType)
                 {
                     case "Parameter":
                     case "Index":
