@@ -125,7 +125,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             {
                 // The cast to long compares the raw enum values; static data objects produce
                 // line-based insert scripts and also need the companion xml file.
-                if ((long)omi.ObjectType == (long)SqlObjClass.StaticData)
+                if (omi.ObjectType == SqlObjClass.StaticData)
                 {
                     objectScript = WrapperContainer.GetStaticDataScriptArray(omi.Schema, omi.Name, omi.Database);
                     needXml = true;

@@ -36,7 +36,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             {
                 // Static data items are not kept in the list; they only set a flag, and the data
                 // itself comes from the static data updater.
-                if ((long) commitPageObject.ObjectType == (long) SqlObjClass.StaticData)
+                if (commitPageObject.ObjectType == SqlObjClass.StaticData)
                 {
                     m_staticCheckedObjectsCollection = true;
                 } 
@@ -127,7 +127,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     foreach (var commitPageObject in m_changesForDatabase)
                     {
-                        if ((long)commitPageObject.ObjectType != (long)SqlObjClass.StaticData)
+                        if (commitPageObject.ObjectType != SqlObjClass.StaticData)
                         {
                             SsmsHelper.GetLatestQuery(commitPageObject, m_sqlDataContext, Dmi.DatabaseInfo.DatabaseName);
                         }

@@ -385,7 +385,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     // Tables are passed with their source-control path for a table change; every
                     // other object type is passed by type, schema and name as an invalidation.
-                    if ((long)item.ObjectType == (long)SqlObjClass.Table)
+                    if (item.ObjectType == SqlObjClass.Table)
                     {
                         changes.Add(new Tuple<string, string, string>(item.Schema + "." + item.Name,
                             m_dmi.SourceControlPath, item.ObjectPath));

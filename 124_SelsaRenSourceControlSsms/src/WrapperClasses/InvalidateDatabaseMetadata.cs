@@ -291,7 +291,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         private static bool ExcludeBySchemaObjects(List<string> checkedSchemasColl, string schemaName, ISqlObject obj)
         {
             return (!checkedSchemasColl.Contains(schemaName) && !string.IsNullOrEmpty(schemaName)) ||
-                ((long)obj.ObjectClass == (long)SqlObjClass.Schema && !checkedSchemasColl.Contains(obj.Name));
+                (obj.ObjectClass == SqlObjClass.Schema && !checkedSchemasColl.Contains(obj.Name));
         }
 
         /// <summary>
@@ -301,8 +301,8 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         private static bool ExcludeSpecificObject(ISqlObject obj, List<string> checkedObjectsColl, string schemaName)
         {
             return ((obj.IsSystemObject && !obj.Name.Equals("dbo") && !obj.Name.Equals("guest")) ||
-                ((long)obj.ObjectClass == (long)SqlObjClass.User && (obj.Name.Equals("dbo") || obj.Name.Equals("guest"))) ||
-                !checkedObjectsColl.Contains(schemaName + "." + obj.Name) && ((long)obj.ObjectClass != (long)SqlObjClass.Schema));
+                (obj.ObjectClass == SqlObjClass.User && (obj.Name.Equals("dbo") || obj.Name.Equals("guest"))) ||
+                !checkedObjectsColl.Contains(schemaName + "." + obj.Name) && (obj.ObjectClass != SqlObjClass.Schema));
         }
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             // System objects and schemas are skipped; schemas are handled by GetSchemas.
             foreach (SqlObject obj in scripter.Objects)
             {
-                if (obj.IsSystemObject || ((long)obj.ObjectClass == (long)SqlObjClass.Schema))
+                if (obj.IsSystemObject || (obj.ObjectClass == SqlObjClass.Schema))
                     continue;
 
                 var sql2005ScopedDbObject = obj as ISql2005SchemaScopedObject;
