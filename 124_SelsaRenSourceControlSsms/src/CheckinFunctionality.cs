@@ -385,7 +385,7 @@ namespace SelsaRen.SourceControl.Ssms
 				GenericObjectsCollection itemCollection;
 				bool isSchema = false;
 				ObjectItem<GenericClass> objectItem;
-				if ((long)context.ObjectType == 16384L)
+				if (context.ObjectType == SqlObjClass.Schema)
 				{
 					itemCollection = dmi.Map.FilteredSchemaCollection;
 					isSchema = true;
