@@ -383,7 +383,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                     }
 
                     // The dbo and guest schemas are never listed as selectable schema objects.
-                    if ((long)item.Type == (long)SqlObjClass.Schema && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
+                    if (item.Type == SqlObjClass.Schema && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
                         continue;
 
                     var typeCondition = !schemaFilteredBySelectedTypes.Contains(item.Type);
@@ -566,7 +566,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                     if (item.Name.Equals(Resource.DB_MONITOR_TRIGGER))
                         continue;
 
-                    if ((long)item.Type == (long)SqlObjClass.Schema && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
+                    if (item.Type == SqlObjClass.Schema && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
                         continue;
 
                     var typeCondition = !schemaFilteredBySelectedTypes.Contains(item.Type);
