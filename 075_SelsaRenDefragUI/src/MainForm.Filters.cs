@@ -145,7 +145,7 @@ namespace SelsaRen.Defrag.UI
             catch (Exception ex)
             {
               HideProgress();
-              ExceptionUIHandler.HandleException(this, ex);  //2019.01.17. #PBI 13146 - Application crash - invalid source name
+              ExceptionUIHandler.HandleException(this, ex);  //Application crash - invalid source name
             }
 
             // HideProgress is also called in the catch, so after an exception it runs twice.
@@ -426,7 +426,7 @@ namespace SelsaRen.Defrag.UI
           var spinEdit = nupThreshold.EditValue;
           // The spin value is passed again on switching back to threshold mode. Otherwise the grid
           // would keep the level filter's 0.
-          RefreshGrid(Convert.ToInt16(spinEdit));          //2019.04.18. #PBI16279 - Filter isn't cleared with switch between light and severe mode (set percent of the frag from)
+          RefreshGrid(Convert.ToInt16(spinEdit));          //Filter isn't cleared with switch between light and severe mode (set percent of the frag from)
         }
       }
 
@@ -516,7 +516,7 @@ namespace SelsaRen.Defrag.UI
               // The message reads FillFactor from the first selected index after the rebuild, and
               // a value of 100 is shown as 0. Multi-selection reports only that first index's
               // value.
-              var fillFactor = selected.FirstOrDefault().FillFactor == 100 ? 0 : selected.FirstOrDefault().FillFactor; //2019.02.11. #PBI 10841 - When you clear fill factor it shows 0 for index, but 100 in alert at the end
+              var fillFactor = selected.FirstOrDefault().FillFactor == 100 ? 0 : selected.FirstOrDefault().FillFactor; //When you clear fill factor it shows 0 for index, but 100 in alert at the end
               if (selected.Length == 1)
               {
                 MetroMessage.Info(this, string.Format(Resources.FillFactorChangedInfoMessage, selected.FirstOrDefault()?.Name,fillFactor));
@@ -529,7 +529,7 @@ namespace SelsaRen.Defrag.UI
             catch (Exception ex)
             {
               HideProgress();
-              ExceptionUIHandler.HandleException(this, ex);  //2019.01.17. #PBI 13146 - Application crash - invalid source name
+              ExceptionUIHandler.HandleException(this, ex);  //Application crash - invalid source name
             }
 
             HideProgress();
