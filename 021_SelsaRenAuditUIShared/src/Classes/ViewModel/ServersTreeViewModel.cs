@@ -177,7 +177,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 return new InstanceData(false);
             }
 
-            // #TFS312023-Server names are not sorted properly in the tree
+            // Server names are not sorted properly in the tree
             List<string> Databases = response.Message.DatabaseNames.Where(d =>
                     ((DatabaseConditionWrapper.IsSystemDatabase(d) == true)))
                     .OrderBy(q => q).ToList();
