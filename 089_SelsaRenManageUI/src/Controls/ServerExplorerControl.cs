@@ -1430,7 +1430,7 @@ namespace SelsaRen.Manage.UI.Controls
 
                     tooltip.AppendLine(server.Address.ToString());
 
-                    object text = new DevExpress.XtraTreeList.TreeListCellToolTipInfo(hi.Node, hi.Column, null);
+                    object cellInfo = new DevExpress.XtraTreeList.TreeListCellToolTipInfo(hi.Node, hi.Column, null);
 
                     // A null status is formatted as empty text.
                     if (server.DiscoveryParams != null && server.ServerStatus != ServiceControllerStatus.Running)
@@ -1452,7 +1452,7 @@ namespace SelsaRen.Manage.UI.Controls
                         tooltip.AppendLine(tip3);
                     }
 
-                    e.Info = new DevExpress.Utils.ToolTipControlInfo(text, tooltip.ToString());
+                    e.Info = new DevExpress.Utils.ToolTipControlInfo(cellInfo, tooltip.ToString());
                 }
             }
         }

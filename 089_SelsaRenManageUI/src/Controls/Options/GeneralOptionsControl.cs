@@ -378,7 +378,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
             {
                 // Snapshot taken before the dialog so the duplicate check compares against the
                 // folders that existed then.
-                var array = ManageOptions.Instance.Folders.ToArray();
+                var existingFolders = ManageOptions.Instance.Folders.ToArray();
                 string newFolder = "";
                 using (var form = new EditFolderNameForm((SharedResources.CreateNewFolder),
                     string.Empty, null, null))
@@ -396,7 +396,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
                 
                 var list = ManageOptions.Instance.Folders;
                 // The comparison ignores case, so "Prod" and "prod" count as the same folder.
-                if (array.Any(x => x.Equals(newFolder, StringComparison.OrdinalIgnoreCase)) != true)
+                if (existingFolders.Any(x => x.Equals(newFolder, StringComparison.OrdinalIgnoreCase)) != true)
                 {
                     list.Add(newFolder);
                     // The list is assigned back and saved right away, not when the page is saved.
