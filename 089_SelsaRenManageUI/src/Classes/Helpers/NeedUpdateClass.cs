@@ -16,8 +16,7 @@ namespace SelsaRen.Manage.UI.Classes.Helpers
         /// </summary>
         internal static string[] NeedUpdateString(string version)
         {
-            string[] strinng = NeedUpdate(version);
-            return strinng;
+            return NeedUpdate(version);
         }
         public static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SelsaRen", "SelsaRenManage", "SQLServerVersionUpdate.xml");
         /// <summary>
