@@ -96,7 +96,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 		protected internal override string ProjectPath
 		{
 			get { return EdtProject.Text.Trim(); }
-			set { ((TextEdit)EdtProject).Text = value; }
+			set { EdtProject.Text = value; }
 		}
 
 		protected override bool CanSelectProjectPath => true;
