@@ -533,7 +533,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             {
                 // Operation values are expected to be a List<object> of OperationType. Ints from
                 // profile XML have to be converted first by ConvertOperationFromIntToString.
-                ServerOperations.AddRange(((List<object>)operationCondition.Values).Cast<OperationType>());
+                ServerOperations.AddRange(operationCondition.Values.Cast<OperationType>());
             }
 
             var databaseConditions = nextConditions.FindAll(p => p.IsAuditEventProperty(t => t.DatabaseName));
@@ -650,12 +650,12 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 selectionType = CheckList.SelectionType.Exclude;
             }
 
-            if (((List<object>)applicationCondition.Values).Count == 0)
+            if (applicationCondition.Values.Count == 0)
             {
                 selectionType = CheckList.SelectionType.All;
             }
 
-            return new CheckList.CheckListWrapper(selectionType, allApplications, ((List<object>)applicationCondition.Values).Cast<string>().ToList(), true);
+            return new CheckList.CheckListWrapper(selectionType, allApplications, applicationCondition.Values.Cast<string>().ToList(), true);
         }
 
         private static List<DatabaseConditionWrapper> LoadDatabases(IEnumerable<Condition> databaseConditions,
@@ -668,13 +668,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 var database = new DatabaseConditionWrapper();
 
                 // Db name
-                database.DatabaseName = ((List<object>)databaseCondition.Values).First() as string;
+                database.DatabaseName = databaseCondition.Values.First() as string;
 
                 // Operation on database
                 var operationCondition = databaseCondition.NextConditions.FirstOrDefault();
                 if (operationCondition != null)
                 {
-                    database.Operations.AddRange(((List<object>)operationCondition.Values).Cast<OperationType>());
+                    database.Operations.AddRange(operationCondition.Values.Cast<OperationType>());
                 }
 
                 // Objects
@@ -743,12 +743,12 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 selectionType = CheckList.SelectionType.Exclude;
             }
 
-            if (((List<object>)loginCondition.Values).Count == 0)
+            if (loginCondition.Values.Count == 0)
             {
                 selectionType = CheckList.SelectionType.All;
             }
 
-            return new CheckList.CheckListWrapper(selectionType, allLogins, ((List<object>)loginCondition.Values).Cast<string>().ToList(), true);
+            return new CheckList.CheckListWrapper(selectionType, allLogins, loginCondition.Values.Cast<string>().ToList(), true);
         }
 
         /// <summary>
@@ -1316,7 +1316,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                         {
                             if (operationConditionToMerge != null)
                             {
-                                operationCondition.Values = ((List<object>)operationCondition.Values).Union(operationConditionToMerge.Values).ToList();
+                                operationCondition.Values = operationCondition.Values.Union(operationConditionToMerge.Values).ToList();
                             }
                         }
                     }
@@ -1371,7 +1371,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                             {
                                 if (dbOperationCondition != null)
                                 {
-                                    currentDbOperation.Values = ((List<object>)currentDbOperation.Values).Union(dbOperationCondition.Values).ToList();
+                                    currentDbOperation.Values = currentDbOperation.Values.Union(dbOperationCondition.Values).ToList();
                                 }
                             }
                         }
