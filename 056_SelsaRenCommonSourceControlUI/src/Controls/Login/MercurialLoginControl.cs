@@ -106,7 +106,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 		/// label be validated.
 		/// </summary>
 		protected override bool LabelRequiresValidation => GetVersion.radioGroup1.SelectedIndex == 1;
-		protected override string LabelText => ((ComboBoxEdit)GetVersion.cmbLabel).Text;
+		protected override string LabelText => GetVersion.cmbLabel.Text;
 
 		#endregion
 
