@@ -178,7 +178,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             if ((localCompLevel == ScriptCompatibilityLevel.Sql2008R2 && remoteDbInfo.ServerVersion == ScriptCompatibilityLevel.Sql2008) ||
                 (localCompLevel == ScriptCompatibilityLevel.Sql2008 && remoteDbInfo.ServerVersion == ScriptCompatibilityLevel.Sql2008R2))
             {
-                compatibilityLevel = 105; ;
+                compatibilityLevel = 105;
             }
             // This writes the level back into the remote settings object, so the caller's
             // InfoRemote is changed even when null is returned.
