@@ -68,7 +68,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard.Conditions
                 // only.
                 if (String.IsNullOrWhiteSpace(this.txtTriggerLimit.Text))
                 {
-                    errorMessage = string.Format("{0} can not be empty.", GuiStrings.TriggerLimit); ;
+                    errorMessage = string.Format("{0} can not be empty.", GuiStrings.TriggerLimit);
                 }
                 else
                 {
