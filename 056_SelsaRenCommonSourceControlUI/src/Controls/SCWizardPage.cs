@@ -171,7 +171,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         {
             if (Model != null)
             {
-                Model.Dispose();;
+                Model.Dispose();
             }
             // Collect, wait for finalizers, then collect again so objects freed by finalizers are
             // reclaimed in this same pass.
