@@ -514,7 +514,7 @@ namespace SelsaRen.Defrag.UI
 			btnEmailConfiguration.SetVisibility(false);
 			btnOptions.SetVisibility(false);
 			btnCentralRepository.SetVisibility(true);
-			rpHome.Visible = false; ;
+			rpHome.Visible = false;
 			objectTreeView1.Visible = false;
 			ShowStatus("");
 		}

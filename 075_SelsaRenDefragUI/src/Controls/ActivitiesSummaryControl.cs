@@ -284,7 +284,7 @@ namespace SelsaRen.Defrag.UI.Controls
         private string CapitalizeSentence(string s)
         {
             if (string.IsNullOrEmpty(s)) return string.Empty;
-            s = s.ToLower(); ;
+            s = s.ToLower();
             char[] name = s.ToCharArray();
             name[0] = char.ToUpper(name[0]);
             return new string(name);
