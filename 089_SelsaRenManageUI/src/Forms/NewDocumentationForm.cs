@@ -210,7 +210,7 @@ namespace SelsaRen.Manage.UI.Forms
         private void AddServers(FolderDatasource servers)
         {
             // The tree is expanded fully so nested servers are visible for checking.
-            serverExplorerControl.TreeList.DataSource = servers; ;
+            serverExplorerControl.TreeList.DataSource = servers;
             serverExplorerControl.TreeList.ExpandAll();
         }
 
@@ -259,7 +259,7 @@ namespace SelsaRen.Manage.UI.Forms
                     return false;
                 }
                 if (!notificationControl.ValidateData())
-                    return false; ;
+                    return false;
                 Common.UI.PleaseWait.Hide();
                 return true;
 
