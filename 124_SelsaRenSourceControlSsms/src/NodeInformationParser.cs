@@ -280,7 +280,7 @@ namespace SelsaRen.SourceControl.Ssms
                     if (match.Index == 0)
                         contextInfo = SelsaRen.SourceControl.SC.Utility.StringUtility.Format(@"${0}$", i) + (contextInfo.Length != match.Length ? contextInfo.Substring(match.Length) : "");
                     else
-                        contextInfo = contextInfo.Substring(0, match.Index) + SelsaRen.SourceControl.SC.Utility.StringUtility.Format(@"${0}$", i) + (contextInfo.Length != match.Index + match.Length ? contextInfo.Substring(match.Index + match.Length) : ""); ;
+                        contextInfo = contextInfo.Substring(0, match.Index) + SelsaRen.SourceControl.SC.Utility.StringUtility.Format(@"${0}$", i) + (contextInfo.Length != match.Index + match.Length ? contextInfo.Substring(match.Index + match.Length) : "");
                 }
             }
 
