@@ -240,8 +240,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 cmbFieldType.Items.Add(GuiStrings.AdvObjectName);
             }
 
-            // Object type is offered only in the mode whose value is zero.
-            if (Mode == 0)
+            // Object type is offered only in Filter mode.
+            if (Mode == AdvancedFilterMode.Filter)
             {
                 cmbFieldType.Items.Add(GuiStrings.AdvObjectType);
             }
@@ -256,7 +256,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 cmbFieldType.Items.Add(GuiStrings.AdvServer);
             }
 
-            if (Mode == 0 || Mode == AdvancedFilterMode.Report)
+            if (Mode == AdvancedFilterMode.Filter || Mode == AdvancedFilterMode.Report)
             {
                 cmbFieldType.Items.Add(GuiStrings.AdvServerOperation);
                 cmbFieldType.Items.Add(GuiStrings.AdvTextData);
