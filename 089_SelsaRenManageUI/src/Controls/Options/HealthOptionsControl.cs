@@ -248,8 +248,8 @@ namespace SelsaRen.Manage.UI.Controls.Options
             {
                 cblNoMoreThanSeverity.Enabled = true;
                 cbViolationsSeverity.Enabled = true;
-                // Index 2 is the third severity in the list, taken as the default.
-                cbViolationsSeverity.SelectedIndex = 2;
+                // High severity is taken as the default.
+                cbViolationsSeverity.SelectedIndex = (int)SeverityRulesEnum.High;
             }
         }
 
@@ -276,7 +276,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
                 // checked.
                 txtViolationsAbort.Text = "3";
                 cbViolationsAbort.Enabled = true;
-                cbViolationsAbort.SelectedIndex = 2;
+                cbViolationsAbort.SelectedIndex = (int)SeverityRulesEnum.High;
             }
         }
 
