@@ -149,7 +149,7 @@ namespace SelsaRen.Common.Extensibility
             }
 
             // Peeked messages are ignored, so handlers are not raised twice for the same input.
-            if (e.WordParameter.ToInt32() == (int)(PM_NOREMOVE))
+            if (e.WordParameter.ToInt32() == PM_NOREMOVE)
             {
                 return;
             }
