@@ -125,7 +125,7 @@ namespace SelsaRen.Diff.Engine.Db
                 if (CurrentProject.DestinationDatabase.DatabaseInfo.DiffSourceType != DiffDataSourceType.SourceControl &&
                     CurrentProject.DestinationDatabase.DatabaseInfo.DiffSourceType != DiffDataSourceType.ScriptFolder)
                 {
-                    if (!(currentProject.DestinationDatabase.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database && (currentProject.DestinationDatabase.DbVersion == -110 || currentProject.DestinationDatabase.DbVersion == -120 || currentProject.DestinationDatabase.IsAmazonRds == true)))
+                    if (!(currentProject.DestinationDatabase.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database && (currentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || currentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12 || currentProject.DestinationDatabase.IsAmazonRds == true)))
                     {
                         currentProject.Backup.BackupScript (out backup, out restore);
                     }
@@ -155,7 +155,7 @@ namespace SelsaRen.Diff.Engine.Db
                 {
                     // Unlike the backup check above, Amazon RDS is not excluded here, so a USE
                     // statement can still be written for it.
-                    if (!(currentProject.DestinationDatabase.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database && (currentProject.DestinationDatabase.DbVersion == -110 || currentProject.DestinationDatabase.DbVersion == -120)))
+                    if (!(currentProject.DestinationDatabase.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database && (currentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || currentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)))
                     {
                         string useDatabase = (isRollback == false) ? currentProject.DestinationDatabase.DatabaseInfo.DatabaseName : currentProject.SourceDatabase.DatabaseInfo.DatabaseName;
                         // A snapshot has no database name to use.

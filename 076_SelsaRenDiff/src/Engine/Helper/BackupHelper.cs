@@ -43,7 +43,7 @@ namespace SelsaRen.Diff.Engine.Helper
             {
                 // Compatibility levels are compared as integers: 90 and above is treated as SQL
                 // Server 2005 or later.
-                if ((int)CurrentProject.Options.ScriptCompatibility >= 90)
+                if ((int)CurrentProject.Options.ScriptCompatibility >= (int)ScriptCompatibilityLevel.Sql2005)
                     return true;
 
                 return false;

@@ -34,7 +34,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             // Compatibility 130 is the lowest level at which this emits PERIOD FOR SYSTEM_TIME and
             // SYSTEM_VERSIONING.
-            if (tSource2016 != null && tDest != null && (int)tSource2016.Formater.Options.ScriptCompatibility >= 130)
+            if (tSource2016 != null && tDest != null && (int)tSource2016.Formater.Options.ScriptCompatibility >= (int)ScriptCompatibilityLevel.Sql2016)
             {
                 Dictionary<Sql2016Column, byte> columns = new Dictionary<Sql2016Column, byte>();
                 foreach (object obj in TableSource.Columns)

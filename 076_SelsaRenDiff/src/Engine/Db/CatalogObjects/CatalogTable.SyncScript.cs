@@ -344,7 +344,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       // On these destination versions a file table from the source produces no table script at
       // all. Note that before and after are still empty at this point.
-      if (CurrentProject.DestinationDatabase.DbVersion == -110 || CurrentProject.DestinationDatabase.DbVersion == -120)
+      if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
       {
         if (InSource)
         {
@@ -481,7 +481,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
           SqlObjectDestination.Name = qualifiedNameB;
 
           //For change schema ex. props
-          if ((int)CurrentProject.SynchronizeCompatibilityLevel > 80)
+          if ((int)CurrentProject.SynchronizeCompatibilityLevel > (int)ScriptCompatibilityLevel.Sql2000)
           {
             Sql2005Schema sch = CurrentProject.DestinationDatabase.Catalog.GetObject(SqlObjClass.Schema, ownerB, CurrentProject.Options.IgnoreCaseInNames) as Sql2005Schema;
             Sql2005Table t = SqlObjectDestination as Sql2005Table;

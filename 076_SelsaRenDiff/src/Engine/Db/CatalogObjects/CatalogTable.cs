@@ -735,7 +735,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     return true;
 
                 if (DiffPrimaryKeys)
-                    if ((int)TableSource.Formater.Options.ScriptCompatibility == -110)
+                    if ((int)TableSource.Formater.Options.ScriptCompatibility == (int)ScriptCompatibilityLevel.SqlAzure)
                         return true;
 
                 if (CurrentProject.Options.UseDropCreateInsteadOfAlterTables)
