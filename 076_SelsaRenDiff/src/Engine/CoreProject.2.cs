@@ -977,7 +977,7 @@ namespace SelsaRen.Diff.Engine
 		public string GetQualifiedName(IMatchedObject obj)
 		{
 			// Objects of this one class are named without an owner, so only the name is qualified.
-			return GetQualifiedName((long) obj.ObjectClass == 1073741824 ? string.Empty : obj.Owner, obj.Name);
+			return GetQualifiedName(obj.ObjectClass == SqlObjClass.EventNotification ? string.Empty : obj.Owner, obj.Name);
 		}
 
 		/// <summary>
