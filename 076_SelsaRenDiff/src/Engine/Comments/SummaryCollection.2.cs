@@ -217,7 +217,7 @@ namespace SelsaRen.Diff.Engine.Comments
             maxTop++;
             // A plain string is wrapped in a Summary with no object, so GetSummariesList and
             // GetSummaryList can read it like any other entry.
-            Summaries.Add(maxSummary, new Summary(0, summary, default(ScriptActionType), (SqlObject)null));
+            Summaries.Add(maxSummary, new Summary(0, summary, default(ScriptActionType), null));
         }
 
         public long FindOrder(ScriptActionType action, SqlObject topObject)

@@ -93,7 +93,7 @@ namespace SelsaRen.Diff.Engine.Db
 		}
 		public bool Reload()
 		{
-			return Reload((ArrayList)null);
+			return Reload(null);
 		}
 		public bool Reload(bool forceRefresh, bool ignoreLoadingScriptFolder)
 		{

@@ -624,7 +624,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     {
                         // Reference inequality keeps a computed column from listing itself. The
                         // name match is ordinal and case-sensitive.
-                        if ((object)cc != (object)c && String.Compare(c.Name, idNode.ColumnName, StringComparison.Ordinal) == 0 && !dic.ContainsKey(c.Name))
+                        if (cc != c && String.Compare(c.Name, idNode.ColumnName, StringComparison.Ordinal) == 0 && !dic.ContainsKey(c.Name))
                         {
                             dic.Add(c.Name, c);
                         }
