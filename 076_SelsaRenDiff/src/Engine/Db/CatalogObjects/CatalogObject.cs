@@ -1647,8 +1647,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         public static bool ScriptCreate(SqlObject obj, StreamWriter script)
         {
             // Any SqlCommentedObject takes this branch, not only procedures and views.
-            bool isProcedureOrView = obj as SqlCommentedObject != null;
-            if (isProcedureOrView)
+            bool isCommentedObject = obj as SqlCommentedObject != null;
+            if (isCommentedObject)
             {
                 string scriptContent = string.Empty;
                 ObjectNameHandlingParameters parametrs = new ObjectNameHandlingParameters();
