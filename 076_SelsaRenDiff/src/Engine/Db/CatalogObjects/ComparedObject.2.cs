@@ -395,10 +395,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // change after the first read.
                 if (objectTypeString == null)
                 {
-				long objectClassBits = (long) ObjectClass;
 		        // Extended properties get a readable label, and every other class uses its enum
 		        // name.
-		        if( objectClassBits == unchecked((long)SqlObjClass.Unknown) )
+		        if( ObjectClass == SqlObjClass.Unknown )
 		        {
 			        objectTypeString = "Database extended properties";
 				}
