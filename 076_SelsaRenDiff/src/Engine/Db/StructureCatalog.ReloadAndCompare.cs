@@ -712,9 +712,9 @@ namespace SelsaRen.Diff.Engine.Db
 
 				//Only after compare finished
 				m_countMasterOnly = this.Objects.CountMasterOnly;
-				m_ñountNotEqual = this.Objects.CountNotEqual;
-				m_ñountEqual = this.Objects.CountEqual;
-				m_ñountTargetOnly = this.Objects.CountTargetOnly;
+				m_countNotEqual = this.Objects.CountNotEqual;
+				m_countEqual = this.Objects.CountEqual;
+				m_countTargetOnly = this.Objects.CountTargetOnly;
 				m_countDiffer = this.Objects.CountDiffer;
 			}
 			catch (ECancelException exCancel)
@@ -771,14 +771,14 @@ namespace SelsaRen.Diff.Engine.Db
 		{
 			get
 			{
-				return this.m_ñountNotEqual;
+				return this.m_countNotEqual;
 			}
 		}
 		public int CountEqual
 		{
 			get
 			{
-				return this.m_ñountEqual;
+				return this.m_countEqual;
 			}
 		}
 		public int CountMasterOnly
@@ -793,7 +793,7 @@ namespace SelsaRen.Diff.Engine.Db
 		{
 			get
 			{
-				return this.m_ñountTargetOnly;
+				return this.m_countTargetOnly;
 			}
 		}
 

@@ -95,9 +95,9 @@ namespace SelsaRen.Diff.Engine.Db
 		private ScriptActionsList unbindSchemaBindingActions = new ScriptActionsList();
         
         private int m_countMasterOnly;
-        private int m_ñountTargetOnly;
-        private int m_ñountNotEqual;
-        private int m_ñountEqual;
+        private int m_countTargetOnly;
+        private int m_countNotEqual;
+        private int m_countEqual;
         private int m_countDiffer;
 		private bool m_isRollback = false;
         private bool reloaded = false;
