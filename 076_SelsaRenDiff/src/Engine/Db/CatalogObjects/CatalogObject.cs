@@ -1881,7 +1881,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             }
 
             string beforeXml = string.Empty;
-            string while1 = string.Empty;
+            string afterXml = string.Empty;
 
             // Dependent actions drop, unbind or create other objects around this one. When none of
             // them needs further processing, the method returns after the dependent scripts only.
@@ -2003,16 +2003,16 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                         // recreated or dropped anyway.
                                                         if (!aCatalogTable.NeedFullRecreate && !aCatalogTable.EnforceDrop)
                                                         {
-                                                            while1 += string.Format(CultureInfo.InvariantCulture,
+                                                            afterXml += string.Format(CultureInfo.InvariantCulture,
                                                                          "IF ({0})\r\n", aSqlTable.ExistsStatement);
-                                                            while1 += string.Format(CultureInfo.InvariantCulture,
+                                                            afterXml += string.Format(CultureInfo.InvariantCulture,
                                              "ALTER TABLE {0}\r\n\tALTER COLUMN {1}{2}",
                                              aSqlTable.QualifiedName, changedColumn.Definition, changedColumn.Formater.Delimiter);
 
 
                                                             if (xmlIndex != null)
                                                             {
-                                                                while1 += string.Format(CultureInfo.InvariantCulture,
+                                                                afterXml += string.Format(CultureInfo.InvariantCulture,
                                                                        "IF NOT ({0})\r\nBEGIN\r\n", xmlIndex.ExistsStatement);
                                                                 string indexDDL = string.Empty;
                                                                 bool useBlankDelimiter =
@@ -2031,8 +2031,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                                     useBlankDelimiter;
                                                                 xmlIndex.Formater.Options.SuppressComments = suppressComments;
                                                                 xmlIndex.Formater.Options.SuppressPrintStatements = suppressPrintStatements;
-                                                                while1 += indexDDL;
-                                                                while1 += string.Format(CultureInfo.InvariantCulture,
+                                                                afterXml += indexDDL;
+                                                                afterXml += string.Format(CultureInfo.InvariantCulture,
                                                                                         "END\r\nGO\r\n");
                                                             }
                                                         }
@@ -2327,7 +2327,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // The XML unbind drops go first in the before part. The XML re-typing goes last in the
             // after part.
             before = beforeXml + before;
-            after += while1;
+            after += afterXml;
 
             // Revert changed options
             if (reformatedName)
