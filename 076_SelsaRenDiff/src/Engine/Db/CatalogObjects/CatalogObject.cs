@@ -2132,7 +2132,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             if (InSourceOnly || (InSource && (EnforceCreate || NeedRecreate)))
             {
-                SqlCommentedObject isEncriptedObj = SqlObjectSource as SqlCommentedObject;
+                SqlCommentedObject sourceCommented = SqlObjectSource as SqlCommentedObject;
                 if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
                     CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
@@ -2183,7 +2183,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 {
                     // An unencrypted object, or one without a body, is always created. An
                     // encrypted body is created only under the same rule as the drop.
-                    if (isEncriptedObj == null || isEncriptedObj.Body == null || !isEncriptedObj.Body.IsEncrypted)
+                    if (sourceCommented == null || sourceCommented.Body == null || !sourceCommented.Body.IsEncrypted)
                     {
                         ScriptCreate(SqlObjectSource, out after1);
                     }
@@ -2217,45 +2217,45 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // Source encryption takes priority. The destination is checked only when the
                 // source is not a commented object.
                 bool enc = false;
-                SqlCommentedObject isEncriptedObj =
+                SqlCommentedObject sourceCommented =
                     SqlObjectSource as SqlCommentedObject;
-                SqlCommentedObject tt =
+                SqlCommentedObject destinationCommented =
                     SqlObjectDestination as SqlCommentedObject;
-                if (isEncriptedObj != null)
+                if (sourceCommented != null)
                 {
-                    enc = isEncriptedObj.IsEncripted;
+                    enc = sourceCommented.IsEncripted;
                 }
-                else if (tt != null)
+                else if (destinationCommented != null)
                 {
-                    enc = tt.IsEncripted;
+                    enc = destinationCommented.IsEncripted;
                 }
 
                 // Encryption warnings are added only for destinations at version 90 or above. They
                 // depend on each catalog's own decryption setting.
                 if (CurrentProject.DestinationDatabase.DbVersion >= 90)
                 {
-                    if (isEncriptedObj != null &&
-                        isEncriptedObj.Body != null &&
-                        isEncriptedObj.Body.IsEncrypted &&
+                    if (sourceCommented != null &&
+                        sourceCommented.Body != null &&
+                        sourceCommented.Body.IsEncrypted &&
                         !CurrentProject.Database1.Catalog.UseDecry2005)
                     {
                         CurrentProject.Warnings.Add(WarningType.CannotSyncEncrypted2005,
-                                        isEncriptedObj.ObjectClassName, isEncriptedObj.QualifiedName, isEncriptedObj);
+                                        sourceCommented.ObjectClassName, sourceCommented.QualifiedName, sourceCommented);
                         CurrentProject.Warnings.Add(WarningType.CannotInvestigateDepsForEncrypted2005,
-                                                    isEncriptedObj.ObjectClassName, isEncriptedObj.QualifiedName, isEncriptedObj);
+                                                    sourceCommented.ObjectClassName, sourceCommented.QualifiedName, sourceCommented);
                     }
-                    if (tt != null &&
-                        tt.Body != null &&
-                        tt.Body.IsEncrypted &&
+                    if (destinationCommented != null &&
+                        destinationCommented.Body != null &&
+                        destinationCommented.Body.IsEncrypted &&
                         !CurrentProject.Database2.Catalog.UseDecry2005)
                     {
                         // The destination-only dependency warning is skipped when the source is
                         // also encrypted, because the source already raised it.
-                        if (isEncriptedObj == null ||
-                            (isEncriptedObj != null && isEncriptedObj.Body != null && !isEncriptedObj.Body.IsEncrypted))
+                        if (sourceCommented == null ||
+                            (sourceCommented != null && sourceCommented.Body != null && !sourceCommented.Body.IsEncrypted))
                         {
                             CurrentProject.Warnings.Add(WarningType.CannotInvestigateDepsForEncrypted2005,
-                                                    tt.ObjectClassName, tt.QualifiedName, tt);
+                                                    destinationCommented.ObjectClassName, destinationCommented.QualifiedName, destinationCommented);
                         }
                     }
                 }
