@@ -297,14 +297,14 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 if (obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
                                 {
                                     diffItem.Set(DiffCode.ExtendedProperties, !ComparisonHelper.IsExPropertiesEqual(sourceTable, targetTable, obj));
-                                    diffItem.Set(DiffCode.Columns, !ComparisonHelper.IsEqualColumns((sourceTable as Sql2008Type).TableTypeObject, (targetTable as Sql2008Type).TableTypeObject, obj));
+                                    diffItem.Set(DiffCode.Columns, !ComparisonHelper.IsEqualColumns(sourceTable.TableTypeObject, targetTable.TableTypeObject, obj));
                                 }
 
-                                diffItem.Set(DiffCode.PrimaryKey, !ComparisonHelper.IsSubObjectsCollectionsEqual(((SqlTable)sourceTable.TableTypeObject).PrimaryKeys, ((SqlTable)targetTable.TableTypeObject).PrimaryKeys, obj,
+                                diffItem.Set(DiffCode.PrimaryKey, !ComparisonHelper.IsSubObjectsCollectionsEqual(sourceTable.TableTypeObject.PrimaryKeys, targetTable.TableTypeObject.PrimaryKeys, obj,
                                                                                                                  ComparisonHelper.IsPrimaryKeysDataTypeEqual));
-                                diffItem.Set(DiffCode.Unique, !ComparisonHelper.IsSubObjectsCollectionsEqual(((SqlTable)sourceTable.TableTypeObject).Uniques, ((SqlTable)targetTable.TableTypeObject).Uniques, obj,
+                                diffItem.Set(DiffCode.Unique, !ComparisonHelper.IsSubObjectsCollectionsEqual(sourceTable.TableTypeObject.Uniques, targetTable.TableTypeObject.Uniques, obj,
                                                                                                              ComparisonHelper.IsUniquesEqual));
-                                diffItem.Set(DiffCode.CheckConstraints, !ComparisonHelper.IsCheckConstraintsEqual((SqlTable)sourceTable.TableTypeObject, (SqlTable)targetTable.TableTypeObject, obj));
+                                diffItem.Set(DiffCode.CheckConstraints, !ComparisonHelper.IsCheckConstraintsEqual(sourceTable.TableTypeObject, targetTable.TableTypeObject, obj));
 
                                 diffItem.Set(DiffCode.Identities, !ComparisonHelper.IsIdentitiesEqual(sourceTable.TableTypeObject, targetTable.TableTypeObject));
 
