@@ -269,7 +269,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     {
                       // The column is altered here with user types ignored only when the column
                       // itself has no Alter change. Otherwise the table's own alter handles it.
-                      if ((GetColumnTypeOfChange(((SqlColumn)subObject).Name) & TypeOfChange.Alter) != TypeOfChange.Alter)
+                      if ((GetColumnTypeOfChange(subObject.Name) & TypeOfChange.Alter) != TypeOfChange.Alter)
                       {
                         subObject.Formater.Options.IgnoreUserDefinedDataTypes = true;
                         scriptAlterBefore += ColumnsAlterHelper.SyncScriptAlterColumn(this, sqlTable, subObject, null);
@@ -285,8 +285,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                       if (!temp)
                       {
                         subObject.Formater.Options.IgnoreUserDefinedDataTypes = false;
-                        CatalogObject coTypeIn = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), true);
-                        CatalogObject coTypeEx = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), false);
+                        CatalogObject coTypeIn = GetCatalogObjectByName(subObject.UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), true);
+                        CatalogObject coTypeEx = GetCatalogObjectByName(subObject.UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), false);
                         //We need script addtional alters in Source for sync, or additional alter in Destination for rollback
                         //In other cases, we dont need additional alters because usertype is equale or not in sync script                        
                         if ((coTypeIn != null && coTypeIn.IncludeInSyncScript == true) | (coTypeEx != null && coTypeEx.IncludeInSyncScript == false))
