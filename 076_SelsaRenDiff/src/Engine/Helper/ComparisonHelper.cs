@@ -2040,8 +2040,8 @@ namespace SelsaRen.Diff.Engine.Helper
                     ICatalog cat = co.CurrentProject.Catalog;
                     if (cat != null)
                     {
-                        Sql2005XmlSchemaCollection maxSchemaCol1 = null;
-                        Sql2005XmlSchemaCollection maxSchemaCol2 = null;
+                        Sql2005XmlSchemaCollection xmlSchemaCol1 = null;
+                        Sql2005XmlSchemaCollection xmlSchemaCol2 = null;
 
                         foreach (CatalogObject tmp in cat.CollectionByType(SqlObjClass.XmlSchemaCollection))
                         {
@@ -2049,20 +2049,20 @@ namespace SelsaRen.Diff.Engine.Helper
                             {
                                 Sql2005XmlSchemaCollection tmp05_1 = tmp.SqlObject1 as Sql2005XmlSchemaCollection;
                                 if (tmp05_1 != null && tmp05_1.Id == p2005_1.XmlCollectionId)
-                                    maxSchemaCol1 = tmp05_1;
+                                    xmlSchemaCol1 = tmp05_1;
                             }
 
                             if (tmp.InTarget)
                             {
                                 Sql2005XmlSchemaCollection tmp05_2 = tmp.SqlObject2 as Sql2005XmlSchemaCollection;
                                 if (tmp05_2 != null && tmp05_2.Id == p2005_2.XmlCollectionId)
-                                    maxSchemaCol2 = tmp05_2;
+                                    xmlSchemaCol2 = tmp05_2;
                             }
                         }
 
-                        if (maxSchemaCol1 == null ||
-                            maxSchemaCol2 == null ||
-                            string.Compare(maxSchemaCol1.Name, maxSchemaCol2.Name, StringComparison.Ordinal) != 0)
+                        if (xmlSchemaCol1 == null ||
+                            xmlSchemaCol2 == null ||
+                            string.Compare(xmlSchemaCol1.Name, xmlSchemaCol2.Name, StringComparison.Ordinal) != 0)
                         {
                             return false;
                         }
