@@ -404,7 +404,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
         internal static string OptedBody(SqlBody obj, ObjectScriptType ScriptType, bool forceIncludingSchema)
         {
-            string body = ManageOwners(obj, forceIncludingSchema); ;
+            string body = ManageOwners(obj, forceIncludingSchema);
             // Comments are kept for encrypted bodies on 2005+ servers, and nothing is normalized
             // when IgnoreOptions is set or when the script is not for comparison.
             if (IgnoreComments(obj) && (!obj.Formater.Options.IgnoreOptions) && (ScriptType == ObjectScriptType.Parser))
