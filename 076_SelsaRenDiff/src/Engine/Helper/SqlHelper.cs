@@ -492,16 +492,16 @@ namespace SelsaRen.Diff.Engine.Helper
         /// </summary>
         internal static string ISOFormatedDateTime(DateTime dt, string DateSeparater, bool WithTime, bool WithMilliseconds)
         {
-            string text = dt.ToString("yyyy" + DateSeparater + "MM" + DateSeparater + "dd");
+            string formatted = dt.ToString("yyyy" + DateSeparater + "MM" + DateSeparater + "dd");
             if (WithTime)
             {
-                text = text + " " + ZeroFirst(dt.Hour) + ":" + ZeroFirst(dt.Minute) + ":" + ZeroFirst(dt.Second);
+                formatted = formatted + " " + ZeroFirst(dt.Hour) + ":" + ZeroFirst(dt.Minute) + ":" + ZeroFirst(dt.Second);
                 if (WithMilliseconds)
                 {
-                    text = text + "." + TwoZeroFirst(dt.Millisecond);
+                    formatted = formatted + "." + TwoZeroFirst(dt.Millisecond);
                 }
             }
-            return text;
+            return formatted;
         }
 
         internal static string ISOFormatedDateTime(DateTime dt, bool WithTime, bool WithMilliseconds)
