@@ -21,7 +21,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // Reference checks PK of destination table
             if (!CurrentProject.Options.IgnorePrimaryKeys && 
-                (dstTable != null && dstTable.PrimaryKey != null && ((SqlConstraint)dstTable.PrimaryKey).Id == reference.RefKeyId))
+                (dstTable != null && dstTable.PrimaryKey != null && dstTable.PrimaryKey.Id == reference.RefKeyId))
             {
                 // If reference is for dropped pk or pk is dropped
                 if ((srcTable == null || srcTable.PrimaryKey == null) || (DiffPrimaryKeys || checkIndexedConstraint(dstTable.PrimaryKey)))
@@ -56,7 +56,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (obj.InDestination)
                 {
                     SqlIndexedConstraint indexedConstraint = obj.SubObjDestination as SqlIndexedConstraint;
-                    if (indexedConstraint != null && ((SqlConstraint)indexedConstraint).Id == reference.RefKeyId)
+                    if (indexedConstraint != null && indexedConstraint.Id == reference.RefKeyId)
                     {
                         var refernceWillDrop = obj.Different || this.checkIndexedConstraint(indexedConstraint);
 
@@ -79,7 +79,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (obj.InDestination)
                 {
                     SqlIndexedConstraint indexedConstraint = obj.SubObjDestination as SqlIndexedConstraint;
-                    if (indexedConstraint != null && ((SqlConstraint)indexedConstraint).Id == reference.RefKeyId)
+                    if (indexedConstraint != null && indexedConstraint.Id == reference.RefKeyId)
                     {
                         var refernceWillDrop = obj.Different || this.checkIndexedConstraint(indexedConstraint);
 
@@ -161,7 +161,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // Reference checks PK of destination table
             if (!CurrentProject.Options.IgnorePrimaryKeys &&
-                (dstTable != null && dstTable.PrimaryKey != null && ((SqlConstraint)dstTable.PrimaryKey).Id == destReference.RefKeyId) && (mts == null || mts.InDestination))
+                (dstTable != null && dstTable.PrimaryKey != null && dstTable.PrimaryKey.Id == destReference.RefKeyId) && (mts == null || mts.InDestination))
             {
 
                 // If reference is for dropped pk or pk is dropped
@@ -191,7 +191,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (obj.InDestination)
                 {
                     SqlIndexedConstraint indexedConstraint = obj.SubObjDestination as SqlIndexedConstraint;
-                    if (indexedConstraint != null && ((SqlConstraint)indexedConstraint).Id == destReference.RefKeyId)
+                    if (indexedConstraint != null && indexedConstraint.Id == destReference.RefKeyId)
                     {
                         var refernceWillDrop = obj.Different || this.checkIndexedConstraint(indexedConstraint);
                         var refernceWillCreate = false;
@@ -220,7 +220,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (obj.InDestination)
                 {
                     SqlIndexedConstraint indexedConstraint = obj.SubObjDestination as SqlIndexedConstraint;
-                    if (indexedConstraint != null && ((SqlConstraint)indexedConstraint).Id == destReference.RefKeyId)
+                    if (indexedConstraint != null && indexedConstraint.Id == destReference.RefKeyId)
                     {
                         var refernceWillDrop = obj.Different || this.checkIndexedConstraint(indexedConstraint);
 
