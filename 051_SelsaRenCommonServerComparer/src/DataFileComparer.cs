@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
       ComparedObject comparedObject = base.CompareObjects(master, target, options);
       comparedObject.Type = ObjectType.DATAFILE;
       // A non-zero Result from the base comparison skips every property comparison below.
-      if ((int) comparedObject.Result == 0)
+      if (comparedObject.Result == ComparisonResult.Equal)
       {
         // Counters such as bytes read and written, disk reads and writes, and free space change
         // while the server is running, so they are expected to differ even between files with the

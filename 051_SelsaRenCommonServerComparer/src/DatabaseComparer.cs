@@ -31,7 +31,7 @@ namespace SelsaRen.Common.ServerComparer
       comparedObject.Type = ObjectType.DATABASE;
       // Only a zero Result leads on to the detailed comparison. Any other result is returned as it
       // stands, with no property rows and no child objects added to the result set.
-      if ((int)comparedObject.Result == 0)
+      if (comparedObject.Result == ComparisonResult.Equal)
       {
         // Properties are compared by name, so each string must match an SMO Database property
         // exactly. The type argument must match the type of that property. Counters, sizes, dates,
