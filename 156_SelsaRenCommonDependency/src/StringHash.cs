@@ -16,7 +16,7 @@ sealed internal class StringHash {
 		uint hashCode = 0;
 
 		if (s != null) {
-			hashCode = (uint)0x811C9DC5;
+			hashCode = 0x811C9DC5;
 			uint p = 16777619;
 
 			for (int i=0;i<s.Length;i++)
