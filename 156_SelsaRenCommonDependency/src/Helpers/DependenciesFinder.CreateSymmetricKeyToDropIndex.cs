@@ -471,7 +471,7 @@ namespace SelsaRen.Common.Dependency.Helpers
 			// function calls are followed.
 			foreach (NonterminalToken token in tokenArr)
 			{
-				int index = ((Token)token).Symbol.Index;
+				int index = token.Symbol.Index;
 				switch (index)
 				{
 					case 2616:
@@ -484,7 +484,7 @@ namespace SelsaRen.Common.Dependency.Helpers
 						var tokenDeclStatementItemArr = token.FindTokens(new int[] { 2387, 2476 }, null, null);
 						foreach (NonterminalToken tokenDeclStatementItem in tokenDeclStatementItemArr)
 						{
-							int index2 = ((Token)tokenDeclStatementItem).Symbol.Index;
+							int index2 = tokenDeclStatementItem.Symbol.Index;
 							switch (index2)
 							{
 								case 2387:

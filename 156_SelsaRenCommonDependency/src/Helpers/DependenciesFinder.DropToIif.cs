@@ -129,7 +129,7 @@ namespace SelsaRen.Common.Dependency.Helpers
 
             // The statistics branch applies only in the single-token case, and only when that
             // token's leftmost non-comment terminal has the checked symbol.
-            if (typeNameToken != null && ((Token)typeNameToken.AsNonterminal.LeftmostTerminalNonComment).Symbol.Index == 1439)
+            if (typeNameToken != null && typeNameToken.AsNonterminal.LeftmostTerminalNonComment.Symbol.Index == 1439)
             {
                 dependencyArray.AddRange(FindDependencyInDropStatistics(root));
             }

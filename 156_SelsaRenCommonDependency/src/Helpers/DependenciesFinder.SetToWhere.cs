@@ -213,7 +213,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 List<Token> sqlTypes;
                 // The root may itself be a data type node, in which case it is the only type
                 // examined instead of searching below it.
-                if (((Token)root).Symbol.Index == (int)SQLParser.Symbol.SqlServerDataType)
+                if (root.Symbol.Index == (int)SQLParser.Symbol.SqlServerDataType)
                 {
                     sqlTypes = new List<Token>();
                     sqlTypes.Add(root);
