@@ -55,7 +55,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(Default obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Default>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(Default obj)

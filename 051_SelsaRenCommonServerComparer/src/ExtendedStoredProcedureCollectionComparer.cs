@@ -55,7 +55,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(ExtendedStoredProcedure obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.ExtendedStoredProcedure>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(ExtendedStoredProcedure obj)

@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(Rule obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Rule>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(Rule obj)

@@ -56,7 +56,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(Sequence obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Sequence>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(Sequence obj)

@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(ServiceQueue obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Broker.ServiceQueue>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(ServiceQueue obj)

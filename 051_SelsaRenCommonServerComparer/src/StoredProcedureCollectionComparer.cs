@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(StoredProcedure obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.StoredProcedure>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(StoredProcedure obj)

@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(Synonym obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Synonym>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(Synonym obj)

@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(Table obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Table>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(Table obj)

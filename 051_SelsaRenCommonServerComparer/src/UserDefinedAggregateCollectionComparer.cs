@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(UserDefinedAggregate obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedAggregate>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(UserDefinedAggregate obj)

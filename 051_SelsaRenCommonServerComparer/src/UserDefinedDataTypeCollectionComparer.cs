@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(UserDefinedDataType obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedDataType>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(UserDefinedDataType obj)

@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(UserDefinedFunction obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedFunction>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(UserDefinedFunction obj)

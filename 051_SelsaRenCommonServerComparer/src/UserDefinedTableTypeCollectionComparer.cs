@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(UserDefinedTableType obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedTableType>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(UserDefinedTableType obj)

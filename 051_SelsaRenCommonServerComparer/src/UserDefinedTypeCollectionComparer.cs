@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(UserDefinedType obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedType>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(UserDefinedType obj)

@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(View obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.View>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(View obj)

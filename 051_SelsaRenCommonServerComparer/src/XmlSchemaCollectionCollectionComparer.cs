@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ServerComparer
 
         public override string GetName(XmlSchemaCollection obj)
         {
-            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.XmlSchemaCollection>)obj).Name;
+            return obj.Name;
         }
 
         public override string GetSchema(XmlSchemaCollection obj)
