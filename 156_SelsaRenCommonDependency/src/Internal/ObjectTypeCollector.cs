@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Dependency.Internal
             {
                 // With no type mask, the lookup succeeds only when the name has exactly one known
                 // type.
-                if (types == (ItemClass)0)
+                if (types == ItemClass.None)
                 {
                     if (l.Count == 1)
                     {
