@@ -876,7 +876,7 @@ namespace SelsaRen.Common.Dependency
 						firstIteration = false;
 				        FillExecuteAsClauseInformation((NonterminalToken)token, result);
 
-				        if (!AddWithEncryptionHelper.AlreadyExistEncryptionOption((NonterminalToken)nonterminalToken))
+				        if (!AddWithEncryptionHelper.AlreadyExistEncryptionOption(nonterminalToken))
 				        {
 					        result.EncryptionTextType = EncryptionTextType.Encryption;
 					        result.EncryptionPosition = GetNextPosition(token);

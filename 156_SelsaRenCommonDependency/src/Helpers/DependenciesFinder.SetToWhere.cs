@@ -325,16 +325,16 @@ namespace SelsaRen.Common.Dependency.Helpers
                         results.AddRange(FindDependencyInConstraintCheck(token));
                         break;
                     case (int)SQLParser.Symbol.OnPartitionScheme:
-                        results.AddRange(FindDependencyInOnPartitionScheme((NonterminalToken)token));
+                        results.AddRange(FindDependencyInOnPartitionScheme(token));
                         break;
                     case (int)SQLParser.Symbol.Expression:
-                        results.AddRange(FindDependencyInExpression((NonterminalToken)token, true));
+                        results.AddRange(FindDependencyInExpression(token, true));
                         break;
                     case (int)SQLParser.Symbol.QualifiedFunction:
-                        results.AddRange(FindDependencyInQualifiedFunction((NonterminalToken)token));
+                        results.AddRange(FindDependencyInQualifiedFunction(token));
                         break;
                     case (int)SQLParser.Symbol.ColumnListWithModifier:
-                        results.AddRange(FincDependencyInColumnListWithModificator((NonterminalToken)token));
+                        results.AddRange(FincDependencyInColumnListWithModificator(token));
                         break;
                 }
             }

@@ -62,7 +62,7 @@ namespace SelsaRen.Common.Dependency.Helpers
 
             foreach (ParsedObject po in objects)
             {
-                ParsedObject cloneObject = (ParsedObject)po.Clone();
+                ParsedObject cloneObject = po.Clone();
                 parsedObjects.Add(cloneObject);
             }
             return parsedObjects;
