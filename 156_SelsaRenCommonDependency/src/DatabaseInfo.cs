@@ -1106,7 +1106,7 @@ namespace SelsaRen.Common.Dependency
             {
                 // Each parsed object's system flag is recomputed. Matches are collected and
                 // removed after the loop.
-                obj.IsSystemObject = BuildInFunctionsList.IsSystemObject((Dependency)obj, m_identifierComparator, systemSchemas);
+                obj.IsSystemObject = BuildInFunctionsList.IsSystemObject(obj, m_identifierComparator, systemSchemas);
 
                 if (obj.IsSystemObject)
                 {

@@ -172,7 +172,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                                 DependencyArray returns = this.FindAllObjectName((NonterminalToken)tocken_sortlist);
                                 foreach (Dependency dep in returns)
                                 {
-                                    table_column.Columns.Add(this.dbInfo.CreateColumnDependency((ObjectRef)dep));
+                                    table_column.Columns.Add(this.dbInfo.CreateColumnDependency(dep));
                                 }
                             }
                         }
@@ -204,7 +204,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                         var deps_is_inside = this.FindAllObjectName((NonterminalToken)where_cond);
                         foreach (Dependency dep in deps_is_inside)
                         {
-                            table_column.Columns.Add(this.dbInfo.CreateColumnDependency((ObjectRef)dep));
+                            table_column.Columns.Add(this.dbInfo.CreateColumnDependency(dep));
                         }
                     }
 

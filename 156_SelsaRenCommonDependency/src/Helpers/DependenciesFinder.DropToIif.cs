@@ -567,7 +567,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                         // A column name alone adds nothing.
                         if (columnDep != null && tabdep != null)
                         {
-                            tabdep.Columns.Add(dbInfo.CreateColumnDependency((ObjectRef)columnDep));
+                            tabdep.Columns.Add(dbInfo.CreateColumnDependency(columnDep));
                         }
                     }
                 }

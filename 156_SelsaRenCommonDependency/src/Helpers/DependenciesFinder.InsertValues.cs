@@ -67,7 +67,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                     if (insertDependency != null)
                     {
                         insertDependency.Columns.Add(
-                            dbInfo.CreateColumnDependency((ObjectRef)dependency));
+                            dbInfo.CreateColumnDependency(dependency));
                     }
                 }
             }

@@ -644,7 +644,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 foreach (Dependency column in FindAllObjectName((NonterminalToken)cols))
                 {
-                    dependency.Columns.Add(dbInfo.CreateColumnDependency((ObjectRef)column));
+                    dependency.Columns.Add(dbInfo.CreateColumnDependency(column));
                 }
             }
 

@@ -170,7 +170,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                                     {
                                         insertDependency.Columns.Add(
                                             dbInfo.CreateColumnDependency(
-                                                (ObjectRef)dsName));
+                                                dsName));
                                     }
                                 }
                                 NonterminalToken insertValue =

@@ -190,7 +190,7 @@ namespace SelsaRen.Common.Dependency.Internal
                 {
                     destination.RemoveAt( i );
                     i--;
-                    this.ArrangeColumn( (ObjectRef)dependency );
+                    this.ArrangeColumn( dependency );
                 }
             }
         }
@@ -226,7 +226,7 @@ namespace SelsaRen.Common.Dependency.Internal
             {
                 if( dependency.IsColumnDependency( ) && !BuildInFunctionsList.IsInternalVariable( dependency.ObjectName.ToUpper( CultureInfo.InvariantCulture ) ) && columnDestination != null )
                 {
-                    columnDestination.Columns.Add( this.dbInfo.CreateColumnDependency( (ObjectRef)dependency ) );
+                    columnDestination.Columns.Add( this.dbInfo.CreateColumnDependency( dependency ) );
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace SelsaRen.Common.Dependency.Internal
                 }
                 else if( dependency.IsColumnDependency( ) )
                 {
-                    this.ArrangeColumn( (ObjectRef)dependency );
+                    this.ArrangeColumn( dependency );
                 }
             }
             this.CopyDependencyWithOutUnknown( ref destination, source );

@@ -106,9 +106,9 @@ namespace SelsaRen.Common.Dependency.Internal
             {
                 if( lastCalledIsParent )
                 {
-                    return GetLevel( finish, (Dependency)lastCalled );
+                    return GetLevel( finish, lastCalled );
                 }
-                return GetLevel( (Dependency)lastCalled, finish );
+                return GetLevel( lastCalled, finish );
             }
             return -1;
         }
