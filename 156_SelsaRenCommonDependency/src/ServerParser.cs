@@ -230,7 +230,7 @@ namespace SelsaRen.Common.Dependency
         // Two lookup tables: one over all objects of the database, one over just the objects
         // selected by the options.
         Dictionary<Dependency, OrderParsedObject> dependencyObjects = OrderHelper.CreateInitObjectsTable(ref objects, OrderHelper.SORT_OBJECTS_GROUP_ALL, database.IdComparator.GetDependencyComparer());
-        Dictionary<Dependency, OrderParsedObject> dependencyObjects2 = OrderHelper.CreateInitObjectsTable(ref objectsForOrder, OrderHelper.SORT_OBJECTS_GROUP_FOR_ORDER, database.IdComparator.GetDependencyComparer());
+        Dictionary<Dependency, OrderParsedObject> dependencyObjectsForOrder = OrderHelper.CreateInitObjectsTable(ref objectsForOrder, OrderHelper.SORT_OBJECTS_GROUP_FOR_ORDER, database.IdComparator.GetDependencyComparer());
         OrderHelper.MarkSortabledObjects(ref dependencyObjects, objectsForOrder);
         InitProgressInfo(Resources.PROGRESSSORT, objectsForOrder.Count);
         foreach (OrderParsedObject orderParsedObject in objectsForOrder)
@@ -242,7 +242,7 @@ namespace SelsaRen.Common.Dependency
             {
               // An object already marked ISSorted by an earlier recursive GetOrderItem call is not
               // weighed again.
-              orderParsedObject.DependencyWeight = OrderHelper.GetOrderItem(ref val, ref dependencyObjects, ref dependencyObjects2, database.IdComparator.GetDependencyComparer(), ref orderItemSet);
+              orderParsedObject.DependencyWeight = OrderHelper.GetOrderItem(ref val, ref dependencyObjects, ref dependencyObjectsForOrder, database.IdComparator.GetDependencyComparer(), ref orderItemSet);
               orderParsedObject.ISSorted = true;
             }
           }
@@ -495,13 +495,13 @@ namespace SelsaRen.Common.Dependency
       dependency2.Entered = true;
       dependency2.Parents = new Dependency2Array (comparer);
       bool closeOtherArray = false;
-      foreach (Dependency dependency3 in parsedObject.Dependencies)
+      foreach (Dependency dependency in parsedObject.Dependencies)
       {
-        ParsedObject parsedObject2 = list.Find(dependency3);
+        ParsedObject parentObject = list.Find(dependency);
         Dependency2 dependency2Find;
-        if (parsedObject2 != null)
+        if (parentObject != null)
         {
-          dependency2Find = list.FindDependency2(parsedObject2);
+          dependency2Find = list.FindDependency2(parentObject);
           if (dependency2Find != null && comparer.Equals(dependency2Find, dependency2))
           {
             dependency2.Parents.Add(dependency2Find);
@@ -517,7 +517,7 @@ namespace SelsaRen.Common.Dependency
               dependency2.Parents.Add(dependency2Find);
               list.LevelCollector.SetLevel(dependency2, dependency2Find, 1);
               
-              foreach (Dependency2 parent in BuildParentsArray(list, parsedObject2, comparer).Keys)
+              foreach (Dependency2 parent in BuildParentsArray(list, parentObject, comparer).Keys)
               {
                 int dLevel = list.LevelCollector.GetLevel(dependency2Find, parent);
                 // Transitive parents are taken only while their depth fits MaxDepLevel: with
@@ -540,11 +540,11 @@ namespace SelsaRen.Common.Dependency
             }
           }
         }
-        else if (dependency3 != null)
+        else if (dependency != null)
         {
           // Dependency on an object that was not parsed (for example in an unconnected database)
           // becomes a standalone leaf node.
-          dependency2Find = new Dependency2(dependency3);
+          dependency2Find = new Dependency2(dependency);
           dependency2.Parents.Add(dependency2Find);
           list.LevelCollector.SetLevel(dependency2, dependency2Find, 1);
         }
@@ -569,10 +569,10 @@ namespace SelsaRen.Common.Dependency
     {
       foreach (KeyValuePair<ParsedObject, Dependency2> pair in list.AsDictionary)
       {
-        Dependency2Array array = pair.Value.Parents;
-        if (array != null && array.Count > 0)
+        Dependency2Array parents = pair.Value.Parents;
+        if (parents != null && parents.Count > 0)
         {
-          foreach (Dependency2 dependency2 in array.Keys)
+          foreach (Dependency2 dependency2 in parents.Keys)
           {
             // Self-references at level 0 are left out so an object never lists itself as its own
             // child.

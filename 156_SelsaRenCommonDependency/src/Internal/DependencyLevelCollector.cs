@@ -122,8 +122,8 @@ namespace SelsaRen.Common.Dependency.Internal
             var innerLevel = GetInnerLevel( start, finish );
             if( innerLevel != null )
             {
-                data.TryGetValue( innerLevel, out var num );
-                if( num > level )
+                data.TryGetValue( innerLevel, out var storedLevel );
+                if( storedLevel > level )
                 {
                     data[ innerLevel ] = level;
                 }
