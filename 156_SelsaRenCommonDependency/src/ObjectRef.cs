@@ -23,7 +23,7 @@ namespace SelsaRen.Common.Dependency
         /// Slots follow the index constants. Slot 4, the column, is never written by GetText,
         /// ToString or ToInternalString.
         /// </summary>
-        protected internal string[] m_names = new string[5];
+        protected internal string[] m_names = new string[NamesCount];
         protected DatabaseInfo m_dbInfo;
         /// <summary>
         /// Zero means not computed. Name setters reset it through DropCache.
@@ -33,12 +33,12 @@ namespace SelsaRen.Common.Dependency
         /// First slot filled by parsing. For example, "dbo.T" gives 2 and a single name gives 3.
         /// </summary>
         protected int m_parsedIndex;
-        private readonly bool[] m_parsedNames = new bool[5];
-        private readonly QuoteType[] m_quoteTypes = new QuoteType[5];
+        private readonly bool[] m_parsedNames = new bool[NamesCount];
+        private readonly QuoteType[] m_quoteTypes = new QuoteType[NamesCount];
 
         internal ObjectRef()
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < NamesCount; i++)
             {
                 this.m_names[i] = string.Empty;
                 this.m_quoteTypes[i] = QuoteType.None;
@@ -51,13 +51,13 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_names[4];
+                return this.m_names[ColumnNameIndex];
             }
             // Unlike the other name setters, this neither unquotes nor drops the cached hash. The
             // column is not part of the hash.
             set
             {
-                this.m_names[4] = value;
+                this.m_names[ColumnNameIndex] = value;
             }
         }
 
@@ -65,15 +65,15 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_names[1];
+                return this.m_names[DatabaseNameIndex];
             }
             // Drops the cache first, then stores the part with one level of quoting removed, so
             // [My DB] is stored as My DB with SquareBracket.
             set
             {
                 this.DropCache();
-                this.m_names[1] = value;
-                this.m_quoteTypes[1] = UnqouteString(ref this.m_names[1]);
+                this.m_names[DatabaseNameIndex] = value;
+                this.m_quoteTypes[DatabaseNameIndex] = UnqouteString(ref this.m_names[DatabaseNameIndex]);
             }
         }
 
@@ -81,11 +81,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_quoteTypes[1];
+                return this.m_quoteTypes[DatabaseNameIndex];
             }
             set
             {
-                this.m_quoteTypes[1] = value;
+                this.m_quoteTypes[DatabaseNameIndex] = value;
             }
         }
 
@@ -109,7 +109,7 @@ namespace SelsaRen.Common.Dependency
             // report "*".
             get
             {
-                return this.m_names[2];
+                return this.m_names[SchemaNameIndex];
             }
         }
 
@@ -117,11 +117,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_parsedNames[1];
+                return this.m_parsedNames[DatabaseNameIndex];
             }
             set
             {
-                this.m_parsedNames[1] = value;
+                this.m_parsedNames[DatabaseNameIndex] = value;
             }
         }
 
@@ -129,11 +129,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_parsedNames[3];
+                return this.m_parsedNames[ObjectNameIndex];
             }
             set
             {
-                this.m_parsedNames[3] = value;
+                this.m_parsedNames[ObjectNameIndex] = value;
             }
         }
 
@@ -141,11 +141,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_parsedNames[2];
+                return this.m_parsedNames[SchemaNameIndex];
             }
             set
             {
-                this.m_parsedNames[2] = value;
+                this.m_parsedNames[SchemaNameIndex] = value;
             }
         }
 
@@ -153,13 +153,13 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_names[3];
+                return this.m_names[ObjectNameIndex];
             }
             set
             {
                 this.DropCache();
-                this.m_names[3] = value;
-                this.m_quoteTypes[3] = UnqouteString(ref this.m_names[3]);
+                this.m_names[ObjectNameIndex] = value;
+                this.m_quoteTypes[ObjectNameIndex] = UnqouteString(ref this.m_names[ObjectNameIndex]);
             }
         }
 
@@ -167,11 +167,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_quoteTypes[3];
+                return this.m_quoteTypes[ObjectNameIndex];
             }
             set
             {
-                this.m_quoteTypes[3] = value;
+                this.m_quoteTypes[ObjectNameIndex] = value;
             }
         }
 
@@ -211,13 +211,13 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_names[2];
+                return this.m_names[SchemaNameIndex];
             }
             set
             {
                 this.DropCache();
-                this.m_names[2] = value;
-                this.m_quoteTypes[2] = UnqouteString(ref this.m_names[2]);
+                this.m_names[SchemaNameIndex] = value;
+                this.m_quoteTypes[SchemaNameIndex] = UnqouteString(ref this.m_names[SchemaNameIndex]);
             }
         }
 
@@ -225,11 +225,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_quoteTypes[2];
+                return this.m_quoteTypes[SchemaNameIndex];
             }
             set
             {
-                this.m_quoteTypes[2] = value;
+                this.m_quoteTypes[SchemaNameIndex] = value;
             }
         }
 
@@ -237,13 +237,13 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_names[0];
+                return this.m_names[ServerNameIndex];
             }
             set
             {
                 this.DropCache();
-                this.m_names[0] = value;
-                this.m_quoteTypes[0] = UnqouteString(ref this.m_names[0]);
+                this.m_names[ServerNameIndex] = value;
+                this.m_quoteTypes[ServerNameIndex] = UnqouteString(ref this.m_names[ServerNameIndex]);
             }
         }
 
@@ -251,11 +251,11 @@ namespace SelsaRen.Common.Dependency
         {
             get
             {
-                return this.m_quoteTypes[0];
+                return this.m_quoteTypes[ServerNameIndex];
             }
             set
             {
-                this.m_quoteTypes[0] = value;
+                this.m_quoteTypes[ServerNameIndex] = value;
             }
         }
 
@@ -271,9 +271,9 @@ namespace SelsaRen.Common.Dependency
         /// </summary>
         public void ConvertToColumn()
         {
-            if (string.IsNullOrEmpty(this.m_names[4]))
+            if (string.IsNullOrEmpty(this.m_names[ColumnNameIndex]))
             {
-                for (int index = 3; index >= this.m_parsedIndex; index--)
+                for (int index = ObjectNameIndex; index >= this.m_parsedIndex; index--)
                 {
                     this.m_names[index + 1] = this.m_names[index];
                     this.m_quoteTypes[index + 1] = this.m_quoteTypes[index];
@@ -288,7 +288,7 @@ namespace SelsaRen.Common.Dependency
                 // Only a gap after a parsed part is filled from the database info. For example,
                 // "db..t.c" gets the default schema. Without database info nothing is filled.
                 bool foundName = false;
-                for (int j = this.m_parsedIndex; j <= 2; j++)
+                for (int j = this.m_parsedIndex; j <= SchemaNameIndex; j++)
                 {
                     if (this.m_parsedNames[j] || (this.m_dbInfo == null))
                     {
@@ -299,15 +299,15 @@ namespace SelsaRen.Common.Dependency
                     {
                         switch (j)
                         {
-                            case 0:
+                            case ServerNameIndex:
                                 this.m_names[j] = this.m_dbInfo.ServerName;
                                 break;
 
-                            case 1:
+                            case DatabaseNameIndex:
                                 this.m_names[j] = this.m_dbInfo.DatabaseName;
                                 break;
 
-                            case 2:
+                            case SchemaNameIndex:
                                 this.m_names[j] = this.m_dbInfo.DefaultSchema;
                                 break;
                         }
@@ -334,7 +334,7 @@ namespace SelsaRen.Common.Dependency
         public string GetText()
         {
             string text = string.Empty;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < ColumnNameIndex; i++)
             {
                 if (!string.IsNullOrEmpty(this.m_names[i]) || !string.IsNullOrEmpty(text))
                 {
@@ -351,7 +351,7 @@ namespace SelsaRen.Common.Dependency
         public override string ToString()
         {
             StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < ColumnNameIndex; i++)
             {
                 if (string.IsNullOrEmpty(this.m_names[i]) && (builder.Length <= 0))
                 {
@@ -377,7 +377,7 @@ namespace SelsaRen.Common.Dependency
                 throw new ArgumentNullException("objRef");
             }
             this.Initialize();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < NamesCount; i++)
             {
                 this.m_names[i] = objRef.m_names[i];
                 this.m_quoteTypes[i] = objRef.m_quoteTypes[i];
@@ -401,7 +401,7 @@ namespace SelsaRen.Common.Dependency
         {
             // True only for a name parsed from a single part. A reference parsed from "T" can
             // match "t", one parsed from "dbo.T" cannot.
-            if ((this.m_parsedIndex == 3) && this.IdComparer.CompareString(this.ObjectName, singleName))
+            if ((this.m_parsedIndex == ObjectNameIndex) && this.IdComparer.CompareString(this.ObjectName, singleName))
             {
                 return true;
             }
@@ -517,7 +517,7 @@ namespace SelsaRen.Common.Dependency
         internal string ToInternalString()
         {
             StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < ColumnNameIndex; i++)
             {
                 if (string.IsNullOrEmpty(this.m_names[i]) && (builder.Length <= 0))
                 {
@@ -562,7 +562,7 @@ namespace SelsaRen.Common.Dependency
         private void Initialize()
         {
             // Parsed index and database info are kept. Only the slots and the hash are reset.
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < NamesCount; i++)
             {
                 this.m_names[i] = string.Empty;
                 this.m_quoteTypes[i] = QuoteType.None;
@@ -684,7 +684,7 @@ namespace SelsaRen.Common.Dependency
 
         private void UnqouteNames()
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < NamesCount; i++)
             {
                 this.m_quoteTypes[i] = UnqouteString(ref this.m_names[i]);
             }
