@@ -188,7 +188,7 @@ namespace SelsaRen.Common.Dependency
                 // stored part.
                 if (TypeConvertHelper.AllowSchema(this.m_objectType))
                 {
-                    return this.m_names[2];
+                    return this.m_names[SchemaNameIndex];
                 }
                 return "*";
             }
@@ -230,7 +230,7 @@ namespace SelsaRen.Common.Dependency
         public override string ToString()
         {
             StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < ColumnNameIndex; i++)
             {
                 if (string.IsNullOrEmpty(this.m_names[i]) && (builder.Length <= 0))
                 {
