@@ -380,7 +380,7 @@ namespace SelsaRen.Common.Cli
         /// </summary>
         public List<CliSwitch> ExtractCliSwitchesByCategory(string cliCategory)
         {
-            List<CliSwitch> cliSwitch = new List<CliSwitch>();
+            List<CliSwitch> switches = new List<CliSwitch>();
             
             foreach (CliSwitch sw in this)
             {
@@ -388,12 +388,12 @@ namespace SelsaRen.Common.Cli
                 {
                     if (sw.Category == cliCategory)
                     {
-                        cliSwitch.Add(sw);
+                        switches.Add(sw);
                     }
                 }
             }
 
-            return cliSwitch;
+            return switches;
         }
 
         /// <summary>
@@ -557,9 +557,9 @@ namespace SelsaRen.Common.Cli
         /// ------------------------------------------
         protected static void SplitTextToLines(StringCollection lines, string text, int lineWidth)
         {
-            var arr = text.Split(' ');
+            var words = text.Split(' ');
             var buff = new StringBuilder();
-            foreach (var word in arr)
+            foreach (var word in words)
             {
                 // A word that would overflow the line closes the current buffer first; an empty
                 // buffer is added as an empty line if the first word is too long.
