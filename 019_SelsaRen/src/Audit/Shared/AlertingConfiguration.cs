@@ -96,18 +96,18 @@ namespace SelsaRen.Audit.Shared
 
       if (AlertsFrameworkVersion < 201501)
       {
-        var sqlGuid = new System.Guid("b64fa092-d948-4625-a447-3265712d4421");
-        var newOrderGuid = new System.Guid("29e45b0a-b854-43b1-9bb1-73c229a2c4fe");
-        var newOrderDefault = defaults.FirstOrDefault(a => a.Id == sqlGuid);
-        var memoryAlertDefault = defaults.FirstOrDefault(a => a.Id == newOrderGuid);
+        var networkAlertGuid = new System.Guid("b64fa092-d948-4625-a447-3265712d4421");
+        var sqlAlertGuid = new System.Guid("29e45b0a-b854-43b1-9bb1-73c229a2c4fe");
+        var networkAlertDefault = defaults.FirstOrDefault(a => a.Id == networkAlertGuid);
+        var sqlAlertDefault = defaults.FirstOrDefault(a => a.Id == sqlAlertGuid);
 
-        if (Alerts.All(a => a.Id != sqlGuid) && newOrderDefault != null)
+        if (Alerts.All(a => a.Id != networkAlertGuid) && networkAlertDefault != null)
         {
-          Alerts.Add(newOrderDefault);
+          Alerts.Add(networkAlertDefault);
         }
-        if (Alerts.All(a => a.Id != newOrderGuid) && memoryAlertDefault != null)
+        if (Alerts.All(a => a.Id != sqlAlertGuid) && sqlAlertDefault != null)
         {
-          Alerts.Add(memoryAlertDefault);
+          Alerts.Add(sqlAlertDefault);
         }
       }
     }

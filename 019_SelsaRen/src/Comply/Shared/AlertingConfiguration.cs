@@ -142,22 +142,22 @@ namespace SelsaRen.Comply.Shared
 
             if (AlertsFrameworkVersion < 201501)
             {
-                var sqlGuid = new Guid("b64fa092-d948-4625-a447-3265712d4421");
-                var neworkGuid = new Guid("29e45b0a-b854-43b1-9bb1-73c229a2c4fe");
+                var networkAlertGuid = new Guid("b64fa092-d948-4625-a447-3265712d4421");
+                var sqlAlertGuid = new Guid("29e45b0a-b854-43b1-9bb1-73c229a2c4fe");
 
-                var monitoringSqlAlert = defaultAlerts.FirstOrDefault(a => a.Id == sqlGuid);
-                var monitoringNeworkAlert = defaultAlerts.FirstOrDefault(a => a.Id == neworkGuid);
+                var networkAlertDefault = defaultAlerts.FirstOrDefault(a => a.Id == networkAlertGuid);
+                var sqlAlertDefault = defaultAlerts.FirstOrDefault(a => a.Id == sqlAlertGuid);
 
                 // Each default is added only if its Id is absent, so repeated calls never add
                 // duplicates.
-                if (Alerts.All(a => a.Id != sqlGuid) && monitoringSqlAlert != null)
+                if (Alerts.All(a => a.Id != networkAlertGuid) && networkAlertDefault != null)
                 {
-                    Alerts.Add(monitoringSqlAlert);
+                    Alerts.Add(networkAlertDefault);
                 }
 
-                if (Alerts.All(a => a.Id != neworkGuid) && monitoringNeworkAlert != null)
+                if (Alerts.All(a => a.Id != sqlAlertGuid) && sqlAlertDefault != null)
                 {
-                    Alerts.Add(monitoringNeworkAlert);
+                    Alerts.Add(sqlAlertDefault);
                 }
             }
         }
