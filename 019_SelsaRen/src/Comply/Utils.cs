@@ -56,7 +56,7 @@ namespace SelsaRen.Comply
                 connect.Connect();
                 //Check whether the given login is sysadmin
                 const string checkRoleSql = "SELECT ISNULL((SELECT sysadmin FROM master..syslogins WHERE name = @LoginName), 0)";
-                SqlCommand command = new SqlCommand(checkRoleSql, (SqlConnection)connect.Connection);
+                SqlCommand command = new SqlCommand(checkRoleSql, connect.Connection);
                 SqlParameter loginNameParam = new SqlParameter("@LoginName", System.Data.SqlDbType.NVarChar, 1000);
                 loginNameParam.Value = loginName;
                 command.Parameters.Add(loginNameParam);
