@@ -63,7 +63,7 @@ namespace SelsaRen.DataDiff.Engine
 
         public static string LocalAppWarningsLogFileName { get; set; } = Path.Combine(Commons.LocalAppLogDirectory, "Warnings.log");
 
-        public static string LogFilePath => string.Format(".\\{0}_{1}{2}{3}_{4}.log", (object)Assembly.GetCallingAssembly().GetName().Name, (object)Commons.ProductVersion.Major, (object)Commons.ProductVersion.Minor.ToString("00"), (object)Commons.ProductVersion.Build.ToString("0000"), (object)DateTime.Now.ToString("yyyyMMddHHmmss"));
+        public static string LogFilePath => string.Format(".\\{0}_{1}{2}{3}_{4}.log", Assembly.GetCallingAssembly().GetName().Name, Commons.ProductVersion.Major, Commons.ProductVersion.Minor.ToString("00"), Commons.ProductVersion.Build.ToString("0000"), DateTime.Now.ToString("yyyyMMddHHmmss"));
 
         public static string MyDocumentsExportPath
         {
@@ -121,10 +121,10 @@ namespace SelsaRen.DataDiff.Engine
             string dbName2 = proj.Database2.DatabaseInfo.DatabaseName;
             string dbs;
             if (!isDbo1 && !isDbo2)
-                dbs = string.Format((IFormatProvider)CultureInfo.InvariantCulture, "'{0}', '{1}'", (object)dbName1, (object)dbName2);
+                dbs = string.Format(CultureInfo.InvariantCulture, "'{0}', '{1}'", dbName1, dbName2);
             else
-                dbs = string.Format((IFormatProvider)CultureInfo.InvariantCulture, " '{0}'", isDbo1 ? (object)dbName2 : (object)dbName1);
-            return string.Format((IFormatProvider)CultureInfo.InvariantCulture, ProjectCoordinator.IsGuiMode || Commons.ApplicationKind == ApplicationKind.Addin ? strings.NoDboRightsGui : strings.NoDboRightsCli, (object)dbs);
+                dbs = string.Format(CultureInfo.InvariantCulture, " '{0}'", isDbo1 ? dbName2 : dbName1);
+            return string.Format(CultureInfo.InvariantCulture, ProjectCoordinator.IsGuiMode || Commons.ApplicationKind == ApplicationKind.Addin ? strings.NoDboRightsGui : strings.NoDboRightsCli, dbs);
         }
 
         public static string EncloseInQuotes(string text) => "\"" + text + "\"";
