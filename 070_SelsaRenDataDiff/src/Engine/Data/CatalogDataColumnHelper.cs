@@ -1041,36 +1041,36 @@ namespace SelsaRen.DataDiff.Engine.Data
 		{
 			switch (masterColumn.NativeTypeId)
 			{
-				case 34:
+				case NativeTypeId.Image:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobs);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToByteArray);
-						case 35:
-						case 167:
+						case NativeTypeId.Text:
+						case NativeTypeId.Varchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToBigASCIIString);
-						case 175:
+						case NativeTypeId.Char:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToASCIIString);
-						case 99:
-						case 231:
-						case 241:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToBigString);
-						case 239:
+						case NativeTypeId.Nchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToString);
 					}
 					break;
-				case 35:
+				case NativeTypeId.Text:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigString);
@@ -1084,8 +1084,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringTrailingSpacesAndCase);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToString);
@@ -1099,22 +1099,22 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringTrailingSpacesAndCase);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigASCIIStringToByteArray);
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigASCIIStringToBlob);
 					}
 					break;
-				case 99:
+				case NativeTypeId.Ntext:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigString);
@@ -1128,8 +1128,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringTrailingSpacesAndCase);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToString);
@@ -1143,98 +1143,98 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringTrailingSpacesAndCase);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToByteArray);
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBlob);
 					}
 					break;
-				case 36:
+				case NativeTypeId.Uniqueidentifier:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 36:
+						case NativeTypeId.Uniqueidentifier:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareGuidToGuid);
-						case 165:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareGuidToBlob);
-						case 173:
+						case NativeTypeId.Binary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareGuidToByteArray);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareGuidToString);
-						case 167:
-						case 231:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareGuidToBigString);
 					}
 					break;
-				case 165:
+				case NativeTypeId.Varbinary:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 35:
-						case 167:
+						case NativeTypeId.Text:
+						case NativeTypeId.Varchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToBigASCIIString);
-						case 175:
+						case NativeTypeId.Char:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToASCIIString);
-						case 59:
+						case NativeTypeId.Real:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToFloat);
-						case 62:
+						case NativeTypeId.Float:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToDouble);
-						case 99:
-						case 231:
-						case 241:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToBigString);
-						case 239:
+						case NativeTypeId.Nchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToString);
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobs);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBlobToByteArray);
 					}
 					break;
-				case 173:
+				case NativeTypeId.Binary:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 35:
-						case 167:
+						case NativeTypeId.Text:
+						case NativeTypeId.Varchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToBigASCIIString);
-						case 175:
+						case NativeTypeId.Char:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToASCIIString);
-						case 59:
+						case NativeTypeId.Real:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToFloat);
-						case 62:
+						case NativeTypeId.Float:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToDouble);
-						case 99:
-						case 231:
-						case 241:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToBigString);
-						case 239:
+						case NativeTypeId.Nchar:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToString);
-						case 165:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToByteArray);
-						case 34:
+						case NativeTypeId.Image:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareByteArrayToBlob);
 					}
 					break;
-				case 167:
+				case NativeTypeId.Varchar:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigASCIIStringToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigASCIIStringToByteArray);
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigString);
@@ -1248,8 +1248,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringTrailingSpacesAndCase);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToString);
@@ -1265,25 +1265,25 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringTrailingSpacesAndCase);
 					}
 					break;
-				case 175:
+				case NativeTypeId.Char:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareASCIIStringToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareASCIIStringToByteArray);
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							// This pair ignores the trailing-space and case options and always
 							// compares exactly.
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToBigString);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToString);
@@ -1299,28 +1299,28 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToStringIgnoringTrailingSpacesAndCase);
 					}
 					break;
-				case 231:
+				case NativeTypeId.Nvarchar:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToByteArray);
 						// Only the spatial user types 129 and 130 get a dedicated comparer. Other
 						// CLR types break out to CompareAnythings.
-						case 240:
+						case NativeTypeId.Clr:
 							if (targetColumn.UserTypeId == 129 || targetColumn.UserTypeId == 130)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToSpatial);
 							}
 							break;
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigString);
@@ -1334,8 +1334,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringTrailingSpacesAndCase);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToString);
@@ -1351,20 +1351,20 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringTrailingSpacesAndCase);
 					}
 					break;
-				case 239:
+				case NativeTypeId.Nchar:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToByteArray);
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToBigString);
@@ -1378,8 +1378,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToBigStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToBigStringIgnoringTrailingSpacesAndCase);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToString);
@@ -1395,20 +1395,20 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareStringToStringIgnoringTrailingSpacesAndCase);
 					}
 					break;
-				case 241:
+				case NativeTypeId.Xml:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToByteArray);
-						case 35:
-						case 99:
-						case 167:
-						case 231:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Xml:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigString);
@@ -1422,8 +1422,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringCase);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToBigStringIgnoringTrailingSpacesAndCase);
-						case 175:
-						case 239:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nchar:
 							if (!project.Options.DataComparison.IgnoreTrailingSpaces && !project.Options.DataComparison.IgnoreCaseInText)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToString);
@@ -1439,87 +1439,87 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToStringIgnoringTrailingSpacesAndCase);
 					}
 					break;
-				case 48:
-				case 52:
-				case 56:
-				case 104:
-				case 127:
+				case NativeTypeId.Tinyint:
+				case NativeTypeId.Smallint:
+				case NativeTypeId.Int:
+				case NativeTypeId.Bit:
+				case NativeTypeId.Bigint:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 48:
-						case 52:
-						case 56:
-						case 104:
-						case 127:
+						case NativeTypeId.Tinyint:
+						case NativeTypeId.Smallint:
+						case NativeTypeId.Int:
+						case NativeTypeId.Bit:
+						case NativeTypeId.Bigint:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareIntToInt);
 					}
 					break;
-				case 42:
-				case 58:
-				case 61:
+				case NativeTypeId.Datetime2:
+				case NativeTypeId.Smalldatetime:
+				case NativeTypeId.Datetime:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 42:
-						case 58:
-						case 61:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareDateTimeToDateTime);
 					}
 					break;
-				case 60:
-				case 106:
-				case 122:
+				case NativeTypeId.Money:
+				case NativeTypeId.Decimal:
+				case NativeTypeId.Smallmoney:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 60:
-						case 106:
-						case 122:
+						case NativeTypeId.Money:
+						case NativeTypeId.Decimal:
+						case NativeTypeId.Smallmoney:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareDecimalToDecimal);
 					}
 					break;
-				case 59:
+				case NativeTypeId.Real:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareFloatToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareFloatToByteArray);
 						// A real column against a float column compares as double, with the E14
 						// rounding unless max precision is set.
-						case 62:
+						case NativeTypeId.Float:
 							if (!project.Options.DataComparison.CompareFloatsWithMaxPrecision)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareFloatToFloat);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareFloatToFloatMaxPrecision);
-						case 59:
+						case NativeTypeId.Real:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareRealToReal);
 					}
 					break;
-				case 62:
+				case NativeTypeId.Float:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareDoubleToBlob);
-						case 173:
-						case 189:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareDoubleToByteArray);
-						case 62:
+						case NativeTypeId.Float:
 							if (!project.Options.DataComparison.CompareFloatsWithMaxPrecision)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareFloatToFloat);
 							}
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareFloatToFloatMaxPrecision);
-						case 59:
+						case NativeTypeId.Real:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareRealToReal);
 					}
 					break;
-				case 240:
+				case NativeTypeId.Clr:
 					switch (targetColumn.NativeTypeId)
 					{
-						case 240:
+						case NativeTypeId.Clr:
 							return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareClrTypeToClrType);
 					}
 					break;
@@ -1537,39 +1537,39 @@ namespace SelsaRen.DataDiff.Engine.Data
 
 			switch (((ISqlTabledObjectColumn)masterColumn).NativeTypeId)
 			{
-				case 34:
+				case NativeTypeId.Image:
 					return "CONVERT(varbinary(512)," + SqlHelper.SquareQuoted(masterColumn.Name) + ")";
-				case 35:
+				case NativeTypeId.Text:
 					return "CONVERT(varchar(512)," + SqlHelper.SquareQuoted(masterColumn.Name) + ")";
-				case 99:
+				case NativeTypeId.Ntext:
 					return "CONVERT(nvarchar(512)," + SqlHelper.SquareQuoted(masterColumn.Name) + ")";
 				// A Guid is sorted by its binary or text form when the other side stores it that
 				// way. This keeps both ORDER BY clauses consistent. Guid against Guid keeps the
 				// plain column.
-				case 36:
+				case NativeTypeId.Uniqueidentifier:
 					switch (((ISqlTabledObjectColumn)slaveColumn).NativeTypeId)
 					{
-						case 36:
+						case NativeTypeId.Uniqueidentifier:
 							break;
-						case 165:
-						case 173:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Binary:
 							return "CONVERT(varbinary," + SqlHelper.SquareQuoted(masterColumn.Name) + ")";
 						default:
 							return "CONVERT(nvarchar(512)," + SqlHelper.SquareQuoted(masterColumn.Name) + ")";
 					}
 					break;
-				case 241:
+				case NativeTypeId.Xml:
 					return "CONVERT(nvarchar(512),CONVERT(nvarchar(max)," + SqlHelper.SquareQuoted(masterColumn.Name) + "))";
-				case 59:
-				case 62:
+				case NativeTypeId.Real:
+				case NativeTypeId.Float:
 					switch (((ISqlTabledObjectColumn)slaveColumn).NativeTypeId)
 					{
-						case 165:
-						case 173:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Binary:
 							return "CONVERT(varbinary," + SqlHelper.SquareQuoted(masterColumn.Name) + ")";
 					}
 					break;
-				case 240:
+				case NativeTypeId.Clr:
 					switch (((ISqlTabledObjectColumn)masterColumn).UserTypeId)
 					{
 						case 129:
@@ -1594,16 +1594,16 @@ namespace SelsaRen.DataDiff.Engine.Data
 			OnColumnForScriptDelegate formatter;
 			switch (((ISqlColumn)column).NativeTypeId)
 			{
-				case 34:
+				case NativeTypeId.Image:
 					useWriteText = true;
 					bigValuesFormatter = new OnColumnForScriptDelegate(FormatBigBinaryValue);
 					formatter = new OnColumnForScriptDelegate(CatalogDataColumnHelper.FormatBigValue);
 					break;
-				case 173:
-				case 189:
+				case NativeTypeId.Binary:
+				case NativeTypeId.Timestamp:
 					formatter = new OnColumnForScriptDelegate(FormatByteArray);
 					break;
-				case 165:
+				case NativeTypeId.Varbinary:
 					{
 						// Only varbinary(max) that is not FILESTREAM gets the chunking formatter.
 						// Fixed-length binary, and FILESTREAM, are written in one piece.
@@ -1619,22 +1619,22 @@ namespace SelsaRen.DataDiff.Engine.Data
 						formatter = new OnColumnForScriptDelegate(CatalogDataColumnHelper.FormatBigValue);
 						break;
 					}
-				case 35:
-				case 99:
+				case NativeTypeId.Text:
+				case NativeTypeId.Ntext:
 					useWriteText = true;
 					bigValuesFormatter = new OnColumnForScriptDelegate(FormatBigStringValue);
 					formatter = new OnColumnForScriptDelegate(CatalogDataColumnHelper.FormatBigValue);
 					break;
-				case 175:
-				case 239:
+				case NativeTypeId.Char:
+				case NativeTypeId.Nchar:
 					formatter = new OnColumnForScriptDelegate(FormatString);
 					break;
-				case 167:
-				case 231:
+				case NativeTypeId.Varchar:
+				case NativeTypeId.Nvarchar:
 					bigValuesFormatter = new OnColumnForScriptDelegate(FormatBigStringValue);
 					formatter = new OnColumnForScriptDelegate(CatalogDataColumnHelper.FormatBigValue);
 					break;
-				case 240:
+				case NativeTypeId.Clr:
 					{
 						int userType = column.UserTypeId;
 						if (userType == 129 || userType == 130)
@@ -1647,45 +1647,45 @@ namespace SelsaRen.DataDiff.Engine.Data
 						}
 						break;
 					}
-				case 36:
+				case NativeTypeId.Uniqueidentifier:
 					formatter = new OnColumnForScriptDelegate(FormatGuid);
 					break;
-				case 48:
-				case 52:
-				case 56:
-				case 127:
+				case NativeTypeId.Tinyint:
+				case NativeTypeId.Smallint:
+				case NativeTypeId.Int:
+				case NativeTypeId.Bigint:
 					formatter = new OnColumnForScriptDelegate(FormatInt);
 					break;
-				case 104:
+				case NativeTypeId.Bit:
 					formatter = new OnColumnForScriptDelegate(FormatBool);
 					break;
-				case 42:
-				case 58:
-				case 61:
+				case NativeTypeId.Datetime2:
+				case NativeTypeId.Smalldatetime:
+				case NativeTypeId.Datetime:
 					formatter = new OnColumnForScriptDelegate(FormatDateTime);
 					break;
-				case 40:
+				case NativeTypeId.Date:
 					formatter = new OnColumnForScriptDelegate(FormatDate);
 					break;
-				case 43:
+				case NativeTypeId.Datetimeoffset:
 					formatter = new OnColumnForScriptDelegate(FormatDateTimeOffset);
 					break;
-				case 59:
+				case NativeTypeId.Real:
 					formatter = GetRealFormatForScript(column);
 					break;
-				case 62:
+				case NativeTypeId.Float:
 					formatter = GetFloatFormatForScript(column);
 					break;
-				case 98:
+				case NativeTypeId.SqlVariant:
 					formatter = new OnColumnForScriptDelegate(FormatAnything);
 					break;
-				case 60:
-				case 106:
-				case 108:
-				case 122:
+				case NativeTypeId.Money:
+				case NativeTypeId.Decimal:
+				case NativeTypeId.Numeric:
+				case NativeTypeId.Smallmoney:
 					formatter = new OnColumnForScriptDelegate(FormatDecimal);
 					break;
-				case 241:
+				case NativeTypeId.Xml:
 					formatter = new OnColumnForScriptDelegate(FormatXml);
 					break;
 				default:
@@ -1710,15 +1710,15 @@ namespace SelsaRen.DataDiff.Engine.Data
 			string str2 = SqlHelper.SquareQuoted(column.Name);
 			switch (((ISqlColumn)column).NativeTypeId)
 			{
-				case 240:
+				case NativeTypeId.Clr:
 					if (column.UserTypeId == 130 || column.UserTypeId == 129)
 					{
 						return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0} end", str2);
 					}
 					return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0}.ToString() end", str2);
-				case 34:
-				case 165:
-				case 173:
+				case NativeTypeId.Image:
+				case NativeTypeId.Varbinary:
+				case NativeTypeId.Binary:
 					if (project.Options.DataComparison.UseChecksum)
 					{
 						// With checksum on, only the first 128 bytes are fetched. Equality also
@@ -1739,140 +1739,140 @@ namespace SelsaRen.DataDiff.Engine.Data
 		{
 			switch (((ISqlColumn)destinationColumn).NativeTypeId)
 			{
-				case 34:
+				case NativeTypeId.Image:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 189:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Timestamp:
 							return "{0}";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
-				case 35:
+				case NativeTypeId.Text:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 167:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "{0}";
-						case 165:
-						case 173:
-						case 189:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
-						case 241:
+						case NativeTypeId.Xml:
 							return "CONVERT(varchar(max), {0})";
 					}
 					break;
-				case 99:
+				case NativeTypeId.Ntext:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 167:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "N{0}";
-						case 241:
+						case NativeTypeId.Xml:
 							return "CONVERT(nvarchar(max), N{0})";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0})";
 					}
-				case 36:
+				case NativeTypeId.Uniqueidentifier:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 36:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "{0}";
-						case 98:
+						case NativeTypeId.SqlVariant:
 							break;
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
 					break;
-				case 60:
-				case 122:
+				case NativeTypeId.Money:
+				case NativeTypeId.Smallmoney:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 58:
-						case 61:
-						case 98:
-						case 99:
-						case 167:
-						case 175:
-						case 231:
-						case 239:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ", N{0})";
 						default:
 							return "{0}";
 					}
-				case 48:
-				case 52:
-				case 56:
-				case 104:
-				case 127:
+				case NativeTypeId.Tinyint:
+				case NativeTypeId.Smallint:
+				case NativeTypeId.Int:
+				case NativeTypeId.Bit:
+				case NativeTypeId.Bigint:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 58:
-						case 61:
-						case 98:
-						case 99:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 						default:
 							return "{0}";
 					}
-				case 58:
-				case 61:
+				case NativeTypeId.Smalldatetime:
+				case NativeTypeId.Datetime:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 98:
-						case 99:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 						default:
 							return "{0}";
 					}
-				case 59:
-				case 62:
+				case NativeTypeId.Real:
+				case NativeTypeId.Float:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 98:
-						case 99:
-						case 189:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Timestamp:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
-						case 58:
-						case 61:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
 							// Date sources are first converted to their own type, then to the
 							// numeric destination, because SQL Server rejects a direct conversion
 							// from a date literal string to a number.
@@ -1880,8 +1880,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 						default:
 							return "{0}";
 					}
-				case 98:
-					if (((ISqlColumn)sourceColumn).NativeTypeId != 98)
+				case NativeTypeId.SqlVariant:
+					if (((ISqlColumn)sourceColumn).NativeTypeId != NativeTypeId.SqlVariant)
 					{
 						if (string.IsNullOrEmpty(sourceColumn.Collation))
 						{
@@ -1890,119 +1890,119 @@ namespace SelsaRen.DataDiff.Engine.Data
 						return "CONVERT(" + sourceColumn.TypeStatement + ", N{0} COLLATE " + sourceColumn.Collation + ")";
 					}
 					return string.Empty;
-				case 106:
-				case 108:
+				case NativeTypeId.Decimal:
+				case NativeTypeId.Numeric:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 98:
-						case 99:
-						case 106:
-						case 108:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Decimal:
+						case NativeTypeId.Numeric:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
-						case 58:
-						case 61:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
 							return "CONVERT(" + destinationColumn.TypeStatement + ", CONVERT(" + sourceColumn.TypeStatement + ", {0}))";
-						case 189:
+						case NativeTypeId.Timestamp:
 							return "CONVERT(" + destinationColumn.TypeStatement + ", CONVERT(bigint, {0}))";
 						default:
 							return "{0}";
 					}
-				case 165:
-				case 173:
+				case NativeTypeId.Varbinary:
+				case NativeTypeId.Binary:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 35:
-						case 36:
-						case 58:
-						case 61:
-						case 98:
-						case 99:
-						case 167:
-						case 175:
-						case 240:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
-						case 231:
-						case 239:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0})";
 						default:
 							return "{0}";
 					}
-				case 167:
-				case 175:
+				case NativeTypeId.Varchar:
+				case NativeTypeId.Char:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 34:
-						case 60:
-						case 98:
-						case 122:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Money:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Smallmoney:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
-						case 165:
-						case 173:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Binary:
 							return "{0}";
 						default:
 							return "{0}";
 					}
-				case 189:
+				case NativeTypeId.Timestamp:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 35:
-						case 36:
-						case 59:
-						case 62:
-						case 98:
-						case 99:
-						case 231:
-						case 239:
-						case 240:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Real:
+						case NativeTypeId.Float:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
-						case 106:
-						case 108:
+						case NativeTypeId.Decimal:
+						case NativeTypeId.Numeric:
 							return "CONVERT(" + destinationColumn.TypeStatement + ", CONVERT(" + sourceColumn.TypeStatement + ", {0}))";
 						default:
 							return "{0}";
 					}
-				case 231:
-				case 239:
+				case NativeTypeId.Nvarchar:
+				case NativeTypeId.Nchar:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 167:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "N{0}";
-						case 48:
-						case 52:
-						case 56:
-						case 59:
-						case 62:
-						case 106:
-						case 108:
-						case 127:
+						case NativeTypeId.Tinyint:
+						case NativeTypeId.Smallint:
+						case NativeTypeId.Int:
+						case NativeTypeId.Real:
+						case NativeTypeId.Float:
+						case NativeTypeId.Decimal:
+						case NativeTypeId.Numeric:
+						case NativeTypeId.Bigint:
 							// Numeric sources are written unquoted, so the template adds quotes to
 							// make an nvarchar literal. For example, 12.5 becomes N'12.5'.
 							return "N'{0}'";
-						case 34:
-						case 60:
-						case 98:
-						case 122:
-						case 189:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Money:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Smallmoney:
+						case NativeTypeId.Timestamp:
+						case NativeTypeId.Xml:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0})";
-						case 165:
-						case 173:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Binary:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N'{0}')";
-						case 240:
+						case NativeTypeId.Clr:
 							if (sourceColumn.UserTypeId == 130 || sourceColumn.UserTypeId == 129)
 							{
 								return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
@@ -2011,94 +2011,94 @@ namespace SelsaRen.DataDiff.Engine.Data
 						default:
 							return "N{0}";
 					}
-				case 241:
+				case NativeTypeId.Xml:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "N{0}";
-						case 241:
+						case NativeTypeId.Xml:
 							// Style 1 keeps insignificant whitespace when converting xml.
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0},1)";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0})";
 					}
-				case 240:
+				case NativeTypeId.Clr:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 167:
-						case 175:
-						case 231:
-						case 239:
-						case 240:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Clr:
 							return "{0}";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
-				case 40:
+				case NativeTypeId.Date:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 40:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Date:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "{0}";
-						case 98:
-						case 165:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
-				case 41:
+				case NativeTypeId.Time:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 41:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "{0}";
-						case 98:
-						case 165:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
-				case 42:
-				case 43:
+				case NativeTypeId.Datetime2:
+				case NativeTypeId.Datetimeoffset:
 					switch (((ISqlColumn)sourceColumn).NativeTypeId)
 					{
-						case 40:
-						case 41:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Date:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return "{0}";
-						case 98:
-						case 165:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 						default:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
@@ -2115,15 +2115,15 @@ namespace SelsaRen.DataDiff.Engine.Data
 		{
 			switch (((ISqlColumn)(ISqlTabledObjectColumn)column).NativeTypeId)
 			{
-				case 231:
-				case 239:
+				case NativeTypeId.Nvarchar:
+				case NativeTypeId.Nchar:
 					return SqlHelper.SquareQuoted(column.Name) + "=N{0}";
-				case 34:
-				case 35:
+				case NativeTypeId.Image:
+				case NativeTypeId.Text:
 					return SqlHelper.SquareQuoted(column.Name) + " LIKE {0}";
-				case 99:
+				case NativeTypeId.Ntext:
 					return SqlHelper.SquareQuoted(column.Name) + " LIKE N{0}";
-				case 241:
+				case NativeTypeId.Xml:
 					return SqlHelper.SquareQuoted(column.Name) + "=CONVERT(xml, {0})";
 			}
 			return SqlHelper.SquareQuoted(column.Name) + "={0}";
@@ -2146,270 +2146,270 @@ namespace SelsaRen.DataDiff.Engine.Data
 			implicitConversion = true;
 			switch (sourceColumn.NativeTypeId)
 			{
-				case 34:
+				case NativeTypeId.Image:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
-						case 165:
-						case 173:
-						case 189:
+						case NativeTypeId.Image:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Timestamp:
 							return true;
 						default:
 							return false;
 					}
-				case 35:
-				case 99:
+				case NativeTypeId.Text:
+				case NativeTypeId.Ntext:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 35:
-						case 99:
-						case 167:
-						case 175:
-						case 231:
-						case 239:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Xml:
 							return true;
 						default:
 							return false;
 					}
-				case 36:
+				case NativeTypeId.Uniqueidentifier:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 36:
-						case 98:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return true;
 						default:
 							return false;
 					}
-				case 48:
-				case 52:
-				case 56:
-				case 60:
-				case 104:
-				case 122:
-				case 127:
+				case NativeTypeId.Tinyint:
+				case NativeTypeId.Smallint:
+				case NativeTypeId.Int:
+				case NativeTypeId.Money:
+				case NativeTypeId.Bit:
+				case NativeTypeId.Smallmoney:
+				case NativeTypeId.Bigint:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 40:
-						case 41:
-						case 42:
-						case 43:
-						case 99:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Date:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return false;
 						default:
 							return true;
 					}
-				case 58:
-				case 61:
+				case NativeTypeId.Smalldatetime:
+				case NativeTypeId.Datetime:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 99:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return false;
-						case 40:
-						case 41:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 167:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Date:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							break;
 						default:
 							implicitConversion = false;
 							break;
 					}
 					return true;
-				case 59:
-				case 62:
+				case NativeTypeId.Real:
+				case NativeTypeId.Float:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 99:
-						case 189:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Timestamp:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return false;
 						default:
 							return true;
 					}
-				case 98:
+				case NativeTypeId.SqlVariant:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 99:
-						case 189:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Timestamp:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return false;
 						default:
 							return true;
 					}
-				case 106:
-				case 108:
+				case NativeTypeId.Decimal:
+				case NativeTypeId.Numeric:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
-						case 35:
-						case 36:
-						case 40:
-						case 41:
-						case 42:
-						case 43:
-						case 99:
-						case 240:
-						case 241:
+						case NativeTypeId.Image:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Date:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return false;
 						default:
 							return true;
 					}
-				case 165:
-				case 173:
+				case NativeTypeId.Varbinary:
+				case NativeTypeId.Binary:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 35:
-						case 59:
-						case 62:
-						case 99:
-						case 106:
-						case 108:
-						case 240:
+						case NativeTypeId.Text:
+						case NativeTypeId.Real:
+						case NativeTypeId.Float:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Decimal:
+						case NativeTypeId.Numeric:
+						case NativeTypeId.Clr:
 							return false;
 						default:
 							return true;
 					}
-				case 167:
-				case 175:
+				case NativeTypeId.Varchar:
+				case NativeTypeId.Char:
 					return true;
-				case 189:
+				case NativeTypeId.Timestamp:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 35:
-						case 36:
-						case 59:
-						case 62:
-						case 98:
-						case 99:
-						case 231:
-						case 239:
-						case 240:
-						case 241:
+						case NativeTypeId.Text:
+						case NativeTypeId.Uniqueidentifier:
+						case NativeTypeId.Real:
+						case NativeTypeId.Float:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Ntext:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Clr:
+						case NativeTypeId.Xml:
 							return false;
 						default:
 							return true;
 					}
-				case 231:
-				case 239:
+				case NativeTypeId.Nvarchar:
+				case NativeTypeId.Nchar:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 34:
+						case NativeTypeId.Image:
 							return false;
 						default:
 							return true;
 					}
-				case 241:
+				case NativeTypeId.Xml:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
-						case 241:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Xml:
 							return true;
 						default:
 							return false;
 					}
-				case 240:
+				case NativeTypeId.Clr:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
-						case 240:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
+						case NativeTypeId.Clr:
 							return true;
 						default:
 							return false;
 					}
-				case 40:
+				case NativeTypeId.Date:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 40:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 98:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Date:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return true;
 						default:
 							return false;
 					}
-				case 41:
+				case NativeTypeId.Time:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 41:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 98:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return true;
 						default:
 							return false;
 					}
-				case 42:
-				case 43:
+				case NativeTypeId.Datetime2:
+				case NativeTypeId.Datetimeoffset:
 					switch (destinationColumn.NativeTypeId)
 					{
-						case 40:
-						case 41:
-						case 42:
-						case 43:
-						case 58:
-						case 61:
-						case 98:
-						case 165:
-						case 167:
-						case 173:
-						case 175:
-						case 231:
-						case 239:
+						case NativeTypeId.Date:
+						case NativeTypeId.Time:
+						case NativeTypeId.Datetime2:
+						case NativeTypeId.Datetimeoffset:
+						case NativeTypeId.Smalldatetime:
+						case NativeTypeId.Datetime:
+						case NativeTypeId.SqlVariant:
+						case NativeTypeId.Varbinary:
+						case NativeTypeId.Varchar:
+						case NativeTypeId.Binary:
+						case NativeTypeId.Char:
+						case NativeTypeId.Nvarchar:
+						case NativeTypeId.Nchar:
 							return true;
 						default:
 							return false;
@@ -2770,8 +2770,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 			}
 			switch (sqlColumn.NativeTypeId)
 			{
-				case 165:
-				case 173:
+				case NativeTypeId.Varbinary:
+				case NativeTypeId.Binary:
 					customFloatFormat = string.Format(CultureInfo.InvariantCulture, "CONVERT(float({0}), {{0}})", column.Precision);
 					return new OnColumnForScriptDelegate(FormatDoubleForBinaryColumn);
 			}
@@ -2791,8 +2791,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 			}
 			switch (sqlColumn.NativeTypeId)
 			{
-				case 165:
-				case 173:
+				case NativeTypeId.Varbinary:
+				case NativeTypeId.Binary:
 					// The braces are doubled so the result keeps a literal {0} for the later
 					// string.Format.
 					customFloatFormat = string.Format(CultureInfo.InvariantCulture, "CONVERT(real, {{0}})");
