@@ -90,7 +90,7 @@ namespace SelsaRen.DataDiff.Engine.Data
             isColumnNullable = column.IsNullable;
             // This native type id takes its own path and returns early, so the switch below never
             // sees it.
-            if (column.NativeTypeId == 240)
+            if (column.NativeTypeId == NativeTypeId.Clr)
             {
                 this.canGetText = ((reader != null) && !(reader is DataTableReader));
 
@@ -112,21 +112,21 @@ namespace SelsaRen.DataDiff.Engine.Data
             // type checks; any id not listed falls to ReadOtherData.
             switch (column.NativeTypeId)
             {
-                case 40:
+                case NativeTypeId.Date:
                     ReadDataHelper = ReadDateData;
                     break;
-                case 41:
-                case 42:
-                case 43:
-                case 58:
-                case 61:
+                case NativeTypeId.Time:
+                case NativeTypeId.Datetime2:
+                case NativeTypeId.Datetimeoffset:
+                case NativeTypeId.Smalldatetime:
+                case NativeTypeId.Datetime:
                     ReadDataHelper = ReadSimpleData;
                     break;
-                case 34:
-                case 165:
+                case NativeTypeId.Image:
+                case NativeTypeId.Varbinary:
                     ReadDataHelper = ReadBinaryData;
                     break;
-                case 99:
+                case NativeTypeId.Ntext:
                     // A DataTableReader holds values already loaded in memory, so the
                     // character-based path is used instead of decoding raw bytes.
                     if (reader is DataTableReader)
@@ -138,7 +138,7 @@ namespace SelsaRen.DataDiff.Engine.Data
                         ReadDataHelper = ReadNTextData;
                     }
                     break;
-                case 35:
+                case NativeTypeId.Text:
                     if (reader is DataTableReader)
                     {
                         ReadDataHelper = ReadNvarcharData;
@@ -148,10 +148,10 @@ namespace SelsaRen.DataDiff.Engine.Data
                         ReadDataHelper = ReadTextData;
                     }
                     break;
-                case 231:
+                case NativeTypeId.Nvarchar:
                     ReadDataHelper = ReadNvarcharData;
                     break;
-                case 239:
+                case NativeTypeId.Nchar:
                     // A backup reader returns nchar values through GetSqlString rather than
                     // GetString.
                     if (bReader != null)
@@ -163,23 +163,23 @@ namespace SelsaRen.DataDiff.Engine.Data
                         ReadDataHelper = ReadNcharData;
                     }
                     break;
-                case 167:
-                case 241:
+                case NativeTypeId.Varchar:
+                case NativeTypeId.Xml:
                     ReadDataHelper = ReadVarcharData;
                     break;
-                case 106:
-                case 108:
+                case NativeTypeId.Decimal:
+                case NativeTypeId.Numeric:
                     // Both ids go through GetSqlDecimal when possible, so the full SQL precision
                     // is kept rather than narrowed to System.Decimal.
                     ReadDataHelper = ReadDecimalData;
                     break;
-                case 48:
-                case 52:
-                case 56:
-                case 60:
-                case 104:
-                case 122:
-                case 127:
+                case NativeTypeId.Tinyint:
+                case NativeTypeId.Smallint:
+                case NativeTypeId.Int:
+                case NativeTypeId.Money:
+                case NativeTypeId.Bit:
+                case NativeTypeId.Smallmoney:
+                case NativeTypeId.Bigint:
                     ReadDataHelper = ReadSimpleData;
                     break;
                 default:

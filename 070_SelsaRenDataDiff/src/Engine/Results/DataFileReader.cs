@@ -272,49 +272,49 @@ namespace SelsaRen.DataDiff.Engine.Results
         {
             switch (column.NativeTypeId)
             {
-                case 127:
+                case TypeIDs.bigint:
                     return typeof(long);
-                case 173:
+                case TypeIDs.binary:
                     return typeof(byte[]);
-                case 104:
+                case TypeIDs.bit:
                     return typeof(bool);
-                case 175:
-                case 239:
+                case TypeIDs.CHAR:
+                case TypeIDs.nchar:
                     return typeof(string);
-                case 240:
+                case TypeIDs.hierarchyid:
                     return typeof(byte[]);
-                case 40:
-                case 42:
-                case 58:
-                case 61:
+                case TypeIDs.date:
+                case TypeIDs.datetime2:
+                case TypeIDs.smalldatetime:
+                case TypeIDs.datetime:
                     return typeof(DateTime);
-                case 43:
+                case TypeIDs.datetimeoffset:
                     return typeof(DateTimeOffset);
-                case 62:
+                case TypeIDs.FLOAT:
                     return typeof(double);
-                case 36:
+                case TypeIDs.uniqueidentifier:
                     return typeof(Guid);
-                case 34:
+                case TypeIDs.image:
                     return typeof(byte[]);
-                case 56:
+                case TypeIDs.INT:
                     return typeof(int);
-                case 59:
+                case TypeIDs.real:
                     return typeof(float);
-                case 52:
+                case TypeIDs.smallint:
                     return typeof(short);
-                case 48:
+                case TypeIDs.tinyint:
                     return typeof(byte);
-                case 60:
-                case 106:
-                case 108:
-                case 122:
+                case TypeIDs.money:
+                case TypeIDs.DECIMAL:
+                case TypeIDs.numeric:
+                case TypeIDs.smallmoney:
                     return typeof(decimal);
-                case 99:
-                case 231:
+                case TypeIDs.ntext:
+                case TypeIDs.nvarchar:
                     return typeof(string);
-                case 165:
+                case TypeIDs.varbinary:
                     return typeof(byte[]);
-                case 41:
+                case TypeIDs.time:
                     return typeof(TimeSpan);
                 default:
                     return typeof(object);

@@ -140,7 +140,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
 		{
 			int nativeTypeId = c.NativeTypeId;
 			// Only native type id 35 gets a code page; every other type yields -1.
-			if (nativeTypeId == 35)
+			if (nativeTypeId == NativeTypeId.Text)
 			{
 				if (meta.IsBackupDataSource)
 				{

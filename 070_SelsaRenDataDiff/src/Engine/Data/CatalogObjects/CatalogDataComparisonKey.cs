@@ -534,8 +534,8 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
 					//Checking if the column is not check but it is to avoid 
 					//xml column to be part of key in case of mapped view.
 					if (column.Checked &&
-						column.TargetColumn.NativeTypeId != 241 &&
-						column.MasterColumn.NativeTypeId != 241)
+						column.TargetColumn.NativeTypeId != NativeTypeId.Xml &&
+						column.MasterColumn.NativeTypeId != NativeTypeId.Xml)
 					{
 						mappedColumnNames.Add(column.Name);
 					}

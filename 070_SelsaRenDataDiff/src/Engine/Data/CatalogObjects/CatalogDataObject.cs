@@ -316,9 +316,9 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             Dictionary<int, Encoding> targetEncodings = new Dictionary<int, Encoding>();
             for (int i = 0; i < all.Length; i++)
             {
-                if (all[i].MasterColumn.NativeTypeId == 35)
+                if (all[i].MasterColumn.NativeTypeId == NativeTypeId.Text)
                     masterEncodings[all[i].MasterColumn.ColumnId] = !string.IsNullOrEmpty(all[i].MasterColumn.Collation) && all[i].CodePage1 > 0 ? Encoding.GetEncoding(all[i].CodePage1) : Encoding.Default;
-                if (all[i].TargetColumn.NativeTypeId == 35)
+                if (all[i].TargetColumn.NativeTypeId == NativeTypeId.Text)
                     targetEncodings[all[i].TargetColumn.ColumnId] = !string.IsNullOrEmpty(all[i].TargetColumn.Collation) && all[i].CodePage2 > 0 ? Encoding.GetEncoding(all[i].CodePage2) : Encoding.Default;
                 all[i].MasterDataReader.Initialize(masterReader, all[i].MasterColumn, masterReader.GetOrdinal(all[i].MasterColumn.Name), Store.MasterRow, masterEncodings);
                 all[i].TargetDataReader.Initialize(targetReader, all[i].TargetColumn, targetReader.GetOrdinal(all[i].TargetColumn.Name), Store.TargetRow, targetEncodings);

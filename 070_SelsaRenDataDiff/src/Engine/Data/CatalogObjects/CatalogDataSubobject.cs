@@ -36,7 +36,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
 
                 // For native type id 240 the user type name is shown; all other types use the
                 // column's type statement.
-                if (aColumn1.NativeTypeId == 240)
+                if (aColumn1.NativeTypeId == NativeTypeId.Clr)
                 {
                     this.FullType1 = aColumn1.UserTypeName;
                 }
@@ -50,7 +50,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             {
                 this.ColumnName2 = this.Column2.Name;
 
-                if (aColumn2.NativeTypeId == 240)
+                if (aColumn2.NativeTypeId == NativeTypeId.Clr)
                 {
                     this.FullType2 = aColumn2.UserTypeName;
                 }

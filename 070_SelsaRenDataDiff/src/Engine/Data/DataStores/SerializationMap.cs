@@ -26,7 +26,7 @@ namespace SelsaRen.DataDiff.Engine.Data.DataStores
             int typeId = column.NativeTypeId;
             switch (typeId)
             {
-                case 240:
+                case NativeTypeId.Clr:
                     // User type ids 129 and 130 are stored as spatial values, and every other CLR
                     // type is stored as CLR.
                     int udattr = column.UserTypeId;
@@ -37,22 +37,22 @@ namespace SelsaRen.DataDiff.Engine.Data.DataStores
                     }
                     type = typeof(CLR);
                     return true;
-                case 40:
+                case NativeTypeId.Date:
                     type = typeof(SqlDate);
                     return true;
-                case 34:
-                case 165:
+                case NativeTypeId.Image:
+                case NativeTypeId.Varbinary:
                     type = typeof(BigBinaryData);
                     return true;
-                case 35:
-                case 99:
-                case 167:
-                case 231:
-                case 241:
+                case NativeTypeId.Text:
+                case NativeTypeId.Ntext:
+                case NativeTypeId.Varchar:
+                case NativeTypeId.Nvarchar:
+                case NativeTypeId.Xml:
                     type = typeof(BigString);
                     return true;
-                case 106:
-                case 108:
+                case NativeTypeId.Decimal:
+                case NativeTypeId.Numeric:
                     // Both native ids use SqlDecimal storage.
                     typeCode = TypeCode.Object;
                     type = typeof(System.Data.SqlTypes.SqlDecimal);
