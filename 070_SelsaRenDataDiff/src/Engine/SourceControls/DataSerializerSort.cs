@@ -4,6 +4,7 @@ using System.Collections;
 using System.IO;
 using SelsaRen.DataDiff.Engine.Data;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
+using SelsaRen.DataDiff.Engine.Data.DataStores;
 
 namespace SelsaRen.DataDiff.Engine.SourceControls
 {
@@ -194,13 +195,13 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                         var typeId = reader.ReadInt32();
                         switch (typeId)
                         {
-                            case 1000:
+                            case SerializationMap.BYTE_ARRAY:
                                 values.Add(Convert.FromBase64String(reader.ReadString()));
                                 continue;
-                            case 1001:
+                            case SerializationMap.DATE:
                                 values.Add(SqlDate.Read(reader));
                                 continue;
-                            case 1002:
+                            case SerializationMap.DATE_TIME_OFFSET:
                                 var dtTicks = reader.ReadInt64();
                                 var offsetTicks = reader.ReadInt64();
                                 // The ticks are the clock time as stored by Write; together with
@@ -208,22 +209,22 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                                 var dateTimeOffset = new DateTimeOffset(dtTicks, new TimeSpan(offsetTicks));
                                 values.Add(dateTimeOffset);
                                 continue;
-                            case 1003:
+                            case SerializationMap.TIME_SPAN:
                                 values.Add(TimeSpan.FromTicks(reader.ReadInt64()));
                                 continue;
-                            case 1007:
+                            case SerializationMap.BIG_STRING:
                                 var countChars = reader.ReadInt32();
                                 var providerS = new BinaryReaderStringProvider(countChars, reader, -1, true);
                                 var bigString = new BigString(providerS);
                                 values.Add(bigString);
                                 continue;
-                            case 1006:
+                            case SerializationMap.BLOB:
                                 var countBytes = reader.ReadInt32();
                                 var providerB = new BinaryReaderBinaryProvider(countBytes, reader, true, 0);
                                 var bigBinaryData = new BigBinaryData(providerB);
                                 values.Add(bigBinaryData);
                                 continue;
-                            case 1004:
+                            case SerializationMap.CLR:
                             {
                                 var countBytes1 = reader.ReadInt32();
                                 var providerB1 = new BinaryReaderBinaryProvider(countBytes1, reader, true, 0);
@@ -234,7 +235,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                                     values.Add(new CLR(providerB1));
                                 continue;
                             }
-                            case 1005:
+                            case SerializationMap.SPATIAL:
                             {
                                 var isGeography = reader.ReadBoolean();
                                 var uniqueId = reader.ReadInt32();
@@ -247,10 +248,10 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                                     values.Add(new SpatialCLRType(isGeography, uniqueId, providerB1));
                                 continue;
                             }
-                            case 1008:
+                            case SerializationMap.SQL_DECIMAL:
                                 values.Add(SqlDecimal.Parse(reader.ReadString()));
                                 continue;
-                            case 1009:
+                            case SerializationMap.GUID:
                                 values.Add(Guid.Parse(reader.ReadString()));
                                 continue;
                             default:
@@ -410,7 +411,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                         }
                         if (value.GetType() == typeof (byte[]))
                         {
-                            writer.Write(1000);
+                            writer.Write(SerializationMap.BYTE_ARRAY);
                             // Base64 grows the data by a third: for example, 3 bytes become 4
                             // characters.
                             writer.Write(Convert.ToBase64String((byte[]) value));
@@ -419,7 +420,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                         if (value is DateTimeOffset)
                         {
                             var dtOffset = (DateTimeOffset) value;
-                            writer.Write(1002);
+                            writer.Write(SerializationMap.DATE_TIME_OFFSET);
                             var year = dtOffset.DateTime.Ticks;
                             writer.Write(year);
                             var offsetTicks = dtOffset.Offset.Ticks;
@@ -428,13 +429,13 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                         }
                         if (value is TimeSpan)
                         {
-                            writer.Write(1003);
+                            writer.Write(SerializationMap.TIME_SPAN);
                             writer.Write(((TimeSpan) value).Ticks);
                             continue;
                         }
                         if (value is SqlDate)
                         {
-                            writer.Write(1001);
+                            writer.Write(SerializationMap.DATE);
                             ((SqlDate) value).Write(writer);
                             continue;
                         }
@@ -444,13 +445,13 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                             typeCode = TypeCode.DateTime;
                         if (value is SqlDecimal)
                         {
-                            writer.Write(1008);
+                            writer.Write(SerializationMap.SQL_DECIMAL);
                             writer.Write(((SqlDecimal)value).ToString());
                             continue;
                         }
                         if (value is Guid)
                         {
-                            writer.Write(1009);
+                            writer.Write(SerializationMap.GUID);
                             writer.Write(value.ToString());
                             continue;
                         }
