@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using SelsaRen.DataDiff.Engine.Data.DataStores;
 
 namespace SelsaRen.DataDiff.Engine.Data
 {
@@ -17,7 +18,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 
         public virtual int TypeId
         {
-            get { return 1006; }
+            get { return SerializationMap.BLOB; }
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Data.SqlTypes;
 using System.IO;
 using System.Collections.Generic;
+using SelsaRen.DataDiff.Engine.Data.DataStores;
 
 namespace SelsaRen.DataDiff.Engine.Data
 {
@@ -68,7 +69,7 @@ namespace SelsaRen.DataDiff.Engine.Data
         {
             // Fixed type tag written with serialized values; changing it breaks reading data
             // already stored.
-            get { return 1007; }
+            get { return SerializationMap.BIG_STRING; }
         }
 
 

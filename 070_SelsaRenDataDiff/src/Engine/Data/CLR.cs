@@ -1,4 +1,5 @@
 using System.IO;
+using SelsaRen.DataDiff.Engine.Data.DataStores;
 
 namespace SelsaRen.DataDiff.Engine.Data
 {
@@ -47,7 +48,7 @@ namespace SelsaRen.DataDiff.Engine.Data
         {
             get
             {
-                return 1004;
+                return SerializationMap.CLR;
             }
         }
 

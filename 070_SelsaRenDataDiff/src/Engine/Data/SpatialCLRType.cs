@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using SelsaRen.DataDiff.Engine.Data.DataStores;
 
 namespace SelsaRen.DataDiff.Engine.Data
 {
@@ -466,7 +467,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// <summary>
 		/// Type tag 1005 identifies this type in serialised data.
 		/// </summary>
-		public override int TypeId => 1005;
+		public override int TypeId => SerializationMap.SPATIAL;
 
 		public int SRID { get; }
 
