@@ -1592,7 +1592,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 			useWriteText = false;
 			bigValuesFormatter = null;
 			OnColumnForScriptDelegate formatter;
-			switch (((ISqlColumn)column).NativeTypeId)
+			switch (column.NativeTypeId)
 			{
 				case NativeTypeId.Image:
 					useWriteText = true;
@@ -1708,7 +1708,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 		internal string GetColumnForSelectFormat(ISqlTabledObjectColumn column)
 		{
 			string str2 = SqlHelper.SquareQuoted(column.Name);
-			switch (((ISqlColumn)column).NativeTypeId)
+			switch (column.NativeTypeId)
 			{
 				case NativeTypeId.Clr:
 					if (column.UserTypeId == 130 || column.UserTypeId == 129)
@@ -1737,10 +1737,10 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// </summary>
 		internal static string GetColumnForSetFormat(ISqlTabledObjectColumn sourceColumn, ISqlTabledObjectColumn destinationColumn)
 		{
-			switch (((ISqlColumn)destinationColumn).NativeTypeId)
+			switch (destinationColumn.NativeTypeId)
 			{
 				case NativeTypeId.Image:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Varbinary:
@@ -1753,7 +1753,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
 				case NativeTypeId.Text:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Text:
 						case NativeTypeId.Ntext:
@@ -1771,7 +1771,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 					break;
 				case NativeTypeId.Ntext:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Text:
 						case NativeTypeId.Ntext:
@@ -1786,7 +1786,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0})";
 					}
 				case NativeTypeId.Uniqueidentifier:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Uniqueidentifier:
 						case NativeTypeId.Varbinary:
@@ -1804,7 +1804,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					break;
 				case NativeTypeId.Money:
 				case NativeTypeId.Smallmoney:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Text:
@@ -1828,7 +1828,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 				case NativeTypeId.Int:
 				case NativeTypeId.Bit:
 				case NativeTypeId.Bigint:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Text:
@@ -1845,7 +1845,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 				case NativeTypeId.Smalldatetime:
 				case NativeTypeId.Datetime:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Text:
@@ -1860,7 +1860,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 				case NativeTypeId.Real:
 				case NativeTypeId.Float:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Text:
@@ -1881,7 +1881,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "{0}";
 					}
 				case NativeTypeId.SqlVariant:
-					if (((ISqlColumn)sourceColumn).NativeTypeId != NativeTypeId.SqlVariant)
+					if (sourceColumn.NativeTypeId != NativeTypeId.SqlVariant)
 					{
 						if (string.IsNullOrEmpty(sourceColumn.Collation))
 						{
@@ -1892,7 +1892,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					return string.Empty;
 				case NativeTypeId.Decimal:
 				case NativeTypeId.Numeric:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Text:
@@ -1914,7 +1914,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 				case NativeTypeId.Varbinary:
 				case NativeTypeId.Binary:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Text:
 						case NativeTypeId.Uniqueidentifier:
@@ -1935,7 +1935,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 				case NativeTypeId.Varchar:
 				case NativeTypeId.Char:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Image:
 						case NativeTypeId.Money:
@@ -1951,7 +1951,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "{0}";
 					}
 				case NativeTypeId.Timestamp:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Text:
 						case NativeTypeId.Uniqueidentifier:
@@ -1972,7 +1972,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 				case NativeTypeId.Nvarchar:
 				case NativeTypeId.Nchar:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Text:
 						case NativeTypeId.Ntext:
@@ -2012,7 +2012,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "N{0}";
 					}
 				case NativeTypeId.Xml:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Text:
 						case NativeTypeId.Ntext:
@@ -2030,7 +2030,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N{0})";
 					}
 				case NativeTypeId.Clr:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Varchar:
 						case NativeTypeId.Char:
@@ -2042,7 +2042,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
 				case NativeTypeId.Date:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Date:
 						case NativeTypeId.Datetime2:
@@ -2062,7 +2062,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 							return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 					}
 				case NativeTypeId.Time:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Time:
 						case NativeTypeId.Datetime2:
@@ -2083,7 +2083,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 					}
 				case NativeTypeId.Datetime2:
 				case NativeTypeId.Datetimeoffset:
-					switch (((ISqlColumn)sourceColumn).NativeTypeId)
+					switch (sourceColumn.NativeTypeId)
 					{
 						case NativeTypeId.Date:
 						case NativeTypeId.Time:
@@ -2113,7 +2113,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// </summary>
 		internal static string GetColumnForWhereFormat(IColumn column)
 		{
-			switch (((ISqlColumn)(ISqlTabledObjectColumn)column).NativeTypeId)
+			switch (((ISqlTabledObjectColumn)column).NativeTypeId)
 			{
 				case NativeTypeId.Nvarchar:
 				case NativeTypeId.Nchar:

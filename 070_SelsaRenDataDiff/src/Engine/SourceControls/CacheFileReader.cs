@@ -443,7 +443,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
 
         internal static Type GetMappedType(ISqlTabledObjectColumn column)
         {
-            switch (((ISqlColumn)column).NativeTypeId)
+            switch (column.NativeTypeId)
             {
                 case TypeIDs.bigint:
                     return typeof(long);
