@@ -1707,15 +1707,15 @@ namespace SelsaRen.DataDiff.Engine.Data
 		/// </summary>
 		internal string GetColumnForSelectFormat(ISqlTabledObjectColumn column)
 		{
-			string str2 = SqlHelper.SquareQuoted(column.Name);
+			string quotedName = SqlHelper.SquareQuoted(column.Name);
 			switch (column.NativeTypeId)
 			{
 				case NativeTypeId.Clr:
 					if (column.UserTypeId == 130 || column.UserTypeId == 129)
 					{
-						return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0} end", str2);
+						return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0} end", quotedName);
 					}
-					return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0}.ToString() end", str2);
+					return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0}.ToString() end", quotedName);
 				case NativeTypeId.Image:
 				case NativeTypeId.Varbinary:
 				case NativeTypeId.Binary:
@@ -1723,11 +1723,11 @@ namespace SelsaRen.DataDiff.Engine.Data
 					{
 						// With checksum on, only the first 128 bytes are fetched. Equality also
 						// depends on BINARY_CHECKSUM of the full value.
-						return string.Format(CultureInfo.InvariantCulture, "CONVERT(varbinary(128), {0}) as {0}, BINARY_CHECKSUM(CONVERT(varbinary(max), {0}))", str2);
+						return string.Format(CultureInfo.InvariantCulture, "CONVERT(varbinary(128), {0}) as {0}, BINARY_CHECKSUM(CONVERT(varbinary(max), {0}))", quotedName);
 					}
-					return string.Format(CultureInfo.InvariantCulture, "{0}, 0", str2);
+					return string.Format(CultureInfo.InvariantCulture, "{0}, 0", quotedName);
 			}
-			return str2;
+			return quotedName;
 		}
 
 		/// <summary>
