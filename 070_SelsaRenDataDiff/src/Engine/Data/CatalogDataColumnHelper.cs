@@ -1311,7 +1311,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 						// Only the spatial user types 129 and 130 get a dedicated comparer. Other
 						// CLR types break out to CompareAnythings.
 						case NativeTypeId.Clr:
-							if (targetColumn.UserTypeId == 129 || targetColumn.UserTypeId == 130)
+							if (targetColumn.UserTypeId == UserTypeId.Geometry || targetColumn.UserTypeId == UserTypeId.Geography)
 							{
 								return new OnColumnCompareDelegate(CatalogDataColumnHelper.CompareBigStringToSpatial);
 							}
@@ -1572,8 +1572,8 @@ namespace SelsaRen.DataDiff.Engine.Data
 				case NativeTypeId.Clr:
 					switch (((ISqlTabledObjectColumn)masterColumn).UserTypeId)
 					{
-						case 129:
-						case 130:
+						case UserTypeId.Geometry:
+						case UserTypeId.Geography:
 							return "CONVERT(nvarchar(512),CONVERT(nvarchar(max)," + SqlHelper.SquareQuoted(masterColumn.Name) + "))";
 					}
 					break;
@@ -1637,7 +1637,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 				case NativeTypeId.Clr:
 					{
 						int userType = column.UserTypeId;
-						if (userType == 129 || userType == 130)
+						if (userType == UserTypeId.Geometry || userType == UserTypeId.Geography)
 						{
 							formatter = new OnColumnForScriptDelegate(FormatSpatial);
 						}
@@ -1711,7 +1711,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 			switch (column.NativeTypeId)
 			{
 				case NativeTypeId.Clr:
-					if (column.UserTypeId == 130 || column.UserTypeId == 129)
+					if (column.UserTypeId == UserTypeId.Geography || column.UserTypeId == UserTypeId.Geometry)
 					{
 						return string.Format(CultureInfo.InvariantCulture, "{0}, case when {0} is null then null else {0} end", quotedName);
 					}
@@ -2003,7 +2003,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 						case NativeTypeId.Binary:
 							return "CONVERT(" + destinationColumn.TypeStatement + ",N'{0}')";
 						case NativeTypeId.Clr:
-							if (sourceColumn.UserTypeId == 130 || sourceColumn.UserTypeId == 129)
+							if (sourceColumn.UserTypeId == UserTypeId.Geography || sourceColumn.UserTypeId == UserTypeId.Geometry)
 							{
 								return "CONVERT(" + destinationColumn.TypeStatement + ",{0})";
 							}

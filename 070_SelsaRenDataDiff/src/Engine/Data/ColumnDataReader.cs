@@ -97,7 +97,7 @@ namespace SelsaRen.DataDiff.Engine.Data
                 //if we use spatial CLR columns
                 //user type id value for xy and xyz columns is 130 and 129 for
                 //geometry and geography values
-                if (column.UserTypeId == 130 || column.UserTypeId == 129) //geometry and geography values
+                if (column.UserTypeId == UserTypeId.Geography || column.UserTypeId == UserTypeId.Geometry) //geometry and geography values
                 {
                     this.ReadDataHelper = this.ReadGeographyGeometryData;
                 }
@@ -392,7 +392,7 @@ namespace SelsaRen.DataDiff.Engine.Data
         {
             string typeName = null;
             SpatialCLRType result = new
-                SpatialCLRType(column.UserTypeId == 130, 
+                SpatialCLRType(column.UserTypeId == UserTypeId.Geography, 
                     SqlReaderBinaryProvider.CreateBigDataProvider(columnOrdinal, 
                         reader, bigValueStorage, false), typeName);
 

@@ -30,7 +30,7 @@ namespace SelsaRen.DataDiff.Engine.Data.DataStores
                     // User type ids 129 and 130 are stored as spatial values, and every other CLR
                     // type is stored as CLR.
                     int udattr = column.UserTypeId;
-                    if (udattr == 129 || udattr == 130)
+                    if (udattr == UserTypeId.Geometry || udattr == UserTypeId.Geography)
                     {
                         type = typeof(SpatialCLRType);
                         return true;
