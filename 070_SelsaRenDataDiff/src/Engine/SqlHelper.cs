@@ -806,9 +806,9 @@ namespace SelsaRen.DataDiff.Engine
 
             if (obj1 is double && obj2 is double)
             {
-                double obj11 = (double)obj1;
-                double obj22 = (double)obj2;
-                return obj11 != obj22 ? (obj11 < obj22 ? -1 : 1) : 0;
+                double double1 = (double)obj1;
+                double double2 = (double)obj2;
+                return double1 != double2 ? (double1 < double2 ? -1 : 1) : 0;
             }
 
             // If either side is a float, both are compared as invariant text. This ordering is by
