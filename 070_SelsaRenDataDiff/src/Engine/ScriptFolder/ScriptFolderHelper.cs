@@ -304,12 +304,12 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
         /// </summary>
         private static long CopyTo(Stream source, Stream destination)
         {
-            byte[] array = new byte[2048];
+            byte[] buffer = new byte[2048];
             int count;
             long totalBytes = 0;
-            while ((count = source.Read(array, 0, array.Length)) > 0)
+            while ((count = source.Read(buffer, 0, buffer.Length)) > 0)
             {
-                destination.Write(array, 0, count);
+                destination.Write(buffer, 0, count);
                 totalBytes += count;
             }
             return totalBytes;
