@@ -208,7 +208,7 @@ namespace SelsaRen.DataDiff.Engine.Backup
                 {
                     // Each set is rebound to the copy, so lookups for the matching full backup
                     // search the new collection.
-                    res.m_lst.Add(((DiffBackupsetInfo)bi.Clone(res)));
+                    res.m_lst.Add(bi.Clone(res));
                 }
                 res.m_errorStatus = m_errorStatus;
             }

@@ -190,8 +190,8 @@ namespace SelsaRen.DataDiff.Engine.Data
                 int minItemsInBlock = Math.Min(p1.ItemsInBuffer, p2.ItemsInBuffer);
                 for (int i = 0; i < minItemsInBlock; i++)
                 {
-                    char item1 = (char)p1.Buffer[i];
-                    char item2 = (char)p2.Buffer[i];
+                    char item1 = p1.Buffer[i];
+                    char item2 = p2.Buffer[i];
                     int comparison = item1.CompareTo(item2);
                     if (comparison != 0)
                     {

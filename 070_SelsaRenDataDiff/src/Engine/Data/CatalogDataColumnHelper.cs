@@ -787,7 +787,7 @@ namespace SelsaRen.DataDiff.Engine.Data
 			}
 			if (obj is bool objectValue)
 			{
-				if (!(bool)objectValue)
+				if (!objectValue)
 				{
 					return "0";
 				}
