@@ -739,7 +739,7 @@ namespace SelsaRen.DataDiff.Common
         {
             Data.SetProgress(TotalProgress, null, 5);
 
-            if (!((IMatchedObjectsCollection)Data).Reload()) return false;
+            if (!Data.Reload()) return false;
             ApplyMappings(this);
             if (!Data.FillCatalog()) return false;
             ApplyChecks(this);
@@ -767,7 +767,7 @@ namespace SelsaRen.DataDiff.Common
         }
         public bool Reload()
         {
-            return ((IMatchedObjectsCollection)Data).Reload();
+            return Data.Reload();
         }
 
         internal bool IsProgressCanceled()

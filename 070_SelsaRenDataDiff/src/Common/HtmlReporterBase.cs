@@ -663,7 +663,7 @@ namespace SelsaRen.DataDiff.Common
             StringBuilder sb = new StringBuilder();
             // Database sources are shown as [server].[database].
             if (dbi.DataDiffSourceType == DataDiffSourceType.Database)
-                sb.Append(SquareQuoted((dbi as DataDiffSession).ServerInstanceName) + "." + SquareQuoted(((BaseConnectionInfo)dbi).DatabaseName));
+                sb.Append(SquareQuoted((dbi as DataDiffSession).ServerInstanceName) + "." + SquareQuoted(dbi.DatabaseName));
 
             if (dbi.DataDiffSourceType == DataDiffSourceType.ScriptFolder ||
                 dbi.DataDiffSourceType == DataDiffSourceType.SourceControl)

@@ -316,7 +316,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         /// Gets the name for the field to find.
         /// </summary>
         /// <param name="i">The zero-based column ordinal.</param>
-        public string GetName(int i) => i == 0 ? ArtificialGuid : ((SqlSubObject) m_indexMap[i].Column).Name;
+        public string GetName(int i) => i == 0 ? ArtificialGuid : m_indexMap[i].Column.Name;
 
         /// <summary>
         /// Return the index of the named field.
@@ -332,7 +332,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
             {
                 if (iter.Column != null)
                 {
-                    if (string.Compare(name, ((SqlSubObject) iter.Column).Name, StringComparison.Ordinal) == 0)
+                    if (string.Compare(name, iter.Column.Name, StringComparison.Ordinal) == 0)
                         return it;
                     it++;
                 }

@@ -149,7 +149,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
 				{
 					return string.Empty;
 				}
-				return ((ISqlSubObject)commonKey1).Name;
+				return commonKey1.Name;
 			}
 
 			set
@@ -177,7 +177,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
 						continue;
 					}
 
-					if (((ISqlSubObject)key).Name == value)
+					if (key.Name == value)
 					{
 						keyFind = i;
 						keyFound = true;

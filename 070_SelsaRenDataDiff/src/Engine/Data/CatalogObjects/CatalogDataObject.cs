@@ -223,7 +223,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                     continue;
                 }
                 ColumnMap.Add(masterColumn.ColumnId, targetColumn.ColumnId);
-                columns.Add(new CatalogDataColumn((ISqlTabledObjectColumn)masterColumn, (ISqlTabledObjectColumn)targetColumn, CurrentProject));
+                columns.Add(new CatalogDataColumn(masterColumn, targetColumn, CurrentProject));
             }
             foreach (SqlColumn targetColumn in TargetObject.Columns)
             {
@@ -492,7 +492,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                             continue;
                         if (set.Length > 0)
                             set.Append(", ");
-                        set.Append(SqlHelper.SquareQuoted(((IColumn)all[i].DestinationColumn).Name)).Append('=')
+                        set.Append(SqlHelper.SquareQuoted(all[i].DestinationColumn.Name)).Append('=')
                             .Append(FormatSetValue(all[i], values[sourceOffset + i]));
                     }
                     if (set.Length > 0)
@@ -518,7 +518,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                             names.Append(", ");
                             literals.Append(", ");
                         }
-                        names.Append(SqlHelper.SquareQuoted(((IColumn)all[i].DestinationColumn).Name));
+                        names.Append(SqlHelper.SquareQuoted(all[i].DestinationColumn.Name));
                         literals.Append(FormatSetValue(all[i], values[i]));
                     }
                     after.Write("INSERT INTO " + destination + " (" + names + ") VALUES (" + literals + ")\r\n");
@@ -550,7 +550,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                 object value = values[offset + i];
                 if (value is DBNull || value == null)
                 {
-                    where.Append(SqlHelper.SquareQuoted(((IColumn)keyColumns[i].DestinationColumn).Name)).Append(" IS NULL");
+                    where.Append(SqlHelper.SquareQuoted(keyColumns[i].DestinationColumn.Name)).Append(" IS NULL");
                 }
                 else
                 {

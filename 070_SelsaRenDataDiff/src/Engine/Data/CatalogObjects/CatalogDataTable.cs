@@ -55,7 +55,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                             names.Append(", ");
                             values.Append(", ");
                         }
-                        names.Append(SqlHelper.SquareQuoted(((IColumn)all[i].SourceColumn).Name));
+                        names.Append(SqlHelper.SquareQuoted(all[i].SourceColumn.Name));
                         values.Append(FormatSetValue(all[i], row[1 + offset + i]));
                     }
                     sw.Write("INSERT INTO " + table + " (" + names + ") VALUES (" + values + ")\r\n");

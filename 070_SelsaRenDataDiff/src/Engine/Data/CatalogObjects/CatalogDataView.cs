@@ -31,7 +31,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
         {
             CompareAll = CurrentProject.Data.Views.CompareAll;
             ObjectClass = SqlObjClass.View;
-            CollectionKey = BuildCollectionKey(((ISqlObject)masterObject).Owner, ((ISqlObject)masterObject).Name, ((ISqlObject)targetObject).Owner, ((ISqlObject)targetObject).Name);
+            CollectionKey = BuildCollectionKey(masterObject.Owner, masterObject.Name, targetObject.Owner, targetObject.Name);
             // Custom keys start unchecked, so the user must opt such views into comparison.
             CheckedForComparison = !Key.IsCustom;
             m_rowMasterCount = ((SqlView)MasterObject).RowCount;
