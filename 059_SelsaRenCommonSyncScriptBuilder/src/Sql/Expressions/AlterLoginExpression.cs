@@ -22,7 +22,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterLoginStatement oldStatement = (AlterLoginStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterLoginStatement oldStatement = (AlterLoginStatement)oldExpression.OriginalStatement;
 			
 			// A different statement subtype (options, enable/disable, credential) cannot be
 			// compared field by field, so the new statement is emitted whole.

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterMessageTypeStatement oldStatement = (AlterMessageTypeStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterMessageTypeStatement oldStatement = (AlterMessageTypeStatement)oldExpression.OriginalStatement;
 			
 			if (oldStatement.ValidationMethod != m_statement.ValidationMethod ||
 			   !ValuesEqual(oldStatement.XmlSchemaCollectionName, m_statement.XmlSchemaCollectionName))

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterPartitionFunctionStatement oldStatement = (AlterPartitionFunctionStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterPartitionFunctionStatement oldStatement = (AlterPartitionFunctionStatement)oldExpression.OriginalStatement;
 			
 			if (oldStatement.IsSplit != m_statement.IsSplit || 
 			    !ValuesEqual(sqlGenerator, oldStatement.Boundary, m_statement.Boundary))

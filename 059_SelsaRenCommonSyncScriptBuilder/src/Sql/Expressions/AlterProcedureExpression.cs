@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterProcedureStatement oldStatement = (AlterProcedureStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterProcedureStatement oldStatement = (AlterProcedureStatement)oldExpression.OriginalStatement;
 			
 			// A changed statement type is checked first because the field comparison below relies
 			// on matching types.

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterQueueStatement oldStatement = (AlterQueueStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterQueueStatement oldStatement = (AlterQueueStatement)oldExpression.OriginalStatement;
 			
 			//handle by queue options
 			AlterQueueStatement queueStatement = CreateQueueExpression.EvalAlterQueueStatement(sqlGenerator, oldStatement, m_statement, false);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterRemoteServiceBindingStatement oldStatement = (AlterRemoteServiceBindingStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterRemoteServiceBindingStatement oldStatement = (AlterRemoteServiceBindingStatement)oldExpression.OriginalStatement;
 			
 			AlterRemoteServiceBindingStatement bindingStatement = CreateAlterStatement(m_statement.Name);
 			

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterRouteStatement oldStatement = (AlterRouteStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterRouteStatement oldStatement = (AlterRouteStatement)oldExpression.OriginalStatement;
 			
 			AlterRouteStatement routeStatement = CreateRouteExpression.BuildAlterStatement(sqlGenerator, oldStatement, m_statement);
 

@@ -43,7 +43,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterSearchPropertyListStatement oldStatement = (AlterSearchPropertyListStatement)((BaseExpression)oldExpression).OriginalStatement;
+			AlterSearchPropertyListStatement oldStatement = (AlterSearchPropertyListStatement)oldExpression.OriginalStatement;
 			
 			// A switch between add and drop actions is a change in itself, and the casts in
 			// ValuesEqual require equal action types.

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterSequenceStatement oldStatement = (AlterSequenceStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterSequenceStatement oldStatement = (AlterSequenceStatement)oldExpression.OriginalStatement;
 			
 			//handle by sequence options
 			AlterSequenceStatement sequenceStatement = CreateSequenceExpression.BuildAlterStatement(sqlGenerator, oldStatement, m_statement, false);

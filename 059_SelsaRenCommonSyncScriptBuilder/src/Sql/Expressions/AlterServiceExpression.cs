@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterServiceStatement oldStatement = (AlterServiceStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterServiceStatement oldStatement = (AlterServiceStatement)oldExpression.OriginalStatement;
 			
 			AlterServiceStatement serviceStatement = CreateServiceExpression.BuildAlterStatement(sqlGenerator, oldStatement, m_statement, false);
 

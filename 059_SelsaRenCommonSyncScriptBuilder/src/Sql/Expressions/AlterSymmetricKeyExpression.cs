@@ -18,7 +18,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		
 		protected override TSqlFragment[] CreateAlterStatements(ISqlGenerator sqlGenerator, BaseExpression oldExpression, BuildOptions options)
 		{
-			AlterSymmetricKeyStatement oldStatement = (AlterSymmetricKeyStatement)(((BaseExpression)oldExpression).OriginalStatement);
+			AlterSymmetricKeyStatement oldStatement = (AlterSymmetricKeyStatement)oldExpression.OriginalStatement;
 			
 			if (oldStatement.IsAdd != m_statement.IsAdd)
 				return new AlterSymmetricKeyStatement[] { m_statement };
