@@ -157,14 +157,14 @@ namespace SelsaRen.DataDiff.Engine.Model
         /// <param name="source">String value </param>
         protected static string SimpleHashOf(string source)
         {
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 0;
-            byte b4 = 0;
-            byte b5 = 0;
-            byte b6 = 0;
-            byte b7 = 0;
-            byte b8 = 0;
+            byte h1 = 0;
+            byte h2 = 0;
+            byte h3 = 0;
+            byte h4 = 0;
+            byte h5 = 0;
+            byte h6 = 0;
+            byte h7 = 0;
+            byte h8 = 0;
 
             // Pads the string with '\0' to a multiple of 8: length 10 gets a tail of 6 and becomes
             // 16. An empty string runs no rounds and returns "AAAAAAAA".
@@ -177,35 +177,35 @@ namespace SelsaRen.DataDiff.Engine.Model
             {
                 // The byte cast keeps only the low 8 bits of each char, so chars that differ only
                 // in their high byte hash the same.
-                int b_0 = (byte)(s.Substring(i * 8, 1).ToCharArray())[0];
-                int b_1 = (byte)(s.Substring(i * 8 + 1, 1).ToCharArray())[0];
-                int b_2 = (byte)(s.Substring(i * 8 + 2, 1).ToCharArray())[0];
-                int b_3 = (byte)(s.Substring(i * 8 + 3, 1).ToCharArray())[0];
-                int b_4 = (byte)(s.Substring(i * 8 + 4, 1).ToCharArray())[0];
-                int b_5 = (byte)(s.Substring(i * 8 + 5, 1).ToCharArray())[0];
-                int b_6 = (byte)(s.Substring(i * 8 + 6, 1).ToCharArray())[0];
-                int b_7 = (byte)(s.Substring(i * 8 + 7, 1).ToCharArray())[0];
+                int c1 = (byte)(s.Substring(i * 8, 1).ToCharArray())[0];
+                int c2 = (byte)(s.Substring(i * 8 + 1, 1).ToCharArray())[0];
+                int c3 = (byte)(s.Substring(i * 8 + 2, 1).ToCharArray())[0];
+                int c4 = (byte)(s.Substring(i * 8 + 3, 1).ToCharArray())[0];
+                int c5 = (byte)(s.Substring(i * 8 + 4, 1).ToCharArray())[0];
+                int c6 = (byte)(s.Substring(i * 8 + 5, 1).ToCharArray())[0];
+                int c7 = (byte)(s.Substring(i * 8 + 6, 1).ToCharArray())[0];
+                int c8 = (byte)(s.Substring(i * 8 + 7, 1).ToCharArray())[0];
 
                 // The lines run in order and later lines use values already updated in this round
-                // (b3 uses the new b2). Changing the order or any modulus changes every hash.
-                b = (byte)((b % 251 + b3 % 241 + b5 % 239 + b6 % 233 + b_0 % 229) % 227);
-                b2 = (byte)((b2 % 223 + b4 % 211 + b7 % 199 + b8 % 193 + b_1 % 197) % 167);
-                b3 = (byte)((b2 % 151 + b3 % 191 + b5 % 163 + b8 % 181 + b_2 % 157) % 173);
-                b4 = (byte)((b2 % 113 + b3 % 109 + b4 % 107 + b6 % 103 + b_3 % 251) % 149);
-                b5 = (byte)((b % 101 + b4 % 97 + b5 % 89 + b7 % 83 + b_4 % 211) % 139);
-                b6 = (byte)((b2 % 79 + b5 % 73 + b6 % 71 + b8 % 67 + b_5 % 163) % 137);
-                b7 = (byte)((b % 61 + b3 % 59 + b6 % 53 + b7 % 47 + b_6 % 229) % 131);
-                b8 = (byte)((b % 43 + b4 % 41 + b7 % 37 + b8 % 31 + b_7 % 191) % 127);
+                // (h3 uses the new h2). Changing the order or any modulus changes every hash.
+                h1 = (byte)((h1 % 251 + h3 % 241 + h5 % 239 + h6 % 233 + c1 % 229) % 227);
+                h2 = (byte)((h2 % 223 + h4 % 211 + h7 % 199 + h8 % 193 + c2 % 197) % 167);
+                h3 = (byte)((h2 % 151 + h3 % 191 + h5 % 163 + h8 % 181 + c3 % 157) % 173);
+                h4 = (byte)((h2 % 113 + h3 % 109 + h4 % 107 + h6 % 103 + c4 % 251) % 149);
+                h5 = (byte)((h1 % 101 + h4 % 97 + h5 % 89 + h7 % 83 + c5 % 211) % 139);
+                h6 = (byte)((h2 % 79 + h5 % 73 + h6 % 71 + h8 % 67 + c6 % 163) % 137);
+                h7 = (byte)((h1 % 61 + h3 % 59 + h6 % 53 + h7 % 47 + c7 % 229) % 131);
+                h8 = (byte)((h1 % 43 + h4 % 41 + h7 % 37 + h8 % 31 + c8 % 191) % 127);
             }
-            // b % 23 is in 0..22, so adding 65 gives a letter from 'A' to 'W'.
-            return ((char)(b % 23 + 65)).ToString()
-                + ((char)(b2 % 23 + 65)).ToString()
-                + ((char)(b3 % 23 + 65)).ToString()
-                + ((char)(b4 % 23 + 65)).ToString()
-                + ((char)(b5 % 23 + 65)).ToString()
-                + ((char)(b6 % 23 + 65)).ToString()
-                + ((char)(b7 % 23 + 65)).ToString()
-                + ((char)(b8 % 23 + 65)).ToString();
+            // h1 % 23 is in 0..22, so adding 65 gives a letter from 'A' to 'W'.
+            return ((char)(h1 % 23 + 65)).ToString()
+                + ((char)(h2 % 23 + 65)).ToString()
+                + ((char)(h3 % 23 + 65)).ToString()
+                + ((char)(h4 % 23 + 65)).ToString()
+                + ((char)(h5 % 23 + 65)).ToString()
+                + ((char)(h6 % 23 + 65)).ToString()
+                + ((char)(h7 % 23 + 65)).ToString()
+                + ((char)(h8 % 23 + 65)).ToString();
         }
 
         /// <summary>
