@@ -83,10 +83,10 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			}
 			else if (statement1 is CreateTypeUdtStatement)
 			{
-				CreateTypeUdtStatement createTypeUddtStatement1 = (CreateTypeUdtStatement)statement1;
-				CreateTypeUdtStatement createTypeUddtStatemen2 = (CreateTypeUdtStatement)statement2;
+				CreateTypeUdtStatement createTypeUdtStatement1 = (CreateTypeUdtStatement)statement1;
+				CreateTypeUdtStatement createTypeUdtStatement2 = (CreateTypeUdtStatement)statement2;
 
-				if (!ValuesEqual(createTypeUddtStatement1.AssemblyName, createTypeUddtStatemen2.AssemblyName))
+				if (!ValuesEqual(createTypeUdtStatement1.AssemblyName, createTypeUdtStatement2.AssemblyName))
 					return false;
 			}
 
