@@ -59,7 +59,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
             // Reference equality decides which side of each column pair this reader serves;
             // Column1 and SourceColumn are used for the source, Column2 and DestinationColumn
             // otherwise.
-            m_isSource = (object) co.Source == (object) table;
+            m_isSource = co.Source == table;
             FieldToColumnMap artificialField = new FieldToColumnMap(0, 0, null);
             m_map.Add(ArtificialGuid, artificialField);
             m_indexMap.Add(0, artificialField);
