@@ -143,14 +143,14 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			get
 			{
-				object[] array = new object[ScripterFunction.BoundaryValues.Count];
-				int num = 0;
+				object[] values = new object[ScripterFunction.BoundaryValues.Count];
+				int index = 0;
 				foreach (Sql2005PartitionFunctionValue value in ScripterFunction.BoundaryValues)
 				{
-					array[num] = value.BoundaryValue;
-					num++;
+					values[index] = value.BoundaryValue;
+					index++;
 				}
-				return array;
+				return values;
 			}
 		}
 
@@ -479,14 +479,14 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			// Stays true until the first set bit is written, so the separator goes only between
 			// names and never before the first one.
-			bool result = true;
+			bool isFirst = true;
 			for (int i = 0; i < Storage.Count; i++)
 			{
 				if (Storage[i])
 				{
-					if (result)
+					if (isFirst)
 					{
-						result = false;
+						isFirst = false;
 					}
 					else
 					{
@@ -495,7 +495,7 @@ namespace SelsaRen.Enforce.SqlServer
 					sb.Append(PermissionEnumToString(i));
 				}
 			}
-			return !result;
+			return !isFirst;
 		}
 
 		/// <summary>
