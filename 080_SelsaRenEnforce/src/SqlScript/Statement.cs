@@ -63,7 +63,7 @@ namespace SelsaRen.Enforce.SqlScript
 		/// The root is the statement with no parent, which is taken to be the SQLScript itself.
 		/// </summary>
 		public override SQLScript SqlScript
-		{ get { return Parent?.SqlScript ?? (SQLScript)(object)this; } }
+		{ get { return Parent?.SqlScript ?? (SQLScript)this; } }
 
 		public IReadOnlyCollection<Statement> Statements
 		{ get { return statements; } }
@@ -88,7 +88,7 @@ namespace SelsaRen.Enforce.SqlScript
 		{ return Position == other.Position && SqlObjectType == other.SqlObjectType; }
 
 		public IRuledObjectBase GetParent()
-		{ return (object)parent as IRuledObjectBase; }
+		{ return parent as IRuledObjectBase; }
 
 		public Server Server => server;
 
@@ -578,7 +578,7 @@ namespace SelsaRen.Enforce.SqlScript
 			if (statementsHolder.Batch != null)
 				r = statementsHolder.Batch;
 			else if (statementsHolder is Batch)
-				r = (Batch)(object)statementsHolder;
+				r = (Batch)statementsHolder;
 
 			StatementBuilder init_builder = new StatementBuilder(statementsHolder.Server, statementsHolder.SqlScript, r, statementsHolder, SqlObjectTypeScope.None, null);
 
