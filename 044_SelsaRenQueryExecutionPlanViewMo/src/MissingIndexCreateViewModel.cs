@@ -245,7 +245,7 @@ GO";
             if(createMatchRegex.Success)
             {
                 if (!CreateIndexChecked)
-                    MissingIndexQuery = MissingIndexQuery.Substring(0, (int)createMatchRegex.Index);
+                    MissingIndexQuery = MissingIndexQuery.Substring(0, createMatchRegex.Index);
             }
             else
             {
