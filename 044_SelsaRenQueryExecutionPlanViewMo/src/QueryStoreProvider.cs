@@ -271,12 +271,12 @@ ON query_store_runtime_stats.runtime_stats_interval_id = query_store_runtime_sta
                                 query_id = reader.IsDBNull(17) ? null : (long?)reader.GetValue(17),
                                 query_text_id = reader.IsDBNull(18) ? null : (long?)reader.GetValue(18),
                                 plan_id = reader.IsDBNull(19) ? null : (long?)reader.GetValue(19),
-                                is_forced_plan = reader.IsDBNull(20) ? null : (object)reader.GetValue(20),
+                                is_forced_plan = reader.IsDBNull(20) ? null : reader.GetValue(20),
                                 avg_logical_io_writes = reader.IsDBNull(21) ? null : (double?)reader.GetValue(21),
                                 avg_physical_io_reads = reader.IsDBNull(22) ? null : (double?)reader.GetValue(22),
                                 avg_query_max_used_memory = reader.IsDBNull(23) ? null : (double?)reader.GetValue(23),
                                 avg_compile_duration = reader.IsDBNull(24) ? null : (double?)reader.GetValue(24),
-                                object_name = reader.IsDBNull(25) ? null : (object)reader.GetValue(25)
+                                object_name = reader.IsDBNull(25) ? null : reader.GetValue(25)
                             });
                         }
                     }
