@@ -97,7 +97,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.Layout.LayoutProviders
             }
             else
             {
-                int tempX = (int)x + Convert.ToInt32(node.Size.Width + 5) + (int)(ctx.STREATCH_FLATTEN_SCALE * ctx.StretchFactor);
+                int tempX = x + Convert.ToInt32(node.Size.Width + 5) + (int)(ctx.STREATCH_FLATTEN_SCALE * ctx.StretchFactor);
                 // Inputs are walked last to first, so the first input ends up lowest.
                 for (int i = node.InputConnectors.Count - 1; i >= 0; i--)
                 {
