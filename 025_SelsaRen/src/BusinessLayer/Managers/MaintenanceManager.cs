@@ -328,7 +328,7 @@ namespace SelsaRen.BusinessLayer.Managers
             // With no end date, the stored time of day is placed on tomorrow's server date so the
             // editor shows a plausible end value; e.g. a stored end of 18:30 read on 5 March
             // becomes 6 March 18:30 with the stored offset.
-            DateTimeOffset endTime = isEndDateEnabled ? (DateTimeOffset)monitorMaintenancePeriod.EndTime :
+            DateTimeOffset endTime = isEndDateEnabled ? monitorMaintenancePeriod.EndTime :
                 new DateTimeOffset(dateInFuture.Year, dateInFuture.Month, dateInFuture.Day, monitorMaintenancePeriod.EndTime.Hour,
                 monitorMaintenancePeriod.EndTime.Minute, monitorMaintenancePeriod.EndTime.Second, monitorMaintenancePeriod.EndTime.Offset);
 
