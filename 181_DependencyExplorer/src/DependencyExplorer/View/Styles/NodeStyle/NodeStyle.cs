@@ -750,7 +750,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
 
             // The side arcs use a box half a third of the height on each side, whatever d is.
             System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(
-               (int)pLeftTopToBottomSquare.X, (int)pLeftTopToBottomSquare.Y, corner2 / 2, corner2 / 2);
+               pLeftTopToBottomSquare.X, pLeftTopToBottomSquare.Y, corner2 / 2, corner2 / 2);
 
             //left-top -> 
             path.AddArc(bounds, 180, (float)beta);
@@ -762,11 +762,11 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             path.AddArc(bounds, 270, 90 - (float)beta);
 
             bounds = new System.Drawing.Rectangle(
-                (int)pRightBottomToRightSquare.X - corner2 / 2, (int)pRightBottomToRightSquare.Y, corner2 / 2, corner2 / 2);
+                pRightBottomToRightSquare.X - corner2 / 2, pRightBottomToRightSquare.Y, corner2 / 2, corner2 / 2);
             path.AddArc(bounds, (float)360 - (float)beta, (float)beta);
 
             bounds = new System.Drawing.Rectangle(
-                (int)pRightBottomRightSquare.X - corner2 / 2, (int)pRightBottomRightSquare.Y - corner2 / 2, corner2 / 2, corner2 / 2);
+                pRightBottomRightSquare.X - corner2 / 2, pRightBottomRightSquare.Y - corner2 / 2, corner2 / 2, corner2 / 2);
 
             //right-bottom ->
             path.AddArc(bounds, 0, (float)beta);
@@ -779,7 +779,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             path.AddArc(bounds, 90, 90 - (float)beta);
 
             bounds = new System.Drawing.Rectangle(
-                (int)pLeftBottomToBottomSquare.X, (int)pLeftBottomToBottomSquare.Y - corner2 / 2, corner2 / 2, corner2 / 2);
+                pLeftBottomToBottomSquare.X, pLeftBottomToBottomSquare.Y - corner2 / 2, corner2 / 2, corner2 / 2);
             //left-bottom <-
             path.AddArc(bounds, 180 - (float)beta, (float)beta);
 
