@@ -3226,9 +3226,9 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 					foreach (var dependee in list.ToList())
 						if (dependency.ObjectName.Equals(dependee.ObjectName) & dependency.SchemaName.Equals(dependee.SchemaName) &
 										dependency.DatabaseName.Equals(dependee.DatabaseName) & dependency.ServerName.Equals(dependee.ServerName))
-							if (((List<ColumnDependency>)dependency.Columns).Count > 0)
+							if (dependency.Columns.Count > 0)
 							{
-								foreach (var column in ((List<ColumnDependency>)dependency.Columns))
+								foreach (var column in dependency.Columns)
 									if (!column.Name.Equals("*"))
 									{
 										ObjectModel dependeeTable = m_model.GetObject(dependee.DatabaseName, dependee.ObjectName, dependee.SchemaName);
