@@ -117,7 +117,7 @@ namespace SelsaRen.Common.DependencyExplorerConsole
                 model.Dependencies = parsedObject.Dependencies.ToList().Select(d => new DependencyModel
                 {
                     ObjectName = d.ObjectName,
-                    DependencyType = ((Dependency.Dependency) d).DependencyType,
+                    DependencyType = d.DependencyType,
                     SchemaName = d.SchemaName,
                     DatabaseName = d.DatabaseName,
                     ServerName = d.ServerName
