@@ -169,12 +169,12 @@ namespace SelsaRen.Trigger.Core
             // values stay equal even when they are cut to 50 characters.
             sqlComSchedule.Parameters.Add("@schedule_name", SqlDbType.NVarChar, 50).Value = jobName + "_" + jobSchedule.Name;
             sqlComSchedule.Parameters.Add("@enabled", SqlDbType.Int).Value = 1;
-            sqlComSchedule.Parameters.Add("@freq_type", SqlDbType.Int).Value = (int)jobSchedule.FrequencyType;
-            sqlComSchedule.Parameters.Add("@freq_interval", SqlDbType.Int).Value = (int)jobSchedule.FrequencyInterval;
-            sqlComSchedule.Parameters.Add("@freq_subday_type", SqlDbType.Int).Value = (int)jobSchedule.FrequencySubDay;
+            sqlComSchedule.Parameters.Add("@freq_type", SqlDbType.Int).Value = jobSchedule.FrequencyType;
+            sqlComSchedule.Parameters.Add("@freq_interval", SqlDbType.Int).Value = jobSchedule.FrequencyInterval;
+            sqlComSchedule.Parameters.Add("@freq_subday_type", SqlDbType.Int).Value = jobSchedule.FrequencySubDay;
             sqlComSchedule.Parameters.Add("@freq_subday_interval", SqlDbType.Int).Value = jobSchedule.FrequencySubDayInterval;
-            sqlComSchedule.Parameters.Add("@freq_relative_interval", SqlDbType.Int).Value = (int)jobSchedule.FrequencyRelativeInterval;
-            sqlComSchedule.Parameters.Add("@freq_recurrence_factor", SqlDbType.Int).Value = (int)jobSchedule.FrequencyRecurrenceFactor;
+            sqlComSchedule.Parameters.Add("@freq_relative_interval", SqlDbType.Int).Value = jobSchedule.FrequencyRelativeInterval;
+            sqlComSchedule.Parameters.Add("@freq_recurrence_factor", SqlDbType.Int).Value = jobSchedule.FrequencyRecurrenceFactor;
             // Agent dates are integers in yyyymmdd form; see ConvertDate.
             sqlComSchedule.Parameters.Add("@active_start_date", SqlDbType.Int).Value = ConvertDate(jobSchedule.ActiveStartDate);
             sqlComSchedule.Parameters.Add("@active_end_date", SqlDbType.Int).Value = ConvertDate(jobSchedule.ActiveEndDate);
@@ -223,12 +223,12 @@ namespace SelsaRen.Trigger.Core
             sqlCom.CommandType = CommandType.StoredProcedure;
             sqlCom.Parameters.Add("@name", SqlDbType.NVarChar, 50).Value = schedule.Name;
             sqlCom.Parameters.Add("@enabled", SqlDbType.Int).Value = 1;
-            sqlCom.Parameters.Add("@freq_type", SqlDbType.Int).Value = (int)schedule.FrequencyType;
-            sqlCom.Parameters.Add("@freq_interval", SqlDbType.Int).Value = (int)schedule.FrequencyInterval;
-            sqlCom.Parameters.Add("@freq_subday_type", SqlDbType.Int).Value = (int)schedule.FrequencySubDay;
+            sqlCom.Parameters.Add("@freq_type", SqlDbType.Int).Value = schedule.FrequencyType;
+            sqlCom.Parameters.Add("@freq_interval", SqlDbType.Int).Value = schedule.FrequencyInterval;
+            sqlCom.Parameters.Add("@freq_subday_type", SqlDbType.Int).Value = schedule.FrequencySubDay;
             sqlCom.Parameters.Add("@freq_subday_interval", SqlDbType.Int).Value = schedule.FrequencySubDayInterval;
-            sqlCom.Parameters.Add("@freq_relative_interval", SqlDbType.Int).Value = (int)schedule.FrequencyRelativeInterval;
-            sqlCom.Parameters.Add("@freq_recurrence_factor", SqlDbType.Int).Value = (int)schedule.FrequencyRecurrenceFactor;
+            sqlCom.Parameters.Add("@freq_relative_interval", SqlDbType.Int).Value = schedule.FrequencyRelativeInterval;
+            sqlCom.Parameters.Add("@freq_recurrence_factor", SqlDbType.Int).Value = schedule.FrequencyRecurrenceFactor;
             sqlCom.Parameters.Add("@active_start_date", SqlDbType.Int).Value = ConvertDate(schedule.ActiveStartDate);
             sqlCom.Parameters.Add("@active_end_date", SqlDbType.Int).Value = ConvertDate(schedule.ActiveEndDate);
             sqlCom.Parameters.Add("@active_start_time", SqlDbType.Int).Value = ConvertTime(schedule.ActiveStartTimeOfDay);
