@@ -948,7 +948,7 @@ namespace SelsaRen.Trigger.Core
 								Index index = GetIndex(result.Data);
 								if (index != null)
 								{
-									dateCreated = SQLServer.Server.GetObjectsDate(true, ((SelsaRen.Common.Scripting.SqlSubObject)index.GetSubObject()).Name);
+									dateCreated = SQLServer.Server.GetObjectsDate(true, index.GetSubObject().Name);
 								}
 								DeltaStructureLog.AddRecord(DeltaStructureLog.DeltaLogChange.UniqueIndexCreated , logText, dateCreated);
 							}
@@ -969,7 +969,7 @@ namespace SelsaRen.Trigger.Core
 								Index index = GetIndex(result.Data);
 								if (index != null)
 								{
-									modifyDate = SQLServer.Server.GetObjectsDate(true, ((SelsaRen.Common.Scripting.SqlSubObject)index.GetSubObject()).Name);
+									modifyDate = SQLServer.Server.GetObjectsDate(true, index.GetSubObject().Name);
 								}
 
 								foreach (CompareStringLists.CompareResult res in CompareStringLists.Result.Values)
@@ -1003,12 +1003,12 @@ namespace SelsaRen.Trigger.Core
 					collNames.Add(field.Name);
 					// Each field compares itself with its own snapshot entry. It receives the date
 					// that GetObjectsDate returns for the table with false as the first argument.
-					field.GetDeltaStructure(tableNode, SQLServer.Server.GetObjectsDate(false, ((SelsaRen.Common.Scripting.SqlObject)table).Name));
+					field.GetDeltaStructure(tableNode, SQLServer.Server.GetObjectsDate(false, table.Name));
 				}
 
 				if (!CompareStringLists.Compare(collNames, GetColumnsFromXml(tableNode)))
 				{
-					DateTime? creationDate = SQLServer.Server.GetObjectsDate(true, ((SelsaRen.Common.Scripting.SqlObject)table).Name);
+					DateTime? creationDate = SQLServer.Server.GetObjectsDate(true, table.Name);
 
 					foreach (CompareStringLists.CompareResult result in CompareStringLists.Result.Values)
 					{
