@@ -702,9 +702,9 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
                     // An empty solution id means the feature did not come from a solution, so it
                     // stays non-custom with an empty solution name.
-                    if (((Guid)fd.SolutionId) != Guid.Empty)
+                    if (fd.SolutionId != Guid.Empty)
                     {
-                        SPSolution solution = farm.Solutions[((Guid)fd.SolutionId)];
+                        SPSolution solution = farm.Solutions[fd.SolutionId];
                         if (solution != null)
                         {
                             fd.IsCustom = true;
