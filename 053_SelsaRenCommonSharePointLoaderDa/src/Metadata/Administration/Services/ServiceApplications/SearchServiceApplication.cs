@@ -28,7 +28,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services
         {
             ServiceId = (spObject as SPServiceApplication).Service.Id;
 
-            ServiceInstances = (List<ServiceInstanceMetadata>)ServiceHelper.InitInstances<SearchServiceInstance>(spObject);
+            ServiceInstances = ServiceHelper.InitInstances<SearchServiceInstance>(spObject);
 
             // These lists are created before the try block so that a failed load leaves empty
             // collections rather than nulls for consumers.
@@ -163,7 +163,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services
             {               
                 // The try block stops at the first exception. If the analytics lookup throws, the
                 // admin database is never attempted, and the error is only logged.
-                AnalyticsReportingDatabases = (List<DatabaseMetadata>)ServiceHelper.InitDatabases(serviceId, Id, "AnalyticsReportingDatabases");
+                AnalyticsReportingDatabases = ServiceHelper.InitDatabases(serviceId, Id, "AnalyticsReportingDatabases");
                
                 if (AnalyticsReportingDatabases != null)
                 {
