@@ -2023,43 +2023,43 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.ActiveXScriptTask];
+                return assemblies[(int)SsisLibIndex.ActiveXScriptTask];
             }
         }
 
         internal Assembly ADONETSrcAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.ADONETSrc]; }
+            get { return assemblies[(int)SsisLibIndex.ADONETSrc]; }
         }
 
         internal Assembly ASTasksAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.ASTasks]; }
+            get { return assemblies[(int)SsisLibIndex.ASTasks]; }
         }
 
         internal Assembly BulkInsertTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.BulkInsertTask]; }
+            get { return assemblies[(int)SsisLibIndex.BulkInsertTask]; }
         }
 
         internal Assembly DataReaderDestAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.DataReaderDest]; }
+            get { return assemblies[(int)SsisLibIndex.DataReaderDest]; }
         }
 
         internal Assembly DmQueryTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.DmQueryTask]; }
+            get { return assemblies[(int)SsisLibIndex.DmQueryTask]; }
         }
 
         internal Assembly DTSPipelineWrapAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.DTSPipelineWrap]; }
+            get { return assemblies[(int)SsisLibIndex.DTSPipelineWrap]; }
         }
 
         internal Assembly DTSRuntimeWrapAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.DTSRuntimeWrap]; }
+            get { return assemblies[(int)SsisLibIndex.DTSRuntimeWrap]; }
         }
 
         /// <summary>
@@ -2075,128 +2075,128 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.Exec80PackageTask];
+                return assemblies[(int)SsisLibIndex.Exec80PackageTask];
             }
         }
 
         internal Assembly ExecProcTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.ExecProcTask]; }
+            get { return assemblies[(int)SsisLibIndex.ExecProcTask]; }
         }
 
         internal Assembly FileSystemTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.FileSystemTask]; }
+            get { return assemblies[(int)SsisLibIndex.FileSystemTask]; }
         }
 
         internal Assembly FtpTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.FtpTask]; }
+            get { return assemblies[(int)SsisLibIndex.FtpTask]; }
         }
 
         internal Assembly MaintenancePlanTasksAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.MaintenancePlanTasks]; }
+            get { return assemblies[(int)SsisLibIndex.MaintenancePlanTasks]; }
         }
 
         public Assembly ManagedDTSAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.ManagedDTS]; }
+            get { return assemblies[(int)SsisLibIndex.ManagedDTS]; }
         }
 
         internal Assembly MSMQTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.MSMQTask]; }
+            get { return assemblies[(int)SsisLibIndex.MSMQTask]; }
         }
 
         internal Assembly PipelineHostAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.PipelineHost]; }
+            get { return assemblies[(int)SsisLibIndex.PipelineHost]; }
         }
 
         internal Assembly ScriptTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.ScriptTask]; }
+            get { return assemblies[(int)SsisLibIndex.ScriptTask]; }
         }
 
         internal Assembly SendMailTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.SendMailTask]; }
+            get { return assemblies[(int)SsisLibIndex.SendMailTask]; }
         }
 
         internal Assembly SqlCEDestTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.SqlCEDest]; }
+            get { return assemblies[(int)SsisLibIndex.SqlCEDest]; }
         }
 
         internal Assembly SQLTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.SQLTask]; }
+            get { return assemblies[(int)SsisLibIndex.SQLTask]; }
         }
 
         internal Assembly TransferDatabasesTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TransferDatabasesTask]; }
+            get { return assemblies[(int)SsisLibIndex.TransferDatabasesTask]; }
         }
 
         internal Assembly TransferErrorMessagesTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TransferErrorMessagesTask]; }
+            get { return assemblies[(int)SsisLibIndex.TransferErrorMessagesTask]; }
         }
 
         internal Assembly TransferJobsTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TransferJobsTask]; }
+            get { return assemblies[(int)SsisLibIndex.TransferJobsTask]; }
         }
 
         internal Assembly TransferLoginsTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TransferLoginsTask]; }
+            get { return assemblies[(int)SsisLibIndex.TransferLoginsTask]; }
         }
 
         internal Assembly TransferSqlServerObjectsTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TransferSqlServerObjectsTask]; }
+            get { return assemblies[(int)SsisLibIndex.TransferSqlServerObjectsTask]; }
         }
 
         internal Assembly TransferStoredProceduresTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TransferStoredProceduresTask]; }
+            get { return assemblies[(int)SsisLibIndex.TransferStoredProceduresTask]; }
         }
 
         internal Assembly TxScriptAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.TxScript]; }
+            get { return assemblies[(int)SsisLibIndex.TxScript]; }
         }
 
         internal Assembly WebServiceTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.WebServiceTask]; }
+            get { return assemblies[(int)SsisLibIndex.WebServiceTask]; }
         }
 
         internal Assembly WMIDRTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.WMIDRTask]; }
+            get { return assemblies[(int)SsisLibIndex.WMIDRTask]; }
         }
 
         internal Assembly WMIEWTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.WMIEWTask]; }
+            get { return assemblies[(int)SsisLibIndex.WMIEWTask]; }
         }
 
         internal Assembly XMLSrcAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.XMLSrc]; }
+            get { return assemblies[(int)SsisLibIndex.XMLSrc]; }
         }
 
         internal Assembly XmlTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.XmlTask]; }
+            get { return assemblies[(int)SsisLibIndex.XmlTask]; }
         }
 
         internal Assembly ExecutePackageTaskAssembly
         {
-            get { return (Assembly)assemblies[(int)SsisLibIndex.ExecutePackageTaskLib]; }
+            get { return assemblies[(int)SsisLibIndex.ExecutePackageTaskLib]; }
         }
 
         /// <summary>
@@ -2211,7 +2211,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.ADONETDest];
+                return assemblies[(int)SsisLibIndex.ADONETDest];
             }
         }
 
@@ -2224,7 +2224,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.DataProfilingTask];
+                return assemblies[(int)SsisLibIndex.DataProfilingTask];
             }
         }
 
@@ -2237,7 +2237,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.DataProfiler];
+                return assemblies[(int)SsisLibIndex.DataProfiler];
             }
         }
 
@@ -2254,7 +2254,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.IntegrationServices];
+                return assemblies[(int)SsisLibIndex.IntegrationServices];
             }
         }
 
@@ -2271,7 +2271,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.ConnectionInfo];
+                return assemblies[(int)SsisLibIndex.ConnectionInfo];
             }
         }
 
@@ -2287,7 +2287,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.DataCorrection];
+                return assemblies[(int)SsisLibIndex.DataCorrection];
             }
         }
 
@@ -2300,7 +2300,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.CdcControlTask];
+                return assemblies[(int)SsisLibIndex.CdcControlTask];
             }
         }
 
@@ -2313,7 +2313,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.CdcSplit];
+                return assemblies[(int)SsisLibIndex.CdcSplit];
             }
         }
 
@@ -2326,7 +2326,7 @@ namespace SelsaRen.Common.SsisLoader
                     return null;
                 }
 
-                return (Assembly)assemblies[(int)SsisLibIndex.CdcSource];
+                return assemblies[(int)SsisLibIndex.CdcSource];
             }
         }
 
