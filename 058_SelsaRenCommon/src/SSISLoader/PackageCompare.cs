@@ -400,7 +400,7 @@ namespace SelsaRen.Common.SsisLoader
 			{
 				foreach (var entryValue in (dynamic)entry.Value)
 				{
-					foreach (dynamic package in ((dynamic)entryValue).Parent.Packages)
+					foreach (dynamic package in entryValue.Parent.Packages)
 					{
 						if (package.Name.Contains(item.Name))
 						{
