@@ -102,15 +102,15 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                     {
                         TSqlFragment query = queries[i];
                         TSqlFragment next = queries[i - 1];
-                        string queryText2 = queryPart.Substring(next.StartOffset, next.FragmentLength);
-                        queryPart = queryPart.Insert(query.StartOffset, GetSelectParametersQuery(viewModel.Parameters.ProcedureParameters, queryText2));
+                        string statementText = queryPart.Substring(next.StartOffset, next.FragmentLength);
+                        queryPart = queryPart.Insert(query.StartOffset, GetSelectParametersQuery(viewModel.Parameters.ProcedureParameters, statementText));
                     }
                 }
                 else if (queries.Count == 1)
                 {
                     var query = queries[0];
-                    string queryText2 = queryPart.Substring(query.StartOffset, query.FragmentLength);
-                    queryPart = queryPart.Insert(query.StartOffset, GetSelectParametersQuery(viewModel.Parameters.ProcedureParameters, queryText2));
+                    string statementText = queryPart.Substring(query.StartOffset, query.FragmentLength);
+                    queryPart = queryPart.Insert(query.StartOffset, GetSelectParametersQuery(viewModel.Parameters.ProcedureParameters, statementText));
                 }
                 DateTime startTime;
                 try
@@ -254,11 +254,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                     // exception.
                     try
                     {
-                        var connection2 = new SqlConnection(dbConnection.ConnectionString());
-                        using (connection2)
+                        var dropConnection = new SqlConnection(dbConnection.ConnectionString());
+                        using (dropConnection)
                         {
-                            await connection2.OpenAsync();
-                            using (var command = connection2.CreateCommand())
+                            await dropConnection.OpenAsync();
+                            using (var command = dropConnection.CreateCommand())
                             {
                                 command.CommandText = string.Format(StoredProceduresQueries.RemoveProcedureQuery, "dbo", tempProcedureName.Replace("]", "]]"));
                                 await command.ExecuteNonQueryAsync();
@@ -477,11 +477,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
             IList<ParseError> errors;
             TSqlScript query = (TSqlScript)parser.Parse(new StringReader(originalQuery), out errors);
             CheckThrownParseErrors(errors);
-            string text = string.Join(string.Empty, Enumerable.Select(Enumerable.Where(Enumerable.Where(query.ScriptTokenStream, (x => x.TokenType != TSqlTokenType.MultilineComment)), (x => x.TokenType != TSqlTokenType.SingleLineComment)), (x => x.Text)));
+            string uncommentedText = string.Join(string.Empty, Enumerable.Select(Enumerable.Where(Enumerable.Where(query.ScriptTokenStream, (x => x.TokenType != TSqlTokenType.MultilineComment)), (x => x.TokenType != TSqlTokenType.SingleLineComment)), (x => x.Text)));
             // Lines that contain only whitespace, left after comments are stripped, are removed.
             // Line numbers are therefore counted in this cleaned text, which is also what the
             // script view shows.
-            return Regex.Replace(text, @"^\s+$[\r\n]*", System.String.Empty, RegexOptions.Multiline);
+            return Regex.Replace(uncommentedText, @"^\s+$[\r\n]*", System.String.Empty, RegexOptions.Multiline);
         }
         private static TSqlParser SelectSqlParser(DbConnectionViewModel connection)
         {
