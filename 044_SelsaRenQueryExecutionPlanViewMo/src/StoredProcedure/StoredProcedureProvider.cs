@@ -373,39 +373,39 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
             }
             else if (sqlStatement is TryCatchStatement)
             {
-                TryCatchStatement ifStatement = ((TryCatchStatement)sqlStatement);
-                if (ifStatement.TryStatements != null && ifStatement.TryStatements.Statements.Count > 0)
+                TryCatchStatement tryCatchStatement = ((TryCatchStatement)sqlStatement);
+                if (tryCatchStatement.TryStatements != null && tryCatchStatement.TryStatements.Statements.Count > 0)
                 {
-                    foreach (var statement in ifStatement.TryStatements.Statements)
+                    foreach (var statement in tryCatchStatement.TryStatements.Statements)
                     {
                         fragments.AddRange(FindIdentifiers(statement));
                     }
                 }
-                if (ifStatement.CatchStatements != null && ifStatement.CatchStatements.Statements.Count > 0)
+                if (tryCatchStatement.CatchStatements != null && tryCatchStatement.CatchStatements.Statements.Count > 0)
                 {
-                    foreach (var statement in ifStatement.CatchStatements.Statements)
+                    foreach (var statement in tryCatchStatement.CatchStatements.Statements)
                     {
                         fragments.AddRange(FindIdentifiers(statement));
                     }
                 }
                 else if (fragments.Count == 0)
                 {
-                    fragments.Add(ifStatement);
+                    fragments.Add(tryCatchStatement);
                 }
             }
             else if (sqlStatement is BeginEndBlockStatement)
             {
-                BeginEndBlockStatement ifStatement = ((BeginEndBlockStatement)sqlStatement);
-                if (ifStatement.StatementList.Statements.Count > 0)
+                BeginEndBlockStatement blockStatement = ((BeginEndBlockStatement)sqlStatement);
+                if (blockStatement.StatementList.Statements.Count > 0)
                 {
-                    foreach (var statement in ifStatement.StatementList.Statements)
+                    foreach (var statement in blockStatement.StatementList.Statements)
                     {
                         fragments.AddRange(FindIdentifiers(statement));
                     }
                 }
                 else
                 {
-                    fragments.Add(ifStatement);
+                    fragments.Add(blockStatement);
                 }
             }
             else
