@@ -178,11 +178,11 @@ namespace SelsaRen.Enforce.SqlServer
                 // compared with the owner's id.
                 switch (ScripterFunction.ExecuteAsPrincipalId)
                 {
-                    case -1:
+                    case ExecuteAsType.EXECUTE_AS_CALLER:
                     {
                         return Enforce.SqlServer.ExecutionContext.Caller;
                     }
-                    case -2:
+                    case ExecuteAsType.EXECUTE_AS_OWNER:
                     {
                         return Enforce.SqlServer.ExecutionContext.Owner;
                     }
