@@ -257,8 +257,8 @@ namespace SelsaRen.BusinessLayer.Managers
             List<MonitorMeasurementConfig> configs = new List<MonitorMeasurementConfig>();
             // Device-group measurement ids are fetched once, outside the loop, and reused for
             // every drive.
-            IEnumerable<MonitorMeasurement> measurements1 = Communication.Invoke.GetMeasurementsByGroup(new List<MeasurementGroup> { MeasurementGroup.Device });
-            List<Guid> measurementIds = measurements1.Select(x => x.Id).ToList();
+            IEnumerable<MonitorMeasurement> measurements = Communication.Invoke.GetMeasurementsByGroup(new List<MeasurementGroup> { MeasurementGroup.Device });
+            List<Guid> measurementIds = measurements.Select(x => x.Id).ToList();
             foreach (MonitorDevices device in devices)
             {
                 configs.AddRange(Communication.Invoke.GetMonitorMeasurementConfigs(device.Id,
