@@ -785,14 +785,14 @@ namespace SelsaRen.BusinessLayer.Managers
                 }
 
                 // Turning monitoring off removes the indexes and disables them for the server.
-                HubActionResult hubActionResult1 = Communication.Invoke.RemoveAndDisableIndexesForServer(server.Id);
+                HubActionResult removeResult = Communication.Invoke.RemoveAndDisableIndexesForServer(server.Id);
 
-                if (hubActionResult1.ResultCode != HubActionResultCode.Success)
+                if (removeResult.ResultCode != HubActionResultCode.Success)
                 {
-                    return hubActionResult1;
+                    return removeResult;
                 }
 
-                return hubActionResult1.IfStatusOkAddSuccess();
+                return removeResult.IfStatusOkAddSuccess();
             }
 
             catch (Exception ex)
