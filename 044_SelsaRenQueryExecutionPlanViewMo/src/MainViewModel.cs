@@ -981,11 +981,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
                   document.HistoryViewModel.Count == 0))
             {
                 var extensions = ViewModelStrings.SaveFileFilters;
-                var document2 = _selectedDocument;
+                var selectedDocument = _selectedDocument;
                 // The dialog starts from the current file name, or from the title when the
                 // document has never been saved.
-                var fileName = !string.IsNullOrEmpty(document2.FilePath) ? Path.GetFileName(document2.FilePath)
-                               : document2.Title;
+                var fileName = !string.IsNullOrEmpty(selectedDocument.FilePath) ? Path.GetFileName(selectedDocument.FilePath)
+                               : selectedDocument.Title;
 
                 if (DialogInvocationHelper.Instance.ShowSaveFileDialog(
                         Parent, ref fileName, extensions, ViewModelStrings.SaveAs)
