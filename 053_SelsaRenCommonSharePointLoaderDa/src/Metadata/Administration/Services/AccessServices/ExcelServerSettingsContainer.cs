@@ -28,8 +28,8 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services
             // A separate try so that a failure for QueryTimeout does not skip this read.
             try
             {
-                var prop2 = spObject.GetType().GetProperty("RecoveryPointObjective", BindingFlags.Instance | BindingFlags.Public);
-                this.RecoveryPointObjective = (int)prop2.GetValue(spObject, null);
+                var prop = spObject.GetType().GetProperty("RecoveryPointObjective", BindingFlags.Instance | BindingFlags.Public);
+                this.RecoveryPointObjective = (int)prop.GetValue(spObject, null);
             }
             catch
             {
