@@ -385,10 +385,10 @@ namespace SelsaRen.Common.SsisLoader.Connections
                             // Each ReadProperty call checks only the current node. The five reads
                             // are tried in a fixed order on the same element, and after a
                             // successful ReadString the reader sits on the next node.
-                            string propertyTemp = ReadProperty(reader, "ProtectionLevel", ref readedPropertiesCount);
-                            if (propertyTemp != null)
+                            string protectionLevel = ReadProperty(reader, "ProtectionLevel", ref readedPropertiesCount);
+                            if (protectionLevel != null)
                             {
-                                switch (propertyTemp)
+                                switch (protectionLevel)
                                 {
                                     case "0":
                                         item.Protection = PackageProtection.DontSaveSensitive;
@@ -409,36 +409,36 @@ namespace SelsaRen.Common.SsisLoader.Connections
 
 
                             //get package version
-                            string propertyTemp1 = ReadProperty(reader, "VersionGUID", ref readedPropertiesCount);
-                            if (propertyTemp1 != null)
+                            string versionGuid = ReadProperty(reader, "VersionGUID", ref readedPropertiesCount);
+                            if (versionGuid != null)
                             {
-                                item.VersionGUID = propertyTemp1;
+                                item.VersionGUID = versionGuid;
                             }
 
 
                             //get package name
-                            string propertyTemp2 = ReadProperty(reader, "ObjectName", ref readedPropertiesCount);
-                            if (propertyTemp2 != null)
+                            string packageName = ReadProperty(reader, "ObjectName", ref readedPropertiesCount);
+                            if (packageName != null)
                             {
-                                item.Name = propertyTemp2;
+                                item.Name = packageName;
                             }
 
                             //get package guid
-                            string propertyTemp3 = ReadProperty(reader, "DTSID", ref readedPropertiesCount);
-                            if (propertyTemp3 != null)
+                            string packageGuid = ReadProperty(reader, "DTSID", ref readedPropertiesCount);
+                            if (packageGuid != null)
                             {
-                                item.PackageGUID = propertyTemp3;
+                                item.PackageGUID = packageGuid;
                             }
 
                             //get package format version
-                            string propertyTemp4 = ReadProperty(reader, "PackageFormatVersion", ref readedPropertiesCount);
-                            if (propertyTemp4 != null)
+                            string formatVersion = ReadProperty(reader, "PackageFormatVersion", ref readedPropertiesCount);
+                            if (formatVersion != null)
                             {
                                 try
                                 {
                                     // The integer is cast without a range check, so a value such
                                     // as 4 that has no enum member is still stored as is.
-                                    item.PackageFormatVersion = (PackageFormatVersionType)int.Parse(propertyTemp4);
+                                    item.PackageFormatVersion = (PackageFormatVersionType)int.Parse(formatVersion);
                                 }
                                 catch (Exception ex)
                                 {
