@@ -45,8 +45,8 @@ namespace SelsaRen.Common.SsisLoader
             if (propertyName == "Columns")
             {
                 // The cast throws if Columns is not enumerable; null passes and adds nothing.
-                var col1 = (IEnumerable)value;
-                AddObjectListProperty(element, propertyName, col1);
+                var columns = (IEnumerable)value;
+                AddObjectListProperty(element, propertyName, columns);
                 // Removes any scalar Columns entry so the columns appear only as a child
                 // collection.
                 element.Properties.Remove(propertyName);
