@@ -137,11 +137,11 @@ namespace SelsaRen.Common.SsisLoader
 
                 // Marks the second argument as by-ref, so GetServerInfo writes the version into
                 // args[1]. The local variable itself never changes, hence the read back from args.
-                ParameterModifier[] mod1 = { new ParameterModifier(2) };
-                mod1[0][1] = true;
+                ParameterModifier[] modifiers = { new ParameterModifier(2) };
+                modifiers[0][1] = true;
                 string version = string.Empty;
                 var args = new object[2] { serverName, version };
-                SsisLibraryManager.CallMethod(SsisLibraryManager.GetInstance(ssisVersion).ApplicationType, instance, "GetServerInfo", args, mod1);
+                SsisLibraryManager.CallMethod(SsisLibraryManager.GetInstance(ssisVersion).ApplicationType, instance, "GetServerInfo", args, modifiers);
                 version = (string)args[1];
                 message = version;
 
