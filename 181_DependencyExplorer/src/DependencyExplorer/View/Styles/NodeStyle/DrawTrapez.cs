@@ -97,7 +97,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
                 range += m_sizeOfSchemaTitle.Width;
             }
             // A bold schema font pulls the title only 1 scaled pixel to the left instead of 6.
-            RectD headerBounds1 = new RectD(
+            RectD headerTitleBounds = new RectD(
                 headerBounds.X + range - height,
                 headerBounds.Y,
                 m_sizeOfTitle.Width + Classes.HighDpi.GetSize(1, 1).Width,
@@ -105,7 +105,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
 
 
 
-            DrawHeaderCenterString.DrawHeaderString(graphics, m_style, m_title, m_style.Colors.FontTitle, headerBounds1.ToRectangleF());
+            DrawHeaderCenterString.DrawHeaderString(graphics, m_style, m_title, m_style.Colors.FontTitle, headerTitleBounds.ToRectangleF());
         }
         /// <summary>
         /// The schema size is only measured when it is shown, so it may hold an older value while
