@@ -583,8 +583,8 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 		{
 			List<INode> nodes = new List<INode>();
 			List<IEdge> edges = new List<IEdge>();
-			bool test = AppSettings.Instance.SelectedDepth > 1 ? true : false;
-			bool test2 = AppSettings.Instance.SelectedDepth > 2 ? true : false;
+			bool reachDistance2 = AppSettings.Instance.SelectedDepth > 1 ? true : false;
+			bool reachDistance3 = AppSettings.Instance.SelectedDepth > 2 ? true : false;
 			foreach (var node in m_model.SelectedNodes)
 			{
 				NodeStyle nodeStyle = node.Style as NodeStyle;
@@ -592,11 +592,11 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 				nodes.AddRange(nodeStyle.Referencing);
 				nodes.AddRange(nodeStyle.ReferencedBy);
 
-				if (test)
+				if (reachDistance2)
 				{
 					// The neighbour lists are passed as roots, so the first expansion already
-					// reaches distance 2. test2 allows one more recursion to distance 3.
-					DependencyDepthSelectedNodes(new IList<INode>[] { nodeStyle.Referencing, nodeStyle.ReferencedBy }, nodes, edges, test2);
+					// reaches distance 2. reachDistance3 allows one more recursion to distance 3.
+					DependencyDepthSelectedNodes(new IList<INode>[] { nodeStyle.Referencing, nodeStyle.ReferencedBy }, nodes, edges, reachDistance3);
 				}
 
 				// A node can be in the selection list after it has been removed from the graph, so
