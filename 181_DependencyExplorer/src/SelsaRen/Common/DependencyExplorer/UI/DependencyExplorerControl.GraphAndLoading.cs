@@ -818,22 +818,22 @@ namespace SelsaRen.Common.DependencyExplorer.UI
 		/// </summary>
 		private void LoadSavedSettings()
 		{
-			Theme Temp = AppSettings.Instance.SelectedTheme;
+			Theme selectedTheme = AppSettings.Instance.SelectedTheme;
 			string Skin;
-			Color Aa;
-			switch (Temp)
+			Color backColor;
+			switch (selectedTheme)
 			{
 				case Theme.Blue:
 					Skin = "Visual Studio 2013 Blue";
-					GraphControl.BackColor = GraphOverviewControl.BackColor = Aa = Color.White;
+					GraphControl.BackColor = GraphOverviewControl.BackColor = backColor = Color.White;
 					break;
 				case Theme.White:
 					Skin = "Visual Studio 2013 Light";
-					GraphControl.BackColor = GraphOverviewControl.BackColor = Aa = Color.White;
+					GraphControl.BackColor = GraphOverviewControl.BackColor = backColor = Color.White;
 					break;
 				case Theme.Dark:
 					Skin = "Visual Studio 2013 Dark";
-					GraphControl.BackColor = GraphOverviewControl.BackColor = Aa = Color.FromArgb(37, 37, 37);
+					GraphControl.BackColor = GraphOverviewControl.BackColor = backColor = Color.FromArgb(37, 37, 37);
 					break;
 				// Unknown themes only change the skin and leave the graph back colours as they
 				// were.
