@@ -807,7 +807,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
 
         public static void GenerateQueryPlan(StatmentViewModel statementVeiewModel, EM.ViewModel.BaseStatementViewModel statement)
         {
-            statementVeiewModel.QueryPlanUserControlVM = new QueryPlanUserControlViewModel(statementVeiewModel, statement, (statement.Root as EM.ViewModel.QueryPlanItemViewModel).Options);
+            statementVeiewModel.QueryPlanUserControlVM = new QueryPlanUserControlViewModel(statementVeiewModel, statement, statement.Root.Options);
             statementVeiewModel.QueryPlanUserControlVisible = statementVeiewModel.QueryPlanUserControlVM != null;
             statementVeiewModel.QueryPlanXmlVisible = true;
         }
