@@ -116,7 +116,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 }
             // A null server requests the alert summary for all servers, fetched once and shared
             // across the whole tree.
-            var alerts = Communication.Invoke.GetAllAlertsSummary((MonitorServer)null).ToList();
+            var alerts = Communication.Invoke.GetAllAlertsSummary(null).ToList();
             var groups = new List<SidebarItem>()
             {
                 GetServersAndGroupsInGroup(rootGroup, alerts, userId)
