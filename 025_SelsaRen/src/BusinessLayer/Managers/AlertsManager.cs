@@ -1091,15 +1091,15 @@ namespace SelsaRen.BusinessLayer.Managers
 
             if (query.High)
             {
-                severityFilteredData.AddRange(dateFilterList.Where(x => x.AlertSeverity == 3));
+                severityFilteredData.AddRange(dateFilterList.Where(x => x.AlertSeverity == (int)AlertSeverity.High));
             }
             if (query.Medium)
             {
-                severityFilteredData.AddRange(dateFilterList.Where(x => x.AlertSeverity == 2));
+                severityFilteredData.AddRange(dateFilterList.Where(x => x.AlertSeverity == (int)AlertSeverity.Medium));
             }
             if (query.Low)
             {
-                severityFilteredData.AddRange(dateFilterList.Where(x => x.AlertSeverity == 1));
+                severityFilteredData.AddRange(dateFilterList.Where(x => x.AlertSeverity == (int)AlertSeverity.Low));
             }
 
             return severityFilteredData;
@@ -1110,9 +1110,9 @@ namespace SelsaRen.BusinessLayer.Managers
             var data = filteredByDateData;
 
             return new Tuple<int, int, int>(
-                data.Count(x => x.AlertSeverity == 3),
-                data.Count(x => x.AlertSeverity == 2),
-                data.Count(x => x.AlertSeverity == 1));
+                data.Count(x => x.AlertSeverity == (int)AlertSeverity.High),
+                data.Count(x => x.AlertSeverity == (int)AlertSeverity.Medium),
+                data.Count(x => x.AlertSeverity == (int)AlertSeverity.Low));
         }
 
         /// <summary>
