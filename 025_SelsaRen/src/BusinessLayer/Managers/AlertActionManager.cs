@@ -208,7 +208,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 var alertActions = query.Select(x => new MonitorAlertAction
                 {
                     Id = Guid.NewGuid(),
-                    ActionText = x.AlertActionType == 0 || x.AlertActionType == 1 ? x.CommandText : null,
+                    ActionText = x.AlertActionType == (int)SelsaRen.Monitor.Shared.CRD.Types.AlertActionType.ExecuteSql || x.AlertActionType == (int)SelsaRen.Monitor.Shared.CRD.Types.AlertActionType.ExecuteCommmand ? x.CommandText : null,
                     OrderNumber = x.OrderNumber,
                     ActionType = (SelsaRen.Monitor.Shared.CRD.Types.AlertActionType)x.AlertActionType,
                     Enabled = x.isEnabled,
@@ -247,7 +247,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 var alertActions = query.Select(x => new MonitorAlertAction
                 {
                     Id = x.Id,
-                    ActionText = x.AlertActionType == 0 || x.AlertActionType == 1 ? x.CommandText : null,
+                    ActionText = x.AlertActionType == (int)SelsaRen.Monitor.Shared.CRD.Types.AlertActionType.ExecuteSql || x.AlertActionType == (int)SelsaRen.Monitor.Shared.CRD.Types.AlertActionType.ExecuteCommmand ? x.CommandText : null,
                     OrderNumber = x.OrderNumber,
                     ActionType = (SelsaRen.Monitor.Shared.CRD.Types.AlertActionType)x.AlertActionType,
                     Enabled = x.isEnabled,
