@@ -492,15 +492,15 @@ namespace SelsaRen.BusinessLayer.Managers
             // The numeric codes are 1 per second, 2 raw value and 3 percentages. Any other value,
             // including the RawValue forced for WMI, falls through to the multiple-instance check
             // and then Simple.
-            if (metric.MetricReturnType == 1)
+            if (metric.MetricReturnType == (int)MetricReturnType.BasicPerSec)
             {
                 return MeasurementSettings.CalculatePerSecond;
             }
-            else if (metric.MetricReturnType == 2)
+            else if (metric.MetricReturnType == (int)MetricReturnType.NumericValue)
             {
                 return MeasurementSettings.RawValue;
             }
-            else if (metric.MetricReturnType == 3)
+            else if (metric.MetricReturnType == (int)MetricReturnType.PercentageUtilization)
             {
                 return MeasurementSettings.CalculatePercentages;
             }
