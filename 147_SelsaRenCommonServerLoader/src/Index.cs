@@ -36,128 +36,128 @@ namespace SelsaRen.Common.ServerLoader
     /// InternalLoad returns false only when m_reader is null, so the same getter serves both modes.
     /// In snapshot mode the first getter call loads every cached value, not just this one.
     /// </summary>
-    public double BoundingBoxXMax => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxXMax), true) : this.GetProperty<double>((Func<Microsoft.SqlServer.Management.Smo.Index, double>) (x => x.BoundingBoxXMax));
+    public double BoundingBoxXMax => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxXMax), true) : this.GetProperty<double>(x => x.BoundingBoxXMax);
 
-    public double BoundingBoxXMin => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxXMin), true) : this.GetProperty<double>((Func<Microsoft.SqlServer.Management.Smo.Index, double>) (x => x.BoundingBoxXMin));
+    public double BoundingBoxXMin => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxXMin), true) : this.GetProperty<double>(x => x.BoundingBoxXMin);
 
-    public double BoundingBoxYMax => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxYMax), true) : this.GetProperty<double>((Func<Microsoft.SqlServer.Management.Smo.Index, double>) (x => x.BoundingBoxYMax));
+    public double BoundingBoxYMax => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxYMax), true) : this.GetProperty<double>(x => x.BoundingBoxYMax);
 
-    public double BoundingBoxYMin => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxYMin), true) : this.GetProperty<double>((Func<Microsoft.SqlServer.Management.Smo.Index, double>) (x => x.BoundingBoxYMin));
+    public double BoundingBoxYMin => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BoundingBoxYMin), true) : this.GetProperty<double>(x => x.BoundingBoxYMin);
 
-    public int BucketCount => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BucketCount), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.BucketCount));
+    public int BucketCount => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (BucketCount), true) : this.GetProperty<int>(x => x.BucketCount);
 
-    public int CellsPerObject => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CellsPerObject), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.CellsPerObject));
+    public int CellsPerObject => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CellsPerObject), true) : this.GetProperty<int>(x => x.CellsPerObject);
 
-    public bool CompactLargeObjects => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CompactLargeObjects), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.CompactLargeObjects));
+    public bool CompactLargeObjects => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CompactLargeObjects), true) : this.GetProperty<bool>(x => x.CompactLargeObjects);
 
-    public bool CompressAllRowGroups => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CompressAllRowGroups), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.CompressAllRowGroups));
+    public bool CompressAllRowGroups => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CompressAllRowGroups), true) : this.GetProperty<bool>(x => x.CompressAllRowGroups);
 
-    public int CompressionDelay => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CompressionDelay), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.CompressionDelay));
+    public int CompressionDelay => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (CompressionDelay), true) : this.GetProperty<int>(x => x.CompressionDelay);
 
-    public bool DisallowPageLocks => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (DisallowPageLocks), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.DisallowPageLocks));
+    public bool DisallowPageLocks => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (DisallowPageLocks), true) : this.GetProperty<bool>(x => x.DisallowPageLocks);
 
-    public bool DisallowRowLocks => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (DisallowRowLocks), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.DisallowRowLocks));
+    public bool DisallowRowLocks => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (DisallowRowLocks), true) : this.GetProperty<bool>(x => x.DisallowRowLocks);
 
     /// <summary>
     /// In live mode every read builds a new wrapper around the SMO collection, so two reads give
     /// two different objects. Keep the result in a local rather than reading the property again.
     /// </summary>
-    public ExtendedPropertyCollection ExtendedProperties => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (ExtendedProperties), (Func<ExtendedPropertyCollection>) null) : new ExtendedPropertyCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>) (x => x.ExtendedProperties)), this);
+    public ExtendedPropertyCollection ExtendedProperties => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (ExtendedProperties), null) : new ExtendedPropertyCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>(x => x.ExtendedProperties), this);
 
-    public string FileGroup => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FileGroup), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.FileGroup));
+    public string FileGroup => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FileGroup), true) : this.GetProperty<string>(x => x.FileGroup);
 
-    public string FileStreamFileGroup => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FileStreamFileGroup), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.FileStreamFileGroup));
+    public string FileStreamFileGroup => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FileStreamFileGroup), true) : this.GetProperty<string>(x => x.FileStreamFileGroup);
 
-    public string FileStreamPartitionScheme => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FileStreamPartitionScheme), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.FileStreamPartitionScheme));
+    public string FileStreamPartitionScheme => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FileStreamPartitionScheme), true) : this.GetProperty<string>(x => x.FileStreamPartitionScheme);
 
     /// <summary>
     /// byte matches the SMO type, so a snapshot value outside 0 to 255 cannot be read back into
     /// this property.
     /// </summary>
-    public byte FillFactor => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<byte>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FillFactor), true) : this.GetProperty<byte>((Func<Microsoft.SqlServer.Management.Smo.Index, byte>) (x => x.FillFactor));
+    public byte FillFactor => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<byte>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FillFactor), true) : this.GetProperty<byte>(x => x.FillFactor);
 
-    public string FilterDefinition => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FilterDefinition), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.FilterDefinition));
+    public string FilterDefinition => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (FilterDefinition), true) : this.GetProperty<string>(x => x.FilterDefinition);
 
-    public bool HasCompressedPartitions => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (HasCompressedPartitions), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.HasCompressedPartitions));
+    public bool HasCompressedPartitions => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (HasCompressedPartitions), true) : this.GetProperty<bool>(x => x.HasCompressedPartitions);
 
-    public bool HasFilter => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (HasFilter), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.HasFilter));
+    public bool HasFilter => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (HasFilter), true) : this.GetProperty<bool>(x => x.HasFilter);
 
-    public int ID => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (ID), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.ID));
+    public int ID => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (ID), true) : this.GetProperty<int>(x => x.ID);
 
-    public bool IgnoreDuplicateKeys => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IgnoreDuplicateKeys), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IgnoreDuplicateKeys));
+    public bool IgnoreDuplicateKeys => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IgnoreDuplicateKeys), true) : this.GetProperty<bool>(x => x.IgnoreDuplicateKeys);
 
     /// <summary>
     /// Snapshot mode returns the collection cached by InternalLoad, which builds an empty
     /// collection when the snapshot holds none. Live mode wraps the SMO collection each time it is
     /// read.
     /// </summary>
-    public IndexedColumnCollection IndexedColumns => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<IndexedColumnCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedColumns), (Func<IndexedColumnCollection>) null) : new IndexedColumnCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexedColumnCollection>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.IndexedColumnCollection>) (x => x.IndexedColumns)), this);
+    public IndexedColumnCollection IndexedColumns => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<IndexedColumnCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedColumns), null) : new IndexedColumnCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexedColumnCollection>(x => x.IndexedColumns), this);
 
-    public string IndexedXmlPathName => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedXmlPathName), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.IndexedXmlPathName));
+    public string IndexedXmlPathName => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedXmlPathName), true) : this.GetProperty<string>(x => x.IndexedXmlPathName);
 
-    public IndexedXmlPathNamespaceCollection IndexedXmlPathNamespaces => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathNamespaceCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedXmlPathNamespaces), (Func<IndexedXmlPathNamespaceCollection>) null) : new IndexedXmlPathNamespaceCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespaceCollection>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespaceCollection>) (x => x.IndexedXmlPathNamespaces)), this);
+    public IndexedXmlPathNamespaceCollection IndexedXmlPathNamespaces => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathNamespaceCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedXmlPathNamespaces), null) : new IndexedXmlPathNamespaceCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespaceCollection>(x => x.IndexedXmlPathNamespaces), this);
 
-    public IndexedXmlPathCollection IndexedXmlPaths => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedXmlPaths), (Func<IndexedXmlPathCollection>) null) : new IndexedXmlPathCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexedXmlPathCollection>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.IndexedXmlPathCollection>) (x => x.IndexedXmlPaths)), this);
+    public IndexedXmlPathCollection IndexedXmlPaths => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexedXmlPaths), null) : new IndexedXmlPathCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexedXmlPathCollection>(x => x.IndexedXmlPaths), this);
 
-    public Microsoft.SqlServer.Management.Smo.IndexKeyType IndexKeyType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.IndexKeyType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexKeyType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexKeyType>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.IndexKeyType>) (x => x.IndexKeyType));
+    public Microsoft.SqlServer.Management.Smo.IndexKeyType IndexKeyType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.IndexKeyType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexKeyType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexKeyType>(x => x.IndexKeyType);
 
-    public Microsoft.SqlServer.Management.Smo.IndexType IndexType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.IndexType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexType>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.IndexType>) (x => x.IndexType));
+    public Microsoft.SqlServer.Management.Smo.IndexType IndexType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.IndexType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IndexType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.IndexType>(x => x.IndexType);
 
-    public bool IsClustered => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsClustered), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsClustered));
+    public bool IsClustered => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsClustered), true) : this.GetProperty<bool>(x => x.IsClustered);
 
-    public bool IsDisabled => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsDisabled), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsDisabled));
+    public bool IsDisabled => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsDisabled), true) : this.GetProperty<bool>(x => x.IsDisabled);
 
-    public bool IsFileTableDefined => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsFileTableDefined), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsFileTableDefined));
+    public bool IsFileTableDefined => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsFileTableDefined), true) : this.GetProperty<bool>(x => x.IsFileTableDefined);
 
-    public bool IsFullTextKey => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsFullTextKey), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsFullTextKey));
+    public bool IsFullTextKey => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsFullTextKey), true) : this.GetProperty<bool>(x => x.IsFullTextKey);
 
-    public bool IsIndexOnComputed => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsIndexOnComputed), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsIndexOnComputed));
+    public bool IsIndexOnComputed => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsIndexOnComputed), true) : this.GetProperty<bool>(x => x.IsIndexOnComputed);
 
-    public bool IsIndexOnTable => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsIndexOnTable), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsIndexOnTable));
+    public bool IsIndexOnTable => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsIndexOnTable), true) : this.GetProperty<bool>(x => x.IsIndexOnTable);
 
-    public bool IsMemoryOptimized => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsMemoryOptimized), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsMemoryOptimized));
+    public bool IsMemoryOptimized => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsMemoryOptimized), true) : this.GetProperty<bool>(x => x.IsMemoryOptimized);
 
-    public bool IsPartitioned => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsPartitioned), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsPartitioned));
+    public bool IsPartitioned => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsPartitioned), true) : this.GetProperty<bool>(x => x.IsPartitioned);
 
-    public bool IsSpatialIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsSpatialIndex), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsSpatialIndex));
+    public bool IsSpatialIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsSpatialIndex), true) : this.GetProperty<bool>(x => x.IsSpatialIndex);
 
-    public bool IsSystemNamed => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsSystemNamed), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsSystemNamed));
+    public bool IsSystemNamed => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsSystemNamed), true) : this.GetProperty<bool>(x => x.IsSystemNamed);
 
-    public bool IsSystemObject => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsSystemObject), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsSystemObject));
+    public bool IsSystemObject => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsSystemObject), true) : this.GetProperty<bool>(x => x.IsSystemObject);
 
-    public bool IsUnique => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsUnique), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsUnique));
+    public bool IsUnique => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsUnique), true) : this.GetProperty<bool>(x => x.IsUnique);
 
-    public bool IsXmlIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsXmlIndex), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.IsXmlIndex));
+    public bool IsXmlIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (IsXmlIndex), true) : this.GetProperty<bool>(x => x.IsXmlIndex);
 
-    public SpatialGeoLevelSize Level1Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level1Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>) (x => x.Level1Grid));
+    public SpatialGeoLevelSize Level1Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level1Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>(x => x.Level1Grid);
 
-    public SpatialGeoLevelSize Level2Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level2Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>) (x => x.Level2Grid));
+    public SpatialGeoLevelSize Level2Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level2Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>(x => x.Level2Grid);
 
-    public SpatialGeoLevelSize Level3Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level3Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>) (x => x.Level3Grid));
+    public SpatialGeoLevelSize Level3Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level3Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>(x => x.Level3Grid);
 
-    public SpatialGeoLevelSize Level4Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level4Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>) (x => x.Level4Grid));
+    public SpatialGeoLevelSize Level4Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level4Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>(x => x.Level4Grid);
 
-    public AbortAfterWait LowPriorityAbortAfterWait => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<AbortAfterWait>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityAbortAfterWait), true) : (AbortAfterWait)this.GetProperty<Microsoft.SqlServer.Management.Smo.AbortAfterWait>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.AbortAfterWait>) (x => x.LowPriorityAbortAfterWait));
+    public AbortAfterWait LowPriorityAbortAfterWait => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<AbortAfterWait>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityAbortAfterWait), true) : (AbortAfterWait)this.GetProperty<Microsoft.SqlServer.Management.Smo.AbortAfterWait>(x => x.LowPriorityAbortAfterWait);
 
-    public int LowPriorityMaxDuration => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityMaxDuration), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.LowPriorityMaxDuration));
+    public int LowPriorityMaxDuration => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityMaxDuration), true) : this.GetProperty<int>(x => x.LowPriorityMaxDuration);
 
-    public int MaximumDegreeOfParallelism => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (MaximumDegreeOfParallelism), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.MaximumDegreeOfParallelism));
+    public int MaximumDegreeOfParallelism => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (MaximumDegreeOfParallelism), true) : this.GetProperty<int>(x => x.MaximumDegreeOfParallelism);
 
-    public bool NoAutomaticRecomputation => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (NoAutomaticRecomputation), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.NoAutomaticRecomputation));
+    public bool NoAutomaticRecomputation => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (NoAutomaticRecomputation), true) : this.GetProperty<bool>(x => x.NoAutomaticRecomputation);
 
-    public bool OnlineIndexOperation => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (OnlineIndexOperation), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.OnlineIndexOperation));
+    public bool OnlineIndexOperation => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (OnlineIndexOperation), true) : this.GetProperty<bool>(x => x.OnlineIndexOperation);
 
-    public bool PadIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PadIndex), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.PadIndex));
+    public bool PadIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PadIndex), true) : this.GetProperty<bool>(x => x.PadIndex);
 
-    public string ParentXmlIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (ParentXmlIndex), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.ParentXmlIndex));
+    public string ParentXmlIndex => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (ParentXmlIndex), true) : this.GetProperty<string>(x => x.ParentXmlIndex);
 
-    public string PartitionScheme => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PartitionScheme), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.PartitionScheme));
+    public string PartitionScheme => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PartitionScheme), true) : this.GetProperty<string>(x => x.PartitionScheme);
 
-    public PartitionSchemeParameterCollection PartitionSchemeParameters => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<PartitionSchemeParameterCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PartitionSchemeParameters), (Func<PartitionSchemeParameterCollection>) null) : new PartitionSchemeParameterCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.PartitionSchemeParameterCollection>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.PartitionSchemeParameterCollection>) (x => x.PartitionSchemeParameters)), this);
+    public PartitionSchemeParameterCollection PartitionSchemeParameters => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<PartitionSchemeParameterCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PartitionSchemeParameters), null) : new PartitionSchemeParameterCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.PartitionSchemeParameterCollection>(x => x.PartitionSchemeParameters), this);
 
-    public PhysicalPartitionCollection PhysicalPartitions => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<PhysicalPartitionCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PhysicalPartitions), (Func<PhysicalPartitionCollection>) null) : new PhysicalPartitionCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.PhysicalPartitionCollection>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.PhysicalPartitionCollection>) (x => x.PhysicalPartitions)), this);
+    public PhysicalPartitionCollection PhysicalPartitions => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyObjectCached<PhysicalPartitionCollection>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (PhysicalPartitions), null) : new PhysicalPartitionCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.PhysicalPartitionCollection>(x => x.PhysicalPartitions), this);
 
-    public SecondaryXmlIndexType SecondaryXmlIndexType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SecondaryXmlIndexType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SecondaryXmlIndexType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SecondaryXmlIndexType>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SecondaryXmlIndexType>) (x => x.SecondaryXmlIndexType));
+    public SecondaryXmlIndexType SecondaryXmlIndexType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SecondaryXmlIndexType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SecondaryXmlIndexType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SecondaryXmlIndexType>(x => x.SecondaryXmlIndexType);
 
     /// <summary>
     /// Live mode runs its own scalar query against sysindexes instead of reading an SMO property,
@@ -166,19 +166,19 @@ namespace SelsaRen.Common.ServerLoader
     /// from its SMO Properties bag. The result goes through ToString and int.Parse, so a null or
     /// non-numeric result throws here rather than returning zero.
     /// </summary>
-    public int Size => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Size), true) : int.Parse(this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => x.ExecutionManager.ConnectionContext.ExecuteScalar(string.Format("select used from sysindexes where name = N'{0}' and id = {1}", (object) this.Name?.Replace("'", "''"), this.OriginalObject.Parent.Properties["ID"].Value)).ToString())));
+    public int Size => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Size), true) : int.Parse(this.GetProperty<string>(x => x.ExecutionManager.ConnectionContext.ExecuteScalar(string.Format("select used from sysindexes where name = N'{0}' and id = {1}", (object) this.Name?.Replace("'", "''"), this.OriginalObject.Parent.Properties["ID"].Value)).ToString()));
 
-    public bool SortInTempdb => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SortInTempdb), true) : this.GetProperty<bool>((Func<Microsoft.SqlServer.Management.Smo.Index, bool>) (x => x.SortInTempdb));
+    public bool SortInTempdb => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SortInTempdb), true) : this.GetProperty<bool>(x => x.SortInTempdb);
 
-    public double SpaceUsed => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SpaceUsed), true) : this.GetProperty<double>((Func<Microsoft.SqlServer.Management.Smo.Index, double>) (x => x.SpaceUsed));
+    public double SpaceUsed => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<double>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SpaceUsed), true) : this.GetProperty<double>(x => x.SpaceUsed);
 
-    public Microsoft.SqlServer.Management.Smo.SpatialIndexType SpatialIndexType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.SpatialIndexType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SpatialIndexType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialIndexType>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SpatialIndexType>) (x => x.SpatialIndexType));
+    public Microsoft.SqlServer.Management.Smo.SpatialIndexType SpatialIndexType => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.SpatialIndexType>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SpatialIndexType), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialIndexType>(x => x.SpatialIndexType);
 
     /// <summary>
     /// The cast to NamedSmoObject reads the name through the SMO base type. This override feeds
     /// ToString and the Size query, so in live mode both depend on the server object.
     /// </summary>
-    public override string Name => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Name), true) : this.GetProperty<string>((Func<Microsoft.SqlServer.Management.Smo.Index, string>) (x => ((Microsoft.SqlServer.Management.Smo.NamedSmoObject) x).Name));
+    public override string Name => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Name), true) : this.GetProperty<string>(x => ((Microsoft.SqlServer.Management.Smo.NamedSmoObject) x).Name);
 
     /// <summary>
     /// In live mode script generation goes to the server. ToXml calls this overload whenever
@@ -224,68 +224,68 @@ namespace SelsaRen.Common.ServerLoader
       this.WriteStartElement(w, parentId);
       // Each value is read through GetValueSafe. One property that fails to read then does not
       // stop the rest of the element from being written.
-      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxXMax", this.GetValueSafe<double>((Func<double>) (() => this.BoundingBoxXMax)));
-      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxXMin", this.GetValueSafe<double>((Func<double>) (() => this.BoundingBoxXMin)));
-      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxYMax", this.GetValueSafe<double>((Func<double>) (() => this.BoundingBoxYMax)));
-      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxYMin", this.GetValueSafe<double>((Func<double>) (() => this.BoundingBoxYMin)));
-      XmlSerializationHelper.WriteAttributeString(w, "BucketCount", this.GetValueSafe<int>((Func<int>) (() => this.BucketCount)));
-      XmlSerializationHelper.WriteAttributeString(w, "CellsPerObject", this.GetValueSafe<int>((Func<int>) (() => this.CellsPerObject)));
-      XmlSerializationHelper.WriteAttributeString(w, "DisallowPageLocks", this.GetValueSafe<bool>((Func<bool>) (() => this.DisallowPageLocks)));
-      XmlSerializationHelper.WriteAttributeString(w, "DisallowRowLocks", this.GetValueSafe<bool>((Func<bool>) (() => this.DisallowRowLocks)));
-      XmlSerializationHelper.WriteAttributeString(w, "FileGroup", this.GetValueSafe<string>((Func<string>) (() => this.FileGroup)));
-      XmlSerializationHelper.WriteAttributeString(w, "FileStreamFileGroup", this.GetValueSafe<string>((Func<string>) (() => this.FileStreamFileGroup)));
-      XmlSerializationHelper.WriteAttributeString(w, "FileStreamPartitionScheme", this.GetValueSafe<string>((Func<string>) (() => this.FileStreamPartitionScheme)));
-      XmlSerializationHelper.WriteAttributeString(w, "FillFactor", this.GetValueSafe<byte>((Func<byte>) (() => this.FillFactor)));
-      XmlSerializationHelper.WriteAttributeString(w, "FilterDefinition", this.GetValueSafe<string>((Func<string>) (() => this.FilterDefinition)));
-      XmlSerializationHelper.WriteAttributeString(w, "HasCompressedPartitions", this.GetValueSafe<bool>((Func<bool>) (() => this.HasCompressedPartitions)));
-      XmlSerializationHelper.WriteAttributeString(w, "HasFilter", this.GetValueSafe<bool>((Func<bool>) (() => this.HasFilter)));
+      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxXMax", this.GetValueSafe<double>(() => this.BoundingBoxXMax));
+      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxXMin", this.GetValueSafe<double>(() => this.BoundingBoxXMin));
+      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxYMax", this.GetValueSafe<double>(() => this.BoundingBoxYMax));
+      XmlSerializationHelper.WriteAttributeString(w, "BoundingBoxYMin", this.GetValueSafe<double>(() => this.BoundingBoxYMin));
+      XmlSerializationHelper.WriteAttributeString(w, "BucketCount", this.GetValueSafe<int>(() => this.BucketCount));
+      XmlSerializationHelper.WriteAttributeString(w, "CellsPerObject", this.GetValueSafe<int>(() => this.CellsPerObject));
+      XmlSerializationHelper.WriteAttributeString(w, "DisallowPageLocks", this.GetValueSafe<bool>(() => this.DisallowPageLocks));
+      XmlSerializationHelper.WriteAttributeString(w, "DisallowRowLocks", this.GetValueSafe<bool>(() => this.DisallowRowLocks));
+      XmlSerializationHelper.WriteAttributeString(w, "FileGroup", this.GetValueSafe<string>(() => this.FileGroup));
+      XmlSerializationHelper.WriteAttributeString(w, "FileStreamFileGroup", this.GetValueSafe<string>(() => this.FileStreamFileGroup));
+      XmlSerializationHelper.WriteAttributeString(w, "FileStreamPartitionScheme", this.GetValueSafe<string>(() => this.FileStreamPartitionScheme));
+      XmlSerializationHelper.WriteAttributeString(w, "FillFactor", this.GetValueSafe<byte>(() => this.FillFactor));
+      XmlSerializationHelper.WriteAttributeString(w, "FilterDefinition", this.GetValueSafe<string>(() => this.FilterDefinition));
+      XmlSerializationHelper.WriteAttributeString(w, "HasCompressedPartitions", this.GetValueSafe<bool>(() => this.HasCompressedPartitions));
+      XmlSerializationHelper.WriteAttributeString(w, "HasFilter", this.GetValueSafe<bool>(() => this.HasFilter));
       // nameof(ID) yields "ID", the same key the getter and InternalLoad use.
-      XmlSerializationHelper.WriteAttributeString(w, nameof (ID), this.GetValueSafe<int>((Func<int>) (() => this.ID)));
-      XmlSerializationHelper.WriteAttributeString(w, "IgnoreDuplicateKeys", this.GetValueSafe<bool>((Func<bool>) (() => this.IgnoreDuplicateKeys)));
-      XmlSerializationHelper.WriteAttributeString(w, "IndexedXmlPathName", this.GetValueSafe<string>((Func<string>) (() => this.IndexedXmlPathName)));
-      XmlSerializationHelper.WriteAttributeString(w, "IndexKeyType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.IndexKeyType>((Func<Microsoft.SqlServer.Management.Smo.IndexKeyType>) (() => this.IndexKeyType)));
-      XmlSerializationHelper.WriteAttributeString(w, "IndexType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.IndexType>((Func<Microsoft.SqlServer.Management.Smo.IndexType>) (() => this.IndexType)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsClustered", this.GetValueSafe<bool>((Func<bool>) (() => this.IsClustered)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsDisabled", this.GetValueSafe<bool>((Func<bool>) (() => this.IsDisabled)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsFileTableDefined", this.GetValueSafe<bool>((Func<bool>) (() => this.IsFileTableDefined)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsFullTextKey", this.GetValueSafe<bool>((Func<bool>) (() => this.IsFullTextKey)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsMemoryOptimized", this.GetValueSafe<bool>((Func<bool>) (() => this.IsMemoryOptimized)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsPartitioned", this.GetValueSafe<bool>((Func<bool>) (() => this.IsPartitioned)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsSpatialIndex", this.GetValueSafe<bool>((Func<bool>) (() => this.IsSpatialIndex)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsSystemObject", this.GetValueSafe<bool>((Func<bool>) (() => this.IsSystemObject)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsUnique", this.GetValueSafe<bool>((Func<bool>) (() => this.IsUnique)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsXmlIndex", this.GetValueSafe<bool>((Func<bool>) (() => this.IsXmlIndex)));
-      XmlSerializationHelper.WriteAttributeString(w, "Level1Grid", this.GetValueSafe<SpatialGeoLevelSize>((Func<SpatialGeoLevelSize>) (() => this.Level1Grid)));
-      XmlSerializationHelper.WriteAttributeString(w, "Level2Grid", this.GetValueSafe<SpatialGeoLevelSize>((Func<SpatialGeoLevelSize>) (() => this.Level2Grid)));
-      XmlSerializationHelper.WriteAttributeString(w, "Level3Grid", this.GetValueSafe<SpatialGeoLevelSize>((Func<SpatialGeoLevelSize>) (() => this.Level3Grid)));
-      XmlSerializationHelper.WriteAttributeString(w, "Level4Grid", this.GetValueSafe<SpatialGeoLevelSize>((Func<SpatialGeoLevelSize>) (() => this.Level4Grid)));
-      XmlSerializationHelper.WriteAttributeString(w, "NoAutomaticRecomputation", this.GetValueSafe<bool>((Func<bool>) (() => this.NoAutomaticRecomputation)));
-      XmlSerializationHelper.WriteAttributeString(w, "PadIndex", this.GetValueSafe<bool>((Func<bool>) (() => this.PadIndex)));
-      XmlSerializationHelper.WriteAttributeString(w, "ParentXmlIndex", this.GetValueSafe<string>((Func<string>) (() => this.ParentXmlIndex)));
-      XmlSerializationHelper.WriteAttributeString(w, "PartitionScheme", this.GetValueSafe<string>((Func<string>) (() => this.PartitionScheme)));
-      XmlSerializationHelper.WriteAttributeString(w, "SecondaryXmlIndexType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.SecondaryXmlIndexType>((Func<Microsoft.SqlServer.Management.Smo.SecondaryXmlIndexType>) (() => this.SecondaryXmlIndexType)));
-      XmlSerializationHelper.WriteAttributeString(w, "SpaceUsed", this.GetValueSafe<double>((Func<double>) (() => this.SpaceUsed)));
-      XmlSerializationHelper.WriteAttributeString(w, "SpatialIndexType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.SpatialIndexType>((Func<Microsoft.SqlServer.Management.Smo.SpatialIndexType>) (() => this.SpatialIndexType)));
+      XmlSerializationHelper.WriteAttributeString(w, nameof (ID), this.GetValueSafe<int>(() => this.ID));
+      XmlSerializationHelper.WriteAttributeString(w, "IgnoreDuplicateKeys", this.GetValueSafe<bool>(() => this.IgnoreDuplicateKeys));
+      XmlSerializationHelper.WriteAttributeString(w, "IndexedXmlPathName", this.GetValueSafe<string>(() => this.IndexedXmlPathName));
+      XmlSerializationHelper.WriteAttributeString(w, "IndexKeyType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.IndexKeyType>(() => this.IndexKeyType));
+      XmlSerializationHelper.WriteAttributeString(w, "IndexType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.IndexType>(() => this.IndexType));
+      XmlSerializationHelper.WriteAttributeString(w, "IsClustered", this.GetValueSafe<bool>(() => this.IsClustered));
+      XmlSerializationHelper.WriteAttributeString(w, "IsDisabled", this.GetValueSafe<bool>(() => this.IsDisabled));
+      XmlSerializationHelper.WriteAttributeString(w, "IsFileTableDefined", this.GetValueSafe<bool>(() => this.IsFileTableDefined));
+      XmlSerializationHelper.WriteAttributeString(w, "IsFullTextKey", this.GetValueSafe<bool>(() => this.IsFullTextKey));
+      XmlSerializationHelper.WriteAttributeString(w, "IsMemoryOptimized", this.GetValueSafe<bool>(() => this.IsMemoryOptimized));
+      XmlSerializationHelper.WriteAttributeString(w, "IsPartitioned", this.GetValueSafe<bool>(() => this.IsPartitioned));
+      XmlSerializationHelper.WriteAttributeString(w, "IsSpatialIndex", this.GetValueSafe<bool>(() => this.IsSpatialIndex));
+      XmlSerializationHelper.WriteAttributeString(w, "IsSystemObject", this.GetValueSafe<bool>(() => this.IsSystemObject));
+      XmlSerializationHelper.WriteAttributeString(w, "IsUnique", this.GetValueSafe<bool>(() => this.IsUnique));
+      XmlSerializationHelper.WriteAttributeString(w, "IsXmlIndex", this.GetValueSafe<bool>(() => this.IsXmlIndex));
+      XmlSerializationHelper.WriteAttributeString(w, "Level1Grid", this.GetValueSafe<SpatialGeoLevelSize>(() => this.Level1Grid));
+      XmlSerializationHelper.WriteAttributeString(w, "Level2Grid", this.GetValueSafe<SpatialGeoLevelSize>(() => this.Level2Grid));
+      XmlSerializationHelper.WriteAttributeString(w, "Level3Grid", this.GetValueSafe<SpatialGeoLevelSize>(() => this.Level3Grid));
+      XmlSerializationHelper.WriteAttributeString(w, "Level4Grid", this.GetValueSafe<SpatialGeoLevelSize>(() => this.Level4Grid));
+      XmlSerializationHelper.WriteAttributeString(w, "NoAutomaticRecomputation", this.GetValueSafe<bool>(() => this.NoAutomaticRecomputation));
+      XmlSerializationHelper.WriteAttributeString(w, "PadIndex", this.GetValueSafe<bool>(() => this.PadIndex));
+      XmlSerializationHelper.WriteAttributeString(w, "ParentXmlIndex", this.GetValueSafe<string>(() => this.ParentXmlIndex));
+      XmlSerializationHelper.WriteAttributeString(w, "PartitionScheme", this.GetValueSafe<string>(() => this.PartitionScheme));
+      XmlSerializationHelper.WriteAttributeString(w, "SecondaryXmlIndexType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.SecondaryXmlIndexType>(() => this.SecondaryXmlIndexType));
+      XmlSerializationHelper.WriteAttributeString(w, "SpaceUsed", this.GetValueSafe<double>(() => this.SpaceUsed));
+      XmlSerializationHelper.WriteAttributeString(w, "SpatialIndexType", this.GetValueSafe<Microsoft.SqlServer.Management.Smo.SpatialIndexType>(() => this.SpatialIndexType));
       // Name is written as an attribute like any other. On reload it is read through the same
       // cache as the other values.
-      XmlSerializationHelper.WriteAttributeString(w, "Name", this.GetValueSafe<string>((Func<string>) (() => this.Name)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsSystemNamed", this.GetValueSafe<bool>((Func<bool>) (() => this.IsSystemNamed)));
-      XmlSerializationHelper.WriteAttributeString(w, "CompressionDelay", this.GetValueSafe<int>((Func<int>) (() => this.CompressionDelay)));
-      XmlSerializationHelper.WriteAttributeString(w, "SortInTempdb", this.GetValueSafe<bool>((Func<bool>) (() => this.SortInTempdb)));
-      XmlSerializationHelper.WriteAttributeString(w, "OnlineIndexOperation", this.GetValueSafe<bool>((Func<bool>) (() => this.OnlineIndexOperation)));
-      XmlSerializationHelper.WriteAttributeString(w, "LowPriorityMaxDuration", this.GetValueSafe<int>((Func<int>) (() => this.LowPriorityMaxDuration)));
-      XmlSerializationHelper.WriteAttributeString(w, "LowPriorityAbortAfterWait", this.GetValueSafe<AbortAfterWait>((Func<AbortAfterWait>) (() => this.LowPriorityAbortAfterWait)));
-      XmlSerializationHelper.WriteAttributeString(w, "MaximumDegreeOfParallelism", this.GetValueSafe<int>((Func<int>) (() => this.MaximumDegreeOfParallelism)));
-      XmlSerializationHelper.WriteAttributeString(w, "CompactLargeObjects", this.GetValueSafe<bool>((Func<bool>) (() => this.CompactLargeObjects)));
-      XmlSerializationHelper.WriteAttributeString(w, "CompressAllRowGroups", this.GetValueSafe<bool>((Func<bool>) (() => this.CompressAllRowGroups)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsIndexOnTable", this.GetValueSafe<bool>((Func<bool>) (() => this.IsIndexOnTable)));
-      XmlSerializationHelper.WriteAttributeString(w, "IsIndexOnComputed", this.GetValueSafe<bool>((Func<bool>) (() => this.IsIndexOnComputed)));
+      XmlSerializationHelper.WriteAttributeString(w, "Name", this.GetValueSafe<string>(() => this.Name));
+      XmlSerializationHelper.WriteAttributeString(w, "IsSystemNamed", this.GetValueSafe<bool>(() => this.IsSystemNamed));
+      XmlSerializationHelper.WriteAttributeString(w, "CompressionDelay", this.GetValueSafe<int>(() => this.CompressionDelay));
+      XmlSerializationHelper.WriteAttributeString(w, "SortInTempdb", this.GetValueSafe<bool>(() => this.SortInTempdb));
+      XmlSerializationHelper.WriteAttributeString(w, "OnlineIndexOperation", this.GetValueSafe<bool>(() => this.OnlineIndexOperation));
+      XmlSerializationHelper.WriteAttributeString(w, "LowPriorityMaxDuration", this.GetValueSafe<int>(() => this.LowPriorityMaxDuration));
+      XmlSerializationHelper.WriteAttributeString(w, "LowPriorityAbortAfterWait", this.GetValueSafe<AbortAfterWait>(() => this.LowPriorityAbortAfterWait));
+      XmlSerializationHelper.WriteAttributeString(w, "MaximumDegreeOfParallelism", this.GetValueSafe<int>(() => this.MaximumDegreeOfParallelism));
+      XmlSerializationHelper.WriteAttributeString(w, "CompactLargeObjects", this.GetValueSafe<bool>(() => this.CompactLargeObjects));
+      XmlSerializationHelper.WriteAttributeString(w, "CompressAllRowGroups", this.GetValueSafe<bool>(() => this.CompressAllRowGroups));
+      XmlSerializationHelper.WriteAttributeString(w, "IsIndexOnTable", this.GetValueSafe<bool>(() => this.IsIndexOnTable));
+      XmlSerializationHelper.WriteAttributeString(w, "IsIndexOnComputed", this.GetValueSafe<bool>(() => this.IsIndexOnComputed));
       // In live mode this runs the sysindexes query for every index written.
-      XmlSerializationHelper.WriteAttributeString(w, "Size", this.GetValueSafe<int>((Func<int>) (() => this.Size)));
+      XmlSerializationHelper.WriteAttributeString(w, "Size", this.GetValueSafe<int>(() => this.Size));
       // State and UserData come from the base class but are saved here so a reloaded snapshot can
       // return them.
-      XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe<SQLState>((Func<SQLState>) (() => this.State)));
-      XmlSerializationHelper.WriteAttributeString(w, "UserData", this.GetValueSafe<object>((Func<object>) (() => this.UserData)));
+      XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe<SQLState>(() => this.State));
+      XmlSerializationHelper.WriteAttributeString(w, "UserData", this.GetValueSafe<object>(() => this.UserData));
       // The element must be closed before the script and child collections are written, because
       // they are separate entries linked by UniqId rather than nested inside it.
       this.WriteEndElement(w);
@@ -390,19 +390,19 @@ namespace SelsaRen.Common.ServerLoader
         XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
         // No factory is given for Urn, so when the snapshot has none the cached value stays as
         // GetPropertyObjectCached leaves it.
-        XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", (Func<Urn>) null);
+        XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
         // The factory gives the collection a null SMO source and this object as parent. It is used
         // when the snapshot holds no entry, so getters in snapshot mode return an empty collection
         // rather than null.
-        XmlSerializationHelper.GetPropertyObjectCached<IndexedColumnCollection>(reader, this, options, "IndexedColumns", (Func<IndexedColumnCollection>) (() => new IndexedColumnCollection((Microsoft.SqlServer.Management.Smo.IndexedColumnCollection) null, this)));
-        XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathCollection>(reader, this, options, "IndexedXmlPaths", (Func<IndexedXmlPathCollection>) (() => new IndexedXmlPathCollection((Microsoft.SqlServer.Management.Smo.IndexedXmlPathCollection) null, this)));
-        XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathNamespaceCollection>(reader, this, options, "IndexedXmlPathNamespaces", (Func<IndexedXmlPathNamespaceCollection>) (() => new IndexedXmlPathNamespaceCollection((Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespaceCollection) null, this)));
-        XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(reader, this, options, "ExtendedProperties", (Func<ExtendedPropertyCollection>) (() => new ExtendedPropertyCollection((Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection) null, this)));
-        XmlSerializationHelper.GetPropertyObjectCached<PartitionSchemeParameterCollection>(reader, this, options, "PartitionSchemeParameters", (Func<PartitionSchemeParameterCollection>) (() => new PartitionSchemeParameterCollection((Microsoft.SqlServer.Management.Smo.PartitionSchemeParameterCollection) null, this)));
-        XmlSerializationHelper.GetPropertyObjectCached<PhysicalPartitionCollection>(reader, this, options, "PhysicalPartitions", (Func<PhysicalPartitionCollection>) (() => new PhysicalPartitionCollection((Microsoft.SqlServer.Management.Smo.PhysicalPartitionCollection) null, this)));
+        XmlSerializationHelper.GetPropertyObjectCached<IndexedColumnCollection>(reader, this, options, "IndexedColumns", () => new IndexedColumnCollection((Microsoft.SqlServer.Management.Smo.IndexedColumnCollection) null, this));
+        XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathCollection>(reader, this, options, "IndexedXmlPaths", () => new IndexedXmlPathCollection((Microsoft.SqlServer.Management.Smo.IndexedXmlPathCollection) null, this));
+        XmlSerializationHelper.GetPropertyObjectCached<IndexedXmlPathNamespaceCollection>(reader, this, options, "IndexedXmlPathNamespaces", () => new IndexedXmlPathNamespaceCollection((Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespaceCollection) null, this));
+        XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(reader, this, options, "ExtendedProperties", () => new ExtendedPropertyCollection((Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection) null, this));
+        XmlSerializationHelper.GetPropertyObjectCached<PartitionSchemeParameterCollection>(reader, this, options, "PartitionSchemeParameters", () => new PartitionSchemeParameterCollection((Microsoft.SqlServer.Management.Smo.PartitionSchemeParameterCollection) null, this));
+        XmlSerializationHelper.GetPropertyObjectCached<PhysicalPartitionCollection>(reader, this, options, "PhysicalPartitions", () => new PhysicalPartitionCollection((Microsoft.SqlServer.Management.Smo.PhysicalPartitionCollection) null, this));
         // The property bag is built with a null SMO source like the collections above. ToXml
         // writes it last, after all child collections.
-        XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", (Func<SqlPropertyCollection>) (() => new SqlPropertyCollection(this, (Microsoft.SqlServer.Management.Smo.SqlPropertyCollection) null)));
+        XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => new SqlPropertyCollection(this, (Microsoft.SqlServer.Management.Smo.SqlPropertyCollection) null));
       }
       return true;
     }
