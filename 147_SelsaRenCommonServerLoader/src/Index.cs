@@ -166,7 +166,7 @@ namespace SelsaRen.Common.ServerLoader
     /// from its SMO Properties bag. The result goes through ToString and int.Parse, so a null or
     /// non-numeric result throws here rather than returning zero.
     /// </summary>
-    public int Size => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Size), true) : int.Parse(this.GetProperty<string>(x => x.ExecutionManager.ConnectionContext.ExecuteScalar(string.Format("select used from sysindexes where name = N'{0}' and id = {1}", (object) this.Name?.Replace("'", "''"), this.OriginalObject.Parent.Properties["ID"].Value)).ToString()));
+    public int Size => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Size), true) : int.Parse(this.GetProperty<string>(x => x.ExecutionManager.ConnectionContext.ExecuteScalar(string.Format("select used from sysindexes where name = N'{0}' and id = {1}", this.Name?.Replace("'", "''"), this.OriginalObject.Parent.Properties["ID"].Value)).ToString()));
 
     public bool SortInTempdb => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<bool>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (SortInTempdb), true) : this.GetProperty<bool>(x => x.SortInTempdb);
 
@@ -178,7 +178,7 @@ namespace SelsaRen.Common.ServerLoader
     /// The cast to NamedSmoObject reads the name through the SMO base type. This override feeds
     /// ToString and the Size query, so in live mode both depend on the server object.
     /// </summary>
-    public override string Name => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Name), true) : this.GetProperty<string>(x => ((Microsoft.SqlServer.Management.Smo.NamedSmoObject) x).Name);
+    public override string Name => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<string>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, nameof (Name), true) : this.GetProperty<string>(x => x.Name);
 
     /// <summary>
     /// In live mode script generation goes to the server. ToXml calls this overload whenever
