@@ -513,7 +513,7 @@ namespace SelsaRen.Common.ServerLoader
                 // Properties builds an empty collection owned by this wrapper, while Urn gets no
                 // factory.
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
-                XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => { return new SqlPropertyCollection((SqlObjectBase)this, null); });
+                XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => { return new SqlPropertyCollection(this, null); });
             }
 
             // Returning true even on a repeat call tells the getters that the snapshot, not the

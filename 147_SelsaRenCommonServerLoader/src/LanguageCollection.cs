@@ -28,7 +28,7 @@ namespace SelsaRen.Common.ServerLoader
             this.Parent = Parent;
             // Assumes the top-level parent wraps a Server; if it does not, ParentServer stays
             // null.
-            ParentServer = ((SqlObjectBase)this.Parent).GetTopLevelParent().OriginalObject as Microsoft.SqlServer.Management.Smo.Server;
+            ParentServer = this.Parent.GetTopLevelParent().OriginalObject as Microsoft.SqlServer.Management.Smo.Server;
             m_LanguagesTable = new List<Language>();
             if (DtLanguages != null)
             {
@@ -227,7 +227,7 @@ namespace SelsaRen.Common.ServerLoader
         {
             // Returns null when the top-level Loader lists no languages, and skips the server
             // lookup.
-            if ((((SqlObjectBase)this).GetTopLevelParent() as Loader).Languages.Count == 0)
+            if ((this.GetTopLevelParent() as Loader).Languages.Count == 0)
                 return null;
             // Looks up the language whose locale id matches the LCID.
             return ParentServer.Languages.Cast<Microsoft.SqlServer.Management.Smo.Language>().FirstOrDefault((l) => l.LocaleID == LCID);

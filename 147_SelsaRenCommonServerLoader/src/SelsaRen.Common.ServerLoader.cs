@@ -80,7 +80,7 @@ namespace SelsaRen.Common.ServerLoader
 				}
 				// On a live server the SMO collection is wrapped anew on every access, so callers
 				// should not rely on getting the same instance twice.
-				return new ExtendedPropertyCollection(this.GetProperty(x => x.ExtendedProperties), (SqlObjectBase)this);
+				return new ExtendedPropertyCollection(this.GetProperty(x => x.ExtendedProperties), this);
 			}
 		}
 
@@ -216,10 +216,10 @@ namespace SelsaRen.Common.ServerLoader
 				// When the snapshot has no ExtendedProperties entry, an empty collection built
 				// over a null SMO collection is cached, so the getter does not return null for a
 				// snapshot object.
-				XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(reader, this, options, "ExtendedProperties", ()=> new ExtendedPropertyCollection((global::Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection)null, (SqlObjectBase)this));
+				XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(reader, this, options, "ExtendedProperties", ()=> new ExtendedPropertyCollection((global::Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection)null, this));
 				// As with ExtendedProperties, a missing Properties entry yields an empty
 				// collection rather than null.
-				XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", ()=> new SqlPropertyCollection((SqlObjectBase)this, (global::Microsoft.SqlServer.Management.Smo.SqlPropertyCollection)null));
+				XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", ()=> new SqlPropertyCollection(this, (global::Microsoft.SqlServer.Management.Smo.SqlPropertyCollection)null));
 			}
 			return true;
 		}
@@ -460,7 +460,7 @@ namespace SelsaRen.Common.ServerLoader
 				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 				XmlSerializationHelper.GetPropertyObjectCached<global::SelsaRen.Common.ServerLoader.Urn>(reader, this, options, "Urn", null);
 				// A missing Properties entry is cached as an empty collection rather than null.
-				XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", ()=> new SqlPropertyCollection((SqlObjectBase)this, (global::Microsoft.SqlServer.Management.Smo.SqlPropertyCollection)null));
+				XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", ()=> new SqlPropertyCollection(this, (global::Microsoft.SqlServer.Management.Smo.SqlPropertyCollection)null));
 			}
 			return true;
 		}

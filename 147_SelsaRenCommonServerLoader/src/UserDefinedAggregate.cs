@@ -66,7 +66,7 @@ namespace SelsaRen.Common.ServerLoader
               // DataType on every call, so repeated reads do not return the same instance.
               if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))	
         			return XmlSerializationHelper.GetPropertyObjectCached<DataType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DataType", null);
-              return new DataType(GetProperty<Microsoft.SqlServer.Management.Smo.DataType>(x=> x.DataType), (SqlObjectBase)this);
+              return new DataType(GetProperty<Microsoft.SqlServer.Management.Smo.DataType>(x=> x.DataType), this);
             }
         }
         
@@ -88,7 +88,7 @@ namespace SelsaRen.Common.ServerLoader
         			return XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ExtendedProperties", null);
               // Like DataType, this builds a new wrapper around the live SMO collection on each
               // access. Callers that need a stable instance should keep the result.
-              return new ExtendedPropertyCollection(GetProperty<Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>(x=> x.ExtendedProperties), (SqlObjectBase)this);
+              return new ExtendedPropertyCollection(GetProperty<Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>(x=> x.ExtendedProperties), this);
             }
         }
         
@@ -128,7 +128,7 @@ namespace SelsaRen.Common.ServerLoader
             {
               if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))	
         			return XmlSerializationHelper.GetPropertyObjectCached<UserDefinedAggregateParameterCollection>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Parameters", null);
-              return new UserDefinedAggregateParameterCollection(GetProperty<Microsoft.SqlServer.Management.Smo.UserDefinedAggregateParameterCollection>(x=> x.Parameters), (SqlObjectBase)this);
+              return new UserDefinedAggregateParameterCollection(GetProperty<Microsoft.SqlServer.Management.Smo.UserDefinedAggregateParameterCollection>(x=> x.Parameters), this);
             }
         }
         

@@ -29,7 +29,7 @@ namespace SelsaRen.Common.ServerLoader
               if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))	
         			return XmlSerializationHelper.GetPropertyObjectCached<DataType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DataType", null);
               // Live mode wraps the SMO DataType in a new object on every access.
-              return new DataType(GetProperty<Microsoft.SqlServer.Management.Smo.DataType>(x=> x.DataType), (SqlObjectBase)this);
+              return new DataType(GetProperty<Microsoft.SqlServer.Management.Smo.DataType>(x=> x.DataType), this);
             }
         }
         
@@ -39,7 +39,7 @@ namespace SelsaRen.Common.ServerLoader
             {
               if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))	
         			return XmlSerializationHelper.GetPropertyObjectCached<ExtendedPropertyCollection>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ExtendedProperties", null);
-              return new ExtendedPropertyCollection(GetProperty<Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>(x=> x.ExtendedProperties), (SqlObjectBase)this);
+              return new ExtendedPropertyCollection(GetProperty<Microsoft.SqlServer.Management.Smo.ExtendedPropertyCollection>(x=> x.ExtendedProperties), this);
             }
         }
         
