@@ -54,7 +54,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         protected internal override void ScriptPoisonMessageHandling(StreamWriter script)
         {
-            if (formater.Options.ScriptCompatibility >= (ScriptCompatibilityLevel)110)
+            if (formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012)
             {
                 // The clause begins with a comma because it continues an option list started
                 // earlier in the queue script.

@@ -30,9 +30,9 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         internal override string GenerateScriptAddMember(string roleMember)
         {
-            // The cast value 110 is the threshold compared against ScriptCompatibility; any lower
+            // Sql2012 (110) is the threshold compared against ScriptCompatibility; any lower
             // setting falls back to the base script.
-            if (Formater.Options.ScriptCompatibility >= (ScriptCompatibilityLevel)110)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012)
             {
                 return string.Format(CultureInfo.InvariantCulture, "ALTER ROLE {0} ADD MEMBER {1}{2}",
                   Formater.SquareQuoted(Name),
@@ -52,7 +52,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         internal override string GenerateScriptDropMember(string roleMember)
         {
-            if (Formater.Options.ScriptCompatibility >= (ScriptCompatibilityLevel)110)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012)
             {
                 return string.Format(CultureInfo.InvariantCulture, "ALTER ROLE {0} DROP MEMBER {1}{2}",
                   Formater.SquareQuoted(Name),

@@ -66,8 +66,8 @@ namespace SelsaRen.Common.Scripting
             // Search property lists exist only from level 110. Settings between -120 and 110,
             // exclusive, emit nothing but still report success, so the rest of the script
             // continues.
-            if (Formater.Options.ScriptCompatibility < (ScriptCompatibilityLevel)110 &&
-                Formater.Options.ScriptCompatibility > (ScriptCompatibilityLevel)(-120))
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012 &&
+                Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.SqlAzureV12)
             {
                 return true;
             }
@@ -144,8 +144,8 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public override bool ScriptDrop(System.IO.StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < (ScriptCompatibilityLevel)110 &&
-                Formater.Options.ScriptCompatibility > (ScriptCompatibilityLevel)(-120))
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012 &&
+                Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.SqlAzureV12)
             {
                 return true;
             }

@@ -110,7 +110,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         internal override bool ScriptUserOptions(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < (ScriptCompatibilityLevel)110 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012 && IsScriptForSQLServer)
                 return base.ScriptUserOptions(script);
 
             bool writed = false;
@@ -172,7 +172,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         internal override void ScriptUserSource(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < (ScriptCompatibilityLevel)110 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012 && IsScriptForSQLServer)
             {
                 base.ScriptUserSource(script);
 
