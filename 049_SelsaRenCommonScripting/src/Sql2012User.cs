@@ -115,19 +115,19 @@ namespace SelsaRen.Common.Scripting
 
             bool writed = false;
 
-            // A contained database user (type code 0) with database authentication gets a fixed
+            // A contained database user (SqlUser) with database authentication gets a fixed
             // placeholder password. Azure targets skip it.
-            if (m_authenticationType == AUTHENTICATION_TYPE_DATABASE && (int)UserTypeCode == 0 && !IsScriptForAzure)
+            if (m_authenticationType == AUTHENTICATION_TYPE_DATABASE && UserTypeCode == Sql2005UserType.SqlUser && !IsScriptForAzure)
             {
                 WriteUserWithOption(script, string.Format(CultureInfo.InvariantCulture, "PASSWORD = {0}", Formater.SqlQuoted(DEFAULT_PASSWORD)), writed);
 
                 writed = true;
             }
 
-            // The default schema is written only for user type code 0 or Windows users.
+            // The default schema is written only for SQL users or Windows users.
             if (!string.IsNullOrEmpty(DefaultSchemaName))
             {
-                if ((int)UserTypeCode == 0 || UserTypeCode == Sql2005UserType.WindowsUser)
+                if (UserTypeCode == Sql2005UserType.SqlUser || UserTypeCode == Sql2005UserType.WindowsUser)
                 {
                     WriteUserWithOption(script, string.Format(CultureInfo.InvariantCulture, "DEFAULT_SCHEMA = {0}", Formater.SquareQuoted(DefaultSchemaName)), writed);
 
@@ -139,7 +139,7 @@ namespace SelsaRen.Common.Scripting
             // option, so writed is not updated after it.
             if (!string.IsNullOrEmpty(m_defaultLanguageName) && !IsScriptForAzure)
             {
-                if ((int)UserTypeCode == 0 || UserTypeCode == Sql2005UserType.WindowsUser)
+                if (UserTypeCode == Sql2005UserType.SqlUser || UserTypeCode == Sql2005UserType.WindowsUser)
                 {
                     WriteUserWithOption(script, string.Format(CultureInfo.InvariantCulture, "DEFAULT_LANGUAGE = {0}", Formater.SquareQuoted(DefaultLanguageName)), writed);
                 }
