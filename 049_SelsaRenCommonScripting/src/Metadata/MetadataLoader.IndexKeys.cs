@@ -58,10 +58,10 @@ namespace SelsaRen.Common.Scripting.Metadata
                                     column.IsIncludedColumn = (Boolean) reader[6];
                                     column.PartittionOrdinal = (byte) reader[5];
 
-                                    // Column 1 identifies the index on this parent. A match that
-                                    // is not a SqlIndexedConstraint is ignored.
+                                    // Column 1 identifies the index on this parent. An id with no
+                                    // index there gives null and is ignored.
                                     var index =
-                                        table.GetIndexedMemberById((int) reader[1]) as SqlIndexedConstraint;
+                                        table.GetIndexedMemberById((int) reader[1]);
                                     if (index != null)
                                     {
                                         if(!column.IsIncludedColumn)
@@ -111,7 +111,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                                     column.PartittionOrdinal = (byte) reader[5];
 
                                     var index =
-                                        view.GetIndexedMemberById((int) reader[1]) as SqlIndexedConstraint;
+                                        view.GetIndexedMemberById((int) reader[1]);
                                     if (index != null)
                                     {
                                         if(column.PartittionOrdinal > 0)
@@ -706,7 +706,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                                         column.PartittionOrdinal = (byte) reader[5];
 
                                     var index =
-                                        table.GetIndexedMemberById((int) reader[1]) as SqlIndexedConstraint;
+                                        table.GetIndexedMemberById((int) reader[1]);
                                     if (index != null)
                                     {
                                         var columstoreIndex = index as Sql2012Index;
@@ -765,7 +765,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                                         column.PartittionOrdinal = (byte) reader[5];
 
                                     var index =
-                                        view.GetIndexedMemberById((int) reader[1]) as SqlIndexedConstraint;
+                                        view.GetIndexedMemberById((int) reader[1]);
                                     if (index != null)
                                     {
                                         if(column.PartittionOrdinal > 0)
