@@ -1171,7 +1171,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                         body = string.Format(CultureInfo.InvariantCulture, "--{0} {1} is encrypted. It could not be scripted", module.ObjectClassName, module.QualifiedName);
                     }
 
-                    SqlBody b = new SqlBody((ISqlObject)module, FormatProvider, body, encrypted);
+                    SqlBody b = new SqlBody(module, FormatProvider, body, encrypted);
 
                     // The main procedure body is number 1. Numbered procedure bodies from the
                     // second result set are added with their own numbers.
@@ -1235,7 +1235,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     }
 
-                    SqlBody b = new SqlBody((ISqlObject)module, FormatProvider, body, abort);
+                    SqlBody b = new SqlBody(module, FormatProvider, body, abort);
 
                     b.Number = number;
 
