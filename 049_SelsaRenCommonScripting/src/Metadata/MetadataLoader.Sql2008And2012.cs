@@ -428,11 +428,11 @@ namespace SelsaRen.Common.Scripting.Metadata
                             {
                                 m_scripting.AddSystemObjects(c);
                                 if (FormatProvider.Options.LoadSystemObjects)
-                                    m_scripting.AddCredential(c as Sql2008Credential);
+                                    m_scripting.AddCredential(c);
                             }
                             else
                             {
-                                m_scripting.AddCredential(c as Sql2008Credential);
+                                m_scripting.AddCredential(c);
                             }
                         }
                     }
@@ -946,11 +946,11 @@ namespace SelsaRen.Common.Scripting.Metadata
                             {
                                 m_scripting.AddSystemObjects(q);
                                 if (FormatProvider.Options.LoadSystemObjects)
-                                    m_scripting.AddQueue(q as Sql2008Queue);
+                                    m_scripting.AddQueue(q);
                             }
                             else
                             {
-                                m_scripting.AddQueue(q as Sql2008Queue);
+                                m_scripting.AddQueue(q);
                             }
                         }
                     }
