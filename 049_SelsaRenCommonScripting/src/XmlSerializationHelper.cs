@@ -864,7 +864,7 @@ namespace SelsaRen.Common.Scripting
                 {
                     // Current format is CDATA holding base64 of hex text. Any other content is
                     // read as a list of base64 byte values.
-                    item.SetValue(obj, (byte[])Hex2Byte((string)GetDecodedValue(typeof(string), reader.Value)), null);
+                    item.SetValue(obj, Hex2Byte((string)GetDecodedValue(typeof(string), reader.Value)), null);
                     reader.Read();
                 }
                 else
