@@ -1104,13 +1104,12 @@ namespace SelsaRen.Common.Scripting
         /// <returns>Database objects' collection</returns>
         public IObjectsCollection GetCollectionByObjectClass(SqlObjClass objectClass)
         {
-            // Returns null for a class with no collection, and also when the stored entry is not
-            // an IObjectsCollection.
+            // Returns null for a class with no collection.
             if (!CollectionsByObjectClass.ContainsKey(objectClass))
             {
                 return null;
             }
-            return CollectionsByObjectClass[objectClass] as IObjectsCollection;
+            return CollectionsByObjectClass[objectClass];
         }
 
         public ObjectsCollection FileGroups => filegroups;
