@@ -50,32 +50,32 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     IncrementProgress(string.Empty);
 
-                    int id = (int)r[0];
+                    int id = (int)r[Triggers2005.TRIGGER_ID];
 
                     SqlTrigger trigger = m_scripting.GetTopObjectById(id) as SqlTrigger;
                     if (trigger != null)
                     {
-                        trigger.IsInsert = ((int)r[2] == 1);
-                        trigger.IsUpdate = ((int)r[3] == 1);
-                        trigger.IsDelete = ((int)r[4] == 1);
+                        trigger.IsInsert = ((int)r[Triggers2005.IS_INSERT_TRIGGER] == 1);
+                        trigger.IsUpdate = ((int)r[Triggers2005.IS_UPDATE_TRIGGER] == 1);
+                        trigger.IsDelete = ((int)r[Triggers2005.IS_DELETE_TRIGGER] == 1);
                         // Values other than 0 or 1 leave both IsEnabled and IsDisabled false.
-                        trigger.IsEnabled = ((int)r[5] == 0);
-                        trigger.IsDisabled = ((int)r[5] == 1);
-                        // Unboxing needs the exact column type: r[6] must arrive as bit (bool),
-                        // while the other flags arrive as int.
-                        trigger.IsInsteadOfTrigger = (bool)r[6];
-                        trigger.ParentQualifiedName = r[7] as string;
+                        trigger.IsEnabled = ((int)r[Triggers2005.IS_DISABLED] == 0);
+                        trigger.IsDisabled = ((int)r[Triggers2005.IS_DISABLED] == 1);
+                        // Unboxing needs the exact column type: IS_INSTEAD_OF_TRIGGER must arrive as bit
+                        // (bool), while the other flags arrive as int.
+                        trigger.IsInsteadOfTrigger = (bool)r[Triggers2005.IS_INSTEAD_OF_TRIGGER];
+                        trigger.ParentQualifiedName = r[Triggers2005.PARENT_QUALIFIED_NAME] as string;
                         // Column order is delete, insert, update for both first (8–10) and last
                         // (11–13). Reordering the query changes which flag is set.
-                        trigger.IsFirstInsert = ((int)r[9] == 1);
-                        trigger.IsFirstDelete = ((int)r[8] == 1);
-                        trigger.IsFirstUpdate = ((int)r[10] == 1);
-                        trigger.IsLastInsert = ((int)r[12] == 1);
-                        trigger.IsLastDelete = ((int)r[11] == 1);
-                        trigger.IsLastUpdate = ((int)r[13] == 1);
-                        trigger.IsNotForReplication = ((int)r[14] == 1);
+                        trigger.IsFirstInsert = ((int)r[Triggers2005.IS_FIRST_INSERT] == 1);
+                        trigger.IsFirstDelete = ((int)r[Triggers2005.IS_FIRST_DELETE] == 1);
+                        trigger.IsFirstUpdate = ((int)r[Triggers2005.IS_FIRST_UPDATE] == 1);
+                        trigger.IsLastInsert = ((int)r[Triggers2005.IS_LAST_INSERT] == 1);
+                        trigger.IsLastDelete = ((int)r[Triggers2005.IS_LAST_DELETE] == 1);
+                        trigger.IsLastUpdate = ((int)r[Triggers2005.IS_LAST_UPDATE] == 1);
+                        trigger.IsNotForReplication = ((int)r[Triggers2005.IS_NOT_FOR_REPLICATION] == 1);
                         // Parent is null when the parent id is not among loaded top objects.
-                        trigger.Parent = m_scripting.GetTopObjectById((int)r[1]);
+                        trigger.Parent = m_scripting.GetTopObjectById((int)r[Triggers2005.PARENT_ID]);
 
                         AddTrigger(trigger);
                     }
