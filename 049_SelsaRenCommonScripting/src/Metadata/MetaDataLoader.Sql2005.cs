@@ -39,28 +39,28 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     // A NULL column arrives as DBNull.Value. "as String" turns it into null, but
                     // the value-type casts such as (int) and (DateTime) throw on it.
-                    xsc.Id = (int)rdr[0];
-                    xsc.Name = rdr[1] as String;
-                    xsc.OwningPrincipal = m_scripting.GetMemberById((int)rdr[3])
+                    xsc.Id = (int)rdr[XmlSchemaCollections2005.XML_COLLECTION_ID];
+                    xsc.Name = rdr[XmlSchemaCollections2005.NAME] as String;
+                    xsc.OwningPrincipal = m_scripting.GetMemberById((int)rdr[XmlSchemaCollections2005.PRINCIPAL_ID])
                         as ISql2005DatabasePrincipal;
-                    xsc.Schema = m_scripting.GetObject(SqlObjClass.Schema, (int)rdr[2])
+                    xsc.Schema = m_scripting.GetObject(SqlObjClass.Schema, (int)rdr[XmlSchemaCollections2005.SCHEMA_ID])
                         as Sql2005Schema;
-                    xsc.Definition = rdr[4] as String;
-                    xsc.CreateDate = (DateTime)rdr[5];
+                    xsc.Definition = rdr[XmlSchemaCollections2005.DEFINITION] as String;
+                    xsc.CreateDate = (DateTime)rdr[XmlSchemaCollections2005.CREATE_DATE];
                     xsc.Formater = FormatProvider;
 
                     // When the schema is not among the loaded objects, the name from the row is
                     // kept so the collection can still be scripted with its schema.
                     if (xsc.Schema == null)
                     {
-                        xsc.SchemaName = rdr[6] as String;
+                        xsc.SchemaName = rdr[XmlSchemaCollections2005.SCHEMA_NAME] as String;
                     }
 
                     // Owner and OwningPrincipalName both get the row's owner name only when the
                     // principal id did not resolve.
                     if (xsc.OwningPrincipal == null)
                     {
-                        string owner = rdr[7] as String;
+                        string owner = rdr[XmlSchemaCollections2005.PRINCIPAL_NAME] as String;
                         xsc.Owner = owner;
                         xsc.OwningPrincipalName = owner;
                     }
@@ -139,24 +139,24 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // Column order differs from the XML schema collection query. Schema id is
                     // column 3 and owner id is column 2, with the fallback schema name at 7 and
                     // the owner name at 6.
-                    syn.Schema = m_scripting.GetObject(SqlObjClass.Schema, (int)rdr[3])
+                    syn.Schema = m_scripting.GetObject(SqlObjClass.Schema, (int)rdr[Synonyms2005.SCHEMA_ID])
                         as ISql2005Schema;
-                    syn.OwningPrincipal = m_scripting.GetMemberById((int)rdr[2])
+                    syn.OwningPrincipal = m_scripting.GetMemberById((int)rdr[Synonyms2005.PRINCIPAL_ID])
                         as ISql2005DatabasePrincipal;
-                    syn.Id = (int)rdr[0];
-                    syn.Name = rdr[1] as String;
-                    syn.BaseObjectName = rdr[4] as String;
-                    syn.CreateDate = (DateTime)rdr[5];
+                    syn.Id = (int)rdr[Synonyms2005.SYNONYM_ID];
+                    syn.Name = rdr[Synonyms2005.SYNONYM_NAME] as String;
+                    syn.BaseObjectName = rdr[Synonyms2005.BASE_OBJECT_NAME] as String;
+                    syn.CreateDate = (DateTime)rdr[Synonyms2005.CREATE_DATE];
                     syn.Formater = FormatProvider;
 
                     if (syn.Schema == null)
                     {
-                        syn.SchemaName = rdr[7] as String;
+                        syn.SchemaName = rdr[Synonyms2005.SCHEMA_NAME] as String;
                     }
 
                     if (syn.OwningPrincipal == null)
                     {
-                        string owner = rdr[6] as string;
+                        string owner = rdr[Synonyms2005.PRINCIPAL_NAME] as string;
                         syn.Owner = owner;
                         syn.OwningPrincipalName = owner;
                     }
@@ -312,24 +312,24 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     Sql2005PartitionFunction pf = CreatePartitionFunction200x();
 
-                    pf.Id = (int)rdr[0];
-                    pf.Name = rdr[1] as String;
-                    pf.CreateDate = (DateTime)rdr[12];
+                    pf.Id = (int)rdr[PartitionFunctions2005.FUNCTION_ID];
+                    pf.Name = rdr[PartitionFunctions2005.FUNCTION_NAME] as String;
+                    pf.CreateDate = (DateTime)rdr[PartitionFunctions2005.CREATE_DATE];
                     pf.Formater = FormatProvider;
-                    pf.FunctionType = rdr[2] as string;
-                    pf.Fanout = (int)rdr[3];
-                    pf.BoundaryValueOnRight = (bool)rdr[4];
-                    pf.ParameterId = (int)rdr[5];
+                    pf.FunctionType = rdr[PartitionFunctions2005.FUNCTION_TYPE] as string;
+                    pf.Fanout = (int)rdr[PartitionFunctions2005.FANOUT];
+                    pf.BoundaryValueOnRight = (bool)rdr[PartitionFunctions2005.BOUNDARY_VALUE_ON_RIGHT];
+                    pf.ParameterId = (int)rdr[PartitionFunctions2005.PARAMETER_ID];
                     // Unboxing casts must match the column's CLR type exactly. For example, a
                     // boxed short cast to int throws InvalidCastException. Keep byte and Int16
                     // here in step with the columns the query returns.
-                    pf.SystemTypeId = (byte)rdr[6];
-                    pf.SystemTypeName = rdr[7] as String;
-                    pf.MaxLength = (Int16)rdr[8];
-                    pf.TypePrecision = (byte)rdr[9];
-                    pf.TypeScale = (byte)rdr[10];
-                    pf.CollationName = rdr[11] as string;
-                    pf.CreateDate = (DateTime)rdr[12];
+                    pf.SystemTypeId = (byte)rdr[PartitionFunctions2005.SYSTEM_TYPE_ID];
+                    pf.SystemTypeName = rdr[PartitionFunctions2005.SYSTEM_TYPE_NAME] as String;
+                    pf.MaxLength = (Int16)rdr[PartitionFunctions2005.MAX_LENGTH];
+                    pf.TypePrecision = (byte)rdr[PartitionFunctions2005.PRECISION];
+                    pf.TypeScale = (byte)rdr[PartitionFunctions2005.SCALE];
+                    pf.CollationName = rdr[PartitionFunctions2005.COLLATION_NAME] as string;
+                    pf.CreateDate = (DateTime)rdr[PartitionFunctions2005.CREATE_DATE];
 
                     if (m_addObjects)
                     {
@@ -398,17 +398,17 @@ namespace SelsaRen.Common.Scripting.Metadata
                     IncrementProgress(string.Empty);
 
                     Sql2005PartitionFunction func = m_scripting.GetObject(
-                        SqlObjClass.PartitionFunction, (int)rdr[0]) as Sql2005PartitionFunction;
+                        SqlObjClass.PartitionFunction, (int)rdr[PartitionFunctionsValues2005.FUNCTION_ID]) as Sql2005PartitionFunction;
 
                     if (func != null)
                     {
                         Sql2005PartitionFunctionValue val = CreatePartitionFunctionValue200x();
 
-                        val.BoundaryId = (int)rdr[1];
+                        val.BoundaryId = (int)rdr[PartitionFunctionsValues2005.BOUNDARY_ID];
                         // The boundary value is stored as the untyped column value with no
                         // conversion, so DBNull.Value passes through as is.
-                        val.BoundaryValue = rdr[3];
-                        val.ParameterId = (int)rdr[2];
+                        val.BoundaryValue = rdr[PartitionFunctionsValues2005.VALUE];
+                        val.ParameterId = (int)rdr[PartitionFunctionsValues2005.PARAMETER_ID];
                         val.Formater = FormatProvider;
 
                         // A row is attached only when its parameter id equals the function's
@@ -468,7 +468,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // "TR" rows become T-SQL triggers. Any other type is treated as a CLR trigger,
                     // and that row is skipped entirely unless LoadCLRObjects is on. Progress has
                     // already been counted for a skipped row.
-                    string type = rdr[3] as string;
+                    string type = rdr[DdlTriggers2005.TRIGGER_TYPE] as string;
 
                     if (type == "TR")
                     {
@@ -483,12 +483,12 @@ namespace SelsaRen.Common.Scripting.Metadata
                         continue;
                     }
 
-                    trigger.Id = (int)rdr[0];
-                    trigger.Name = rdr[1] as string;
-                    trigger.IsDisabled = (bool)rdr[2];
+                    trigger.Id = (int)rdr[DdlTriggers2005.TRIGGER_ID];
+                    trigger.Name = rdr[DdlTriggers2005.TRIGGER_NAME] as string;
+                    trigger.IsDisabled = (bool)rdr[DdlTriggers2005.IS_DISABLED];
                     // Unlike the other loaders here, the system flag is read straight from the
                     // row.
-                    trigger.IsSystemObject = (bool)rdr[7];
+                    trigger.IsSystemObject = (bool)rdr[DdlTriggers2005.IS_SYSTEM_OBJECT];
                     trigger.Formater = FormatProvider;
                     trigger.Db = m_metadataSource.Description;
 
@@ -496,8 +496,8 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // added without one.
                     if (type == "TR")
                     {
-                        trigger.IsAnsiNullsOn = (bool)rdr[5];
-                        trigger.IsQuotedIdentifierOn = (bool)rdr[6];
+                        trigger.IsAnsiNullsOn = (bool)rdr[DdlTriggers2005.IS_ANSI_NULLS_ON];
+                        trigger.IsQuotedIdentifierOn = (bool)rdr[DdlTriggers2005.IS_QUOTED_IDENTIFIERS_ON];
 
                         string definition;
                         bool isImplicitlyEncrypted;
@@ -505,7 +505,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                         // A NULL definition is treated as an encrypted module. The body becomes a
                         // comment line, flagged as implicitly encrypted, instead of real trigger
                         // text.
-                        if (rdr[4] == DBNull.Value)
+                        if (rdr[DdlTriggers2005.DEFINITION] == DBNull.Value)
                         {
                             // ObjectClassName and QualifiedName are read here, so Id and Name must
                             // already be set above.
@@ -517,7 +517,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                         }
                         else
                         {
-                            definition = rdr[4] as string;
+                            definition = rdr[DdlTriggers2005.DEFINITION] as string;
                             isImplicitlyEncrypted = false;
                         }
 
@@ -583,14 +583,14 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     Sql2005MessageType mt = CreateMessageType200x();
 
-                    mt.Id = (int)rdr[0];
-                    mt.Name = rdr[1] as string;
-                    mt.Validation = rdr[3] as String;
-                    mt.OwningPrincipal = m_scripting.GetMemberById((int)rdr[2]) as ISql2005DatabasePrincipal;
+                    mt.Id = (int)rdr[MessageTypes2005.MESSAGE_TYPE_ID];
+                    mt.Name = rdr[MessageTypes2005.MESSAGE_TYPE_NAME] as string;
+                    mt.Validation = rdr[MessageTypes2005.VALIDATION] as String;
+                    mt.OwningPrincipal = m_scripting.GetMemberById((int)rdr[MessageTypes2005.PRINCIPAL_ID]) as ISql2005DatabasePrincipal;
 
                     // If no collection with this id is loaded, only the fallback name from column
                     // 7 is kept.
-                    mt.XmlSchemaCollectionId = (int)rdr[4];
+                    mt.XmlSchemaCollectionId = (int)rdr[MessageTypes2005.XML_COLLECTION_ID];
                     mt.XmlSchemaCollection = m_scripting.GetObject(
                         SqlObjClass.XmlSchemaCollection, mt.XmlSchemaCollectionId)
                         as Sql2005XmlSchemaCollection;
@@ -599,14 +599,14 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     if (mt.OwningPrincipal == null)
                     {
-                        string owner = rdr[5] as string;
+                        string owner = rdr[MessageTypes2005.PRINCIPAL_NAME] as string;
                         mt.Owner = owner;
                         mt.OwningPrincipalName = owner;
                     }
 
                     if (mt.XmlSchemaCollection == null)
                     {
-                        mt.XmlSchemaCollectionName = rdr[7] as string;
+                        mt.XmlSchemaCollectionName = rdr[MessageTypes2005.XML_COLLECTION_NAME] as string;
                     }
 
                     if (m_addObjects)
@@ -738,14 +738,14 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     Sql2005Contract contract = CreateContract200x();
 
-                    contract.Id = (int)rdr[0];
-                    contract.Name = rdr[1] as String;
-                    contract.OwningPrincipal = m_scripting.GetMemberById((int)rdr[2])
+                    contract.Id = (int)rdr[Contracts2005.CONTRACT_ID];
+                    contract.Name = rdr[Contracts2005.CONTRACT_NAME] as String;
+                    contract.OwningPrincipal = m_scripting.GetMemberById((int)rdr[Contracts2005.PRINCIPAL_ID])
                         as ISql2005DatabasePrincipal;
 
                     if (contract.OwningPrincipal == null)
                     {
-                        string owner = rdr[3] as string;
+                        string owner = rdr[Contracts2005.PRINCIPAL_NAME] as string;
                         contract.Owner = owner;
                         contract.OwningPrincipalName = owner;
                     }
@@ -806,20 +806,20 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     Sql2005EventNotification en = CreateEventNotification200x();
 
-                    en.Id = (int)rdr[0];
-                    en.Name = rdr[1] as String;
-                    en.OwningPrincipal = m_scripting.GetMemberById((int)rdr[6])
+                    en.Id = (int)rdr[EventNotifications2005.NOTIFICATION_ID];
+                    en.Name = rdr[EventNotifications2005.NOTIFICATION_NAME] as String;
+                    en.OwningPrincipal = m_scripting.GetMemberById((int)rdr[EventNotifications2005.PRINCIPAL_ID])
                         as ISql2005DatabasePrincipal;
                     en.Formater = FormatProvider;
 
-                    en.ParentClass = (byte)rdr[2];
-                    en.ParentId = (int)rdr[3];
+                    en.ParentClass = (byte)rdr[EventNotifications2005.PARENT_CLASS];
+                    en.ParentId = (int)rdr[EventNotifications2005.PARENT_ID];
                     // The parent is always looked up as a queue, whatever ParentClass says.
                     en.Parent = m_scripting.GetObject(SqlObjClass.Queue, en.ParentId);
 
                     if (en.OwningPrincipal == null)
                     {
-                        string owner = rdr[11] as string;
+                        string owner = rdr[EventNotifications2005.PRINCIPAL_NAME] as string;
                         en.Owner = owner;
                         en.OwningPrincipalName = owner;
                     }
@@ -828,20 +828,20 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // ParentId is above zero. A ParentId of zero or less leaves them unset.
                     if ((en.Parent == null) && (en.ParentId > 0))
                     {
-                        en.ParentSchemaName = rdr[9] as string;
-                        en.ParentName = rdr[10] as string;
+                        en.ParentSchemaName = rdr[EventNotifications2005.PARENT_SCHEMA_NAME] as string;
+                        en.ParentName = rdr[EventNotifications2005.PARENT_NAME] as string;
                     }
 
                     // Runs after Name and the parent fields are filled in. The service, broker,
                     // date and fan-in fields are set only after the key is rebuilt.
                     en.RebuildKey();
 
-                    en.ServiceName = rdr[4] as string;
-                    en.BrokerInstance = rdr[5] as string;
-                    en.CreateDate = (DateTime)rdr[7];
+                    en.ServiceName = rdr[EventNotifications2005.SERVICE_NAME] as string;
+                    en.BrokerInstance = rdr[EventNotifications2005.BROKER_INSTANCE] as string;
+                    en.CreateDate = (DateTime)rdr[EventNotifications2005.CREATE_DATE];
                     // The fan-in column is read as an int. Only the value 1 means true; 0 or any
                     // other value gives false.
-                    en.IsFanIn = (int)rdr[8] == 1;
+                    en.IsFanIn = (int)rdr[EventNotifications2005.IS_FAN_IN] == 1;
 
                     if (m_addObjects)
                     {
@@ -905,26 +905,26 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     Sql2005Service service = CreateService200x();
 
-                    service.Id = (int)rdr[0];
-                    service.Name = rdr[1] as String;
-                    service.OwningPrincipal = m_scripting.GetMemberById((int)rdr[2])
+                    service.Id = (int)rdr[Services2005.SERVICE_ID];
+                    service.Name = rdr[Services2005.SERVICE_NAME] as String;
+                    service.OwningPrincipal = m_scripting.GetMemberById((int)rdr[Services2005.PRINCIPAL_ID])
                         as ISql2005DatabasePrincipal;
                     service.Formater = FormatProvider;
 
                     service.Queue = m_scripting.GetObject(
-                        SqlObjClass.Queue, (int)rdr[3]) as Sql2005Queue;
+                        SqlObjClass.Queue, (int)rdr[Services2005.SERVICE_QUEUE_ID]) as Sql2005Queue;
 
                     if (service.OwningPrincipal == null)
                     {
-                        string owner = rdr[4] as string;
+                        string owner = rdr[Services2005.PRINCIPAL_NAME] as string;
                         service.Owner = owner;
                         service.OwningPrincipalName = owner;
                     }
 
                     if (service.Queue == null)
                     {
-                        service.QueueSchemaName = rdr[5] as string;
-                        service.QueueName = rdr[6] as string;
+                        service.QueueSchemaName = rdr[Services2005.SERVICE_QUEUE_SCHEMA_NAME] as string;
+                        service.QueueName = rdr[Services2005.SERVICE_QUEUE_NAME] as string;
                     }
 
                     // For services the system flag comes from the name list, not from catalog
@@ -1005,14 +1005,14 @@ namespace SelsaRen.Common.Scripting.Metadata
                     IncrementProgress(string.Empty);
 
                     Sql2005Contract contract = m_scripting.GetObject(
-                        SqlObjClass.Contract, (int)rdr[0]) as Sql2005Contract;
+                        SqlObjClass.Contract, (int)rdr[ContractMessageUsages2005.CONTRACT_ID]) as Sql2005Contract;
 
                     if (contract != null)
                     {
                         Sql2005MessageTypeInContract mtm = new Sql2005MessageTypeInContract();
-                        mtm.MessageTypeId = (int)rdr[1];
-                        mtm.IsSentByInitiator = (bool)rdr[2];
-                        mtm.IsSentByTarget = (bool)rdr[3];
+                        mtm.MessageTypeId = (int)rdr[ContractMessageUsages2005.MESSAGE_TYPE_ID];
+                        mtm.IsSentByInitiator = (bool)rdr[ContractMessageUsages2005.IS_SENT_BY_INITIATOR];
+                        mtm.IsSentByTarget = (bool)rdr[ContractMessageUsages2005.IS_SENT_BY_TARGET];
                         mtm.Formater = FormatProvider;
 
                         mtm.MessageType = m_scripting.GetObject(
@@ -1023,7 +1023,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                         // found.
                         if (mtm.MessageType == null)
                         {
-                            mtm.MessageTypeName = rdr[4] as string;
+                            mtm.MessageTypeName = rdr[ContractMessageUsages2005.MESSAGE_TYPE_NAME] as string;
                         }
 
                         // Usages that end up with no message type name are dropped. The entry's
@@ -1084,13 +1084,13 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // Event types attach only to notifications that ReloadEventNotifications200x
                     // added. Rows for any others are skipped.
                     Sql2005EventNotification en = m_scripting.GetObject(
-                        SqlObjClass.EventNotification, (int)rdr[0]) as Sql2005EventNotification;
+                        SqlObjClass.EventNotification, (int)rdr[EventTypesForNotifications2005.EVENT_NOTIFICATION_ID]) as Sql2005EventNotification;
 
                     if (en != null)
                     {
                         Sql2005EventType et = CreateEventType200x();
-                        et.ColumnId = (int)rdr[1];
-                        et.Name = rdr[2] as String;
+                        et.ColumnId = (int)rdr[EventTypesForNotifications2005.EVENT_TYPE];
+                        et.Name = rdr[EventTypesForNotifications2005.EVENT_TYPE_NAME] as String;
                         et.Formater = FormatProvider;
 
                         en.AddEventType(et);
@@ -1146,18 +1146,18 @@ namespace SelsaRen.Common.Scripting.Metadata
                     IncrementProgress(string.Empty);
 
                     Sql2005Service service = m_scripting.GetObject(
-                        SqlObjClass.Service, (int)rdr[0]) as Sql2005Service;
+                        SqlObjClass.Service, (int)rdr[ServiceContractUsages2005.SERVICE_ID]) as Sql2005Service;
 
                     // Usage rows for services that were not added by ReloadServices200x are
                     // skipped.
                     if (service != null)
                     {
                         Sql2005Contract contract = m_scripting.GetObject(
-                            SqlObjClass.Contract, (int)rdr[1]) as Sql2005Contract;
+                            SqlObjClass.Contract, (int)rdr[ServiceContractUsages2005.CONTRACT_ID]) as Sql2005Contract;
 
                         // The contract is passed on even when the lookup returned null, together
                         // with the name from the row.
-                        service.AddContract(contract, rdr[2] as string);
+                        service.AddContract(contract, rdr[ServiceContractUsages2005.CONTRACT_NAME] as string);
                     }
                 }
 
@@ -1228,24 +1228,24 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     // In this query the name comes first and the id second, the reverse of the
                     // other loaders.
-                    rsb.Id = (int)rdr[1];
-                    rsb.Name = rdr[0] as String;
-                    rsb.OwningPrincipal = m_scripting.GetMemberById((int)rdr[2])
+                    rsb.Id = (int)rdr[RemoteServiceBindings2005.REMOTE_SERVICE_BINDING_ID];
+                    rsb.Name = rdr[RemoteServiceBindings2005.NAME] as String;
+                    rsb.OwningPrincipal = m_scripting.GetMemberById((int)rdr[RemoteServiceBindings2005.PRINCIPAL_ID])
                         as ISql2005DatabasePrincipal;
                     rsb.Formater = FormatProvider;
-                    rsb.RemoteServiceName = rdr[3] as string;
+                    rsb.RemoteServiceName = rdr[RemoteServiceBindings2005.REMOTE_SERVICE_NAME] as string;
 
-                    rsb.RemotePrincipalId = (int)rdr[5];
-                    rsb.IsAnonymousOn = (bool)rdr[6];
+                    rsb.RemotePrincipalId = (int)rdr[RemoteServiceBindings2005.REMOTE_PRINCIPAL_ID];
+                    rsb.IsAnonymousOn = (bool)rdr[RemoteServiceBindings2005.IS_ANONYMOUS_ON];
                     // Only the id is stored; this loader does not resolve the contract object.
-                    rsb.ServiceContractId = (int)rdr[4];
+                    rsb.ServiceContractId = (int)rdr[RemoteServiceBindings2005.SERVICE_CONTRACT_ID];
 
                     rsb.RemotePrincipal = m_scripting.GetMemberById(rsb.RemotePrincipalId)
                         as ISql2005DatabasePrincipal;
 
                     if (rsb.OwningPrincipal == null)
                     {
-                        string owner = rdr[7] as string;
+                        string owner = rdr[RemoteServiceBindings2005.PRINCIPAL_NAME] as string;
                         rsb.Owner = owner;
                         rsb.OwningPrincipalName = owner;
                     }
@@ -1254,7 +1254,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // among loaded principals.
                     if (rsb.RemotePrincipal == null)
                     {
-                        rsb.RemotePrincipalName = rdr[8] as string;
+                        rsb.RemotePrincipalName = rdr[RemoteServiceBindings2005.USER_NAME] as string;
                     }
 
                     if (m_addObjects)
