@@ -160,7 +160,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     CheckCancel();
                     IncrementProgress(string.Empty);
 
-                    int objectId = (int)reader[0];
+                    int objectId = (int)reader[AssemblyModules2005.OBJECT_ID];
                     ISql2005AssemblyModule mod = m_scripting.GetTopObjectById(objectId) as ISql2005AssemblyModule;
                     // An id that is not a top-level object is looked up among DDL triggers. Rows
                     // matching neither are skipped.
@@ -170,17 +170,17 @@ namespace SelsaRen.Common.Scripting.Metadata
                         if (mod == null) continue;
                     }
 
-                    mod.AssemblyId = (int)reader[1];
-                    mod.AssemblyClass = reader[2] as string;
-                    mod.AssemblyMethod = reader[3] as string;
-                    mod.NullOnNullInput = (bool)reader[4];
-                    mod.ExecuteAsPrincipalId = (int)reader[5];
+                    mod.AssemblyId = (int)reader[AssemblyModules2005.ASSEMBLY_ID];
+                    mod.AssemblyClass = reader[AssemblyModules2005.ASSEMBLY_CLASS] as string;
+                    mod.AssemblyMethod = reader[AssemblyModules2005.ASSEMBLY_METHOD] as string;
+                    mod.NullOnNullInput = (bool)reader[AssemblyModules2005.NULL_ON_NULL_INPUT];
+                    mod.ExecuteAsPrincipalId = (int)reader[AssemblyModules2005.EXECUTE_AS_PRINCIPAL_ID];
                     Sql2005Function func = mod as Sql2005Function;
                     // Principal ids -1 and -2 are never looked up as users. Only functions get a
                     // principal object, but every module keeps the principal name from column 7.
                     if (func != null && mod.ExecuteAsPrincipalId != -1 && mod.ExecuteAsPrincipalId != -2)
                         func.ExecuteAsPrincipal = m_scripting.GetObject(SqlObjClass.User, mod.ExecuteAsPrincipalId);
-                    mod.ExecuteAsPrincipalName = reader[7] as string;
+                    mod.ExecuteAsPrincipalName = reader[AssemblyModules2005.EXECUTE_AS_PRINCIPAL_NAME] as string;
                     mod.Assembly = m_scripting.GetObject(SqlObjClass.Assembly, mod.AssemblyId) as Sql2005Assembly;
 
                     // A module is registered with its assembly only when that assembly object was
@@ -188,7 +188,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     if (mod.Assembly != null)
                         mod.Assembly.AddModule(mod);
 
-                    mod.AssemblyName = reader[6] as string;
+                    mod.AssemblyName = reader[AssemblyModules2005.ASSEMBLY_NAME] as string;
                 }
             }
             catch (Exception e)
@@ -226,8 +226,8 @@ namespace SelsaRen.Common.Scripting.Metadata
                     CheckCancel();
                     IncrementProgress(string.Empty);
 
-                    int objId = (int)reader[2];
-                    int colId = (int)reader[3];
+                    int objId = (int)reader[CheckConstraints2005.PARENT_TABLE_ID];
+                    int colId = (int)reader[CheckConstraints2005.PARENT_COLUMN_ID];
 
                     var tbl = m_scripting.GetTopObjectById(objId) as SqlTable;
                     if (tbl != null)
@@ -235,8 +235,8 @@ namespace SelsaRen.Common.Scripting.Metadata
                         SqlCheckConstraint cst = new SqlCheckConstraint();
                         cst.Parent = tbl;
                         cst.Formater = FormatProvider;
-                        cst.Id = (int)reader[0];
-                        cst.Name = reader[1] as string;
+                        cst.Id = (int)reader[CheckConstraints2005.CHECK_CONSTRAINT_ID];
+                        cst.Name = reader[CheckConstraints2005.CHECK_CONSTRAINT_NAME] as string;
                         // A column id of 0 means a table-level constraint; a positive id ties it
                         // to one column. If that column is not found, ColumnName stays unset but
                         // the constraint is still added.
@@ -246,10 +246,10 @@ namespace SelsaRen.Common.Scripting.Metadata
                             if (col != null)
                                 cst.ColumnName = col.Name;
                         }
-                        cst.NotForReplication = (bool)reader[6];
-                        cst.WithNoCheck = (bool)reader[7];
-                        cst.Body = reader[4] as string;
-                        cst.IsDisabled = (bool)reader[5];
+                        cst.NotForReplication = (bool)reader[CheckConstraints2005.IS_NOT_FOR_REPLICATION];
+                        cst.WithNoCheck = (bool)reader[CheckConstraints2005.IS_NOT_TRUSTED];
+                        cst.Body = reader[CheckConstraints2005.DEFINITION] as string;
+                        cst.IsDisabled = (bool)reader[CheckConstraints2005.IS_DISABLED];
 
                         // A NULL definition comes back as null through "as string". It is replaced
                         // by a placeholder comment so the constraint can still be scripted.
@@ -298,8 +298,8 @@ namespace SelsaRen.Common.Scripting.Metadata
                     CheckCancel();
                     IncrementProgress(string.Empty);
 
-                    int objId = (int)reader[2];
-                    int colId = (int)reader[3];
+                    int objId = (int)reader[DefaultConstraints2005.PARENT_TABLE_ID];
+                    int colId = (int)reader[DefaultConstraints2005.PARENT_COLUMN_ID];
 
                     var tbl = m_scripting.GetTopObjectById(objId) as SqlTable;
                     if (tbl != null)
@@ -307,8 +307,8 @@ namespace SelsaRen.Common.Scripting.Metadata
                         SqlDefaultConstraint df = new SqlDefaultConstraint();
                         df.Parent = tbl;
                         df.Formater = FormatProvider;
-                        df.Id = (int)reader[0];
-                        df.Name = reader[1] as string;
+                        df.Id = (int)reader[DefaultConstraints2005.DEFAULT_CONSTRAINT_ID];
+                        df.Name = reader[DefaultConstraints2005.DEFAULT_CONSTRAINT_NAME] as string;
 
                         SqlColumn col = tbl.GetColumnById(colId);
                         // Unlike a check constraint, a default whose column is not found is
@@ -317,7 +317,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                         if (col != null)
                         {
                             df.ColumnName = col.Name;
-                            df.Body = reader[4] as string;
+                            df.Body = reader[DefaultConstraints2005.DEFINITION] as string;
 
                             col.DefaultConstraint = df;
                             tbl.AddDefault(df);
