@@ -42,15 +42,15 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     // Direct unboxing casts: a DBNull or a differently typed value in any of these
                     // columns throws InvalidCastException, which aborts the whole load.
-                    cert.Id = (int)idr[0];
-                    cert.Name = idr[1] as string;
-                    cert.OwningPrincipal = m_scripting.GetMemberById((int)idr[2]) as ISql2005DatabasePrincipal;
+                    cert.Id = (int)idr[Certificates2005.CERTIFICATE_ID];
+                    cert.Name = idr[Certificates2005.CERTIFICATE_NAME] as string;
+                    cert.OwningPrincipal = m_scripting.GetMemberById((int)idr[Certificates2005.PRINCIPAL_ID]) as ISql2005DatabasePrincipal;
                     // The `as` cast yields null when the principal id is unknown to the model or
                     // is not a database principal. The owner is then kept as plain text from
                     // column 11 so it can still be named.
                     if (cert.OwningPrincipal == null)
                     {
-                        var owner = idr[11] as string;
+                        var owner = idr[Certificates2005.PRINCIPAL_NAME] as string;
                         cert.Owner = owner;
                         cert.OwningPrincipalName = owner;
                     }
@@ -59,14 +59,14 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // assigned. The descriptive columns below are filled afterwards.
                     cert.RebuildKey();
 
-                    cert.PvtKeyEncryptionType = idr[3] as string;
-                    cert.IsActiveForBeginDialog = (bool)idr[4];
-                    cert.IssuerName = idr[5] as string;
-                    cert.CertSerialNumber = idr[6] as string;
-                    cert.Subject = idr[7] as string;
-                    cert.ExpiryDate = (DateTime)idr[8];
-                    cert.StartDate = (DateTime)idr[9];
-                    cert.AttestedBy = idr[10] as string;
+                    cert.PvtKeyEncryptionType = idr[Certificates2005.PVT_KEY_ENCRYPTION_TYPE] as string;
+                    cert.IsActiveForBeginDialog = (bool)idr[Certificates2005.IS_ACTIVE_FOR_BEGIN_DIALOG];
+                    cert.IssuerName = idr[Certificates2005.ISSUER_NAME] as string;
+                    cert.CertSerialNumber = idr[Certificates2005.CERT_SERIAL_NUMBER] as string;
+                    cert.Subject = idr[Certificates2005.SUBJECT] as string;
+                    cert.ExpiryDate = (DateTime)idr[Certificates2005.EXPIRY_DATE];
+                    cert.StartDate = (DateTime)idr[Certificates2005.START_DATE];
+                    cert.AttestedBy = idr[Certificates2005.ATTESTED_BY] as string;
 
                     // With m_addObjects false, rows are still read and objects built, but nothing
                     // is registered. A system object is always recorded through AddSystemObjects,
@@ -354,22 +354,22 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     var route = CreateRoute200x();
 
-                    route.Id = (int)idr[0];
-                    route.Name = idr[1] as string;
-                    route.OwningPrincipal = m_scripting.GetMemberById((int)idr[2]) as ISql2005DatabasePrincipal;
+                    route.Id = (int)idr[Routes2005.ROUTE_ID];
+                    route.Name = idr[Routes2005.NAME] as string;
+                    route.OwningPrincipal = m_scripting.GetMemberById((int)idr[Routes2005.PRINCIPAL_ID]) as ISql2005DatabasePrincipal;
                     route.Formater = FormatProvider;
 
-                    route.RemoteServiceName = idr[3] as string;
-                    route.BrokerInstance = idr[4] as string;
+                    route.RemoteServiceName = idr[Routes2005.REMOTE_SERVICE_NAME] as string;
+                    route.BrokerInstance = idr[Routes2005.BROKER_INSTANCE] as string;
                     // Lifetime is nullable in the catalog; on DBNull the property is left at its
                     // default.
-                    if (idr[5] != DBNull.Value)
-                        route.Lifetime = (DateTime)idr[5];
-                    route.Address = idr[6] as string;
-                    route.MirrorAddress = idr[7] as string;
+                    if (idr[Routes2005.LIFETIME] != DBNull.Value)
+                        route.Lifetime = (DateTime)idr[Routes2005.LIFETIME];
+                    route.Address = idr[Routes2005.ADDRESS] as string;
+                    route.MirrorAddress = idr[Routes2005.MIRROR_ADDRESS] as string;
                     if (route.OwningPrincipal == null)
                     {
-                        var owner = idr[8] as string;
+                        var owner = idr[Routes2005.PRINCIPAL_NAME] as string;
                         route.Owner = owner;
                         route.OwningPrincipalName = owner;
                     }
