@@ -521,14 +521,14 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // The as-cast assumes CreateObject returns a Sql2008AsymmetricKey for this
                     // class. Any other type would leave item null at the next line.
                     var item = CreateObject(SqlObjClass.AsymmetricKey) as Sql2008AsymmetricKey;
-                    item.Id = (int) reader[2];
-                    item.Name = reader[0] as String;
-                    item.OwningPrincipal = m_scripting.GetMemberById((int) reader[1]) as ISql2005DatabasePrincipal;
+                    item.Id = (int) reader[AsymmetricKeys2008.ASYMMETRIC_KEY_ID];
+                    item.Name = reader[AsymmetricKeys2008.NAME] as String;
+                    item.OwningPrincipal = m_scripting.GetMemberById((int) reader[AsymmetricKeys2008.PRINCIPAL_ID]) as ISql2005DatabasePrincipal;
                     // When the owner id does not match a loaded principal, the owner name from
                     // column 13 is kept instead.
                     if(item.OwningPrincipal == null)
                     {
-                        string owner = reader[13] as String;
+                        string owner = reader[AsymmetricKeys2008.PRINCIPAL_NAME] as String;
                         item.Owner = owner;
                         item.OwningPrincipalName = owner;
                     }
@@ -536,15 +536,15 @@ namespace SelsaRen.Common.Scripting.Metadata
                     // RebuildKey runs once Id, Name and owner are set. The fields assigned after
                     // it are not yet in place when it runs.
                     item.RebuildKey();
-                    item.PvtKeyEncryptionType = reader[3] as String;
-                    item.PvtKeyEncryptionTypeDesc = reader[4] as String;
-                    item.Thumbprint = (byte[]) reader[5];
-                    item.Algorithm = reader[6] as String;
-                    item.AlgorithmDesc = reader[7] as String;
-                    item.KeyLength = (Int32) reader[8];
-                    item.Sid = (Byte[]) reader[9];
-                    item.StringSid = reader[10] as String;
-                    item.ProviderName = reader[12] as String;
+                    item.PvtKeyEncryptionType = reader[AsymmetricKeys2008.PVT_KEY_ENCRYPTION_TYPE] as String;
+                    item.PvtKeyEncryptionTypeDesc = reader[AsymmetricKeys2008.PVT_KEY_ENCRYPTION_TYPE_DESC] as String;
+                    item.Thumbprint = (byte[]) reader[AsymmetricKeys2008.THUMBPRINT];
+                    item.Algorithm = reader[AsymmetricKeys2008.ALGORITHM] as String;
+                    item.AlgorithmDesc = reader[AsymmetricKeys2008.ALGORITHM_DESC] as String;
+                    item.KeyLength = (Int32) reader[AsymmetricKeys2008.KEY_LENGTH];
+                    item.Sid = (Byte[]) reader[AsymmetricKeys2008.SID];
+                    item.StringSid = reader[AsymmetricKeys2008.STRING_SID] as String;
+                    item.ProviderName = reader[AsymmetricKeys2008.PROVIDER_NAME] as String;
 
                     // With m_addObjects false, the key is built and then discarded.
                     if (m_addObjects)
@@ -600,25 +600,25 @@ namespace SelsaRen.Common.Scripting.Metadata
                     CheckCancel();
                     IncrementProgress();
                     var item = CreateSymmetricKey200x() as Sql2008SymmetricKey;
-                    item.Id = (int) reader[2];
-                    item.Name = reader[0] as String;
-                    item.OwningPrincipal = m_scripting.GetMemberById((int) reader[1]) as ISql2005DatabasePrincipal;
+                    item.Id = (int) reader[SymmetricKeys2008.SYMMETRIC_KEY_ID];
+                    item.Name = reader[SymmetricKeys2008.NAME] as String;
+                    item.OwningPrincipal = m_scripting.GetMemberById((int) reader[SymmetricKeys2008.PRINCIPAL_ID]) as ISql2005DatabasePrincipal;
                     // When the owner id does not match a loaded principal, the owner name from
                     // column 10 is kept instead.
                     if(item.OwningPrincipal == null)
                     {
-                        string owner = reader[10] as String;
+                        string owner = reader[SymmetricKeys2008.PRINCIPAL_NAME] as String;
                         item.Owner = owner;
                         item.OwningPrincipalName = owner;
                     }
                     item.Formater = FormatProvider;
                     item.RebuildKey();
-                    item.KeyLength = (Int32) reader[3];
-                    item.KeyAlgorithm = reader[4] as String;
-                    item.AlgorithmDesc = reader[5] as String;
-                    item.ModifyDate = (DateTime) reader[7];
-                    item.KeyGuid = (Guid) reader[8];
-                    item.ProviderName = reader[9] as String;
+                    item.KeyLength = (Int32) reader[SymmetricKeys2008.KEY_LENGTH];
+                    item.KeyAlgorithm = reader[SymmetricKeys2008.KEY_ALGORITHM] as String;
+                    item.AlgorithmDesc = reader[SymmetricKeys2008.ALGORITHM_DESC] as String;
+                    item.ModifyDate = (DateTime) reader[SymmetricKeys2008.MODIFY_DATE];
+                    item.KeyGuid = (Guid) reader[SymmetricKeys2008.KEY_GUID];
+                    item.ProviderName = reader[SymmetricKeys2008.PROVIDER_NAME] as String;
 
                     // With m_addObjects false, the key is built and then discarded.
                     if (m_addObjects)
