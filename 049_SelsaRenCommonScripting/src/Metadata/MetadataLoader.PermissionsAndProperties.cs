@@ -404,28 +404,28 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                     IncrementProgress(string.Empty);
 
-                    int permissionId = (int)r[3];
+                    int permissionId = (int)r[Permissions2005.MAJOR_ID];
                     // The permission class arrives as a byte column. 1 is resolved through
                     // topObjects, 4 through members and 6 through types; other handled classes are
                     // looked up by SqlObjClass.
-                    int permClass = (byte)r[2];
+                    int permClass = (byte)r[Permissions2005.CLASS];
 
                     Sql2005Permission permission = CreatePermission200x();
                     permission.Formater = FormatProvider;
-                    permission.UserId = (int)r[4];
+                    permission.UserId = (int)r[Permissions2005.GRANTEE_PRINCIPAL_ID];
 
                     // Rows with a null or empty grantee name, or a null permission name, are
                     // skipped entirely.
-                    if (r[5] != DBNull.Value)
+                    if (r[Permissions2005.GRANTEE_NAME] != DBNull.Value)
                     {
-                        permission.UserName = r[5] as string;
+                        permission.UserName = r[Permissions2005.GRANTEE_NAME] as string;
                         if (!string.IsNullOrEmpty(permission.UserName))
                         {
-                            permission.PermissionStateValue = r[0] as string;
+                            permission.PermissionStateValue = r[Permissions2005.STATE_DESC] as string;
 
-                            if (r[1] != DBNull.Value)
+                            if (r[Permissions2005.PERMISSION_NAME] != DBNull.Value)
                             {
-                                permission.PermissionName = r[1] as string;
+                                permission.PermissionName = r[Permissions2005.PERMISSION_NAME] as string;
                                 permission.PermissionClass = permClass;
 
                                 // Database-level permissions go to the global collection. The
@@ -470,9 +470,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                                         if (so != null)
                                         {
-                                            // Column ids from r[8] add a column only when they
+                                            // Column ids from MINOR_ID add a column only when they
                                             // resolve on a secured object.
-                                            ITopObjectColumn col = so.GetTopObjectColumnById((int)r[8]);
+                                            ITopObjectColumn col = so.GetTopObjectColumnById((int)r[Permissions2005.MINOR_ID]);
 
                                             if (p != null && col != null)
                                             {
@@ -522,11 +522,11 @@ namespace SelsaRen.Common.Scripting.Metadata
 
 			        IncrementProgress(string.Empty);
 
-			        int parentId = (int)r[3];
+			        int parentId = (int)r[Subobjects2005.PARENT_ID];
 			        // The parent is looked up among top objects, then system objects. If both
-			        // fail, the row is still kept by name when r[4] is non-empty.
+			        // fail, the row is still kept by name when PARENT_NAME is non-empty.
 			        SqlObject parent = m_scripting.GetTopObjectById(parentId) ?? m_scripting.GetSystemObjectById(parentId);
-			        var parentName = r[4] as string;
+			        var parentName = r[Subobjects2005.PARENT_NAME] as string;
 
 					if (parent != null || !string.IsNullOrEmpty(parentName))
 					{
@@ -537,11 +537,11 @@ namespace SelsaRen.Common.Scripting.Metadata
 					    if (rso.Parent == null)
 					    {
 					        rso.ParentName = parentName;
-					        rso.ParentOwnerName = r[5] as string;
+					        rso.ParentOwnerName = r[Subobjects2005.PARENT_SCHEMA_NAME] as string;
 					    }
-					    rso.Id = (int)r[0];
-						rso.Name = r[1] as string;
-						rso.SubobjectType = r[2] as string;
+					    rso.Id = (int)r[Subobjects2005.SUBOBJECT_ID];
+						rso.Name = r[Subobjects2005.SUBOBJECT_NAME] as string;
+						rso.SubobjectType = r[Subobjects2005.SUBOBJECT_TYPE] as string;
 
 						m_scripting.AddRowSubObject(rso);
 					}
@@ -591,17 +591,17 @@ namespace SelsaRen.Common.Scripting.Metadata
 
                         // The class column is unboxed as byte and then widened. A direct unbox to
                         // int would throw InvalidCastException.
-                        int classtype = (byte)r[0];
-                        int major = (int)r[3];
-                        int minor = (int)r[4];
-                        string name = r[1] as string;
-                        object val = r[2];
-                        string level0type = r[5] as string;
-                        int level0id = (int)r[6];
-                        int level1id = (int)r[8];
-                        string level1type = r[7] as string;
-                        string level2type = r[9] as string;
-                        int level2id = (int)r[10];
+                        int classtype = (byte)r[ExtendedProperties2005.PROPERTY_CLASS];
+                        int major = (int)r[ExtendedProperties2005.PROPERTY_MAJOR_ID];
+                        int minor = (int)r[ExtendedProperties2005.PROPERTY_MINOR_ID];
+                        string name = r[ExtendedProperties2005.PROPERTY_NAME] as string;
+                        object val = r[ExtendedProperties2005.PROPERTY_VALUE];
+                        string level0type = r[ExtendedProperties2005.LEVEL0_OBJECT_TYPE] as string;
+                        int level0id = (int)r[ExtendedProperties2005.LEVEL0_OBJECT_ID];
+                        int level1id = (int)r[ExtendedProperties2005.LEVEL1_OBJECT_ID];
+                        string level1type = r[ExtendedProperties2005.LEVEL1_OBJECT_TYPE] as string;
+                        string level2type = r[ExtendedProperties2005.LEVEL2_OBJECT_TYPE] as string;
+                        int level2id = (int)r[ExtendedProperties2005.LEVEL2_OBJECT_ID];
 
                         ISqlObject obj2 = null;
                         ISqlSubObject obj3 = null;
@@ -1280,9 +1280,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 
 					IncrementProgress(string.Empty);
 
-					int memberId = (int)r[0];
+					int memberId = (int)r[RoleMembers2005.MEMBER_PRINCIPAL_ID];
 
-					int roleId = (int)r[1];
+					int roleId = (int)r[RoleMembers2005.ROLE_PRINCIPAL_ID];
 
 					SqlRole role = m_scripting.GetObject(SqlObjClass.Role, roleId) as SqlRole;
 					if (role != null)
