@@ -729,19 +729,19 @@ namespace SelsaRen.Common.Scripting.Metadata
                     IncrementProgress(String.Empty);
 
                     Sql2005DataSpace dataSpace;
-                    if (dataSpaceReader[2] as string == "FG" || dataSpaceReader[2] as string== "FD" || dataSpaceReader[2] as string ==  "FX")
+                    if (dataSpaceReader[DataSpaces2005.DATA_SPACE_TYPE] as string == "FG" || dataSpaceReader[DataSpaces2005.DATA_SPACE_TYPE] as string== "FD" || dataSpaceReader[DataSpaces2005.DATA_SPACE_TYPE] as string ==  "FX")
                     {
                         dataSpace = CreateFileGroup200x();
                         // The FILESTREAM and memory-optimized flags are set only when the factory
                         // created a class that has them. With an older class the row loads as a
                         // plain filegroup.
-                        if (dataSpaceReader[2] as string == "FD")
+                        if (dataSpaceReader[DataSpaces2005.DATA_SPACE_TYPE] as string == "FD")
                         {
                             Sql2008FileGroup filegroupSql2008 = dataSpace as Sql2008FileGroup;
                             if (filegroupSql2008 != null)
                                 filegroupSql2008.IsFileStream = true;
                         }                        
-                        else if (dataSpaceReader[2] as string == "FX")
+                        else if (dataSpaceReader[DataSpaces2005.DATA_SPACE_TYPE] as string == "FX")
                         {
                             //type = "FX" is Memory Optimized File Group
                             Sql2014FileGroup filegroupSql2014 = dataSpace as Sql2014FileGroup;
@@ -754,12 +754,12 @@ namespace SelsaRen.Common.Scripting.Metadata
                         dataSpace = CreatePartitionScheme200x();
                     }
 
-                    dataSpace.Id = (int)dataSpaceReader[0];
-                    dataSpace.Name = dataSpaceReader[1] as string;
+                    dataSpace.Id = (int)dataSpaceReader[DataSpaces2005.DATA_SPACE_ID];
+                    dataSpace.Name = dataSpaceReader[DataSpaces2005.DATA_SPACE_NAME] as string;
                     dataSpace.Owner = string.Empty;
                     dataSpace.Formater = FormatProvider;
-                    dataSpace.IsDefault = (bool)dataSpaceReader[3];
-                    dataSpace.IsReadOnly = (bool)dataSpaceReader[4];
+                    dataSpace.IsDefault = (bool)dataSpaceReader[DataSpaces2005.IS_DEFAULT];
+                    dataSpace.IsReadOnly = (bool)dataSpaceReader[DataSpaces2005.IS_READONLY];
                     if (m_addObjects)
                     {
                         m_scripting.AddFilegroup(dataSpace);
@@ -810,22 +810,22 @@ namespace SelsaRen.Common.Scripting.Metadata
                     CheckCancel();
                     IncrementProgress(String.Empty);
 
-                    Sql2005PartitionScheme partitionScheme = m_scripting.GetObject(SqlObjClass.PartitionScheme, (int)partitionSchemeReader[0]) as Sql2005PartitionScheme;
+                    Sql2005PartitionScheme partitionScheme = m_scripting.GetObject(SqlObjClass.PartitionScheme, (int)partitionSchemeReader[PartitionSchemas2005.DATA_SPACE_ID]) as Sql2005PartitionScheme;
                     if (partitionScheme != null)
                     {
                         if (partitionScheme.PartitionFunction == null)
                         {
-                            partitionScheme.FunctionId = (int)partitionSchemeReader[1];
+                            partitionScheme.FunctionId = (int)partitionSchemeReader[PartitionSchemas2005.FUNCTION_ID];
                             partitionScheme.PartitionFunction = m_scripting.GetObject(SqlObjClass.PartitionFunction, partitionScheme.FunctionId) as Sql2005PartitionFunction;
-                            // When the function is not loaded, only its name from column 4 and its
-                            // fanout from column 6 are kept.
+                            // When the function is not loaded, only its name from FUNCTION_NAME and
+                            // its fanout from FANOUT are kept.
                             if (partitionScheme.PartitionFunction == null)
                             {
-                                partitionScheme.PartitionFunctionName = partitionSchemeReader[4] as string;
-                                partitionScheme.PartitionFunctionFanout = (int)partitionSchemeReader[6];
+                                partitionScheme.PartitionFunctionName = partitionSchemeReader[PartitionSchemas2005.FUNCTION_NAME] as string;
+                                partitionScheme.PartitionFunctionFanout = (int)partitionSchemeReader[PartitionSchemas2005.FANOUT];
                             }
                         }
-                        int fileGroupId = (int)partitionSchemeReader[3];
+                        int fileGroupId = (int)partitionSchemeReader[PartitionSchemas2005.FILEGROUP_ID];
                         // Filegroups are appended in reader order. A partition scheme's filegroup
                         // list is positional, with the nth filegroup holding the nth partition, so
                         // the rows must arrive in that order.
@@ -1026,17 +1026,17 @@ namespace SelsaRen.Common.Scripting.Metadata
                     CheckCancel();
                     IncrementProgress(String.Empty);
 
-                    int id = (int)tableReader[1];
+                    int id = (int)tableReader[CDCTables2008.SOURCE_OBJECT_ID];
                     Sql2008Table table = m_scripting.GetTopObjectById(id) as Sql2008Table;
                     if (table != null)
                     {
                         Sql2008CDCInformation cdcInfo = new Sql2008CDCInformation();
-                        cdcInfo.ObjectId = (int)tableReader[0];
-                        cdcInfo.CaptureInstance = tableReader[2] as string;
-                        cdcInfo.SupportNetChanges = (bool)tableReader[3];
-                        cdcInfo.RoleName = tableReader[4] as string;
-                        cdcInfo.IndexName = tableReader[5] as string;
-                        cdcInfo.FilegroupName = tableReader[6] as string;
+                        cdcInfo.ObjectId = (int)tableReader[CDCTables2008.OBJECT_ID];
+                        cdcInfo.CaptureInstance = tableReader[CDCTables2008.CAPTURE_INSTANCE] as string;
+                        cdcInfo.SupportNetChanges = (bool)tableReader[CDCTables2008.SUPPORTS_NET_CHANGES];
+                        cdcInfo.RoleName = tableReader[CDCTables2008.ROLE_NAME] as string;
+                        cdcInfo.IndexName = tableReader[CDCTables2008.INDEX_NAME] as string;
+                        cdcInfo.FilegroupName = tableReader[CDCTables2008.FILEGROUP_NAME] as string;
 
                         // Rows for tables that are not loaded Sql2008Table objects are dropped.
                         table.AddCDCInformation(cdcInfo);
