@@ -30,18 +30,18 @@ namespace SelsaRen.Common.Scripting.Metadata
 					IncrementProgress(string.Empty);
 					// The object id field may be null, and unboxing DBNull to int would throw, so
 					// such rows are skipped.
-					if (dbDataReader[1] != DBNull.Value)
+					if (dbDataReader[CDCColumns2008.SOURCE_OBJECT_ID] != DBNull.Value)
 					{
-						int objectId = (int)dbDataReader[1];
+						int objectId = (int)dbDataReader[CDCColumns2008.SOURCE_OBJECT_ID];
 						if (m_scripting.GetTopObjectById(objectId) is Sql2008Table sql2008Table)
 						{
-							Sql2008CDCInformation cDCInformationById = sql2008Table.GetCDCInformationById((int)dbDataReader[0]);
+							Sql2008CDCInformation cDCInformationById = sql2008Table.GetCDCInformationById((int)dbDataReader[CDCColumns2008.OBJECT_ID]);
 							if (cDCInformationById != null)
 							{
 								Sql2008CapturedColumn sql2008CapturedColumn = CreateCapturedColumn200x();
-								sql2008CapturedColumn.ColumnId = (int)dbDataReader[2];
-								sql2008CapturedColumn.Name = dbDataReader[3] as string;
-								sql2008CapturedColumn.ColumnOrdinal = (int)dbDataReader[4];
+								sql2008CapturedColumn.ColumnId = (int)dbDataReader[CDCColumns2008.COLUMN_ID];
+								sql2008CapturedColumn.Name = dbDataReader[CDCColumns2008.COLUMN_NAME] as string;
+								sql2008CapturedColumn.ColumnOrdinal = (int)dbDataReader[CDCColumns2008.COLUMN_ORDINAL];
 								cDCInformationById.AddCaptureColumn(sql2008CapturedColumn);
 							}
 						}
@@ -791,21 +791,21 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int objectId = (int)dbDataReader[1];
+					int objectId = (int)dbDataReader[Partitions2008.OBJECT_ID];
 					if (!(m_scripting.GetTopObjectById(objectId) is Sql2008Table sql2008Table))
 					{
 						continue;
 					}
 					Sql2008Partition sql2008Partition = CreatePartition200x();
-					sql2008Partition.PartitionNumber = (int)dbDataReader[3];
-					sql2008Partition.DataCompression = dbDataReader[4] as string;
+					sql2008Partition.PartitionNumber = (int)dbDataReader[Partitions2008.PARTITION_NUMBER];
+					sql2008Partition.DataCompression = dbDataReader[Partitions2008.DATA_COMPRESSION_DESC] as string;
 
 					// Column 2 holds the owning index id. Zero means the partition belongs to the
 					// table itself. Any other id is checked against indexes, unique constraints
 					// and the primary key independently, so the same partition instance can be
 					// added to more than one owner. Its Parent is always the table. If no owner
 					// matches, the row is dropped.
-					switch ((int)dbDataReader[2])
+					switch ((int)dbDataReader[Partitions2008.INDEX_ID])
 					{
 						case 0:
 							sql2008Partition.Parent = sql2008Table;
@@ -813,14 +813,14 @@ namespace SelsaRen.Common.Scripting.Metadata
 							break;
 						default:
 							{
-								Sql2008Index sql2008Index = sql2008Table.IndexesById[(int)dbDataReader[2]] as Sql2008Index;
+								Sql2008Index sql2008Index = sql2008Table.IndexesById[(int)dbDataReader[Partitions2008.INDEX_ID]] as Sql2008Index;
 								if (sql2008Index != null)
 								{
 									sql2008Partition.Parent = sql2008Table;
 									sql2008Index.AddPartition(sql2008Partition);
 								}
 
-								Sql2008Unique sql2008Unique = sql2008Table.UniquesById[(int)dbDataReader[2]] as Sql2008Unique;
+								Sql2008Unique sql2008Unique = sql2008Table.UniquesById[(int)dbDataReader[Partitions2008.INDEX_ID]] as Sql2008Unique;
 								if (sql2008Unique != null)
 								{
 									sql2008Partition.Parent = sql2008Table;
@@ -828,7 +828,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 								}
 
 								//PrimaryKey
-								if (sql2008Table.PrimaryKey != null && (int)dbDataReader[2] == sql2008Table.PrimaryKey.Id)
+								if (sql2008Table.PrimaryKey != null && (int)dbDataReader[Partitions2008.INDEX_ID] == sql2008Table.PrimaryKey.Id)
 								{
 									if (sql2008Table.PrimaryKey is Sql2008PrimaryKey primaryKey)
 									{
