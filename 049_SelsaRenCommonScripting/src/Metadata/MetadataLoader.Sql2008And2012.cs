@@ -410,12 +410,12 @@ namespace SelsaRen.Common.Scripting.Metadata
                         CheckCancel();
                         IncrementProgress(string.Empty);
                         Sql2008Credential c = CreateCredential200x();
-                        c.Id = (int)dr[0];
-                        c.Name = dr[1] as string;
-                        c.Identity = dr[2] as string;
-                        c.CreateDate = (DateTime)dr[3];
-                        c.DateLastModified = (DateTime)dr[4];
-                        c.ProviderName = dr[5] as string;
+                        c.Id = (int)dr[Credentials2008.CREDENTIAL_ID];
+                        c.Name = dr[Credentials2008.CREDENTIAL_NAME] as string;
+                        c.Identity = dr[Credentials2008.CREDENTIAL_IDENTITY] as string;
+                        c.CreateDate = (DateTime)dr[Credentials2008.CREATE_DATE];
+                        c.DateLastModified = (DateTime)dr[Credentials2008.MODIFY_DATE];
+                        c.ProviderName = dr[Credentials2008.PROVIDER_NAME] as string;
                         c.Formater = FormatProvider;
 
                         // With m_addObjects false the rows are still read and built, but nothing
@@ -600,19 +600,19 @@ namespace SelsaRen.Common.Scripting.Metadata
                         CheckCancel();
                         IncrementProgress(string.Empty);
                         Sql2008FullTextStopList l = CreateFullTextStopList200x();
-                        l.Id = (int)dr[0];
-                        l.Name = dr[1] as string;
-                        l.CreateDate = (DateTime)dr[2];
-                        l.PrincipalId = (int)dr[3];
+                        l.Id = (int)dr[FulltextStopLists2008.ID];
+                        l.Name = dr[FulltextStopLists2008.NAME] as string;
+                        l.CreateDate = (DateTime)dr[FulltextStopLists2008.CREATE_DATE];
+                        l.PrincipalId = (int)dr[FulltextStopLists2008.PRINCIPAL_ID];
                         l.OwningPrincipal = m_scripting.GetMemberById(l.PrincipalId) as ISql2008DatabasePrincipal;
                         // When the owning principal is not in the model, its name is taken from
                         // column 4 so the owner can still be scripted.
                         if (null == l.OwningPrincipal)
                         {
-                            string owner = dr[4] as string;
+                            string owner = dr[FulltextStopLists2008.PRINCIPAL_NAME] as string;
                             l.Owner = owner;
                             l.OwningPrincipalName = owner;
-                            l.Owner = dr[4] as string;
+                            l.Owner = dr[FulltextStopLists2008.PRINCIPAL_NAME] as string;
                         }
                         if (m_addObjects)
                             m_scripting.AddFulltextStopList(l);
@@ -748,7 +748,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                         IncrementProgress(string.Empty);
                         // Only sequences already in the model by this id are filled in. Rows for
                         // unknown ids are ignored, and no new sequence objects are created here.
-                        int sid = (int)dr[0];
+                        int sid = (int)dr[Sequences2012.OBJECT_ID];
 
                         Sql2012Sequence seq = m_scripting.GetTopObjectById(sid) as Sql2012Sequence;
                         if (null != seq)
@@ -756,23 +756,23 @@ namespace SelsaRen.Common.Scripting.Metadata
                             // Start, increment, bounds and current value are kept as strings, so
                             // values beyond the int range reach the model without a numeric
                             // conversion.
-                            seq.StartValue = dr[1] as string;
-                            seq.Increment = dr[2] as string;
-                            seq.MinimumValue = dr[3] as string;
-                            seq.MaximumValue = dr[4] as string;
-                            seq.IsCycling = (bool)dr[5];
-                            seq.IsCached = (bool)dr[6];
-                            seq.CacheSize = (int)dr[7];
-                            seq.NativeTypeId = (byte)dr[8];
-                            seq.UserTypeId = (int)dr[9];
-                            seq.Precision = (byte)dr[10];
-                            seq.Scale = (byte)dr[11];
-                            seq.CurrentValue = dr[12] as string;
-                            seq.IsExhausted = (bool)dr[13];
-                            seq.NativeTypeName = dr[14] as string;
+                            seq.StartValue = dr[Sequences2012.START_VALUE] as string;
+                            seq.Increment = dr[Sequences2012.INCREMENT] as string;
+                            seq.MinimumValue = dr[Sequences2012.MINIMUM_VALUE] as string;
+                            seq.MaximumValue = dr[Sequences2012.MAXIMUM_VALUE] as string;
+                            seq.IsCycling = (bool)dr[Sequences2012.IS_CYCLING];
+                            seq.IsCached = (bool)dr[Sequences2012.IS_CACHED];
+                            seq.CacheSize = (int)dr[Sequences2012.CACHE_SIZE];
+                            seq.NativeTypeId = (byte)dr[Sequences2012.SYSTEM_TYPE_ID];
+                            seq.UserTypeId = (int)dr[Sequences2012.USER_TYPE_ID];
+                            seq.Precision = (byte)dr[Sequences2012.PRECISION];
+                            seq.Scale = (byte)dr[Sequences2012.SCALE];
+                            seq.CurrentValue = dr[Sequences2012.CURRENT_VALUE] as string;
+                            seq.IsExhausted = (bool)dr[Sequences2012.IS_EXHAUSTED];
+                            seq.NativeTypeName = dr[Sequences2012.NATIVE_TYPE_NAME] as string;
                             // The type name is in column 16 and its schema in column 15.
-                            seq.UserTypeName = dr[16] as string;
-                            seq.UserTypeSchemaName = dr[15] as string;
+                            seq.UserTypeName = dr[Sequences2012.USER_TYPE_NAME] as string;
+                            seq.UserTypeSchemaName = dr[Sequences2012.USER_TYPE_SCHEMA_NAME] as string;
                         }
                     }
                 }
@@ -803,14 +803,14 @@ namespace SelsaRen.Common.Scripting.Metadata
                         CheckCancel();
                         IncrementProgress(string.Empty);
                         Sql2012SearchPropertyList l = CreateObject(SqlObjClass.SearchPropertyList) as Sql2012SearchPropertyList;
-                        l.Id = (int)dr[0];
-                        l.Name = dr[1] as string;
-                        l.CreateDate = (DateTime)dr[2];
-                        l.PrincipalId = (int)dr[3];
+                        l.Id = (int)dr[SearchPropertyList2012.ID];
+                        l.Name = dr[SearchPropertyList2012.NAME] as string;
+                        l.CreateDate = (DateTime)dr[SearchPropertyList2012.CREATE_DATE];
+                        l.PrincipalId = (int)dr[SearchPropertyList2012.PRINCIPAL_ID];
                         l.OwningPrincipal = m_scripting.GetMemberById(l.PrincipalId) as ISql2008DatabasePrincipal;
                         if (null == l.OwningPrincipal)
                         {
-                            string own = dr[4] as string;
+                            string own = dr[SearchPropertyList2012.PRINCIPAL_NAME] as string;
                             l.Owner = own;
                             l.OwningPrincipalName = own;
                         }
@@ -846,7 +846,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     {
                         CheckCancel();
                         IncrementProgress(string.Empty);
-                        Sql2012SearchPropertyList l = m_scripting.GetObject(SqlObjClass.SearchPropertyList, (int)dr[0]) as Sql2012SearchPropertyList;
+                        Sql2012SearchPropertyList l = m_scripting.GetObject(SqlObjClass.SearchPropertyList, (int)dr[SearchProperties2012.PARENT_ID]) as Sql2012SearchPropertyList;
                         if (null != l)
                         {
                             // A null parent loads properties for every list in the model.
@@ -855,11 +855,11 @@ namespace SelsaRen.Common.Scripting.Metadata
                             if (null == parent || parent == l)
                             {
                                 Sql2012SearchProperty sp = new Sql2012SearchProperty();
-                                sp.Id = (int)dr[1];
-                                sp.Name = dr[2] as string;
-                                sp.PropertyGuid = (Guid)dr[3];
-                                sp.IntId = (int)dr[4];
-                                sp.Description = dr[5] as string;
+                                sp.Id = (int)dr[SearchProperties2012.ID];
+                                sp.Name = dr[SearchProperties2012.NAME] as string;
+                                sp.PropertyGuid = (Guid)dr[SearchProperties2012.GUID];
+                                sp.IntId = (int)dr[SearchProperties2012.INT_ID];
+                                sp.Description = dr[SearchProperties2012.DESCRIPTION] as string;
                                 l.AddSearchProperty(sp);
                             }
                         }
@@ -897,46 +897,46 @@ namespace SelsaRen.Common.Scripting.Metadata
                         CheckCancel();
                         IncrementProgress(string.Empty);
                         Sql2012Queue q = CreateQueue200x() as Sql2012Queue;
-                        q.Id = (int)dr[0];
-                        q.Name = dr[1] as string;
-                        q.OwningPrincipal = m_scripting.GetMemberById((int)dr[3]) as ISql2005DatabasePrincipal;
-                        q.Schema = m_scripting.GetObject(SqlObjClass.Schema, (int)dr[2]) as Sql2005Schema;
+                        q.Id = (int)dr[Queues2012.OBJECT_ID];
+                        q.Name = dr[Queues2012.NAME] as string;
+                        q.OwningPrincipal = m_scripting.GetMemberById((int)dr[Queues2012.PRINCIPAL_ID]) as ISql2005DatabasePrincipal;
+                        q.Schema = m_scripting.GetObject(SqlObjClass.Schema, (int)dr[Queues2012.SCHEMA_ID]) as Sql2005Schema;
                         q.Formater = FormatProvider;
-                        q.MaxReaders = (short)dr[4];
-                        q.ActivationProcedure = dr[5] as string;
-                        q.ExecuteAsPrincipalId = (int)dr[6];
+                        q.MaxReaders = (short)dr[Queues2012.MAX_READERS];
+                        q.ActivationProcedure = dr[Queues2012.ACTIVATION_PROCEDURE] as string;
+                        q.ExecuteAsPrincipalId = (int)dr[Queues2012.EXECUTE_AS_PRINCIPAL_ID];
                         q.ExecuteAsPrincipal = m_scripting.GetMemberById(q.ExecuteAsPrincipalId) as ISql2005DatabasePrincipal;
-                        q.IsActivationEnabled = (bool)dr[7];
-                        q.IsReceiveEnabled = (bool)dr[8];
-                        q.IsEnqueueEnabled = (bool)dr[9];
-                        q.IsRetentionEnabled = (bool)dr[10];
+                        q.IsActivationEnabled = (bool)dr[Queues2012.IS_ACTIVATION_ENABLED];
+                        q.IsReceiveEnabled = (bool)dr[Queues2012.IS_RECEIVE_ENABLED];
+                        q.IsEnqueueEnabled = (bool)dr[Queues2012.IS_ENQUEUE_ENABLED];
+                        q.IsRetentionEnabled = (bool)dr[Queues2012.IS_RETENTION_ENABLED];
 
-                        int dataSpaceId = (int)dr[12];
+                        int dataSpaceId = (int)dr[Queues2012.DATA_SPACE_ID];
                         // DataSpaceName is first taken from the model by data space id. If no
                         // filegroup object matches, column 18 overwrites it below.
                         q.DataSpaceName = m_scripting.GetFileGroupNameById(dataSpaceId);
                         q.FileGroup = m_scripting.GetFileGroupById(dataSpaceId);
-                        q.CreateDate = (DateTime)dr[11];
-                        q.IsSystemObject = (bool)dr[13];
-                        q.IsPoisonMessageHandlingEnabled = (bool)dr[14];
+                        q.CreateDate = (DateTime)dr[Queues2012.CREATE_DATE];
+                        q.IsSystemObject = (bool)dr[Queues2012.IS_SYSTEM_OBJECT];
+                        q.IsPoisonMessageHandlingEnabled = (bool)dr[Queues2012.IS_POISON_MESSAGE_HANDLING_ENABLED];
 
                         // Columns 15 to 18 give the schema, owner, execute-as principal and data
                         // space names for references the model cannot resolve.
                         if (null == q.Schema)
-                            q.SchemaName = dr[15] as string;
+                            q.SchemaName = dr[Queues2012.SCHEMA_NAME] as string;
 
                         if (null == q.ExecuteAsPrincipal)
-                            q.ExecuteAsPrincipalName = dr[17] as string;
+                            q.ExecuteAsPrincipalName = dr[Queues2012.EXECUTE_AS_PRINCIPAL_NAME] as string;
 
                         if (null == q.OwningPrincipal)
                         {
-                            string owner = dr[16] as string;
+                            string owner = dr[Queues2012.PRINCIPAL_NAME] as string;
                             q.Owner = owner;
                             q.OwningPrincipalName = owner;
                         }
 
                         if (null == q.FileGroup)
-                            q.DataSpaceName = dr[18] as string;
+                            q.DataSpaceName = dr[Queues2012.DATA_SPACE_NAME] as string;
 
                         if (m_addObjects)
                         {
