@@ -460,7 +460,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int ObjectId = (int)Reader[0];
+					int ObjectId = (int)Reader[FileTablesList2012.OBJECT_ID];
 					Sql2012Table table = m_scripting.GetTopObjectById(ObjectId) as Sql2012Table;
 
 					if(table != null)
@@ -513,13 +513,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 				{
 					CheckCancel();
 					IncrementProgress(string.Empty);
-					int ObjectId = (int)Reader[0];
+					int ObjectId = (int)Reader[MemoryOptimizedTablesList2014.OBJECT_ID];
 					Sql2014Table table = m_scripting.GetTopObjectById(ObjectId) as Sql2014Table;
 
 					if(table != null)
 					{
 						table.IsMemoryOptimized = true;
-						table.Durability = Reader[1] as string;
+						table.Durability = Reader[MemoryOptimizedTablesList2014.DURABILITY] as string;
 					}
 				}
 			}
@@ -564,17 +564,17 @@ namespace SelsaRen.Common.Scripting.Metadata
 					IncrementProgress(string.Empty);
 					Sql2016ExternalDataSource source = CreateExternalDataSource2016();
 
-					source.Id = (int)Reader[0];
-					source.Name = Reader[1] as string;
-					source.Location = Reader[2] as string;
-					source.TypeName = Reader[3] as string;
-					source.ResourceManagerLocation = Reader[5] as string;
+					source.Id = (int)Reader[ExternalDataSources2016.DATA_SOURCE_ID];
+					source.Name = Reader[ExternalDataSources2016.NAME] as string;
+					source.Location = Reader[ExternalDataSources2016.LOCATION] as string;
+					source.TypeName = Reader[ExternalDataSources2016.TYPE_DESC] as string;
+					source.ResourceManagerLocation = Reader[ExternalDataSources2016.RESOURCE_MANAGER_LOCATION] as string;
 					// Column 6 is cast only to fail fast if the result set layout no longer holds
 					// an int there; the value itself is not stored.
-					_ = (int)Reader[6];
-					source.CredentialName = Reader[7] as string;
-					source.DatabaseName = Reader[8] as string;
-					source.ShardMapName = Reader[9] as string;
+					_ = (int)Reader[ExternalDataSources2016.CREDENTIAL_ID];
+					source.CredentialName = Reader[ExternalDataSources2016.CREDENTIAL_NAME] as string;
+					source.DatabaseName = Reader[ExternalDataSources2016.DATABASE_NAME] as string;
+					source.ShardMapName = Reader[ExternalDataSources2016.SHARD_MAP_NAME] as string;
 
 					if(m_addObjects)
 					{
@@ -637,14 +637,14 @@ namespace SelsaRen.Common.Scripting.Metadata
 					IncrementProgress(string.Empty);
 					Sql2016ExternalFileFormat V = CreateExternalFileFormat2016();
 
-					V.Id = (int)Reader[0];
-					V.Name = Reader[1] as string;
-					V.FormatType = Reader[2] as string;
-					V.FieldTerminator = Reader[3] as string;
-					V.StringDelimiter = Reader[4] as string;
-					V.DateFormat = Reader[5] as string;
+					V.Id = (int)Reader[ExternalFileFormats2016.FILE_FORMAT_ID];
+					V.Name = Reader[ExternalFileFormats2016.NAME] as string;
+					V.FormatType = Reader[ExternalFileFormats2016.FORMAT_TYPE] as string;
+					V.FieldTerminator = Reader[ExternalFileFormats2016.FIELD_TERMINATOR] as string;
+					V.StringDelimiter = Reader[ExternalFileFormats2016.STRING_DELIMITER] as string;
+					V.DateFormat = Reader[ExternalFileFormats2016.DATE_FORMAT] as string;
 
-					object useDefault = Reader[6];
+					object useDefault = Reader[ExternalFileFormats2016.USE_TYPE_DEFAULT];
 					// The use type default flag arrives as bool or byte depending on the query; a
 					// byte of 1 means true, and any other type leaves the default unchanged.
 					if(useDefault is bool)
@@ -656,10 +656,10 @@ namespace SelsaRen.Common.Scripting.Metadata
 						V.UseTypeDefault = (byte)useDefault == 1 ? true : false;
 					}
 
-					V.SerdeMethod = Reader[7] as string;
-					V.RowTerminator = Reader[8] as string;
-					V.Encoding = Reader[9] as string;
-					V.DataCompression = Reader[10] as string;
+					V.SerdeMethod = Reader[ExternalFileFormats2016.SERDE_METHOD] as string;
+					V.RowTerminator = Reader[ExternalFileFormats2016.ROW_TERMINATOR] as string;
+					V.Encoding = Reader[ExternalFileFormats2016.ENCODING] as string;
+					V.DataCompression = Reader[ExternalFileFormats2016.DATA_COMPRESSION] as string;
 
 					if(m_addObjects)
 					{
