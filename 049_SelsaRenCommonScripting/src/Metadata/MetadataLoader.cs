@@ -1136,18 +1136,18 @@ namespace SelsaRen.Common.Scripting.Metadata
                     try
                     {
                         item.Formater = FormatProvider;
-                        item.Id = (int)files200x[0];
+                        item.Id = (int)files200x[Files2000.FILE_ID];
                         item.Owner = string.Empty;
-                        item.GroupId = (int)files200x[1];
-                        item.Size = (int)files200x[2];
-                        item.MaxSize = (int)files200x[3];
-                        item.FileGrowth = (int)files200x[4];
-                        item.Name = files200x[5] as string;
-                        item.Filename = (string)files200x[6];
-                        item.IsGrowthInPercentage = (bool) files200x[7];
+                        item.GroupId = (int)files200x[Files2000.GROUP_ID];
+                        item.Size = (int)files200x[Files2000.SIZE];
+                        item.MaxSize = (int)files200x[Files2000.MAX_SIZE];
+                        item.FileGrowth = (int)files200x[Files2000.GROWTH];
+                        item.Name = files200x[Files2000.NAME] as string;
+                        item.Filename = (string)files200x[Files2000.FILENAME];
+                        item.IsGrowthInPercentage = (bool) files200x[Files2000.IS_GROWTH_IN_PERCENTAGE];
                         // Column 9 holds the type description and column 8 the numeric file type.
-                        item.TypeDescription = (string) files200x[9];
-                        item.Type = (byte) files200x[8];
+                        item.TypeDescription = (string) files200x[Files2000.TYPE_DESC];
+                        item.Type = (byte) files200x[Files2000.TYPE];
 
                         m_scripting.AddFile(item);
                     }
@@ -1202,11 +1202,11 @@ namespace SelsaRen.Common.Scripting.Metadata
                     }
                     try
                     {
-                        item.Id = (short) filegroups200x[0];
-                        item.Name = filegroups200x[1] as string;
+                        item.Id = (short) filegroups200x[Filegroups2000.FILE_GROUP_ID];
+                        item.Name = filegroups200x[Filegroups2000.FILE_GROUP_NAME] as string;
                         item.Owner = string.Empty;
-                        item.IsDefault = (bool)filegroups200x[2];
-                        item.IsReadOnly = (bool)filegroups200x[3];
+                        item.IsDefault = (bool)filegroups200x[Filegroups2000.IS_DEFAULT];
+                        item.IsReadOnly = (bool)filegroups200x[Filegroups2000.IS_READONLY];
 
                         m_scripting.AddFilegroup(item);
                     }
