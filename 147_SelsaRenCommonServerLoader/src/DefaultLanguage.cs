@@ -123,7 +123,7 @@ namespace SelsaRen.Common.ServerLoader
             }
             catch (Exception)
             {
-                if ((object)default(PropertyType) == null)
+                if (default(PropertyType) == null)
                 {
                     return null;
                 }
