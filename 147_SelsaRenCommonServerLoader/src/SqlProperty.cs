@@ -193,7 +193,7 @@ namespace SelsaRen.Common.ServerLoader
 					if (m_CustomValues != null)
 						return m_CustomValues.Value;
 					else
-						return GetProperty(x => (object)x.Value);
+						return GetProperty(x => x.Value);
 				}
 			}
 		}
