@@ -102,7 +102,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public override bool ScriptCreate(StreamWriter script )
         {
-            // bug-fix 2081: configurability of scripting of bound rules and defaults
+            // configurability of scripting of bound rules and defaults
             if ((this is SqlBoundRule && Formater.Options.IgnoreBoundRules
                     && false == Formater.Options.IgnoreOptions)
                 || (this is SqlBoundDefault && Formater.Options.IgnoreBoundDefaults 
@@ -110,7 +110,7 @@ namespace SelsaRen.Common.Scripting
             {
                 return true;
             }
-            // bug-fix 2111: bound default or rule isn't scripted
+            // bound default or rule isn't scripted
             // Azure(V11) doesn't support Bound Rule or Bound Default
             if (IsScriptForAzureV11 && ((this is SqlBoundDefault) || (this is SqlBoundRule)))
 			{
@@ -142,7 +142,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            // bug-fix 2081: configurability of scripting of bound rules and defaults
+            // configurability of scripting of bound rules and defaults
             if ((this is SqlBoundRule && Formater.Options.IgnoreBoundRules
                     && false == Formater.Options.IgnoreOptions)
                 || (this is SqlBoundDefault && Formater.Options.IgnoreBoundDefaults 

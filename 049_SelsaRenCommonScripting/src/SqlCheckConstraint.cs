@@ -163,7 +163,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                // bug-fix 2138: delete tables in a hierarchical way fails, because table depended on isn't being deleted
+                // delete tables in a hierarchical way fails, because table depended on isn't being deleted
                 if (Formater.Options.IgnoreChecks)
                 {
                     return string.Empty;

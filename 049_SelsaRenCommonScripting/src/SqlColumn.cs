@@ -119,7 +119,7 @@ namespace SelsaRen.Common.Scripting
             set
             {
                 computedText = value;
-                // Bug 1013.  Computed flag sometime is absent in dbo script
+                // Computed flag sometime is absent in dbo script
                 if (computedText.Length > 0)
                 {
                     IsComputed = true;
@@ -614,7 +614,7 @@ namespace SelsaRen.Common.Scripting
                     defaultValue = "newid()";
                     return true;
                 }
-                // Bug 1945.  In other cases result is The convert function with default value: CONVERT( <full_type_name>, '')
+                // In other cases result is The convert function with default value: CONVERT( <full_type_name>, '')
                 default:
                 {
                     // Uses UserTypeName, which may be empty for a column with only a native type.
@@ -669,7 +669,7 @@ namespace SelsaRen.Common.Scripting
             typeName1 = column1.NativeTypeName;
             typeName2 = column2.NativeTypeName;
 
-            // bug 864: Columns with timestamp are not synced
+            // Columns with timestamp are not synced
             if (typeName1 == "timestamp" || typeName2 == "timestamp")
             {
                 return false;
