@@ -991,18 +991,18 @@ namespace SelsaRen.Common.Scripting.Metadata
                         try
                         {
                             item.Db = m_metadataSource.Description;
-                            item.Id = (short)types2000[0];
-                            item.Name = types2000[1] as string;
-                            own = types2000[4] as string;
+                            item.Id = (short)types2000[Types2000.TYPE_ID];
+                            item.Name = types2000[Types2000.NAME_OF_TYPE] as string;
+                            own = types2000[Types2000.OWNER_NAME] as string;
                             item.Owner = own;
-                            item.NativeType = types2000[5] as string;
-                            prec = (short)types2000[6];
+                            item.NativeType = types2000[Types2000.NATIVE_TYPE_NAME] as string;
+                            prec = (short)types2000[Types2000.TYPE_PRECISION];
                             item.Precision = prec;
-                            item.Scale = (byte)types2000[7];
-                            item.XType = (byte)types2000[3];
-                            item.BoundDefaultId = (int)types2000[9];
-                            item.BoundRuleId = (int)types2000[10];
-                            item.AllowNulls = (bool)types2000[8];
+                            item.Scale = (byte)types2000[Types2000.TYPE_SCALE];
+                            item.XType = (byte)types2000[Types2000.NATIVE_TYPE_ID];
+                            item.BoundDefaultId = (int)types2000[Types2000.BOUND_DEFAULT_ID];
+                            item.BoundRuleId = (int)types2000[Types2000.BOUND_RULE_ID];
+                            item.AllowNulls = (bool)types2000[Types2000.IS_NULLABLE];
                             item.Formater = FormatProvider;
                         }
                         catch (Exception ex)
@@ -1032,13 +1032,13 @@ namespace SelsaRen.Common.Scripting.Metadata
                         // back; FillDataTypeBindings can add it later from loaded objects.
                         if (item.BoundDefaultId > 0)
                         {
-                            string defaultBoundName = types2000[11] as string;
+                            string defaultBoundName = types2000[Types2000.BOUND_DEFAULT_NAME] as string;
                             if (!string.IsNullOrEmpty(defaultBoundName))
                             {
                                 var bdf = new SqlBoundDefault();
                                 bdf.Id = item.BoundDefaultId;
                                 bdf.Name = defaultBoundName;
-                                bdf.OwnerName = types2000[12] as string;
+                                bdf.OwnerName = types2000[Types2000.BOUND_DEFAULT_OWNER_NAME] as string;
                                 bdf.Parent = item;
                                 bdf.Formater = FormatProvider;
                                 item.BoundDefault = bdf;
@@ -1046,13 +1046,13 @@ namespace SelsaRen.Common.Scripting.Metadata
                         }
                         if (item.BoundRuleId > 0)
                         {
-                            string ruleBoundName = types2000[13] as string;
+                            string ruleBoundName = types2000[Types2000.BOUND_RULE_NAME] as string;
                             if (!string.IsNullOrEmpty(ruleBoundName))
                             {
                                 var bru = new SqlBoundRule();
                                 bru.Id = item.BoundRuleId;
                                 bru.Name = ruleBoundName;
-                                bru.OwnerName = types2000[14] as string;
+                                bru.OwnerName = types2000[Types2000.BOUND_RULE_OWNER_NAME] as string;
                                 bru.Parent = item;
                                 bru.Formater = FormatProvider;
                                 item.BoundRule = bru;
