@@ -112,17 +112,17 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
         throw new ArgumentNullException(nameof (context));
       Token dropListType = token.AsNonterminal.FindToken(2147);
       Token firstToken = dropListType?.AsNonterminal.FindTokenNonRecursive(ListTypeTokens);
-      List<Token> tokensNonRecursive = dropListType?.AsNonterminal.FindTokensNonRecursive(ListTypeTokens);
+      List<Token> kindTokens = dropListType?.AsNonterminal.FindTokensNonRecursive(ListTypeTokens);
       if (firstToken == null)
         return;
       int maxCount;
       // If the kind has no entry, maxCount stays 0 and only one-part names are allowed.
       DropStatementChecker.ConstraintsPartName.TryGetValue(firstToken.Symbol.Index, out maxCount);
       // When several kind keywords are present, the last one found sets the limit.
-      foreach (Token token1 in tokensNonRecursive)
+      foreach (Token kindToken in kindTokens)
       {
-        if (token1 != firstToken)
-          DropStatementChecker.ConstraintsPartName.TryGetValue(token1.Symbol.Index, out maxCount);
+        if (kindToken != firstToken)
+          DropStatementChecker.ConstraintsPartName.TryGetValue(kindToken.Symbol.Index, out maxCount);
       }
       DropStatementChecker.CheckNumberOfPrefixes(token, context, maxCount);
       DropStatementChecker.CheckDbNameAsPrefix(token, context, dropListType);
@@ -143,20 +143,20 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
     /// </summary>
     private static void CheckDbNameAsPrefix(Token dropStatement, CheckerContext context, Token dropListType)
     {
-      int[] array = new int[DropStatementChecker.DbNameAsPrefix.Keys.Count];
-      DropStatementChecker.DbNameAsPrefix.Keys.CopyTo(array, 0);
-      Token token = dropListType.AsNonterminal.FindTokenNonRecursive(array);
-      if (token == null)
+      int[] dbPrefixKinds = new int[DropStatementChecker.DbNameAsPrefix.Keys.Count];
+      DropStatementChecker.DbNameAsPrefix.Keys.CopyTo(dbPrefixKinds, 0);
+      Token kindToken = dropListType.AsNonterminal.FindTokenNonRecursive(dbPrefixKinds);
+      if (kindToken == null)
         return;
       int maxCount;
-      DropStatementChecker.DbNameAsPrefix.TryGetValue(token.Symbol.Index, out maxCount);
-      foreach (Token token1 in dropStatement.AsNonterminal.FindTokens(new int[1]
+      DropStatementChecker.DbNameAsPrefix.TryGetValue(kindToken.Symbol.Index, out maxCount);
+      foreach (Token objectNameToken in dropStatement.AsNonterminal.FindTokens(new int[1]
       {
         2398
       }, new int[1]{ 2402 }, (int[]) null))
       {
-        if (ParsedTreeHelper.GetObjectNamePartCount(token1) == maxCount)
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, string.Format((IFormatProvider) CultureInfo.InvariantCulture, "DROP {0}", ObjectName.GetObjectName(token).Name), token1));
+        if (ParsedTreeHelper.GetObjectNamePartCount(objectNameToken) == maxCount)
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, string.Format((IFormatProvider) CultureInfo.InvariantCulture, "DROP {0}", ObjectName.GetObjectName(kindToken).Name), objectNameToken));
       }
     }
 
