@@ -22,38 +22,38 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
         throw new ArgumentNullException(nameof (token));
       if (context == null)
         throw new ArgumentNullException(nameof (context));
-      foreach (Token token1 in token.AsNonterminal.FindTokens(new int[1]
+      foreach (Token indexClause in token.AsNonterminal.FindTokens(new int[1]
       {
         2149
       }, new int[1]{ 2150 }, (int[]) null))
       {
         // Only direct child names are taken, which tells the two syntax forms apart.
-        List<Token> tokensNonRecursive = token1.AsNonterminal.FindTokensNonRecursive(2398);
-        if (tokensNonRecursive.Count == 1)
+        List<Token> nameTokens = indexClause.AsNonterminal.FindTokensNonRecursive(2398);
+        if (nameTokens.Count == 1)
         {
-          int partCount = ParsedTreeHelper.GetObjectNamePartCount(tokensNonRecursive[0]);
+          int partCount = ParsedTreeHelper.GetObjectNamePartCount(nameTokens[0]);
           // A one-part name gives no table, so the index can't be identified in this form.
           if (partCount < 2)
-            context.Highlighter.AddError(new SyntaxError(Resource.ERRORDROPINDEX, tokensNonRecursive[0]));
+            context.Highlighter.AddError(new SyntaxError(Resource.ERRORDROPINDEX, nameTokens[0]));
           // Four parts means "db.schema.table.index"; the database prefix is rejected here with a
           // separate message.
           if (partCount == 4)
-            context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, "DROP INDEX", tokensNonRecursive[0]));
+            context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, "DROP INDEX", nameTokens[0]));
           if (partCount >= 5)
-            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[0]), 3, tokensNonRecursive[0]));
+            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(nameTokens[0]), 3, nameTokens[0]));
         }
-        else if (tokensNonRecursive.Count == 2)
+        else if (nameTokens.Count == 2)
         {
           // In the ON form the table name, the second token, allows up to "db.schema.table".
-          if (ParsedTreeHelper.GetObjectNamePartCount(tokensNonRecursive[1]) > 3)
-            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[1]), 2, tokensNonRecursive[1]));
-          if (ParsedTreeHelper.GetObjectNamePartCount(tokensNonRecursive[0]) > 1)
-            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[0]), 0, tokensNonRecursive[0]));
+          if (ParsedTreeHelper.GetObjectNamePartCount(nameTokens[1]) > 3)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(nameTokens[1]), 2, nameTokens[1]));
+          if (ParsedTreeHelper.GetObjectNamePartCount(nameTokens[0]) > 1)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(nameTokens[0]), 0, nameTokens[0]));
         }
         // The existence check always uses the first name token, in either form.
-        ObjectName objectName = ObjectName.GetObjectName(tokensNonRecursive[0]);
+        ObjectName objectName = ObjectName.GetObjectName(nameTokens[0]);
         if (objectName != null)
-          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Index), objectName.ToString(), (Token) tokensNonRecursive[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
+          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Index), objectName.ToString(), (Token) nameTokens[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
       }
     }
   }
