@@ -53,7 +53,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
         // The existence check always uses the first name token, in either form.
         ObjectName objectName = ObjectName.GetObjectName(nameTokens[0]);
         if (objectName != null)
-          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Index), objectName.ToString(), (Token) nameTokens[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
+          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Index), objectName.ToString(), nameTokens[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
       }
     }
   }

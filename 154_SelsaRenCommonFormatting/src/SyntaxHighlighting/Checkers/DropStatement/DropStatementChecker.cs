@@ -156,7 +156,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
       }, new int[1]{ 2402 }, (int[]) null))
       {
         if (ParsedTreeHelper.GetObjectNamePartCount(objectNameToken) == maxCount)
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, string.Format((IFormatProvider) CultureInfo.InvariantCulture, "DROP {0}", ObjectName.GetObjectName(kindToken).Name), objectNameToken));
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, string.Format(CultureInfo.InvariantCulture, "DROP {0}", ObjectName.GetObjectName(kindToken).Name), objectNameToken));
       }
     }
 
