@@ -23,16 +23,16 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			{
 				// This is null outside any definition that names a schema. The check receives it
 				// as it is.
-				string text = SelectColumnChecker.FindDefaultSchema(token);
+				string defaultSchemaName = SelectColumnChecker.FindDefaultSchema(token);
 				int[] array = new int[3] { 1650, 1653, 2568 };
 				foreach (NonterminalToken item in token.AsNonterminal.FindTokensNonRecursive(array))
 				{
-					NonterminalToken nonterminalToken = null;
+					NonterminalToken selectStatement = null;
 					// A 2568 found directly is used as is. Otherwise only the first 2568 below the
 					// item is taken, and other items without one queue nothing.
 					if (item.Symbol.Index == 2568)
 					{
-						nonterminalToken = item;
+						selectStatement = item;
 					}
 					else
 					{
@@ -40,12 +40,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 						List<Token> tokenList = ParsedTreeHelper.FindTokens(item, 2568, null, exclude_tokens_symbol_indexes);
 						if (tokenList.Count > 0)
 						{
-							nonterminalToken = tokenList[0].AsNonterminal;
+							selectStatement = tokenList[0].AsNonterminal;
 						}
 					}
-					if (nonterminalToken != null)
+					if (selectStatement != null)
 					{
-						ExistSelectCheck check = new ExistSelectCheck(nonterminalToken, context.Highlighter.ChangesTracker.BaseLocation, text);
+						ExistSelectCheck check = new ExistSelectCheck(selectStatement, context.Highlighter.ChangesTracker.BaseLocation, defaultSchemaName);
 						context.Highlighter.AddMetadataCheck(check);
 					}
 				}
