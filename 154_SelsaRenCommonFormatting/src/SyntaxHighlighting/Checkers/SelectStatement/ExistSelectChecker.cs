@@ -24,8 +24,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 				// This is null outside any definition that names a schema. The check receives it
 				// as it is.
 				string defaultSchemaName = SelectColumnChecker.FindDefaultSchema(token);
-				int[] array = new int[3] { 1650, 1653, 2568 };
-				foreach (NonterminalToken item in token.AsNonterminal.FindTokensNonRecursive(array))
+				foreach (NonterminalToken item in token.AsNonterminal.FindTokensNonRecursive(1650, 1653, 2568))
 				{
 					NonterminalToken selectStatement = null;
 					// A 2568 found directly is used as is. Otherwise only the first 2568 below the
