@@ -75,10 +75,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 					// three errors.
 					if (!IsAssignmentOperation(selectItem) && !HasAssignVariable(selectItem) && !IsAnExpression(selectItem) && IsEmptyFrom(fromClause) && token.AsNonterminal.FindToken(2211) == null)
 					{
-						Token token6 = token.AsNonterminal.FindToken(829);
+						Token identifierToken = token.AsNonterminal.FindToken(829);
 						// Skipped when 829 is the very last token or when 2387 appears anywhere in
 						// the statement.
-						if ((token6 == null || !token6.AsTerminal.IsLastToken) && token.AsNonterminal.FindToken(2387) == null)
+						if ((identifierToken == null || !identifierToken.AsTerminal.IsLastToken) && token.AsNonterminal.FindToken(2387) == null)
 						{
 							context.Highlighter.AddError(new SyntaxError(Resource.ERRORMUSTSPECIFYTABLE, query));
 						}
@@ -94,12 +94,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			if (tokenList.Count == 2)
 			{
 				int[] tokenIndexes = new int[5] { 6, 33, 32, 1814, 2384 };
-				NonterminalToken nonterminalToken = tokenList[0].AsNonterminal;
-				if (nonterminalToken.FindToken(tokenIndexes) != null)
+				NonterminalToken firstExpression = tokenList[0].AsNonterminal;
+				if (firstExpression.FindToken(tokenIndexes) != null)
 				{
 					return false;
 				}
-				if (nonterminalToken.FindToken(1570) != null)
+				if (firstExpression.FindToken(1570) != null)
 				{
 					return true;
 				}
@@ -113,25 +113,25 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			// come first and win over the exclusion list.
 			List<Token> tokenList = selectSource.FindTokensNonRecursive(1650);
 			int[] tokenIndexes = new int[5] { 6, 33, 32, 1814, 2384 };
-			NonterminalToken nonterminalToken = tokenList[0].AsNonterminal;
-			if (nonterminalToken.FindToken(40) != null)
+			NonterminalToken firstExpression = tokenList[0].AsNonterminal;
+			if (firstExpression.FindToken(40) != null)
 			{
 				return true;
 			}
-			if (nonterminalToken.FindToken(2476) != null)
+			if (firstExpression.FindToken(2476) != null)
 			{
 				return true;
 			}
-			Token token2 = nonterminalToken.FindToken(1904);
-			if (nonterminalToken.FindToken(1904) != null && (token2.AsNonterminal.FindToken(863) != null || token2.AsNonterminal.FindToken(1069) != null))
+			Token token2 = firstExpression.FindToken(1904);
+			if (firstExpression.FindToken(1904) != null && (token2.AsNonterminal.FindToken(863) != null || token2.AsNonterminal.FindToken(1069) != null))
 			{
 				return true;
 			}
-			if (nonterminalToken.FindToken(tokenIndexes) != null)
+			if (firstExpression.FindToken(tokenIndexes) != null)
 			{
 				return false;
 			}
-			if (nonterminalToken.FindToken(1570) != null)
+			if (firstExpression.FindToken(1570) != null)
 			{
 				return true;
 			}
