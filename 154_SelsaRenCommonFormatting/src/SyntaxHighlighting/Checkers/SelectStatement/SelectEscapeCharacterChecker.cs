@@ -20,12 +20,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			if (!(tokenNonRecursive?.AsNonterminal.Empty ?? true))
 			{
 				// The token checked is the next non-comment terminal after 685.
-				Token token2 = tokenNonRecursive.AsNonterminal.FindToken(685)?.AsTerminal.NextTerminalNonComment;
+				Token escapeToken = tokenNonRecursive.AsNonterminal.FindToken(685)?.AsTerminal.NextTerminalNonComment;
 				// The whole token text is measured. A 4-character text is reported and a
 				// 3-character one is not.
-				if (token2 != null && token2.Text.Length > 3)
+				if (escapeToken != null && escapeToken.Text.Length > 3)
 				{
-					context.Highlighter.AddError(new SyntaxError(Resource.ERRORSELECTESCAPECHARS, token2.Text, token2));
+					context.Highlighter.AddError(new SyntaxError(Resource.ERRORSELECTESCAPECHARS, escapeToken.Text, escapeToken));
 				}
 			}
 		}
