@@ -202,10 +202,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
             for (int i = 0; i < token.AsNonterminal.Tokens.Length; i++)
             {
                 Token t = token.AsNonterminal.Tokens[i];
-                int num = t.Symbol.Index;
+                int symbolIndex = t.Symbol.Index;
                 // Every 2399 child of an index list is reported, with no exemptions like the ones
                 // in ProcessExpression.
-                if (num == 2399)
+                if (symbolIndex == 2399)
                 {
                     context.Highlighter.AddError(new SyntaxError(Resource.ERRORINVALIDUNITTYPEINEXPRESSION,
                                          ObjectName.GetObjectName(t).Name, t));
