@@ -1517,10 +1517,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                 int listSize = -1;
                 // Only a List gives its size up front; -1 is passed to the list provider when the
                 // size is unknown.
-                List<IHint> list2 = hintDataSource as List<IHint>;
-                if (list2 != null)
+                List<IHint> hintList = hintDataSource as List<IHint>;
+                if (hintList != null)
                 {
-                    listSize = list2.Count;
+                    listSize = hintList.Count;
                 }
                 List<IHint> erasedHints = m_autoComplete.HintListProvider.GetList(listSize);
 
