@@ -47,7 +47,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             get
             {
                 if (lineCount == -1)
-                    lineCount = end.Line - start.Line + 1; ;
+                    lineCount = end.Line - start.Line + 1;
                 return lineCount;
             }
         }

@@ -62,7 +62,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
         protected override void InternalInitializeChilds()
         {
-            IEnumerator<TerminalToken> terminals = Terminals.GetEnumerator(); ;
+            IEnumerator<TerminalToken> terminals = Terminals.GetEnumerator();
             terminals.Reset();
 
             int currentLevel = 0;

@@ -384,7 +384,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 else
                 {
                     // Column1, Column2
-                    startItem = previousItem; ;
+                    startItem = previousItem;
                     if (nextItem != null)
                     {
                         endItem = nextItem; // CHECK: Column1, Column2 -> Column1
