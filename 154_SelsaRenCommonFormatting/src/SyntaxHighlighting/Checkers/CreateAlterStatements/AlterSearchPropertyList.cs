@@ -23,7 +23,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
         return;
       List<Token> propertyTokens = (asNonterminal.FindTokenNonRecursive(2564) as NonterminalToken)?.FindTokensNonRecursive(2563);
       // Only the first property entry is inspected.
-      NonterminalToken propertyToken = propertyTokens == null ? (NonterminalToken) null : propertyTokens[0].AsNonterminal;
+      NonterminalToken propertyToken = propertyTokens == null ? null : propertyTokens[0].AsNonterminal;
       Token token1 = propertyToken?.FindToken(1181);
       if (token1 == null)
         return;

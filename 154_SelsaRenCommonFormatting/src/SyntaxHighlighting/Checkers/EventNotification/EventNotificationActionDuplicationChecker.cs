@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.EventNotificati
     /// Maps token symbol indexes to the event names shown in messages. Only keys present here go
     /// through the event path in ProcessActions; any other key falls back to the base class.
     /// </summary>
-    private static readonly IDictionary<int, string> notificationEventNames = (IDictionary<int, string>) new Dictionary<int, string>();
+    private static readonly IDictionary<int, string> notificationEventNames = new Dictionary<int, string>();
 
     /// <summary>
     /// Fills the event table once per type. Each key must be unique, because a repeated key would
@@ -133,7 +133,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.EventNotificati
         throw new ArgumentNullException(nameof (token));
       if (context == null)
         throw new ArgumentNullException(nameof (context));
-      this.CheckActions(token, context, (int[]) new List<int>()
+      this.CheckActions(token, context, new List<int>()
       {
         2192,
         2186,
