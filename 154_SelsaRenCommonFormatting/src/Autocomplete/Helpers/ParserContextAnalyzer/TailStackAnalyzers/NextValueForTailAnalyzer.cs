@@ -5,7 +5,6 @@ using static SelsaRen.Common.Formatting.Helpers.GrammarLoader;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;
-using System.IO;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.TailStackAnalyzers
 {
@@ -115,7 +114,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
             base.SaveData(writer);
 
-            ((BinaryWriter)writer).Write(maxPartCount);
+            writer.Write(maxPartCount);
         }
 
         #endregion

@@ -6,7 +6,6 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.TailStackAnalyzers
@@ -148,7 +147,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
             base.SaveData(writer);
 
-            ((BinaryWriter)writer).Write(m_maxPartCount);
+            writer.Write(m_maxPartCount);
         }
 
         #endregion

@@ -3,7 +3,6 @@ using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.SubC
 using static SelsaRen.Common.Formatting.Helpers.GrammarLoader;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using System.IO;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.TailStackAnalyzers
 {
@@ -41,7 +40,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
 
         public virtual void SaveData(SerializationWriter writer)
         {
-            ((BinaryWriter)writer).Write((int)subContext);
+            writer.Write((int)subContext);
         }
 
         #endregion
