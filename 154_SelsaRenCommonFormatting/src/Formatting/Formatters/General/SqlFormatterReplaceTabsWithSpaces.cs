@@ -104,7 +104,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
 				}
 			}
 			// Text is returned only when asked for and when a tab was replaced.
-			return new ReplaceResult(resultText == null || !tabsOccurred ? (string)null : resultText.ToString(), position);
+			return new ReplaceResult(resultText == null || !tabsOccurred ? null : resultText.ToString(), position);
 		}
 
 		private struct ReplaceResult
