@@ -106,7 +106,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
     {
       // Because of operator precedence, the base list is always searched; the newer list is added
       // only on servers with version value 2 or higher.
-      return (int) metadataHelper.ServerVersion >= 2 && DateAddFunctionChecker.FindString(value, (IEnumerable<string>) DateAddFunctionChecker.s_datePartValues2008, metadataHelper) || DateAddFunctionChecker.FindString(value, (IEnumerable<string>) DateAddFunctionChecker.s_datePartValues, metadataHelper);
+      return (int) metadataHelper.ServerVersion >= 2 && DateAddFunctionChecker.FindString(value, DateAddFunctionChecker.s_datePartValues2008, metadataHelper) || DateAddFunctionChecker.FindString(value, DateAddFunctionChecker.s_datePartValues, metadataHelper);
     }
   }
 }
