@@ -23,15 +23,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			// Column checks are queued only when none of these nodes encloses the token.
 			if (ParsedTreeHelper.FindParent(token, searching_parent_token_indexes) == null)
 			{
-				List<DataSource> list = new List<DataSource>();
+				List<DataSource> dataSources = new List<DataSource>();
 				// Inside a trigger the extra data source is added. Otherwise the list starts
 				// empty.
 				if (context.TriggerAdditionalDs != null)
 				{
-					list.Add(context.TriggerAdditionalDs);
+					dataSources.Add(context.TriggerAdditionalDs);
 				}
-				SelectColumnCheck item = CreateMetadataCheck(token, context.Highlighter.ChangesTracker.BaseLocation, list);
-				context.Highlighter.AddMetadataCheck(item);
+				SelectColumnCheck check = CreateMetadataCheck(token, context.Highlighter.ChangesTracker.BaseLocation, dataSources);
+				context.Highlighter.AddMetadataCheck(check);
 			}
 		}
 
