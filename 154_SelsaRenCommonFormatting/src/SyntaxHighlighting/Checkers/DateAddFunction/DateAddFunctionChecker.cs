@@ -69,7 +69,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
       Token nonRecursive = token.AsNonterminal.FindTokenNonRecursive(2398);
       // Only the last part of the function name is compared, without regard to case, so
       // "dbo.DATEADD" also matches.
-      if (nonRecursive == null || !string.Equals(ObjectName.GetObjectName(nonRecursive).Name, "DATEADD", StringComparison.OrdinalIgnoreCase))
+      if (nonRecursive == null || !string.Equals(ObjectName.GetObjectName(nonRecursive).Name, FUNCTION_NAME, StringComparison.OrdinalIgnoreCase))
         return;
       List<Token> arguments = token.AsNonterminal.FindTokens(new int[1]
       {
@@ -77,9 +77,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
       }, (int[]) null, new int[1]{ 1650 });
       // A call with the wrong number of arguments is left alone here, so only three-argument calls
       // are validated.
-      if (arguments.Count != 3)
+      if (arguments.Count != ARGUMENTS_NUMBER)
         return;
-      DateAddFunctionChecker.CheckDatePartArgument(arguments[0], context);
+      DateAddFunctionChecker.CheckDatePartArgument(arguments[DATEPART_INDEX], context);
     }
 
     private static void CheckDatePartArgument(Token argument, CheckerContext context)
@@ -87,7 +87,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
       string name = ObjectName.GetObjectName(argument).Name;
       if (DateAddFunctionChecker.IsValidDatePartValue(name, context.MetadataHelper))
         return;
-      context.Highlighter.AddError(new SyntaxError(Resource.ERRORFUNCTIONARGUMENTFORMAT, name, "DATEADD", argument));
+      context.Highlighter.AddError(new SyntaxError(Resource.ERRORFUNCTIONARGUMENTFORMAT, name, FUNCTION_NAME, argument));
     }
 
     private static bool FindString(string itemToFind, IEnumerable<string> items, MetadataHelper metadataHelper)
