@@ -66,10 +66,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
         throw new ArgumentNullException(nameof (token));
       if (context == null)
         throw new ArgumentNullException(nameof (context));
-      Token nonRecursive = token.AsNonterminal.FindTokenNonRecursive(2398);
+      Token nameToken = token.AsNonterminal.FindTokenNonRecursive(2398);
       // Only the last part of the function name is compared, without regard to case, so
       // "dbo.DATEADD" also matches.
-      if (nonRecursive == null || !string.Equals(ObjectName.GetObjectName(nonRecursive).Name, FUNCTION_NAME, StringComparison.OrdinalIgnoreCase))
+      if (nameToken == null || !string.Equals(ObjectName.GetObjectName(nameToken).Name, FUNCTION_NAME, StringComparison.OrdinalIgnoreCase))
         return;
       List<Token> arguments = token.AsNonterminal.FindTokens(new int[1]
       {
