@@ -17,10 +17,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
         throw new ArgumentNullException(nameof (token));
       if (context == null)
         throw new ArgumentNullException(nameof (context));
-      Token nonRecursive = token.AsNonterminal.FindTokenNonRecursive(2398);
-      if (nonRecursive == null || ParsedTreeHelper.GetObjectNamePartCount(nonRecursive) <= 4)
+      Token nameToken = token.AsNonterminal.FindTokenNonRecursive(2398);
+      if (nameToken == null || ParsedTreeHelper.GetObjectNamePartCount(nameToken) <= 4)
         return;
-      context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(nonRecursive), 3, nonRecursive));
+      context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(nameToken), 3, nameToken));
     }
   }
 }
