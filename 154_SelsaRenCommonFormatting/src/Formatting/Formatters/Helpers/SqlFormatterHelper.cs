@@ -325,12 +325,12 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
 
         internal static void AlignWithComment(NonterminalToken token, int indent)
         {
-            // Despite its name, this variable holds the leftmost terminal, comments included. The
+            // This variable holds the leftmost terminal, comments included. The
             // first non-comment terminal is aligned with the comment check, then the very first
             // terminal, which may be a comment, is padded to the same indent.
-            TerminalToken rightmostTerminalNonComment = token.LeftmostTerminal;
+            TerminalToken leftmostTerminal = token.LeftmostTerminal;
             AlignTerminalTo(token.LeftmostTerminalNonComment, indent);
-            AlignTo(rightmostTerminalNonComment, indent);
+            AlignTo(leftmostTerminal, indent);
         }
 
         internal static void AlignByTabsTerminalTo(
@@ -418,9 +418,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         {
             // As in AlignWithComment, this variable holds the leftmost terminal, comments
             // included, and it is aligned after the first non-comment terminal.
-            TerminalToken rightmostTerminalNonComment = token.LeftmostTerminal;
+            TerminalToken leftmostTerminal = token.LeftmostTerminal;
             AlignByTabsTerminalTo(token.LeftmostTerminalNonComment, indent, tabSize);
-            AlignByTabsTo(rightmostTerminalNonComment, indent, tabSize);
+            AlignByTabsTo(leftmostTerminal, indent, tabSize);
         }
 
         internal static void ClearTerminalGarbage(TerminalToken token, bool clearCommentGarbage)
