@@ -546,21 +546,21 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
                 return true;
             }
 
-            TerminalToken asTerminal;
+            TerminalToken terminal;
             if (token.IsTerminal)
             {
-                asTerminal = token.AsTerminal;
+                terminal = token.AsTerminal;
             }
             else if (nonComment)
             {
-                asTerminal = token.AsNonterminal.LeftmostTerminalNonComment;
+                terminal = token.AsNonterminal.LeftmostTerminalNonComment;
             }
             else
             {
-                asTerminal = token.AsNonterminal.LeftmostTerminal;
+                terminal = token.AsNonterminal.LeftmostTerminal;
             }
 
-            return asTerminal != null && IsTerminalOnNewLine(asTerminal);
+            return terminal != null && IsTerminalOnNewLine(terminal);
         }
 
         /// <summary>
