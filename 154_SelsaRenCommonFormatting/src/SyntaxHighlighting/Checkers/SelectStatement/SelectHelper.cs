@@ -68,20 +68,20 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
             foreach (Token selectTerm in intoNonterminal.AsNonterminal.FindTokens(new[] { SelectItem }))
             {
-                Token selectItemounterminalValue = selectTerm.AsNonterminal.FindTokenNonRecursive(new[] { IntoClause });
+                Token intoClause = selectTerm.AsNonterminal.FindTokenNonRecursive(new[] { IntoClause });
 
                 // An INTO clause node can exist yet be empty, so only a non-empty one is reported.
-                if (selectItemounterminalValue != null && !selectItemounterminalValue.AsNonterminal.Empty)
+                if (intoClause != null && !intoClause.AsNonterminal.Empty)
                 {
                     // The same INTO clause is reported as an INTO in a cursor when the union sits
                     // under an INTO-select, and as an INTO in a union otherwise.
                     if (isSecondInIntoSelect)
                     {
-                        context.Highlighter.AddError(new SyntaxError(Properties.Resource.ERRORINTOINCURSOR, selectItemounterminalValue));
+                        context.Highlighter.AddError(new SyntaxError(Properties.Resource.ERRORINTOINCURSOR, intoClause));
                     }
                     else
                     {
-                        context.Highlighter.AddError(new SyntaxError(Properties.Resource.ERRORINTOINUNION, selectItemounterminalValue));
+                        context.Highlighter.AddError(new SyntaxError(Properties.Resource.ERRORINTOINUNION, intoClause));
                     }
                 }
             }
