@@ -2773,10 +2773,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                                    (int) SyntaxToken.columnNameList,
                                    (int) SyntaxToken.connStr
                                };
-                var columnnms = ParsedTreeHelper.FindTokens(formatToken.AsNonterminal, (int)SyntaxToken.objectName, list, null);
-                foreach (var columnnm in columnnms)
+                var columnTokens = ParsedTreeHelper.FindTokens(formatToken.AsNonterminal, (int)SyntaxToken.objectName, list, null);
+                foreach (var columnToken in columnTokens)
                 {
-                    tempColumns.Add(new ParsedColumn(columnnm, m_source));
+                    tempColumns.Add(new ParsedColumn(columnToken, m_source));
                 }
             }
 
@@ -4215,14 +4215,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
             // ProcessTempDs.
             if (intoDs != null)
             {
-                var list12 = outputClause.FindTokenNonRecursive((int)SyntaxToken.columnNameList);
-                if (list12 != null)
+                var columnNameList = outputClause.FindTokenNonRecursive((int)SyntaxToken.columnNameList);
+                if (columnNameList != null)
                 {
-                    var list121 = new List<int> { (int)SyntaxToken.columnNameList };
-                    var columnnms = ParsedTreeHelper.FindTokens(list12.AsNonterminal, (int)SyntaxToken.objectName, list121, null);
-                    foreach (var columnnm in columnnms)
+                    var enterSymbols = new List<int> { (int)SyntaxToken.columnNameList };
+                    var columnTokens = ParsedTreeHelper.FindTokens(columnNameList.AsNonterminal, (int)SyntaxToken.objectName, enterSymbols, null);
+                    foreach (var columnToken in columnTokens)
                     {
-                        AddColumn(intoDs, new ParsedColumn(columnnm, m_source));
+                        AddColumn(intoDs, new ParsedColumn(columnToken, m_source));
                     }
                 }
                 ProcessTempDataSource(intoDs);
@@ -4618,17 +4618,17 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                 }
             }
 
-            var list1 = new List<int>();
-            list1.Add((int)SyntaxToken.insertValues);
-            list1.Add((int)SyntaxToken.insert_withDefault);
-            var tokens12 = ParsedTreeHelper.FindTokens(insertStatement, (int)SyntaxToken.insertColumnsAndSource, list1, null);
-            foreach (var tokennn in tokens12)
+            var enterSymbols = new List<int>();
+            enterSymbols.Add((int)SyntaxToken.insertValues);
+            enterSymbols.Add((int)SyntaxToken.insert_withDefault);
+            var columnsAndSources = ParsedTreeHelper.FindTokens(insertStatement, (int)SyntaxToken.insertColumnsAndSource, enterSymbols, null);
+            foreach (var columnsAndSource in columnsAndSources)
             {
-                var list122 = new List<int> { (int)SyntaxToken.objectName };
-                var columnnms = ParsedTreeHelper.FindTokens(tokennn.AsNonterminal, list122, null, list122);
-                foreach (var columnnm in columnnms)
+                var nameSymbols = new List<int> { (int)SyntaxToken.objectName };
+                var columnTokens = ParsedTreeHelper.FindTokens(columnsAndSource.AsNonterminal, nameSymbols, null, nameSymbols);
+                foreach (var columnToken in columnTokens)
                 {
-                    AddColumn(destinationTable, new ParsedColumn(columnnm, m_source));
+                    AddColumn(destinationTable, new ParsedColumn(columnToken, m_source));
                 }
             }
             ProcessTempDataSource(destinationTable);
