@@ -963,13 +963,13 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 			// and keeps only secondary columns, while the original keeps only primary columns.
 			var originalInsert = ((Token)insertStatement).FindParent(StatementSymbol) as SelsaRen.Common.GrammarParser.Tokens.NonterminalToken ?? insertStatement;
 
-			var newInsertsert = ((SelsaRen.Common.GrammarParser.Tokens.Token)originalInsert).Clone() as SelsaRen.Common.GrammarParser.Tokens.NonterminalToken;
+			var newInsert = ((SelsaRen.Common.GrammarParser.Tokens.Token)originalInsert).Clone() as SelsaRen.Common.GrammarParser.Tokens.NonterminalToken;
 			var qryOrg = ((Token)originalInsert).Symbol.Index == StatementSymbol
 			             	? originalInsert.FindToken(InsertStatementSymbol) as SelsaRen.Common.GrammarParser.Tokens.NonterminalToken
 			             	: originalInsert;
-			var qryNew = ((Token)newInsertsert).Symbol.Index == StatementSymbol
-			             	? newInsertsert.FindToken(InsertStatementSymbol) as SelsaRen.Common.GrammarParser.Tokens.NonterminalToken
-			             	: newInsertsert;
+			var qryNew = ((Token)newInsert).Symbol.Index == StatementSymbol
+			             	? newInsert.FindToken(InsertStatementSymbol) as SelsaRen.Common.GrammarParser.Tokens.NonterminalToken
+			             	: newInsert;
 											
 
 			if (!UpdateInsertStatementDestination(qryNew, m_secondaryTableInfo))
@@ -992,7 +992,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 			SelsaRen.Common.GrammarParser.Tokens.NonterminalToken queryTerminated = null;
 			if (((SelsaRen.Common.GrammarParser.Tokens.Token)originalInsert).Parent != null)
 			{
-				((SelsaRen.Common.GrammarParser.Tokens.Token)originalInsert).Parent.InsertToken(originalInsert, newInsertsert, false);
+				((SelsaRen.Common.GrammarParser.Tokens.Token)originalInsert).Parent.InsertToken(originalInsert, newInsert, false);
 				// Two statements placed side by side at statement level need a terminator between
 				// them so the generated text stays valid.
 				if (((Token)originalInsert).Symbol.Index == StatementSymbol)
@@ -1002,7 +1002,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 				}
 			}
 
-			AddGeneratedToken(newInsertsert);
+			AddGeneratedToken(newInsert);
 			if (queryTerminated != null) AddGeneratedToken(queryTerminated);
 			AddGeneratedToken(originalInsert);
 
