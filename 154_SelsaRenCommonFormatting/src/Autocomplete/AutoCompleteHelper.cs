@@ -545,12 +545,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                                 // The current nested statement is parsed again, up to its end, to
                                 // get a parser stack for the type name. The stack may be null, and
                                 // then the keywords stay on.
-                                ParserStack parserStatck = GrammarParserHelper.GetStack(result2.CurrentNestedStatement.
+                                ParserStack parserStack = GrammarParserHelper.GetStack(result2.CurrentNestedStatement.
                                     GenerateSqlString(result2.CurrentNestedStatement.GetEndLocation()), terminals);
                                 Token lastObjectName = null;
-                                if (parserStatck != null)
+                                if (parserStack != null)
                                 {
-                                    foreach (var token in parserStatck.Tokens)
+                                    foreach (var token in parserStack.Tokens)
                                     {
                                         // Only nonterminals with symbol 2617 are searched. Inside
                                         // each one, the innermost 2398 token is kept. The last

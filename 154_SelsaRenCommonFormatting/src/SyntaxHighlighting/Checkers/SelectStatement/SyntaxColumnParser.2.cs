@@ -4604,14 +4604,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
         private DataSourceArray FindDependencyInInsert(NonterminalToken insertStatement)
         {
             var result = new DataSourceArray();
-            var insertDestation =
+            var insertDestination =
                 (NonterminalToken)ParsedTreeHelper.FindToken(insertStatement,
                                                              (int) SyntaxToken.deleteSpecification, false);
             DataSource destinationTable = null;
-            if (insertDestation != null)
+            if (insertDestination != null)
             {
                 // When several names are found, the last one becomes the destination.
-                foreach (var tableDependency in FindDependencyInTableDestination(insertDestation))
+                foreach (var tableDependency in FindDependencyInTableDestination(insertDestination))
                 {
                     result.Add(tableDependency);
                     destinationTable = tableDependency;
