@@ -4,6 +4,7 @@ using System.Globalization;
 using static SelsaRen.Diff.Engine.CoreProject;
 using SelsaRen.Common.Formatting.Formatting;
 using SelsaRen.Common.Formatting.Helpers;
+using SelsaRen.Common.Formatting.Refactoring.Enums;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound;
 using SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename;
@@ -603,7 +604,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             }
             if (sqlTable != null || sqlView != null)
             {
-                if ((int)m_metadataHelper.ServerVersion >= 2)
+                if (m_metadataHelper.ServerVersion >= ServerVersion.Sql2008)
                 {
                     // The casts to Sql2008Index and Sql2008Statistics rely on the version check
                     // above.

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Formatting.Properties;
+using SelsaRen.Common.Formatting.Refactoring.Enums;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.GrammarParser;
@@ -214,7 +215,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
         {
             SqlObject createSchema = null;
             //Will search for sql 2000 schemas when servar is sql2000 or formatting options are set for 2000 database
-            if ((int)context.MetadataHelper.ServerVersion == 0 && !context.MetadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
+            if (context.MetadataHelper.ServerVersion == ServerVersion.Sql2000 && !context.MetadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
             {
                 //sql 2000 and below
                 foreach (SqlUser user in context.MetadataHelper.Scripting.Users)

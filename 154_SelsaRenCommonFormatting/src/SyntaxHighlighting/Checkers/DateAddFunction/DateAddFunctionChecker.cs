@@ -1,4 +1,5 @@
 using SelsaRen.Common.Formatting.Properties;
+using SelsaRen.Common.Formatting.Refactoring.Enums;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser.Tokens;
@@ -106,7 +107,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
     {
       // Because of operator precedence, the base list is always searched; the newer list is added
       // only on servers with version value 2 or higher.
-      return (int) metadataHelper.ServerVersion >= 2 && DateAddFunctionChecker.FindString(value, DateAddFunctionChecker.s_datePartValues2008, metadataHelper) || DateAddFunctionChecker.FindString(value, DateAddFunctionChecker.s_datePartValues, metadataHelper);
+      return metadataHelper.ServerVersion >= ServerVersion.Sql2008 && DateAddFunctionChecker.FindString(value, DateAddFunctionChecker.s_datePartValues2008, metadataHelper) || DateAddFunctionChecker.FindString(value, DateAddFunctionChecker.s_datePartValues, metadataHelper);
     }
   }
 }
