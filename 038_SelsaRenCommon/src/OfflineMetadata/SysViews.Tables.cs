@@ -529,8 +529,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         short uid = 0;
                         foreach (var field in reader.CurrentRow)
                         {
-                            int i = field.ColumnId;
-                            switch (i)
+                            switch (field.ColumnId)
                             {
                                 case 1: // uid
                                     uid = ((System.Data.SqlTypes.SqlInt16)field.GetValue()).Value;
