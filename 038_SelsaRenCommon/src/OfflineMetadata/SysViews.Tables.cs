@@ -536,29 +536,29 @@ namespace SelsaRen.Common.OfflineMetadata
                                     sdr["uid"] = uid;
                                     break;
                                 case 2: // status
-                                    short sttus = ((System.Data.SqlTypes.SqlInt16)field.GetValue()).Value;
-                                    sdr["status"] = sttus;
+                                    short status = ((System.Data.SqlTypes.SqlInt16)field.GetValue()).Value;
+                                    sdr["status"] = status;
                                     // Bit 2 means database access; bit 32 marks an application
                                     // role.
-                                    sdr["hasdbaccess"] = (sttus & 2) > 0 ? 1 : 0;
+                                    sdr["hasdbaccess"] = (status & 2) > 0 ? 1 : 0;
                                     // A login requires uid between 1 and 16383 and no application
                                     // role bit; e.g. status 0 and uid 5 gives 1.
-                                    sdr["islogin"] = (sttus & 32) != 0 ||
+                                    sdr["islogin"] = (status & 32) != 0 ||
                                                      uid <= 0 ||
                                                      uid >= 16384 ?
                                                             0 : 1;
-                                    sdr["isntname"] = (sttus & 4) > 0 ? 1 : 0;
+                                    sdr["isntname"] = (status & 4) > 0 ? 1 : 0;
                                     // Bits 4 and 8 together decide the Windows kind: 4 alone is a
                                     // group, 12 is a user.
-                                    sdr["isntgroup"] = (sttus & 12) == 4 ? 1 : 0;
-                                    sdr["isntuser"] = (sttus & 12) == 12 ? 1 : 0;
+                                    sdr["isntgroup"] = (status & 12) == 4 ? 1 : 0;
+                                    sdr["isntuser"] = (status & 12) == 12 ? 1 : 0;
                                     // Mask 60 covers the Windows, alias and application role bits,
                                     // so any of them clears issqluser.
-                                    sdr["issqluser"] = (sttus & 60) != 0 || uid <= 0 || uid >= 16384 ? 0 : 1;
-                                    sdr["isaliased"] = (sttus & 16) > 0 ? 1 : 0;
+                                    sdr["issqluser"] = (status & 60) != 0 || uid <= 0 || uid >= 16384 ? 0 : 1;
+                                    sdr["isaliased"] = (status & 16) > 0 ? 1 : 0;
                                     // uid 0 and uids of 16384 and above count as SQL roles.
                                     sdr["issqlrole"] = uid != 0 && uid < 16384 ? 0 : 1;
-                                    sdr["isapprole"] = (sttus & 32) > 0 ? 1 : 0;
+                                    sdr["isapprole"] = (status & 32) > 0 ? 1 : 0;
                                     break;
                                 case 3: // name
                                     sdr["name"] = OfflineDataReaderHelper.GetValue(field);
