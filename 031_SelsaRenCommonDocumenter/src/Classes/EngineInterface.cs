@@ -124,10 +124,9 @@ namespace SelsaRen.Common.Documenter.Classes
 				// first interface whose name contains "documenter" picks the type, which then
 				// needs a public parameterless constructor.
 				Type type = System.Reflection.Assembly.LoadFile(global::System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + assemblyPath).GetType(documenterObjectName);
-				Type[] interfaces = type.GetInterfaces();
-				foreach (Type type2 in interfaces)
+				foreach (Type interfaceType in type.GetInterfaces())
 				{
-					if (type2.Name.ToLower(CultureInfo.CurrentCulture).Contains("documenter"))
+					if (interfaceType.Name.ToLower(CultureInfo.CurrentCulture).Contains("documenter"))
 					{
 						EngineInterface.s_currentDocumenter = (Documenter)type.GetConstructor(Type.EmptyTypes).Invoke(null);
 						return true;
