@@ -58,14 +58,14 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             stringBuilder.Replace("<!--OWNERNAME-->", Database.UseSchema ? "Schema" : "Owner");
             // Only analyzable procedures are counted, so the progress total matches the number of
             // NextPartial calls in the loop below.
-            int rowCount = Enumerable.Count(Enumerable.Cast<Procedure>(this), (Procedure objProcedure) => objProcedure.Analyzable);
+            int rowCount = this.Cast<Procedure>().Count(objProcedure => objProcedure.Analyzable);
             status.InitPartial(rowCount);
             // The counter is reused from here on as the number of rows written to the page, which
             // fills TOTAL_ROWS and picks the empty-section block.
             rowCount = 0;
             // Rows are written sorted by owner and then by name. The list page and the table of
             // contents therefore come out in a stable order.
-            var source = Enumerable.ThenBy(Enumerable.OrderBy(Enumerable.Cast<Procedure>(this), (Procedure s1) => s1.Owner), (Procedure s1) => s1.Name);
+            var source = this.Cast<Procedure>().OrderBy(s1 => s1.Owner).ThenBy(s1 => s1.Name);
             foreach (var item in source)
             {
                 SqlProcedure sqlProcedure = item.Obj as SqlProcedure;
@@ -83,7 +83,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 // Both the output count and the input count come from the scripting object's
                 // parameters, so they do not depend on the Parameters option that fills
                 // item.Parameters.
-                outputCount = Enumerable.Count(Enumerable.Cast<SqlParameter>(sqlProcedure.Parameters), (SqlParameter param) => param.IsOutput);
+                outputCount = sqlProcedure.Parameters.Cast<SqlParameter>().Count(param => param.IsOutput);
                 inputCount = sqlProcedure.Parameters.Count - outputCount;
                 bool isEncrypted = false;
                 // A procedure without a body is reported as not encrypted.
@@ -405,7 +405,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         {
             List<string> linkedServerNames = LinkedServerCollection.GetLinkedServerNames(db);
             script = script.ToLower(CultureInfo.CurrentCulture);
-            return Enumerable.Any(linkedServerNames, (string srv) => script.Contains(srv.ToLower(CultureInfo.CurrentCulture)));
+            return linkedServerNames.Any(srv => script.Contains(srv.ToLower(CultureInfo.CurrentCulture)));
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             string beginKeyword = "begin";
             int endIndex = -1;
             string endKeyword = "end;";
-            foreach (int callIndex in Enumerable.Where(Enumerable.Select(m_spCalls, (string srv) => script.IndexOf(srv.ToLower(CultureInfo.CurrentCulture), StringComparison.OrdinalIgnoreCase)), (int foundIndex) => foundIndex > -1))
+            foreach (int callIndex in m_spCalls.Select(srv => script.IndexOf(srv.ToLower(CultureInfo.CurrentCulture), StringComparison.OrdinalIgnoreCase)).Where(foundIndex => foundIndex > -1))
             {
                 // The begin/end bounds are searched only once, on the first keyword found.
                 if (beginIndex == -1)

@@ -89,11 +89,11 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             StringBuilder instance = new StringBuilder(Templates.Instance["users.htm"]);
             // Only analyzable users are counted, so the progress total matches the number of loop
             // steps below.
-            int rowIndex = Enumerable.Count(Enumerable.Cast<User>(this), user => user.Analyzable);
+            int rowIndex = this.Cast<User>().Count(user => user.Analyzable);
             status.InitPartial(rowIndex);
             rowIndex = 0;
 
-            foreach (User obj in Enumerable.OrderBy(Enumerable.Where(Enumerable.Cast<User>(this), user => user.Analyzable), s1 => s1.Name))
+            foreach (User obj in this.Cast<User>().Where(user => user.Analyzable).OrderBy(s1 => s1.Name))
             {
                 status.NextPartial(false, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
                 // Cancellation is checked once per user. Throwing stops the run with users.htm not
@@ -105,7 +105,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 // Role links are joined with ", ". The trailing separator is cut below only when
                 // the text is longer than 2 characters, which holds whenever there is at least one
                 // role.
-                string roleLinks = Enumerable.Aggregate(Enumerable.Cast<string>(obj.Roles), string.Empty, (current, role) => current + HtmlHelper.MakeObjectHrefByName(role, ObjectType.Role, Database.Objects, Database.ObjectCollections[ObjectType.Role], SqlDatabaseObject.ObjectName(role, options.DbOptions.OptionalItems.ShowDefaultOwner)) + ", ");
+                string roleLinks = obj.Roles.Cast<string>().Aggregate(string.Empty, (current, role) => current + HtmlHelper.MakeObjectHrefByName(role, ObjectType.Role, Database.Objects, Database.ObjectCollections[ObjectType.Role], SqlDatabaseObject.ObjectName(role, options.DbOptions.OptionalItems.ShowDefaultOwner)) + ", ");
                 if (roleLinks.Length > 2)
                 {
                     roleLinks = roleLinks.Substring(0, roleLinks.Length - 2);

@@ -238,7 +238,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 						if ( options.DbOptions.ViewOptions.Triggers && options.DbOptions.ViewOptions.ExplicitTriggers && options.DbObjectTypeSelection.IsAnalyzableType[ObjectType.Trigger] )
 						{
 							// Check if triggers exist
-							SelsaRen.Common.Scripting.SqlObject[] parObj = Enumerable.Select( Enumerable.Cast<Trigger>( Database.ObjectCollections[ObjectType.Trigger] ), objTrigger => Database.DbScripting.GetParentObjectBySubObjectId( objTrigger.Id ) ).ToArray();
+							SelsaRen.Common.Scripting.SqlObject[] parObj = Database.ObjectCollections[ObjectType.Trigger].Cast<Trigger>().Select( objTrigger => Database.DbScripting.GetParentObjectBySubObjectId( objTrigger.Id ) ).ToArray();
 
 							// Triggers whose parent cannot be resolved give null and are skipped,
 							// so they never attach to any view.

@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             // Each line the script returns becomes one line of T-SQL, which is joined with the
             // platform newline before syntax colouring.
             scriptString.Append(HtmlHelper.MakeDdlBlock(ColorSql.Instance.ColorCodeTsql(string.Join(
-                System.Environment.NewLine, Enumerable.Cast<string>(m_availabilityDatabase.Script()).ToList()))));
+                System.Environment.NewLine, m_availabilityDatabase.Script().Cast<string>().ToList()))));
 
             content.Replace("<!--SCRIPT-->", scriptString.ToString());
         }

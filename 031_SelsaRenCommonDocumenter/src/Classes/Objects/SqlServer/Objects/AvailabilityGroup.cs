@@ -197,7 +197,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             // Each line of the script becomes one line of T-SQL, joined with newlines before
             // colouring.
             scriptString.Append(HtmlHelper.MakeDdlBlock(ColorSql.Instance.ColorCodeTsql(string.Join(
-                System.Environment.NewLine, Enumerable.Cast<string>(m_availabilityGroup.Script()).ToList()))));
+                System.Environment.NewLine, m_availabilityGroup.Script().Cast<string>().ToList()))));
 
             content.Replace("<!--SCRIPT-->", scriptString.ToString());
         }
