@@ -222,22 +222,17 @@ namespace SelsaRen.Common.Documenter.Classes
 		{
 			// Only recent entries whose file still exists are copied; the pinned flags are then
 			// matched by exact, case-sensitive path.
-			foreach (RecentFileDoc current in DocAppOptions.Instance.RecentFiles.Where((RecentFileDoc proj) => !string.IsNullOrEmpty(proj.FileName) && File.Exists(proj.FileName)))
+			foreach (RecentFileDoc current in DocAppOptions.Instance.RecentFiles.Where(proj => !string.IsNullOrEmpty(proj.FileName) && File.Exists(proj.FileName)))
 			{
 				this.m_recentList.Add(current.FileName);
 			}
 			foreach (RecentFile file in this.m_recentList)
 			{
-				IEnumerable<RecentFileDoc> source = DocAppOptions.Instance.RecentFiles.Where((RecentFileDoc fileDoc) => string.Compare(file.FilePath, fileDoc.FileName, StringComparison.Ordinal) == 0);
-				using (IEnumerator<RecentFileDoc> enumerator = source.GetEnumerator())
+				// If one path appears several times, the last matching entry's pinned flag
+				// wins.
+				foreach (RecentFileDoc recentFileDoc in DocAppOptions.Instance.RecentFiles.Where(fileDoc => string.Compare(file.FilePath, fileDoc.FileName, StringComparison.Ordinal) == 0))
 				{
-					// If one path appears several times, the last matching entry's pinned flag
-					// wins.
-					while (enumerator.MoveNext())
-					{
-						RecentFileDoc recentFileDoc = enumerator.Current;
-						file.Pinned = recentFileDoc.Pinned;
-					}
+					file.Pinned = recentFileDoc.Pinned;
 				}
 			}
 		}
