@@ -103,9 +103,7 @@ namespace SelsaRen.Common.OfflineMetadata
 					})
 			);
 
-			var result = join.GetResult();
-
-			return result;
+			return join.GetResult();
 		}
 
 		#endregion
