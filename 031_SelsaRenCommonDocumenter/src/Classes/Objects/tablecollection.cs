@@ -103,25 +103,25 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 tbl.Documenting(options, files, index, glossary);
                 HtmlFilesRelations.Instance.Leave();
 
-                // temp holds a filegroup name and temp1 a partition scheme name; only one of them
-                // is set for each object.
-                var temp = string.Empty;
-                var temp1 = string.Empty;
+                // fileGroup holds a filegroup name and partitionScheme a partition scheme name;
+                // only one of them is set for each object.
+                var fileGroup = string.Empty;
+                var partitionScheme = string.Empty;
 
                 // A storage name is either a partition scheme or a filegroup, so the contents
                 // entry can later be grouped under one or the other.
                 if (Table.IsPartitionScheme(objTable.FileGroup?.Name ?? string.Empty, Database))
                 {
-                    temp1 = objTable.FileGroup?.Name ?? string.Empty;
+                    partitionScheme = objTable.FileGroup?.Name ?? string.Empty;
                 }
                 else
                 {
-                    temp = objTable.FileGroup?.Name ?? string.Empty;
+                    fileGroup = objTable.FileGroup?.Name ?? string.Empty;
                 }
 
                 // res is the table's contents node, and the triggers, indexes, statistics and
                 // relationships subtrees are all attached under it.
-                var res = toc.AddObject(tbl.Name, tbl.Path, temp, temp1, tbl.Owner, ObjectType.Table, rowRows.ToString());
+                var res = toc.AddObject(tbl.Name, tbl.Path, fileGroup, partitionScheme, tbl.Owner, ObjectType.Table, rowRows.ToString());
 
                 const bool bExplicit = true;
                 //----insert triggers
@@ -136,8 +136,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     // Each subtree opens two levels, the table node and then the group node, so it
                     // must close with two AddLastChild calls.
                     toc.AddStartChild(ObjectType.Table, res);
-                    var _temp1 = toc.AddObject("Triggers", files.GetDbUrl("Tables/triggers_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
-                    toc.AddStartChild(ObjectType.Table, _temp1);
+                    var groupKey = toc.AddObject("Triggers", files.GetDbUrl("Tables/triggers_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
+                    toc.AddStartChild(ObjectType.Table, groupKey);
 
                     var tbl1 = tbl;
                     // Only triggers whose parent object id equals this table's id, and which are
@@ -163,47 +163,47 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     (objTable.Indexes.Count > 0 || objTable.Uniques.Count > 0 || objTable.PrimaryKey != null))
                 {
                     toc.AddStartChild(ObjectType.Table, res);
-                    var _temp1 = toc.AddObject("Indexes", files.GetDbUrl("Tables/indexes_on_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
-                    toc.AddStartChild(ObjectType.Table, _temp1);
+                    var groupKey = toc.AddObject("Indexes", files.GetDbUrl("Tables/indexes_on_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
+                    toc.AddStartChild(ObjectType.Table, groupKey);
                     if (objTable.PrimaryKey != null)
                     {
-                        // temp and temp1 are not cleared between objects, so a value set for an
-                        // earlier object can carry over to a later entry whose storage is of the
-                        // other kind.
+                        // fileGroup and partitionScheme are not cleared between objects, so a value
+                        // set for an earlier object can carry over to a later entry whose storage is
+                        // of the other kind.
                         if (Table.IsPartitionScheme(objTable.PrimaryKey.FileGroup?.Name ?? string.Empty, Database))
                         {
-                            temp1 = objTable.PrimaryKey.FileGroup?.Name ?? string.Empty;
+                            partitionScheme = objTable.PrimaryKey.FileGroup?.Name ?? string.Empty;
                         }
                         else
                         {
-                            temp = objTable.PrimaryKey.FileGroup?.Name ?? string.Empty;
+                            fileGroup = objTable.PrimaryKey.FileGroup?.Name ?? string.Empty;
                         }
 
-                        toc.AddObject(objTable.PrimaryKey.Name, HtmlHelper.MakeObjectPath(objTable.PrimaryKey, bExplicit, files), temp, temp1, tbl.Owner, ObjectType.Table);
+                        toc.AddObject(objTable.PrimaryKey.Name, HtmlHelper.MakeObjectPath(objTable.PrimaryKey, bExplicit, files), fileGroup, partitionScheme, tbl.Owner, ObjectType.Table);
                     }
                     foreach (SqlUnique c in objTable.Uniques.Cast<SqlUnique>())
                     {
                         if (Table.IsPartitionScheme(c.FileGroup?.Name ?? string.Empty, Database))
                         {
-                            temp1 = c.FileGroup?.Name ?? string.Empty;
+                            partitionScheme = c.FileGroup?.Name ?? string.Empty;
                         }
                         else
                         {
-                            temp = c.FileGroup?.Name ?? string.Empty;
+                            fileGroup = c.FileGroup?.Name ?? string.Empty;
                         }
-                        toc.AddObject(c.Name, HtmlHelper.MakeObjectPath(c, bExplicit, files), temp, temp1, tbl.Owner, ObjectType.Table);
+                        toc.AddObject(c.Name, HtmlHelper.MakeObjectPath(c, bExplicit, files), fileGroup, partitionScheme, tbl.Owner, ObjectType.Table);
                     }
                     foreach (SqlIndex i in objTable.Indexes.Cast<SqlIndex>())
                     {
                         if (Table.IsPartitionScheme(i.FileGroup?.Name ?? string.Empty, Database))
                         {
-                            temp1 = i.FileGroup?.Name ?? string.Empty;
+                            partitionScheme = i.FileGroup?.Name ?? string.Empty;
                         }
                         else
                         {
-                            temp = i.FileGroup?.Name ?? string.Empty;
+                            fileGroup = i.FileGroup?.Name ?? string.Empty;
                         }
-                        toc.AddObject(i.Name, HtmlHelper.MakeObjectPath(i, bExplicit, files), temp, temp1, tbl.Owner, ObjectType.Table);
+                        toc.AddObject(i.Name, HtmlHelper.MakeObjectPath(i, bExplicit, files), fileGroup, partitionScheme, tbl.Owner, ObjectType.Table);
                     }
                     //----insert XML indexes
                     var tbl200 = objTable as Sql2005Table;
@@ -214,25 +214,25 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                         {
                             if (Table.IsPartitionScheme(indexx.FileGroup?.Name ?? string.Empty, Database))
                             {
-                                temp1 = indexx.FileGroup?.Name ?? string.Empty;
+                                partitionScheme = indexx.FileGroup?.Name ?? string.Empty;
                             }
                             else
                             {
-                                temp = indexx.FileGroup?.Name ?? string.Empty;
+                                fileGroup = indexx.FileGroup?.Name ?? string.Empty;
                             }
-                            toc.AddObject(indexx.Name, HtmlHelper.MakeObjectPath(indexx, bExplicit, files), temp, temp1, tbl.Owner, ObjectType.Table);
+                            toc.AddObject(indexx.Name, HtmlHelper.MakeObjectPath(indexx, bExplicit, files), fileGroup, partitionScheme, tbl.Owner, ObjectType.Table);
                         }
                         if (tbl200.FulltextIndex != null)
                         {
                             if (Table.IsPartitionScheme(tbl200.FulltextIndex.FileGroup?.Name ?? string.Empty, Database))
                             {
-                                temp1 = tbl200.FulltextIndex.FileGroup?.Name ?? string.Empty;
+                                partitionScheme = tbl200.FulltextIndex.FileGroup?.Name ?? string.Empty;
                             }
                             else
                             {
-                                temp = tbl200.FulltextIndex.FileGroup?.Name ?? string.Empty;
+                                fileGroup = tbl200.FulltextIndex.FileGroup?.Name ?? string.Empty;
                             }
-                            toc.AddObject(Utilities.GetFullTextIndexName(tbl200.FulltextIndex), HtmlHelper.MakeObjectPath(tbl200.FulltextIndex, bExplicit, files), temp, temp1, tbl.Owner, ObjectType.Table);
+                            toc.AddObject(Utilities.GetFullTextIndexName(tbl200.FulltextIndex), HtmlHelper.MakeObjectPath(tbl200.FulltextIndex, bExplicit, files), fileGroup, partitionScheme, tbl.Owner, ObjectType.Table);
                         }
                     }
                     toc.AddLastChild(ObjectType.Table);
@@ -241,20 +241,20 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 if (options.DbOptions.TableOptions.Statistics && options.DbOptions.TableOptions.ExplicitStatistics && objTable.Statistics.Count > 0)
                 {
                     toc.AddStartChild(ObjectType.Table, res);
-                    var _temp1 = toc.AddObject("Statistics", files.GetDbUrl("Tables/statistics_on_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
-                    toc.AddStartChild(ObjectType.Table, _temp1);
+                    var groupKey = toc.AddObject("Statistics", files.GetDbUrl("Tables/statistics_on_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
+                    toc.AddStartChild(ObjectType.Table, groupKey);
                     
                     foreach (var statistic in objTable.Statistics.Cast<SqlStatistics>())
                     {
                         if (Table.IsPartitionScheme(statistic.FileGroup?.Name ?? string.Empty, Database))
                         {
-                            temp1 = statistic.FileGroup?.Name ?? string.Empty;
+                            partitionScheme = statistic.FileGroup?.Name ?? string.Empty;
                         }
                         else
                         {
-                            temp = statistic.FileGroup?.Name ?? string.Empty;
+                            fileGroup = statistic.FileGroup?.Name ?? string.Empty;
                         }
-                        toc.AddObject(statistic.Name, HtmlHelper.MakeObjectPath(statistic, bExplicit, files), temp, temp1, tbl.Owner, ObjectType.Table);
+                        toc.AddObject(statistic.Name, HtmlHelper.MakeObjectPath(statistic, bExplicit, files), fileGroup, partitionScheme, tbl.Owner, ObjectType.Table);
                     }
 
                     toc.AddLastChild(ObjectType.Table);
@@ -265,8 +265,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 if (objTable.ForeignKeys.Count > 0 && options.DbOptions.TableOptions.Relationships && options.DbOptions.TableOptions.ExplicitRelationships)
                 {
                     toc.AddStartChild(ObjectType.Table, res);
-                    var _temp1 = toc.AddObject("Relationships", files.GetDbUrl("Tables/relationships_on_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
-                    toc.AddStartChild(ObjectType.Table, _temp1);
+                    var groupKey = toc.AddObject("Relationships", files.GetDbUrl("Tables/relationships_on_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
+                    toc.AddStartChild(ObjectType.Table, groupKey);
                     foreach (SqlForeignKey c in objTable.ForeignKeys.Cast<SqlForeignKey>())
                     {
                         toc.AddObject(c.Name, HtmlHelper.MakeObjectPath(c, bExplicit, files), string.Empty, string.Empty, tbl.Owner, ObjectType.Table);
