@@ -139,7 +139,6 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     var groupKey = toc.AddObject("Triggers", files.GetDbUrl("Tables/triggers_" + tbl.Id + ".htm"), string.Empty, string.Empty, string.Empty, ObjectType.Table);
                     toc.AddStartChild(ObjectType.Table, groupKey);
 
-                    var tbl1 = tbl;
                     // Only triggers whose parent object id equals this table's id, and which are
                     // analyzable, are listed; the check above counts every trigger for this table,
                     // so the Triggers node can end up with no children.
@@ -149,7 +148,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                             objTrigger,
                             parObj = Database.DbScripting.GetParentObjectBySubObjectId(objTrigger.Id)
                         }).Where(a =>
-                          a.parObj != null && a.parObj.Id == tbl1.Id && a.objTrigger.Analyzable).Select(a => a.objTrigger))
+                          a.parObj != null && a.parObj.Id == tbl.Id && a.objTrigger.Analyzable).Select(a => a.objTrigger))
                     {
                         toc.AddObject(objTrigger.Name, objTrigger.Url, string.Empty, string.Empty,
                             objTrigger.Owner, ObjectType.Table);
