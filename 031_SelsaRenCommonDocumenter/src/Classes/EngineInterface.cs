@@ -52,15 +52,15 @@ namespace SelsaRen.Common.Documenter.Classes
 		/// </summary>
 		public static SelsaRen.Common.Scripting.Scripting GetScripter(string serverName, string dbName)
 		{
-			foreach (Instance current in EngineInterface.Project.Servers)
+			foreach (Instance server in EngineInterface.Project.Servers)
 			{
-				if (current.ServerName.ToLower(Thread.CurrentThread.CurrentCulture) == serverName.ToLower(Thread.CurrentThread.CurrentCulture))
+				if (server.ServerName.ToLower(Thread.CurrentThread.CurrentCulture) == serverName.ToLower(Thread.CurrentThread.CurrentCulture))
 				{
-					foreach (string current2 in current.Databases.Keys)
+					foreach (string databaseName in server.Databases.Keys)
 					{
-						if (current2.ToLower(Thread.CurrentThread.CurrentCulture) == dbName.ToLower(Thread.CurrentThread.CurrentCulture))
+						if (databaseName.ToLower(Thread.CurrentThread.CurrentCulture) == dbName.ToLower(Thread.CurrentThread.CurrentCulture))
 						{
-							return current.Databases[current2].DbScripting;
+							return server.Databases[databaseName].DbScripting;
 						}
 					}
 				}
@@ -70,11 +70,11 @@ namespace SelsaRen.Common.Documenter.Classes
 
 		public static Instance GetServerInstance(string serverName)
 		{
-			foreach (Instance current in EngineInterface.Project.Servers)
+			foreach (Instance server in EngineInterface.Project.Servers)
 			{
-				if (current.ServerName.ToLower(CultureInfo.CurrentCulture) == serverName.ToLower(CultureInfo.CurrentCulture))
+				if (server.ServerName.ToLower(CultureInfo.CurrentCulture) == serverName.ToLower(CultureInfo.CurrentCulture))
 				{
-					return current;
+					return server;
 				}
 			}
 			return null;
@@ -97,12 +97,12 @@ namespace SelsaRen.Common.Documenter.Classes
 			{
 				return null;
 			}
-			foreach (DataSource current in DataSourceManager.Instance.DataSources)
+			foreach (DataSource dataSource in DataSourceManager.Instance.DataSources)
 			{
 				try
 				{
-					current.Initialize(docProject);
-					current.RefreshSelection();
+					dataSource.Initialize(docProject);
+					dataSource.RefreshSelection();
 				}
 				catch
 				{
