@@ -358,22 +358,22 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 // Indexes
                 foreach (SqlIndex idx in sqlView.Indexes)
                 {
-                    Index index2 = new Index(idx, this);
+                    Index viewIndex = new Index(idx, this);
 
                     // Index sizes are refreshed only against a live database; otherwise Length
                     // keeps whatever value Index already holds.
                     if (this.IsLiveDatabase)
                     {
-                        index2.UpdateIndexSize(m_database.DatabaseObject);
+                        viewIndex.UpdateIndexSize(m_database.DatabaseObject);
                     }
 
                     // The description is looked up first as a constraint property and, if empty,
                     // as an index property under the same name.
-                    string extPropIdx = index2.Parent.GetExtPropSqlSubObject(options.DbOptions.ExtPropName, "Constraint", index2.IndexedConstraint.Name);
+                    string extPropIdx = viewIndex.Parent.GetExtPropSqlSubObject(options.DbOptions.ExtPropName, "Constraint", viewIndex.IndexedConstraint.Name);
 
                     if (extPropIdx.Length == 0)
                     {
-                        extPropIdx = index2.Parent.GetExtPropSqlSubObject(options.DbOptions.ExtPropName, "Index", index2.IndexedConstraint.Name);
+                        extPropIdx = viewIndex.Parent.GetExtPropSqlSubObject(options.DbOptions.ExtPropName, "Index", viewIndex.IndexedConstraint.Name);
                     }
 
                     // The object path is made before the link so that MakeObjectHref can point at
@@ -388,7 +388,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     // This column is always shown as false for view indexes.
                     strIdxsExists.Append(HtmlHelper.MakeBoolImageRow(false) + "\n");
                     strIdxsExists.Append(HtmlHelper.MakeBoolImageRow(idx.IsUnique) + "\n");
-                    strIdxsExists.Append(HtmlHelper.TableCell(index2.Length.ToString(System.Globalization.CultureInfo.CurrentCulture)));
+                    strIdxsExists.Append(HtmlHelper.TableCell(viewIndex.Length.ToString(System.Globalization.CultureInfo.CurrentCulture)));
                     strIdxsExists.Append(HtmlHelper.TableCell(idx.FillFactor.ToString()));
                     strIdxsExists.Append("</TR>\n");
                 }
