@@ -365,10 +365,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                     var parts = sqlObject.Name.Split('_');
                                     if (parts.Length > 2)
                                     {
-                                        foreach (DataType type2 in this.Cast<DataType>().Where(type2 => parts[1].Contains(type2.Name)))
+                                        foreach (DataType dataType in this.Cast<DataType>().Where(dataType => parts[1].Contains(dataType.Name)))
                                         {
-                                            boundColumn.ParentName = type2.Name;
-                                            boundColumn.ParentOwner = type2.Owner;
+                                            boundColumn.ParentName = dataType.Name;
+                                            boundColumn.ParentOwner = dataType.Owner;
                                         }
                                     }
                                     else
