@@ -42,14 +42,14 @@ namespace SelsaRen.Common.OfflineMetadata.Predicates
 
             foreach (Expression valueExpression in list)
             {
-                object op2 = valueExpression.Evaluate(sourceRow);
-                ColumnType type2 = TypeHelper.GetColumnTypeByValue(op2);
+                object entryValue = valueExpression.Evaluate(sourceRow);
+                ColumnType entryType = TypeHelper.GetColumnTypeByValue(entryValue);
 
                 // Each pair is compared in its own common type, so list entries may have different
                 // types.
-                ColumnType commonType = TypeHelper.GetCommonType(testType, type2);
+                ColumnType commonType = TypeHelper.GetCommonType(testType, entryType);
 
-                if (TypeHelper.EqualsValues(commonType, testType, testValue, type2, op2))
+                if (TypeHelper.EqualsValues(commonType, testType, testValue, entryType, entryValue))
                 {
                     // A match gives true for IN and false for the inverted form.
                     return !inverted;
