@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 {
                     // Checked defaults to true but each handled case overwrites it from the
                     // configured message type options.
-                    DbObjectOption option2 = new DbObjectOption
+                    DbObjectOption option = new DbObjectOption
                     {
                         Name = types.ToString(),
                         Checked = true
@@ -37,29 +37,29 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     switch (types)
                     {
                         case MessageTypeOptionTypes.Properties:
-                            option2.Checked = messageTypeOptions.Properties;
-                            option2.Display = GuiStrings.Properties;
+                            option.Checked = messageTypeOptions.Properties;
+                            option.Display = GuiStrings.Properties;
                             break;
 
                         case MessageTypeOptionTypes.Permissions:
-                            option2.Checked = messageTypeOptions.Permissions;
-                            option2.Display = GuiStrings.PerMissions;
+                            option.Checked = messageTypeOptions.Permissions;
+                            option.Display = GuiStrings.PerMissions;
                             break;
 
                         case MessageTypeOptionTypes.ExtendedProperties:
-                            option2.Checked = messageTypeOptions.ExtendedProperties;
-                            option2.Display = GuiStrings.ExtendedProperties;
+                            option.Checked = messageTypeOptions.ExtendedProperties;
+                            option.Display = GuiStrings.ExtendedProperties;
                             break;
 
                         // Enum members without a case are dropped, so only Properties, Permissions
                         // and ExtendedProperties appear as selectable options.
                         default:
-                            option2 = null;
+                            option = null;
                             break;
                     }
-                    if (option2 != null)
+                    if (option != null)
                     {
-                        list.Add(option2);
+                        list.Add(option);
                     }
                 }
                 DbObjectOptionCollection.Add(this.DictKey, list);
