@@ -317,8 +317,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				XmlAttribute idAttribute = xmlNode.Attributes["id"];
 				XmlAttribute valAttribute = xmlNode.Attributes["val"];
 				bool isAnalyzable = false;
-				string value;
-				switch (value = idAttribute.Value)
+				switch (idAttribute.Value)
 				{
 				case "ServerLogins":
 					isAnalyzable = Convert.ToBoolean(short.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
