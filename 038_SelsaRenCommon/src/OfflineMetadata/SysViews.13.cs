@@ -61,8 +61,8 @@ namespace SelsaRen.Common.OfflineMetadata
 			// A bitwise result typed as Bool is true whenever the masked bit is set in status.
 			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.BoolColumn)), "is_not_for_replication", ColumnType.BoolColumn));
 			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.BoolColumn)), "is_not_trusted", ColumnType.BoolColumn));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.ByteColumn, (Expression)deleteRefActionExpr)), "delete_referential_action", ColumnType.ByteColumn));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.ByteColumn, (Expression)updateRefActionExpr)), "update_referential_action", ColumnType.ByteColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.ByteColumn, deleteRefActionExpr)), "delete_referential_action", ColumnType.ByteColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.ByteColumn, updateRefActionExpr)), "update_referential_action", ColumnType.ByteColumn));
 			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.BoolColumn)), "is_disabled", ColumnType.BoolColumn));
 			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.BoolColumn)), "is_system_named", ColumnType.BoolColumn));
 

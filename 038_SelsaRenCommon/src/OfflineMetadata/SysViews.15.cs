@@ -136,7 +136,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             if (Array.BinarySearch(sqlModulesTypes, typeField) >= 0 ||
                                 ((typeField == "R " || typeField == "D ") && subId == 0))
                             {
-                                var dataRow = (SimpleDataRow) dataTable.NewRow();
+                                var dataRow = dataTable.NewRow();
                                 dataRow["id"] = ((System.Data.SqlTypes.SqlInt32) schObjRow[1].GetValue()).Value;
                                 dataRow["type"] = typeField;
 
@@ -192,7 +192,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     while (tableReader.Read())
                     {
                         var row = tableReader.CurrentRow;
-                        var dataRow = (SimpleDataRow) offlineDataTable.NewRow();
+                        var dataRow = offlineDataTable.NewRow();
                         var i = 0;
                         // Fields are copied by position, so ConvertColumns must yield one column
                         // per field in the same order.

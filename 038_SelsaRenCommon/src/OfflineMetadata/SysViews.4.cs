@@ -56,11 +56,11 @@ namespace SelsaRen.Common.OfflineMetadata
                             {
                                 case 1: isValid = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value == 1; //fileid
                                     break;
-                                case 2: row["file_id"] = (int) ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
+                                case 2: row["file_id"] = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
                                     break;
                                 case 5: row["type"] = ((System.Data.SqlTypes.SqlByte) column.GetValue()).Value; //ft
                                     break;
-                                case 3: row["data_space_id"] = (int) ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value; // ps
+                                case 3: row["data_space_id"] = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value; // ps
                                     break;
                                 case 10: row["name"] = OfflineDataReaderHelper.GetValue(column); //fname
                                     break;
@@ -106,20 +106,20 @@ namespace SelsaRen.Common.OfflineMetadata
                                     row["state"] = state;
                                     break;
                                 case 7: //loff
-                                    row["size"] = (int) ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
+                                    row["size"] = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
                                     break;
                                 case 8: //hioff
-                                    row["max_size"] = (int) ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
+                                    row["max_size"] = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
                                     break;
                                 case 9: //growthpages
-                                    row["growth"] = (int) ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
+                                    row["growth"] = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
                                     break;
                                 case 4: //status
                                     // Each flag is a single bit of the status word. For example, a
                                     // status of 0x28 sets is_media_read_only (0x08) and
                                     // is_percent_growth (0x20), and leaves is_read_only and
                                     // is_sparse false.
-                                    int status = (int) ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
+                                    int status = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value;
                                     row["is_media_read_only"] = (status & 0x00000008) > 0;
                                     row["is_read_only"] = (status & 0x00000010) > 0;
                                     row["is_sparse"] = (status & 0x00000100) > 0;
@@ -282,11 +282,11 @@ namespace SelsaRen.Common.OfflineMetadata
                                     break;
                                 case 8:  row["modify_date"] = ((System.Data.SqlTypes.SqlDateTime) column.GetValue()).Value; //mdate
                                     break;
-                                case 4:  int schemaID = (int)((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value; //nsid
+                                case 4:  int schemaID = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value; //nsid
                                     row["schema_id"] = schemaID;
                                     isSchemaValid = true;
                                     break;
-                                case 2:  row["xml_collection_id"] = (int)((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value; //id
+                                case 2:  row["xml_collection_id"] = ((System.Data.SqlTypes.SqlInt32) column.GetValue()).Value; //id
                                     break;
                                 case 1: //class ? XmlSchemaCollection 27
                                     // The class column is read as SqlByte, unlike the SqlInt32

@@ -86,7 +86,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                     break;
                                 
                                 case 5:
-                                    resultRow["system_type_id"] = (byte)((System.Data.SqlTypes.SqlByte)field.GetValue()).Value;
+                                    resultRow["system_type_id"] = ((System.Data.SqlTypes.SqlByte)field.GetValue()).Value;
                                     break;
                                 
                                 case 6:
@@ -98,11 +98,11 @@ namespace SelsaRen.Common.OfflineMetadata
                                     break;
                                 
                                 case 8:
-                                    resultRow["precision"] = (byte)((System.Data.SqlTypes.SqlByte)field.GetValue()).Value;
+                                    resultRow["precision"] = ((System.Data.SqlTypes.SqlByte)field.GetValue()).Value;
                                     break;
                                 
                                 case 9:
-                                    resultRow["scale"] = (byte)((System.Data.SqlTypes.SqlByte)field.GetValue()).Value;
+                                    resultRow["scale"] = ((System.Data.SqlTypes.SqlByte)field.GetValue()).Value;
                                     break;
                                 
                                 case 10:

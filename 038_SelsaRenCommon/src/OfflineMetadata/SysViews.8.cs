@@ -415,7 +415,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         !(lastTessellationDescriptionRow["scheme_id"]).Equals(tessellationValuesRow["scheme_id"])))
                     {
                         AddTessellationValuesToTable(resultTable, (int)lastTessellationDescriptionRow["object_id"],
-                            (int)lastTessellationDescriptionRow["index_id"], tessellationDescriptions, (int)indexType);
+                            (int)lastTessellationDescriptionRow["index_id"], tessellationDescriptions, indexType);
 
                         // A fresh array is started for each group so that slots from the previous
                         // index do not leak into the next one.
@@ -436,7 +436,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 // When the source is empty, nothing is added for this scheme.
                 if (lastTessellationDescriptionRow != null)
                     AddTessellationValuesToTable(resultTable, (int) lastTessellationDescriptionRow["object_id"],
-                        (int) lastTessellationDescriptionRow["index_id"], tessellationDescriptions, (int) indexType);
+                        (int) lastTessellationDescriptionRow["index_id"], tessellationDescriptions, indexType);
             }
 
             return resultTable;
