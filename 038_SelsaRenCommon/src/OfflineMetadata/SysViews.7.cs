@@ -141,11 +141,11 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 // (do not use definition from sys.columns - available only for some types of columns: computed, check or default constraint)
 
-                selectExpressionDefinition = new ColumnSelector(new Expressions.ConstExpression("") as Expressions.Expression, "computed_definition", ColumnType.StringColumn);
+                selectExpressionDefinition = new ColumnSelector(new Expressions.ConstExpression(""), "computed_definition", ColumnType.StringColumn);
                 // A zero converted to Bit gives a typed false. Computed and non-computed results
                 // then agree on the field's type.
-                selectExpressionUsers = new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new Expressions.ConstExpression(0)) as Expressions.Expression, "uses_database_collation", ColumnType.BoolColumn);
-                selectExpressionPersisted = new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new Expressions.ConstExpression(0)) as Expressions.Expression, "is_persisted", ColumnType.BoolColumn);
+                selectExpressionUsers = new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new Expressions.ConstExpression(0)), "uses_database_collation", ColumnType.BoolColumn);
+                selectExpressionPersisted = new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new Expressions.ConstExpression(0)), "is_persisted", ColumnType.BoolColumn);
             }
 
             List<ColumnSelector> columnSelectorsTemp = new List<ColumnSelector>();

@@ -254,7 +254,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // t1 is the captured-columns table built above and t2 is CDCTables, joined on
             // object_id. Because the join is a left join, a captured column is kept even when no
             // change table matches it.
-            Evaluator evaluator = new JoinEvaluator(offlineDataTable, CDCTables, new JoinConfigurator(JoinType.Left, "object_id", "object_id", "t1", "t2", (IEnumerable<ColumnSelector>)selectors));
+            Evaluator evaluator = new JoinEvaluator(offlineDataTable, CDCTables, new JoinConfigurator(JoinType.Left, "object_id", "object_id", "t1", "t2", selectors));
             // Within each object_id, rows are ordered by column_ordinal, not column_id.
             evaluator = new OrderByEvaluator(evaluator, new OrderByConfigurator(new OrderByExpression[] { new OrderByExpression(isAscending: true, "object_id"), new OrderByExpression(isAscending: true, "column_ordinal") }));
             return evaluator.GetResult();
