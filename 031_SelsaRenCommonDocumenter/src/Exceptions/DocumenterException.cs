@@ -34,7 +34,7 @@ namespace SelsaRen.Common.Documenter.Exceptions
 		/// output does not vary with the user's locale.
 		/// </summary>
 		internal DocumenterException(string message, Exception innerException, params object[] parameters)
-			: base(string.Format((IFormatProvider)CultureInfo.InvariantCulture, message, parameters), innerException)
+			: base(string.Format(CultureInfo.InvariantCulture, message, parameters), innerException)
 		{
 		}
 	}

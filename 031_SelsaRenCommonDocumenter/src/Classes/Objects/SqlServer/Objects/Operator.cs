@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// The page name is the operator name rendered with the current culture, so it matches the
         /// name the object was constructed with.
         /// </summary>
-        public override string PageName => this.m_operator.Name.ToString((IFormatProvider)CultureInfo.CurrentCulture);
+        public override string PageName => this.m_operator.Name.ToString(CultureInfo.CurrentCulture);
 
         public override void Documenting(DocOptions options, DocFiles files, ChmIndex index, Glossary glossary)
         {

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 		public OperatorCategory(SqlServerInstance server, ServerLoader.OperatorCategory operatorCategory)
 		  : base(server, operatorCategory.Name, ObjectType.OperatorCategory) => m_operator = operatorCategory;
 
-		public override string PageName => m_operator.Name.ToString((IFormatProvider)CultureInfo.CurrentCulture);
+		public override string PageName => m_operator.Name.ToString(CultureInfo.CurrentCulture);
 
 		public override void Documenting(DocOptions options, DocFiles files, ChmIndex index, Glossary glossary)
 		{

@@ -16,7 +16,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 		public ProxyAccount(SqlServerInstance server, ServerLoader.ProxyAccount account)
 		  : base(server, account.Name, ObjectType.ProxyAccount) => m_account = account;
 
-		public override string PageName => m_account.Name.ToString((IFormatProvider)CultureInfo.CurrentCulture);
+		public override string PageName => m_account.Name.ToString(CultureInfo.CurrentCulture);
 
 		public override void Documenting(DocOptions options, DocFiles files, ChmIndex index, Glossary glossary)
 		{
