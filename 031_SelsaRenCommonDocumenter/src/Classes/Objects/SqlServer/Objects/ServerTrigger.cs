@@ -124,7 +124,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 			StringBuilder sbScript = new StringBuilder();
 			// Script() returns a non-generic collection, so it is cast to strings and joined with
 			// newlines before coloring.
-			sbScript.Append(HtmlHelper.MakeDdlBlock(ColorSql.Instance.ColorCodeTsql(string.Join(Environment.NewLine, ((System.Collections.IEnumerable)m_serverTrigger.Script()).Cast<string>().ToList()))));
+			sbScript.Append(HtmlHelper.MakeDdlBlock(ColorSql.Instance.ColorCodeTsql(string.Join(Environment.NewLine, m_serverTrigger.Script().Cast<string>().ToList()))));
 			content.Replace("<!--SCRIPT-->", sbScript.ToString());
 
 		}

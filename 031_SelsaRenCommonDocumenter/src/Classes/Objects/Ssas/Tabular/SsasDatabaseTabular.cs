@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas.Tabular
         /// <summary>
         /// This count is taken from the role collection of the database.
         /// </summary>
-        public string TotalRoles => ((IEnumerable)DatabaseObjects[SsasObjectType.Role]).Cast<object>().Count().ToString();
+        public string TotalRoles => DatabaseObjects[SsasObjectType.Role].Cast<object>().Count().ToString();
         /// <summary>
         /// Tables are counted from the metadata Dimensions.
         /// </summary>
@@ -98,14 +98,14 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas.Tabular
         public SsasConnection GetConnectionById(string connectionId)
         {
             // Exact ordinal match on Id. Returns null when no connection matches.
-            return ((IEnumerable)DatabaseObjects[SsasObjectType.Connection]).Cast<SsasConnection>().FirstOrDefault(conn => string.Equals(conn.Id, connectionId, StringComparison.Ordinal));
+            return DatabaseObjects[SsasObjectType.Connection].Cast<SsasConnection>().FirstOrDefault(conn => string.Equals(conn.Id, connectionId, StringComparison.Ordinal));
         }
 
         public SsasTable GetTableById(string tableId)
         {
             // Exact ordinal match on Id. Returns null when no table matches, which perspective
             // pages handle by leaving the link out.
-            return ((IEnumerable)DatabaseObjects[SsasObjectType.Table]).Cast<SsasTable>().FirstOrDefault(table => string.Equals(table.Id, tableId, StringComparison.Ordinal));
+            return DatabaseObjects[SsasObjectType.Table].Cast<SsasTable>().FirstOrDefault(table => string.Equals(table.Id, tableId, StringComparison.Ordinal));
         }
 
         private void DumpDbDetails(StringBuilder content)
