@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			if (!DbObjectOptionCollection.Contains(this.DictKey))
 			{
 				List<DbObjectOption> oneDbObjectOptionList = new List<DbObjectOption>();
-				DumpCertificateOptions opt = (DumpCertificateOptions)this.m_database.CommonOptions.DbOptions.CertificateOptions;
+				DumpCertificateOptions opt = this.m_database.CommonOptions.DbOptions.CertificateOptions;
 				DbObjectOption option;
 
 				// Every enum value gets an entry only if the switch names it; any other value is
@@ -423,7 +423,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			if (!DbObjectOptionCollection.Contains(this.DictKey))
 			{
 				List<DbObjectOption> oneDbObjectOptionList = new List<DbObjectOption>();
-				DumpContractOptions opt = (DumpContractOptions)this.m_database.CommonOptions.DbOptions.ContractOptions;
+				DumpContractOptions opt = this.m_database.CommonOptions.DbOptions.ContractOptions;
 				DbObjectOption option;
 
 				foreach (ContractOptionTypes d in Enum.GetValues(typeof(ContractOptionTypes)))

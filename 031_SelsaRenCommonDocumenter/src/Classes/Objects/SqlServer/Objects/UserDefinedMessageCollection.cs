@@ -129,7 +129,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
                     objects.Add(ident, true);
                 }
 
-                if (!Contains((UserDefinedMessage) o))
+                if (!Contains(o))
                 {
                     Add(o);
                 }

@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
             // Callers pass the bare name, and catalog names carry the .rds extension, so "Sales"
             // matches an item named "Sales.rds". The match is case sensitive.
             var nameWithExtension = name + ".rds";
-            return this.DataSources.FirstOrDefault(e => e.Name == nameWithExtension) as DataSourceItem;
+            return this.DataSources.FirstOrDefault(e => e.Name == nameWithExtension);
         }
 
         /// <summary>
