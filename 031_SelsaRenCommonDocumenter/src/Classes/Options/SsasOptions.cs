@@ -252,10 +252,8 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             // every flag untouched.
             System.Xml.XmlNodeList xmlNodeList = node.SelectNodes("Option");
 
-            foreach (System.Xml.XmlNode n in xmlNodeList)
+            foreach (System.Xml.XmlNode xmlNode in xmlNodeList)
             {
-                System.Xml.XmlNode xmlNode = n as System.Xml.XmlNode;
-
                 // A missing id or val attribute leaves null here, and the Value access below then
                 // throws NullReferenceException.
                 System.Xml.XmlAttribute xmlIdAttribute =  xmlNode.Attributes["id"];

@@ -328,10 +328,8 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             // empty list leaves every flag untouched.
             System.Xml.XmlNodeList xmlNodeList = node.SelectNodes("Option");
 
-            foreach (System.Xml.XmlNode n in xmlNodeList)
+            foreach (System.Xml.XmlNode xmlNode in xmlNodeList)
             {
-                System.Xml.XmlNode xmlNode = n as System.Xml.XmlNode;
-
                 // Either attribute may be absent. The Value reads below then throw
                 // NullReferenceException, and flags set by earlier entries stay applied.
                 System.Xml.XmlAttribute xmlIdAttribute =  xmlNode.Attributes["id"];
