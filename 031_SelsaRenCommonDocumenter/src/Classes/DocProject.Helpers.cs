@@ -692,19 +692,19 @@ namespace SelsaRen.Common.Documenter.Classes
 			defaults.Options.DbOptions.ViewOptions.ExplicitTriggers = true;
 		}
 
-		private void SetObjInfoStruct(ObjectType type, ObjectSelection objectsInfoStruct, ObjectSelection objectsInfoStruct1)
+		private void SetObjInfoStruct(ObjectType type, ObjectSelection objectsInfoStruct, ObjectSelection selectedObjects)
 		{
 			// Each object of the type takes its saved selection when the other set has it;
 			// otherwise it is selected only if the type is both analyzable and select-all.
 			for (int i = 0; i < objectsInfoStruct.ObjectsByType[type].Objects.Count; i++)
 			{
 				// With no entry for this type in the other set, the loop changes nothing.
-				if (objectsInfoStruct1.ObjectsByType[type] != null)
+				if (selectedObjects.ObjectsByType[type] != null)
 				{
 					ObjectIdent key = objectsInfoStruct.ObjectsByType[type].Objects.Keys[i];
-					if (objectsInfoStruct1.ObjectsByType[type].Objects.ContainsKey(key))
+					if (selectedObjects.ObjectsByType[type].Objects.ContainsKey(key))
 					{
-						objectsInfoStruct.ObjectsByType[type][objectsInfoStruct.ObjectsByType[type].Objects.Keys[i]] = objectsInfoStruct1.ObjectsByType[type].Objects[key];
+						objectsInfoStruct.ObjectsByType[type][objectsInfoStruct.ObjectsByType[type].Objects.Keys[i]] = selectedObjects.ObjectsByType[type].Objects[key];
 					}
 					else if (this.Options.DbObjectTypeSelection.IsAnalyzableType[type] && this.Options.DbObjectTypeSelection.IsSelectAllType[type])
 					{
