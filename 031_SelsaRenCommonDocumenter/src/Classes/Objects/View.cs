@@ -233,19 +233,19 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
                 // The owner falls back from the owning principal to the schema owner; if both are
                 // null it stays empty and an empty name is passed on to the link builder.
-                string strOWneR = String.Empty;
+                string ownerName = String.Empty;
 
                 if (sql2005View.OwningPrincipal != null)
                 {
-                    strOWneR = sql2005View.OwningPrincipal.Name;
+                    ownerName = sql2005View.OwningPrincipal.Name;
                 }
                 else if (sql2005View.Schema != null)
                 {
-                    strOWneR = sql2005View.Schema.Owner;
+                    ownerName = sql2005View.Schema.Owner;
                 }
 
-                string ownerSchema1 = HtmlHelper.MakeObjectHrefByName(strOWneR, ObjectType.User, this.m_database.Objects, this.m_database.ObjectCollections[ObjectType.User],
-                    SqlDatabaseObject.ObjectName(strOWneR, options.DbOptions.OptionalItems.ShowDefaultOwner));
+                string ownerSchema1 = HtmlHelper.MakeObjectHrefByName(ownerName, ObjectType.User, this.m_database.Objects, this.m_database.ObjectCollections[ObjectType.User],
+                    SqlDatabaseObject.ObjectName(ownerName, options.DbOptions.OptionalItems.ShowDefaultOwner));
 
                 sb.Replace("<!--OWNER1-->", ownerSchema1);
             }
