@@ -17,12 +17,12 @@ namespace SelsaRen.Common.Documenter.Classes
         public static void Initialize(string serverName)
         {
 
-            using (var sSSsasMetadataLoader = new SSASMetadataLoader(serverName))
+            using (var loader = new SSASMetadataLoader(serverName))
             {
                 // On a failed check StaticServerMetadata is left as it was, so a failed call never
                 // clears metadata loaded earlier.
-                if (sSSsasMetadataLoader.CheckConnection() == SSASLoader.Common.ConnectionStatus.Success)
-                    StaticServerMetadata = sSSsasMetadataLoader.GetServer();
+                if (loader.CheckConnection() == SSASLoader.Common.ConnectionStatus.Success)
+                    StaticServerMetadata = loader.GetServer();
             }
         }
     }
