@@ -2356,12 +2356,12 @@ namespace SelsaRen.Common.Documenter.Helpers
 
             // Sql2005Parameter is tested before SqlParameter so that its MaxLength and table-type
             // rule take priority. Reordering these blocks would change which length is used.
-            var sqlParameter1 = col as Sql2005Parameter;
-            if (!lengthSet && null != sqlParameter1)
+            var sql2005Parameter = col as Sql2005Parameter;
+            if (!lengthSet && null != sql2005Parameter)
             {
-                var sqlDataType = context.Database.GetDataTypeById(sqlParameter1.UserTypeId) as Sql2008Type;
+                var sqlDataType = context.Database.GetDataTypeById(sql2005Parameter.UserTypeId) as Sql2008Type;
                 // Table-valued parameters report 0 because a table type has no length.
-                length = (null != sqlDataType && sqlDataType.IsTableType) ? 0 : NormalyzeColumnLength(sqlParameter1.NativeTypeName, sqlParameter1.MaxLength);
+                length = (null != sqlDataType && sqlDataType.IsTableType) ? 0 : NormalyzeColumnLength(sql2005Parameter.NativeTypeName, sql2005Parameter.MaxLength);
                 lengthSet = true;
             }
 
