@@ -95,51 +95,51 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
             return result;
         }
 
-        private static void GetListCheckedBit(byte array, int baseValue, List<int> result)
+        private static void GetListCheckedBit(byte bits, int baseValue, List<int> result)
         {
-            if ((array & 0x01) > 0)
+            if ((bits & 0x01) > 0)
             {
                 result.Add(baseValue);
             }
 
-            if ((array & 0x02) > 0)
+            if ((bits & 0x02) > 0)
             {
                 result.Add(baseValue + 1);
             }
 
-            if ((array & 0x04) > 0)
+            if ((bits & 0x04) > 0)
             {
                 result.Add(baseValue + 2);
             }
 
-            if ((array & 0x08) > 0)
+            if ((bits & 0x08) > 0)
             {
                 result.Add(baseValue + 3);
             }
 
-            if ((array & 0x10) > 0)
+            if ((bits & 0x10) > 0)
             {
                 result.Add(baseValue + 4);
             }
 
-            if ((array & 0x20) > 0)
+            if ((bits & 0x20) > 0)
             {
                 result.Add(baseValue + 5);
             }
 
-            if ((array & 0x40) > 0)
+            if ((bits & 0x40) > 0)
             {
                 result.Add(baseValue + 6);
             }
 
-            if ((array & 0x80) > 0)
+            if ((bits & 0x80) > 0)
             {
                 result.Add(baseValue + 7);
             }
         }
 
         /// <summary>
-        /// A null array counts as zero, and so does an empty one.
+        /// A null bits counts as zero, and so does an empty one.
         /// </summary>
         public static bool IsZero(byte[] array)
         {
