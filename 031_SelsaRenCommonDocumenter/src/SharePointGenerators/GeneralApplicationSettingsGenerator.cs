@@ -611,11 +611,11 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                             // object qualifies, string.Join gives an empty string.
                             if (!contentEntireSiteCollection)
                             {
-                                string[] array = cj.ExportObjects.Where(eo =>
+                                string[] siteUrls = cj.ExportObjects.Where(eo =>
                                         eo.Type != DeploymentObjectType.Web).Select(
                                     eo => eo.Url)
                                     .ToArray();
-                                selectedSitesURLs = string.Join(", ", array);
+                                selectedSitesURLs = string.Join(", ", siteUrls);
                             }
 
                             generator.SaveStyle();
