@@ -966,7 +966,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     return name;
             }
 
-            return MakeObjectRefByName((BaseDocDatabase)server.Databases[database], schemaName, objectName, refText, out objectType);
+            return MakeObjectRefByName(server.Databases[database], schemaName, objectName, refText, out objectType);
         }
 
         /// <summary>
