@@ -72,8 +72,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 HtmlHelper.DisableBlock(html, "JOBS", total == 0);
             
             status.InitPartial(total);
-            var objArray = this.Cast<Job>().Where(job => job.Analyzable).OrderBy(s1 => s1.Name);
-            foreach (var obj in objArray)
+            foreach (var obj in this.Cast<Job>().Where(job => job.Analyzable).OrderBy(s1 => s1.Name))
             {
                 status.NextPartial(false, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
                 if (status.StopProcess)

@@ -67,8 +67,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             
             status.InitPartial(total);
 
-            var objArray = this.Cast<LinkedServer>().Where(srv => srv.Analyzable).OrderBy(s1 => s1.Name);
-            foreach (var obj in objArray)
+            foreach (var obj in this.Cast<LinkedServer>().Where(srv => srv.Analyzable).OrderBy(s1 => s1.Name))
             {
                 status.NextPartial(false, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
                 if (status.StopProcess)

@@ -65,8 +65,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             rowCount = 0;
             // Rows are written sorted by owner and then by name. The list page and the table of
             // contents therefore come out in a stable order.
-            var source = this.Cast<Procedure>().OrderBy(s1 => s1.Owner).ThenBy(s1 => s1.Name);
-            foreach (var item in source)
+            foreach (var item in this.Cast<Procedure>().OrderBy(s1 => s1.Owner).ThenBy(s1 => s1.Name))
             {
                 SqlProcedure sqlProcedure = item.Obj as SqlProcedure;
                 if (!item.Analyzable)
