@@ -96,7 +96,7 @@ namespace SSRSLoader.CatalogItems.Base
             ModifiedBy           = kernel.ModifiedBy;
             // Unspecified sizes become null instead of 0, so a missing size can be told apart from
             // an empty item.
-            Size                 = (int?) (kernel.SizeSpecified  ? kernel.Size : (int?) null);
+            Size                 = kernel.SizeSpecified  ? kernel.Size : (int?) null;
             TypeName             = kernel.TypeName;
             VirtualPath          = kernel.VirtualPath;
             // A missing Hidden flag is treated as not hidden.
@@ -124,7 +124,7 @@ namespace SSRSLoader.CatalogItems.Base
             CreatedBy            = kernel.CreatedBy;
             ModifiedOn           = kernel.ModifiedDateSpecified ? kernel.ModifiedDate : (DateTime?) null;
             ModifiedBy           = kernel.ModifiedBy;
-            Size                 = (int?) (kernel.SizeSpecified ? kernel.Size : (int?) null);
+            Size                 = kernel.SizeSpecified ? kernel.Size : (int?) null;
             // These service items carry an enum type, stored here by its name.
             TypeName             = kernel.Type.ToString();
             VirtualPath          = kernel.VirtualPath;
@@ -151,7 +151,7 @@ namespace SSRSLoader.CatalogItems.Base
             CreatedBy            = kernel.CreatedBy;
             ModifiedOn           = kernel.ModifiedDateSpecified ? kernel.ModifiedDate : (DateTime?) null;
             ModifiedBy           = kernel.ModifiedBy;
-            Size                 = (int?) (kernel.SizeSpecified ? kernel.Size : (int?) null);
+            Size                 = kernel.SizeSpecified ? kernel.Size : (int?) null;
             TypeName             = kernel.Type.ToString();
             VirtualPath          = kernel.VirtualPath;
             IsHidden             = kernel.HiddenSpecified ? kernel.Hidden : false;
