@@ -166,8 +166,8 @@ namespace SSRSLoader.DataOrigins.Soap
         /// <returns>Data source references</returns>
         private IEnumerable<DataSource> ReadDataSourceRefKernels(ICatalogItem catalogItem)
         {
-            Client.GetItemDataSources(catalogItem.Path, out DataSource[] reports);
-            return reports;
+            Client.GetItemDataSources(catalogItem.Path, out DataSource[] dataSources);
+            return dataSources;
         }
 
         /// <summary>
@@ -177,8 +177,8 @@ namespace SSRSLoader.DataOrigins.Soap
         /// <returns>Data source definition</returns>
         private DataSourceDefinition ReadDefinitionKernel(IDataSource catalogItem)
         {
-            Client.GetDataSourceContents(catalogItem.Path, out DataSourceDefinition reports);
-            return reports;
+            Client.GetDataSourceContents(catalogItem.Path, out DataSourceDefinition definition);
+            return definition;
         }
 
         /// <summary>
