@@ -352,8 +352,8 @@ namespace SelsaRen.Search.Controls
                         string columns = GetSearchColumns(data.Table);
                         if (columns.Length == 0)
                             continue;
-                        string schema = ((ISqlObject)data.Table).Owner;
-                        string name = ((ISqlObject)data.Table).Name;
+                        string schema = data.Table.Owner;
+                        string name = data.Table.Name;
                         var keys = new List<string>();
                         foreach (SqlColumn column in data.Table.Columns)
                         {
