@@ -711,7 +711,7 @@ namespace SelsaRen.Search.Controls
 
                 this.pnlHistory.Visible = false;
 
-                if (((Control)this.cmbSearchText).Text.Length > 0)
+                if (this.cmbSearchText.Text.Length > 0)
                 {
                     // History is capped at 20 entries. Once full, the oldest entry at index 0 is
                     // dropped before the new one is added.
