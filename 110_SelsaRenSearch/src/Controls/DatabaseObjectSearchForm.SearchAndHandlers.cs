@@ -165,17 +165,17 @@ namespace SelsaRen.Search.Controls
 
         private void SetCommandIcons()
         {
-            this.cmdNavigateToTheNode.Glyph = IconsExtensions.Small(Icons.NavigateToObjectExplorer, default(BackColorType));
-            this.cmdCollapseAll.Glyph = IconsExtensions.Small(Icons.CollapseAll, default(BackColorType));
-            this.cmdExpandAll.Glyph = IconsExtensions.Small(Icons.ExpandAll, default(BackColorType));
-            this.Filter.Glyph = IconsExtensions.Small(Icons.SearchGrid, default(BackColorType));
-            this.Rename.Glyph = IconsExtensions.Small(Icons.Rename, default(BackColorType));
-            this.Visual.Glyph = IconsExtensions.Small(Icons.Compare, default(BackColorType));
-            this.mnuCopyToClipboard.Glyph = IconsExtensions.Small(Icons.Copy, default(BackColorType));
-            this.mnuSaveAs.Glyph = IconsExtensions.Small(Icons.Save, default(BackColorType));
-            this.mnuSaveAsCSV.Glyph = IconsExtensions.Small(Icons.SaveCsv, default(BackColorType));
-            this.mnuSaveAsHTML.Glyph = IconsExtensions.Small(Icons.SaveHtml, default(BackColorType));
-            this.mnuSaveAsXML.Glyph = IconsExtensions.Small(Icons.SaveXml, default(BackColorType));
+            this.cmdNavigateToTheNode.Glyph = Icons.NavigateToObjectExplorer.Small();
+            this.cmdCollapseAll.Glyph = Icons.CollapseAll.Small();
+            this.cmdExpandAll.Glyph = Icons.ExpandAll.Small();
+            this.Filter.Glyph = Icons.SearchGrid.Small();
+            this.Rename.Glyph = Icons.Rename.Small();
+            this.Visual.Glyph = Icons.Compare.Small();
+            this.mnuCopyToClipboard.Glyph = Icons.Copy.Small();
+            this.mnuSaveAs.Glyph = Icons.Save.Small();
+            this.mnuSaveAsCSV.Glyph = Icons.SaveCsv.Small();
+            this.mnuSaveAsHTML.Glyph = Icons.SaveHtml.Small();
+            this.mnuSaveAsXML.Glyph = Icons.SaveXml.Small();
         }
 
         #endregion

@@ -107,8 +107,8 @@ namespace SelsaRen.Search.Controls
             this.cmbDateFormat.SelectedIndex = 0;
 
             // the object-type nodes' images: tables, views
-            m_treeImages.AddImage(IconsExtensions.Small(Icons.IMAGE_TABLE, default(BackColorType)));
-            m_treeImages.AddImage(IconsExtensions.Small(Icons.IMAGE_VIEW, default(BackColorType)));
+            m_treeImages.AddImage(Icons.IMAGE_TABLE.Small());
+            m_treeImages.AddImage(Icons.IMAGE_VIEW.Small());
             this.tvObjects.SelectImageList = m_treeImages;
 
             m_tbl = new DataTable();

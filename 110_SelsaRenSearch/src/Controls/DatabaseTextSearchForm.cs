@@ -800,22 +800,22 @@ namespace SelsaRen.Search.Controls
         /// </summary>
         private void SetCommandIcons()
         {
-            this.cmdSelectAll.Glyph = IconsExtensions.Small(Icons.SelectAll, default(BackColorType));
-            this.cmdRefresh.Glyph = IconsExtensions.Small(Icons.Refresh, default(BackColorType));
-            this.CollapseAll.Glyph = IconsExtensions.Small(Icons.CollapseAll, default(BackColorType));
-            this.ExpandAll.Glyph = IconsExtensions.Small(Icons.ExpandAll, default(BackColorType));
-            this.UncheckAll.Glyph = IconsExtensions.Small(Icons.UncheckAll, default(BackColorType));
-            this.CheckAll.Glyph = IconsExtensions.Small(Icons.CheckAll, default(BackColorType));
-            this.cmdSaveAsMenu.Glyph = IconsExtensions.Small(Icons.Save, default(BackColorType));
-            this.cmdSaveAsCSV.Glyph = IconsExtensions.Small(Icons.SaveCsv, default(BackColorType));
-            this.cmdSaveAsHTML.Glyph = IconsExtensions.Small(Icons.SaveHtml, default(BackColorType));
-            this.cmdSaveAsXML.Glyph = IconsExtensions.Small(Icons.SaveXml, default(BackColorType));
-            this.cmdNavigateToTheNode.Glyph = IconsExtensions.Small(Icons.NavigateToObjectExplorer, default(BackColorType));
-            this.cmdCollapseAll.Glyph = IconsExtensions.Small(Icons.CollapseAll, default(BackColorType));
-            this.cmdExpandAll.Glyph = IconsExtensions.Small(Icons.ExpandAll, default(BackColorType));
-            this.Filter.Glyph = IconsExtensions.Small(Icons.SearchGrid, default(BackColorType));
-            this.Rename.Glyph = IconsExtensions.Small(Icons.Rename, default(BackColorType));
-            this.Visual.Glyph = IconsExtensions.Small(Icons.Compare, default(BackColorType));
+            this.cmdSelectAll.Glyph = Icons.SelectAll.Small();
+            this.cmdRefresh.Glyph = Icons.Refresh.Small();
+            this.CollapseAll.Glyph = Icons.CollapseAll.Small();
+            this.ExpandAll.Glyph = Icons.ExpandAll.Small();
+            this.UncheckAll.Glyph = Icons.UncheckAll.Small();
+            this.CheckAll.Glyph = Icons.CheckAll.Small();
+            this.cmdSaveAsMenu.Glyph = Icons.Save.Small();
+            this.cmdSaveAsCSV.Glyph = Icons.SaveCsv.Small();
+            this.cmdSaveAsHTML.Glyph = Icons.SaveHtml.Small();
+            this.cmdSaveAsXML.Glyph = Icons.SaveXml.Small();
+            this.cmdNavigateToTheNode.Glyph = Icons.NavigateToObjectExplorer.Small();
+            this.cmdCollapseAll.Glyph = Icons.CollapseAll.Small();
+            this.cmdExpandAll.Glyph = Icons.ExpandAll.Small();
+            this.Filter.Glyph = Icons.SearchGrid.Small();
+            this.Rename.Glyph = Icons.Rename.Small();
+            this.Visual.Glyph = Icons.Compare.Small();
         }
 
         /// <summary>
