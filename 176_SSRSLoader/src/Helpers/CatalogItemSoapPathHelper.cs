@@ -20,7 +20,7 @@ namespace SSRSLoader.Helpers
         {
             string relativePath = IsRootPath(parentPath)
                 ? childPath.Substring(1)
-                : childPath.Replace(parentPath + '/', string.Empty);
+                : childPath.Replace(parentPath + SEPARATOR, string.Empty);
 
             if (relativePath.Contains(SEPARATOR.ToString()))
                 return false;
@@ -47,7 +47,7 @@ namespace SSRSLoader.Helpers
             // Index 0 is the empty text before the leading slash, and the last index is the item's
             // own name, so both are skipped.
             for (var i = 1; i <= pathParts.Length - 2; i++)
-                parentPathBuilder.Append('/' + pathParts[i]);
+                parentPathBuilder.Append(SEPARATOR + pathParts[i]);
 
             return parentPathBuilder.ToString();
         }
