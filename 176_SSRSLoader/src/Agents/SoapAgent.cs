@@ -25,18 +25,18 @@ namespace SSRSLoader.Agents
 
             // The path is lowercased and backslashes become forward slashes. For example,
             // "\Sales\" becomes "sales/".
-            path = path.ToLower().Replace('\\'.ToString(), '/'.ToString());
-            if (path.StartsWith('/'.ToString()))
+            path = path.ToLower().Replace(CatalogItemLocalPathHelper.SEPARATOR.ToString(), CatalogItemSoapPathHelper.SEPARATOR.ToString());
+            if (path.StartsWith(CatalogItemSoapPathHelper.SEPARATOR.ToString()))
             {
                 path = path.Substring(1);
             }
 
-            if (path.EndsWith('/'.ToString()))
+            if (path.EndsWith(CatalogItemSoapPathHelper.SEPARATOR.ToString()))
             {
                 path = path.Substring(0, path.Length - 1);
             }
 
-            path += '/'.ToString();
+            path += CatalogItemSoapPathHelper.SEPARATOR.ToString();
             return new CatalogItemSet(ret.Where((Interfaces.CatalogItems.Base.ICatalogItem i) =>
             {
                 // Substring(1) drops the item path's leading "/", so the match is exact. An item

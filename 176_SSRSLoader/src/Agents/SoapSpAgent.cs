@@ -26,12 +26,12 @@ namespace SSRSLoader.Agents
 
             path = path.ToLower();          
 
-            if (path.EndsWith('/'.ToString()))
+            if (path.EndsWith(CatalogItemSoapSpPathHelper.SEPARATOR.ToString()))
             {
                 path = path.Substring(0, path.Length - 1);
             }
 
-            path += '/'.ToString();
+            path += CatalogItemSoapSpPathHelper.SEPARATOR.ToString();
             return new CatalogItemSet(ret.Where((Interfaces.CatalogItems.Base.ICatalogItem i) =>
             {
                 return i.Path.ToLower() == path + i.Name.ToLower() ||
