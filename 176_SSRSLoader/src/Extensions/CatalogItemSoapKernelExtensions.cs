@@ -49,7 +49,7 @@ return t.Where(i => CatalogItemSoapKernelHelper.RequiredTypes2005.Contains(i.Typ
 /// </summary>
 public static bool IsDataSource(this SoapSvc2010.CatalogItem t)
 {
-return t.TypeName == "DataSource";
+return t.TypeName == CatalogItemSoapKernelHelper.TypeName2010.DATA_SOURCE;
 }
 
 public static bool IsDataSource(this SoapSvc2006.CatalogItem t)
@@ -78,7 +78,7 @@ return CatalogItemSoapPathHelper.AreDirectParentAndChild(t.Path, possibleChild.P
 /// </summary>
 public static bool IsFolder(this SoapSvc2010.CatalogItem t)
 {
-return t.TypeName == "Folder" || t.TypeName == "Site";
+return t.TypeName == CatalogItemSoapKernelHelper.TypeName2010.FOLDER || t.TypeName == CatalogItemSoapKernelHelper.TypeName2010.SITE;
 }
 
 public static bool IsFolder(this SoapSvc2006.CatalogItem t)
@@ -93,7 +93,7 @@ return t.Type == SoapSvc2005.ItemTypeEnum.Folder;
 
 public static bool IsReport(this SoapSvc2010.CatalogItem t)
 {
-return t.TypeName == "Report";
+return t.TypeName == CatalogItemSoapKernelHelper.TypeName2010.REPORT;
 }
 
 public static bool IsReport(this SoapSvc2006.CatalogItem t)
@@ -111,7 +111,7 @@ return t.Type == SoapSvc2005.ItemTypeEnum.Report;
 /// </summary>
 public static bool IsSharedDataSet(this SoapSvc2010.CatalogItem t)
 {
-return t.TypeName == "DataSet";
+return t.TypeName == CatalogItemSoapKernelHelper.TypeName2010.SHARED_DATA_SET;
 }
 }
 }
