@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using SSRSLoader.CatalogItems.Base;
 using SSRSLoader.CatalogItemDetails.DataSource;
 using SSRSLoader.Extensions;
+using SSRSLoader.Helpers;
 using SSRSLoader.Interfaces.CatalogItemDetails.DataSource;
 using SSRSLoader.Interfaces.CatalogItems;
 using SSRSLoader.Interfaces.CatalogItems.Base;
@@ -80,7 +81,7 @@ namespace SSRSLoader.CatalogItems
         /// </summary>
         protected override Encoding DefinitionEncoding => Encoding.Unicode;
 
-        public override string FileExtension => ".rds";
+        public override string FileExtension => DefinitionHelper.FileExtension.DATA_SOURCE;
 
         public IDefinition Definition => m_definition.Value;
 

@@ -74,7 +74,7 @@ namespace SSRSLoader.CatalogItems
 
         protected override XNamespace DefinitionNameSpace => DefinitionHelper.Namespace.ReportDefinition.Default;
 
-        public override string FileExtension => ".rdl";
+        public override string FileExtension => DefinitionHelper.FileExtension.REPORT;
 
         public IDefinition Definition => m_definition.Value;
 

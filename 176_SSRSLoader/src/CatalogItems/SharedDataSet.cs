@@ -46,7 +46,7 @@ namespace SSRSLoader.CatalogItems
 
         protected override System.Xml.Linq.XNamespace DefinitionNameSpace => DefinitionHelper.Namespace.SharedDataSetDefinition.V201001;
 
-        public override string FileExtension => ".rsd";
+        public override string FileExtension => DefinitionHelper.FileExtension.SHARED_DATA_SET;
 
         public IDefinition Definition => m_definition.Value;
 

@@ -22,13 +22,13 @@ namespace SSRSLoader.Factories
 
             switch (Path.GetExtension(path))
             {
-                case ".rds":
+                case DefinitionHelper.FileExtension.DATA_SOURCE:
                     return new DataSourceLocal(path, context);
 
-                case ".rsd":
+                case DefinitionHelper.FileExtension.SHARED_DATA_SET:
                     return new SharedDataSet(path, context);
 
-                case ".rdl":
+                case DefinitionHelper.FileExtension.REPORT:
                     return new Report(path, context);
 
                 default:
@@ -51,13 +51,13 @@ namespace SSRSLoader.Factories
 
             switch (Path.GetExtension(path))
             {
-                case ".rds":
+                case DefinitionHelper.FileExtension.DATA_SOURCE:
                     return new DataSourceLocal(path, context, parent);
 
-                case ".rsd":
+                case DefinitionHelper.FileExtension.SHARED_DATA_SET:
                     return new SharedDataSet(path, context, parent);
 
-                case ".rdl":
+                case DefinitionHelper.FileExtension.REPORT:
                     return new Report(path, context, parent);
 
                 default:
