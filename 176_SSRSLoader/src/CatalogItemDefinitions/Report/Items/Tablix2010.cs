@@ -44,7 +44,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // Returns null when DataSetName is absent, so callers must tell an unbound tablix
             // apart from one with an empty name.
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "DataSetName", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "DataSetName", null); }
         }
 
         public IEnumerable<FilterType> Filters
@@ -56,39 +56,39 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // A missing element yields false; the value text goes through bool.Parse, so only
             // "true" or "false" (any case, surrounding whitespace allowed) are valid.
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "FixedColumnHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "FixedColumnHeaders", bool.Parse, false); }
         }
 
         public bool FixedRowHeaders
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "FixedRowHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "FixedRowHeaders", bool.Parse, false); }
         }
 
         public int GroupsBeforeRowHeaders
         {
             // A missing element yields 0, meaning no groups sit before the row headers; the text
             // is parsed with int.Parse.
-            get { return XContainerExtensions.ElementValueSafe<int>(Definition, DefinitionNamespace + "GroupsBeforeRowHeaders", int.Parse, 0); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "GroupsBeforeRowHeaders", int.Parse, 0); }
         }
 
         public bool KeepTogether
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "KeepTogether", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "KeepTogether", bool.Parse, false); }
         }
 
         public string LayoutDirection
         {
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "LayoutDirection", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "LayoutDirection", null); }
         }
 
         public string NoRowsMessage
         {
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "NoRowsMessage", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "NoRowsMessage", null); }
         }
 
         public bool OmitBorderOnPageBreak
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "OmitBorderOnPageBreak", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "OmitBorderOnPageBreak", bool.Parse, false); }
         }
 
         public PageBreakType PageBreak
@@ -98,17 +98,17 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
 
         public string PageName
         {
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "PageName", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "PageName", null); }
         }
 
         public bool RepeatColumnHeaders
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "RepeatColumnHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "RepeatColumnHeaders", bool.Parse, false); }
         }
 
         public bool RepeatRowHeaders
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "RepeatRowHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "RepeatRowHeaders", bool.Parse, false); }
         }
 
         public TablixBodyType TablixBody
@@ -135,8 +135,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // Filters are read as Filter children of the Filters element, each wrapped in a
             // FilterType bound to this item's context and host.
-            return XContainerExtensions.ElementModelsSafe<FilterType>(
-                Definition,
+            return Definition.ElementModelsSafe(
                 DefinitionNamespace + "Filters",
                 DefinitionNamespace + "Filter",
                 x => new FilterType(Context, Host, x));
@@ -148,7 +147,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         /// </summary>
         private PageBreakType GetPageBreak()
         {
-            XElement element = XContainerExtensions.ElementSafe(Definition, DefinitionNamespace + "PageBreak", null);
+            XElement element = Definition.ElementSafe(DefinitionNamespace + "PageBreak", null);
             return new PageBreakType(Context, Host, element);
         }
 
@@ -156,7 +155,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // As with the page break, a missing TablixBody still yields a non-null wrapper over a
             // null element, and that wrapper has to supply the defaults.
-            XElement element = XContainerExtensions.ElementSafe(Definition, DefinitionNamespace + "TablixBody", null);
+            XElement element = Definition.ElementSafe(DefinitionNamespace + "TablixBody", null);
             return new TablixBodyType(Context, Host, element);
         }
 
@@ -164,19 +163,19 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // The column and row hierarchies share TablixHierarchyType and differ only in which
             // element name is looked up.
-            XElement element = XContainerExtensions.ElementSafe(Definition, DefinitionNamespace + "TablixColumnHierarchy", null);
+            XElement element = Definition.ElementSafe(DefinitionNamespace + "TablixColumnHierarchy", null);
             return new TablixHierarchyType(Context, Host, element);
         }
 
         private TablixCornerType GetTablixCorner()
         {
-            XElement element = XContainerExtensions.ElementSafe(Definition, DefinitionNamespace + "TablixCorner", null);
+            XElement element = Definition.ElementSafe(DefinitionNamespace + "TablixCorner", null);
             return new TablixCornerType(Context, Host, element);
         }
 
         private TablixHierarchyType GetTablixRowHierarchy()
         {
-            XElement element = XContainerExtensions.ElementSafe(Definition, DefinitionNamespace + "TablixRowHierarchy", null);
+            XElement element = Definition.ElementSafe(DefinitionNamespace + "TablixRowHierarchy", null);
             return new TablixHierarchyType(Context, Host, element);
         }
     }

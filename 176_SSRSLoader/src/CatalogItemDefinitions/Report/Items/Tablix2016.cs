@@ -42,7 +42,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         public string DataSetName
         {
             // Returns null when DataSetName is absent rather than an empty string.
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "DataSetName", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "DataSetName", null); }
         }
 
         public IEnumerable<FilterType> Filters
@@ -53,38 +53,38 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         public bool FixedColumnHeaders
         {
             // A missing flag yields false; present text must be accepted by bool.Parse.
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "FixedColumnHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "FixedColumnHeaders", bool.Parse, false); }
         }
 
         public bool FixedRowHeaders
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "FixedRowHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "FixedRowHeaders", bool.Parse, false); }
         }
 
         public int GroupsBeforeRowHeaders
         {
             // A missing value yields 0, and the text is parsed with int.Parse.
-            get { return XContainerExtensions.ElementValueSafe<int>(Definition, DefinitionNamespace + "GroupsBeforeRowHeaders", int.Parse, 0); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "GroupsBeforeRowHeaders", int.Parse, 0); }
         }
 
         public bool KeepTogether
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "KeepTogether", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "KeepTogether", bool.Parse, false); }
         }
 
         public string LayoutDirection
         {
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "LayoutDirection", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "LayoutDirection", null); }
         }
 
         public string NoRowsMessage
         {
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "NoRowsMessage", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "NoRowsMessage", null); }
         }
 
         public bool OmitBorderOnPageBreak
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "OmitBorderOnPageBreak", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "OmitBorderOnPageBreak", bool.Parse, false); }
         }
 
         public PageBreakType PageBreak
@@ -94,17 +94,17 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
 
         public string PageName
         {
-            get { return XContainerExtensions.ElementValueRawSafe(Definition, DefinitionNamespace + "PageName", null); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "PageName", null); }
         }
 
         public bool RepeatColumnHeaders
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "RepeatColumnHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "RepeatColumnHeaders", bool.Parse, false); }
         }
 
         public bool RepeatRowHeaders
         {
-            get { return XContainerExtensions.ElementValueSafe<bool>(Definition, DefinitionNamespace + "RepeatRowHeaders", bool.Parse, false); }
+            get { return Definition.ElementValueSafe(DefinitionNamespace + "RepeatRowHeaders", bool.Parse, false); }
         }
 
         public TablixBodyType TablixBody
@@ -131,8 +131,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // Only Filter elements nested under Filters are read, and each becomes a v2016
             // FilterType.
-            return XContainerExtensions.ElementModelsSafe<FilterType>(
-                Definition,
+            return Definition.ElementModelsSafe(
                 DefinitionNamespace + "Filters",
                 DefinitionNamespace + "Filter",
                 x => new FilterType(Context, Host, x));
