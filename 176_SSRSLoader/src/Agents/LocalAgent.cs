@@ -36,7 +36,7 @@ namespace SSRSLoader.Agents
             }
 
             path += CatalogItemLocalPathHelper.SEPARATOR.ToString();
-            return new CatalogItemSet(ret.Where((Interfaces.CatalogItems.Base.ICatalogItem i) =>
+            return new CatalogItemSet(ret.Where(i =>
             {
                 // This is a suffix match against folder + name + extension, so the folder path is
                 // relative. The suffix must start the item path or follow a separator, so "q1" does not match "aq1".

@@ -37,7 +37,7 @@ namespace SSRSLoader.Agents
             }
 
             path += CatalogItemSoapPathHelper.SEPARATOR.ToString();
-            return new CatalogItemSet(ret.Where((Interfaces.CatalogItems.Base.ICatalogItem i) =>
+            return new CatalogItemSet(ret.Where(i =>
             {
                 // Substring(1) drops the item path's leading "/", so the match is exact. An item
                 // path shorter than one character would throw here.

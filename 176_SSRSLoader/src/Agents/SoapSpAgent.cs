@@ -32,7 +32,7 @@ namespace SSRSLoader.Agents
             }
 
             path += CatalogItemSoapSpPathHelper.SEPARATOR.ToString();
-            return new CatalogItemSet(ret.Where((Interfaces.CatalogItems.Base.ICatalogItem i) =>
+            return new CatalogItemSet(ret.Where(i =>
             {
                 return i.Path.ToLower() == path + i.Name.ToLower() ||
                        i.Path.ToLower() == "https://" + path + i.Name.ToLower() ||
