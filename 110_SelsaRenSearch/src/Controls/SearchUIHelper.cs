@@ -149,8 +149,8 @@ namespace SelsaRen.Search.Controls
         /// <returns></returns>
         public static List<ComboBoxItemWrapper> ConvertDatabasesToUiComboboxItems(List<string> databasesList)
         {
-            List<ComboBoxItemWrapper> l1 = new List<ComboBoxItemWrapper>();
-            List<ComboBoxItemWrapper> l2 = new List<ComboBoxItemWrapper>();
+            List<ComboBoxItemWrapper> items = new List<ComboBoxItemWrapper>();
+            List<ComboBoxItemWrapper> systemDatabases = new List<ComboBoxItemWrapper>();
             
             foreach (string i in databasesList)
             {
@@ -164,27 +164,27 @@ namespace SelsaRen.Search.Controls
                     string.Equals(i, "tempdb"))
                 {
                     newItem.ImageIndex = 3;
-                    l2.Add(newItem);
+                    systemDatabases.Add(newItem);
                 }
                 else
                 {
                     // Gives user databases an image directly. System databases use ImageIndex 3
                     // instead.
                     newItem.Image = Icons.IMAGE_DATABASE.Small();
-                    l1.Add(newItem);
+                    items.Add(newItem);
                 }
             }
 
             //Insert separator on top 
-            l1.Insert(0, new ComboBoxItemWrapper { IsSeparator = true, ImageIndex = -1, Text = "-" });
+            items.Insert(0, new ComboBoxItemWrapper { IsSeparator = true, ImageIndex = -1, Text = "-" });
 
             //add separator
-            l1.Add(new ComboBoxItemWrapper { IsSeparator = true, ImageIndex = -1, Text = "-" });
+            items.Add(new ComboBoxItemWrapper { IsSeparator = true, ImageIndex = -1, Text = "-" });
             // Final order: separator, user databases, separator, system databases. With an empty
             // input it holds just the two separators.
-            l1.AddRange(l2.ToArray());
+            items.AddRange(systemDatabases.ToArray());
 
-            return l1;
+            return items;
         }
 
         /// <summary>
