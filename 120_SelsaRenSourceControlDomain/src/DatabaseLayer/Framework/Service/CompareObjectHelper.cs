@@ -22,7 +22,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service
 
         public static bool ObjectHasChanges(SQLObject sqlObject, DatabaseInfo info)
         {
-            var helper = new CompareObjectHelper(new List<SQLObject>() { sqlObject }, ((SelsaRen.Common.Db.BaseConnectionInfo)info.CurrentSession).ConnectionString);
+            var helper = new CompareObjectHelper(new List<SQLObject>() { sqlObject }, info.CurrentSession.ConnectionString);
             return helper.IsEdited(sqlObject, info);
         }
 
