@@ -192,7 +192,7 @@ namespace SelsaRen.SourceControl.TFS
 					// Messages gathered through TFSImplementor.Response during the operation are
 					// merged even on failure, then the field is reset so later operations start
 					// clean.
-					response.Join((SourceControlResponse)TFSImplementor.Response);
+					response.Join(TFSImplementor.Response);
 					TFSImplementor.Response = null;
 
 					// Releases only locks this call took, and only on error, so a failed checkout
@@ -228,7 +228,7 @@ namespace SelsaRen.SourceControl.TFS
 			}
 			finally
 			{
-				response.Join((SourceControlResponse)TFSImplementor.Response);
+				response.Join(TFSImplementor.Response);
 				TFSImplementor.Response = null;
 			}
 			return response;
@@ -492,7 +492,7 @@ namespace SelsaRen.SourceControl.TFS
 					RefreshAfterCheckInFolder(keepLock, recursive, !response.IsError);
 					if (TFSImplementor.Response != null)
 					{
-						response.Join((ISourceControlResponse)TFSImplementor.Response);
+						response.Join(TFSImplementor.Response);
 						TFSImplementor.Response = null;
 					}
 				}
@@ -562,7 +562,7 @@ namespace SelsaRen.SourceControl.TFS
 
 				if (TFSImplementor.Response != null)
 				{
-					response.Join((ISourceControlResponse)TFSImplementor.Response);
+					response.Join(TFSImplementor.Response);
 					TFSImplementor.Response = null;
 				}
 
@@ -627,7 +627,7 @@ namespace SelsaRen.SourceControl.TFS
 
 				if (TFSImplementor.Response != null)
 				{
-					response.Join((ISourceControlResponse)TFSImplementor.Response);
+					response.Join(TFSImplementor.Response);
 					TFSImplementor.Response = null;
 				}
 
@@ -682,7 +682,7 @@ namespace SelsaRen.SourceControl.TFS
 
 				if (TFSImplementor.Response != null)
 				{
-					response.Join((ISourceControlResponse)TFSImplementor.Response);
+					response.Join(TFSImplementor.Response);
 					TFSImplementor.Response = null;
 				}
 
