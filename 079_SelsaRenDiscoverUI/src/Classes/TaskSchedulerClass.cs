@@ -737,7 +737,7 @@ namespace SelsaRen.Discover.UI.Classes
                             throw new Exception("Choose number less than 31");
 
                         //Day in month to start trigger
-                        newTrigger.DaysOfMonth = (int)DaysLong(monthly.OnMonthDay);
+                        newTrigger.DaysOfMonth = DaysLong(monthly.OnMonthDay);
 
                         if (monthly.EveryCountMonths > 12)
                             throw new Exception("Number of months must be equal or less than 12");
@@ -803,13 +803,13 @@ namespace SelsaRen.Discover.UI.Classes
                         newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, monthly.EveryCountMonths);
 
                         //Days of week type
-                        newTrigger.DaysOfWeek = (short)DaysString(monthly.OnMonthWeekDay.ToString());
+                        newTrigger.DaysOfWeek = DaysString(monthly.OnMonthWeekDay.ToString());
 
                         //Week of month
                         if (MonthsSegment(monthly.OnMonthSegment.ToString()) == 0)
                             newTrigger.RunOnLastWeekOfMonth = true;
                         else
-                            newTrigger.WeeksOfMonth = (short)MonthsSegment(monthly.OnMonthSegment.ToString());
+                            newTrigger.WeeksOfMonth = MonthsSegment(monthly.OnMonthSegment.ToString());
 
                         //Check if month occurrence is reccuring or occurs once a day
                         if (monthly.DailyOccurance.OnceAt != null)
