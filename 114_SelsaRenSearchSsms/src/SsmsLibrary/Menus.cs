@@ -67,7 +67,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
             SsmsMenu ssmsMenu;
             foreach (KeyValuePair<string, SsmsMenu> item in allMenuItems)
             {
-                ssmsMenu = item.Value as SsmsMenu;
+                ssmsMenu = item.Value;
                 if (ssmsMenu != null)
                 {
                     // Only menus whose root node type is "Database", ignoring case, are sorted.
