@@ -521,18 +521,18 @@ namespace SelsaRen.Common.SourceControl.Helpers
         /// </summary>
         public static void SplitPath(string path, out string firstFolder, out string newPath)
         {
-            string[] path5 = path.Split(new char[] { RemoteDelimiter, LocalDelimiter });
+            string[] segments = path.Split(new char[] { RemoteDelimiter, LocalDelimiter });
 
-            if (path5.Length > 1)
+            if (segments.Length > 1)
             {
-                firstFolder = path5[0];
+                firstFolder = segments[0];
                 newPath = string.Empty;
 
-                for (int i = 1; i < path5.Length; i++)
+                for (int i = 1; i < segments.Length; i++)
                 {
-                    newPath = newPath + path5[i];
+                    newPath = newPath + segments[i];
 
-                    if (i != path5.Length - 1)
+                    if (i != segments.Length - 1)
                     {
                         newPath = newPath + LocalDelimiter;
                     }
