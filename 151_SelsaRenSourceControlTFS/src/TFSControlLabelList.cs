@@ -69,25 +69,25 @@ namespace SelsaRen.SourceControl.TFS
             // All labels on the server are fetched with their items included, then filtered
             // locally by scope.
             VersionControlLabel[] labels = item.TFSImplementor.VersionControl.QueryLabels(null, null, null, true);
-            List<VersionControlLabel> users = new List<VersionControlLabel>();
+            List<VersionControlLabel> scopedLabels = new List<VersionControlLabel>();
 
-            string[] ar2 = item.FullRepositoryPath.Split('/');
+            string[] itemSegments = item.FullRepositoryPath.Split('/');
 
             foreach (VersionControlLabel label in labels)
             {
-                string[] ar1 = label.Scope.Split('/');
+                string[] scopeSegments = label.Scope.Split('/');
                 // A label applies when its scope segments are a case-insensitive prefix of the
                 // item path; for example, scope "$/A" matches "$/A/B/c.sql", but "$/A/B/C/D" does
                 // not.
-                if (ar1.Length > ar2.Length || !AreEquals(ar1, ar2, ar1.Length))
+                if (scopeSegments.Length > itemSegments.Length || !AreEquals(scopeSegments, itemSegments, scopeSegments.Length))
                 {
                     continue;
                 }
 
-                users.Add(label);
+                scopedLabels.Add(label);
             }
 
-            return users.ToArray();
+            return scopedLabels.ToArray();
         }
 
         /// <summary>
