@@ -1468,13 +1468,13 @@ private bool ExpandObjectExplorerTreeNode(TreeNode objectExplorerTreeNode,
                 {
                     // A child gets populateMenu only if the parent had it and inheritPopulateMenu
                     // allows it. expandChildren is passed on the same way.
-                    bool inherited1 = populateMenu ? inheritPopulateMenu : false;
-                    bool inherited2 = expandChildren ? inheritExpandChildren : false;
+                    bool childPopulateMenu = populateMenu ? inheritPopulateMenu : false;
+                    bool childExpandChildren = expandChildren ? inheritExpandChildren : false;
 
                     // Each child overwrites result, so after the loop it reflects only the last
                     // child processed.
                     result = ExpandObjectExplorerTreeNode(node, 
-                        inherited1, inherited2, new List<int>(),
+                        childPopulateMenu, childExpandChildren, new List<int>(),
                         inheritPopulateMenu, inheritExpandChildren);
                 }
             }
