@@ -1229,12 +1229,12 @@ namespace SelsaRen.Search.Ssms
                         if (childIndices.Count == 0 || childIndices.Contains(node.Index))
                         {
                             //if params are true, pass to children as true; otherwise, children params should match parent params
-                            var expandChildrenParam = populateMenu ? inheritPopulateMenu : false;
+                            var childPopulateMenu = populateMenu ? inheritPopulateMenu : false;
                             // Children expand their own children only when inheritExpandChildren
                             // is set.
-                            var otherParam = expandChildren ? inheritExpandChildren : false;
+                            var childExpandChildren = expandChildren ? inheritExpandChildren : false;
                             // The result reflects the last child that was processed.
-                            nodeFullyExpanded = ExpandObjectExplorerTreeNode(node, expandChildrenParam, otherParam, new List<int>(), inheritPopulateMenu, inheritExpandChildren);
+                            nodeFullyExpanded = ExpandObjectExplorerTreeNode(node, childPopulateMenu, childExpandChildren, new List<int>(), inheritPopulateMenu, inheritExpandChildren);
                         }
                     }
                 }
