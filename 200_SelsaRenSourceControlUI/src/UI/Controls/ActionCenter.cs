@@ -1,4 +1,4 @@
-// The add-in's action center, with the members its callers use (AddinTheming sets the skin it is drawn with).
+// The add-in's action center (AddinTheming sets the skin it is drawn with).
 using System;
 using System.Collections.Generic;
 using System.Linq;
