@@ -314,7 +314,7 @@ namespace SelsaRen.SourceControl.Git
             m_implementer.Client.Clean()
                 .Call();
 
-            var list = m_implementer.Client.Log().Call().Select(item => item.Id.Name).FirstOrDefault();
+            var headCommitId = m_implementer.Client.Log().Call().Select(item => item.Id.Name).FirstOrDefault();
         }
 
         private string PathToPattern(string path)
