@@ -732,7 +732,7 @@ namespace SelsaRen.UnitTest.Ssms
         {
             if (IsUnitTestsExplorerAvailable())
             {
-               ((IProgressListener)m_unitTestsWindowControl.Listener).ResetProgress(mainObjectName, total, type);
+               m_unitTestsWindowControl.Listener.ResetProgress(mainObjectName, total, type);
             }
 
             if (IsProgressBarAvailable())
@@ -753,7 +753,7 @@ namespace SelsaRen.UnitTest.Ssms
         {
             if (IsUnitTestsExplorerAvailable())
             {
-                ((IProgressListener)m_unitTestsWindowControl.Listener).HandleStateChanged(obj);
+                m_unitTestsWindowControl.Listener.HandleStateChanged(obj);
             }
 
             if (IsProgressBarAvailable())
@@ -1064,7 +1064,7 @@ namespace SelsaRen.UnitTest.Ssms
                 m_testsController.UiTestsManager = testsManager;
                 // The delete dialogs are owned by the main window subclass. The explorer's manager
                 // is switched in before the call.
-                return m_testsController.DeleteClass((IWin32Window)m_mainWindowSubclass, this, testClass, false);
+                return m_testsController.DeleteClass(m_mainWindowSubclass, this, testClass, false);
             }
             finally
             {
@@ -1084,7 +1084,7 @@ namespace SelsaRen.UnitTest.Ssms
             {
                 SetBusy(true);
                 m_testsController.UiTestsManager = testsManager;
-                return m_testsController.DeleteTest((IWin32Window)m_mainWindowSubclass, this, test);
+                return m_testsController.DeleteTest(m_mainWindowSubclass, this, test);
             }
             finally
             {
