@@ -68,7 +68,7 @@ namespace SelsaRen.Refactor.Msvs
                 case RefactoringType.FindUnusedVariablesAndParameters:
                     if (syntaxHigh == null)
                     {
-                        syntaxHigh = new SyntaxHighlighterProvider((DTE)application);
+                        syntaxHigh = new SyntaxHighlighterProvider(application);
                     }
                     docKey = new DocumentKey(activeDocument);
                     AddinWrapper.UnusedVariables(session, text, selectedText, endPoint, bottomPoint, topPoint, owner);
