@@ -284,7 +284,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception e)
             {
-                ((AddinLogger)FormattingLogger.Instance).Exception(e);
+                FormattingLogger.Instance.Exception(e);
                 throw;
             }
         }
@@ -389,7 +389,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception e)
             {
-                ((AddinLogger)FormattingLogger.Instance).Exception(e);
+                FormattingLogger.Instance.Exception(e);
                 throw;
             }
         }
@@ -502,7 +502,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception e)
             {
-                ((AddinLogger)FormattingLogger.Instance).Exception(e);
+                FormattingLogger.Instance.Exception(e);
                 throw;
             }
         }
@@ -528,7 +528,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception ex)
             {
-                ((AddinLogger)FormattingLogger.Instance).Exception(ex);
+                FormattingLogger.Instance.Exception(ex);
             }
         }
 
@@ -695,7 +695,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception e)
             {
-                ((AddinLogger)FormattingLogger.Instance).Exception(e);
+                FormattingLogger.Instance.Exception(e);
                 throw;
             }
         }
