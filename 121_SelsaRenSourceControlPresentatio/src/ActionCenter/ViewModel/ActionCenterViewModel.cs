@@ -65,7 +65,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.ViewModel
             }
             catch (Exception e)
             {
-                ((SelsaRen.Common.Logging.Logging.AddinLogger)AddinLogger.Instance).Error("ActionCenterViewModel exception", e);
+                AddinLogger.Instance.Error("ActionCenterViewModel exception", e);
             }
         }
 
@@ -96,7 +96,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.ViewModel
             }
             catch (Exception e)
             {
-                ((SelsaRen.Common.Logging.Logging.AddinLogger)AddinLogger.Instance).Error("FillChangesList exception", e);
+                AddinLogger.Instance.Error("FillChangesList exception", e);
             }
         }
     }

@@ -90,7 +90,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
                 catch (System.Exception exept)
                 {
                     MetroMessage.Info(Database.PresentationLayer.MainWindow, exept.Message);
-                    ((SelsaRen.Common.Logging.Logging.AddinLogger)AddinLogger.Instance).Exception(exept);
+                    AddinLogger.Instance.Exception(exept);
                 }
             }
         }
