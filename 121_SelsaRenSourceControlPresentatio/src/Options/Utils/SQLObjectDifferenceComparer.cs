@@ -13,7 +13,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Utils
         public bool Equals(FilterInfoModel b1, FilterInfoModel b2)
         {
             //search through grid consist of: schema, types and objects and compare only objects
-            if (new SQLObjectEqualityComparer().Equals((SQLObject) b1, (SQLObject) b2))
+            if (new SQLObjectEqualityComparer().Equals(b1, b2))
                 return b1?.Checked != b2?.Checked;
 
             return false;

@@ -213,7 +213,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
 
         private void GridVObjectDrawTypeIcons(object sender, RowCellCustomDrawEventArgs e)
         {
-            if (((GridView)gridVObjects).IsDataRow(e.RowHandle))
+            if (gridVObjects.IsDataRow(e.RowHandle))
             {
                 if (e.Column.FieldName == TYPE)
                 {
