@@ -447,7 +447,7 @@ namespace SelsaRen.Comply.Gui.Reports
     {
       // The nested row-details grid has no Name, so header clicks inside it are ignored. Only the
       // named outer grid drives the server-side order-by.
-      if(((DataGrid) ((DataGridColumnHeader) sender).TryFindParent<DataGrid>()).Name.IsNullOrWhiteSpace())
+      if(((DataGridColumnHeader) sender).TryFindParent<DataGrid>().Name.IsNullOrWhiteSpace())
       {
         return;
       }
@@ -597,10 +597,10 @@ namespace SelsaRen.Comply.Gui.Reports
         return;
       }
 
-      if(detailsPresenter != null && ((DataGridDetailsPresenter) detailsPresenter).TryFindParent<DataGrid>().Name == "events")
+      if(detailsPresenter != null && detailsPresenter.TryFindParent<DataGrid>().Name == "events")
       {
         // A click inside a row's details selects the outer row that owns those details.
-        events.SelectedIndex = (((DataGridDetailsPresenter) detailsPresenter).TryFindParent<DataGridRow>()).GetIndex();
+        events.SelectedIndex = detailsPresenter.TryFindParent<DataGridRow>().GetIndex();
       }
       else
       {
