@@ -313,7 +313,7 @@ namespace SelsaRen.Comply.Gui
 
       // CreateBugReportMail returns -1 when an exception is thrown and otherwise the mail result;
       // the offer to open the folder is shown for any nonzero value.
-      if (bugEmailSent != (long)0)
+      if (bugEmailSent != 0)
       {
         DialogResult sendResult = MetroMessage.Question(string.Format(GuiStrings.MainWindow_OpenLogsFolder, Environment.NewLine), MessageBoxButtons.YesNo);
         if (sendResult == DialogResult.Yes)
