@@ -270,7 +270,7 @@ namespace SelsaRen.Comply.Processor.Actors
                             item.LoginNameId = string.IsNullOrEmpty(auditEvent.LoginName) ?
                                 (int?)null : Lookups.Instance.LoginName.GetValue(auditEvent.LoginName);
                             item.LoginSidId = auditEvent.LoginSid != null && auditEvent.LoginSid.Length > 0 ?
-                                (int?)((LookupCache<LoginSidEntity, byte[], int>)Lookups.Instance.LoginSid).GetValue(auditEvent.LoginSid) : (int?)null;
+                                (int?)Lookups.Instance.LoginSid.GetValue(auditEvent.LoginSid) : (int?)null;
                             item.DatabaseNameId = string.IsNullOrEmpty(auditEvent.DatabaseName) ?
                                 (int?)null : Lookups.Instance.DatabaseName.GetValue(auditEvent.DatabaseName);
                             item.SchemaNameId = string.IsNullOrEmpty(auditEvent.SchemaName) ?
@@ -284,7 +284,7 @@ namespace SelsaRen.Comply.Processor.Actors
                             item.TargetLoginNameId = string.IsNullOrEmpty(auditEvent.TargetLoginName) ?
                                 (int?)null : Lookups.Instance.LoginName.GetValue(auditEvent.TargetLoginName);
                             item.TargetLoginSidId = auditEvent.TargetLoginSid != null && auditEvent.TargetLoginSid.Length > 0 ?
-                                (int?)((LookupCache<LoginSidEntity, byte[], int>)Lookups.Instance.LoginSid).GetValue(auditEvent.TargetLoginSid) : (int?)null;
+                                (int?)Lookups.Instance.LoginSid.GetValue(auditEvent.TargetLoginSid) : (int?)null;
                             item.TargetUserNameId = string.IsNullOrEmpty(auditEvent.TargetUserName) ?
                                 (int?)null : Lookups.Instance.UserName.GetValue(auditEvent.TargetUserName);
 
@@ -473,7 +473,7 @@ namespace SelsaRen.Comply.Processor.Actors
             packageEntity.EndTime = DateTimeOffset.Now;
             // The event count is the number of hashes, not the rows reported by the bulk copy.
             packageEntity.NoOfEvents = hashes.Count();
-            packageEntity.ReferencingEventsHash = (byte[])ComplyDataIntegrity.CalculateCumulativeHash(hashes);
+            packageEntity.ReferencingEventsHash = ComplyDataIntegrity.CalculateCumulativeHash(hashes);
             manager.Save();
         }
 		#endregion
