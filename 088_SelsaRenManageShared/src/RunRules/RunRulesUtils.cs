@@ -241,12 +241,12 @@ namespace SelsaRen.Manage.Shared.RunRules
 
             if (isImpact)
             {
-                Controller controller1 = sender as Controller;
+                Controller controller = sender as Controller;
                 // The impact score is checked after every rule, so the run stops as soon as the
                 // score rises above the limit.
-                if (controller1.CurrentResultset.ImpactScore > impact)
+                if (controller.CurrentResultset.ImpactScore > impact)
                 {
-                    controller1.Stop();
+                    controller.Stop();
                 }
             }
         }
