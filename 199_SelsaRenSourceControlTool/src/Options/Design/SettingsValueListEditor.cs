@@ -39,10 +39,10 @@ namespace SelsaRen.SourceControlTool.Options.Design
                 pListBox.Height = (pListBox.Items.Count + ADDIITIONAL_ITEM_COUNT) * pListBox.GetItemRectangle(0).Height;
             }//if
 
-            object value1 = prop.GetValue(pContext.Instance, null);
+            object currentValue = prop.GetValue(pContext.Instance, null);
             // FindStringExact ignores case and returns -1 when nothing matches or the value is not
             // a string, which leaves nothing selected.
-            pListBox.SelectedIndex = pListBox.FindStringExact(value1 as string);
+            pListBox.SelectedIndex = pListBox.FindStringExact(currentValue as string);
         }//FillInList  
     }//class
 }//ns
