@@ -298,13 +298,12 @@ namespace SelsaRen.Comply.Processor.Actors
 
             // If no non-central instance matches the name, instance is null here and the lambda
             // throws. ProcessInternal turns that into a failure reply.
-            ComplyInstanceEntity config = instance;
-            var builder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(config.Data));
+            var builder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(instance.Data));
 
             builder.IsStopped = visited.Stop;
 
             Configuration c = builder.BuildConfiguration();
-            config.Data = Configuration.CryptoSerializeConfiguration(c);
+            instance.Data = Configuration.CryptoSerializeConfiguration(c);
 
             // The stop flag is saved to the CRD before it is pushed, so the stored copy stays
             // authoritative even if the push fails.
@@ -457,9 +456,7 @@ namespace SelsaRen.Comply.Processor.Actors
                                                 s.AsInstanceId() ==
                                                 configInfo.SessionInfo);
 
-                ComplyInstanceEntity config = thisComplyInstance;
-
-                var currentConfigBuilder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(config.Data));
+                var currentConfigBuilder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(thisComplyInstance.Data));
                 var newConfigBuilder = new ConfigurationBuilder(configInfo.Config);
 
                 // configDifference collects the text of every instance, and differenceFound is set
@@ -500,7 +497,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     .ToList();
 
                 Configuration newConfiguration = currentConfigBuilder.BuildConfiguration();
-                config.Data = Configuration.CryptoSerializeConfiguration(newConfiguration);
+                thisComplyInstance.Data = Configuration.CryptoSerializeConfiguration(newConfiguration);
 
                 newConfig.Add(new ConfigurationInfo(configInfo.SessionInfo, newConfiguration, ""));
 
@@ -634,10 +631,7 @@ namespace SelsaRen.Comply.Processor.Actors
                                                                                                   message.ConfigInfo.
                                                                                                       SessionInfo);
 
-                ComplyInstanceEntity config =
-                    thisComplyInstance;
-
-                var configTosend = Configuration.CryptoDeserializeConfiguration(config.Data);
+                var configTosend = Configuration.CryptoDeserializeConfiguration(thisComplyInstance.Data);
 
                 return
                     new ReplyMessage<CommInstanceConfigurationRequest>(new CommInstanceConfigurationRequest(
