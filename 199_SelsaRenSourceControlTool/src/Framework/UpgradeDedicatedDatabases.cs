@@ -41,7 +41,7 @@ namespace SelsaRen.SourceControlTool.Framework
                     DedicatedFramework.CreateFrameworkObjects(false, DedicatedFrameworkObjects, new GenericObjectsCollection());
                     foreach (IScInfoWrapper db in dedicated)
                     {
-                        db.FrameworkVersion = 1.4m;
+                        db.FrameworkVersion = FrameworkVersion.NEW_FRAMEWORK_VERSION;
                         ProgressUpdate.SetProgress(-1);
                     }
                 }

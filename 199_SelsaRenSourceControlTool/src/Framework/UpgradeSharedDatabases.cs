@@ -139,7 +139,7 @@ namespace SelsaRen.SourceControlTool.Framework
             // new location for system objects.
             foreach (IScInfoWrapper db in m_linkedDatabases)
             {
-                db.FrameworkVersion = 1.4m;
+                db.FrameworkVersion = FrameworkVersion.NEW_FRAMEWORK_VERSION;
 
                 if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.DedicatedDatabaseModel)
                 {
@@ -206,7 +206,7 @@ namespace SelsaRen.SourceControlTool.Framework
                         dbForUpgradeCount++;
 
                         //Update source control settings in descktop App (version, database for system objects) 
-                        db.FrameworkVersion = 1.4m;
+                        db.FrameworkVersion = FrameworkVersion.NEW_FRAMEWORK_VERSION;
                         db.SCInfo.ScConnectionInfo.DatabaseForSysObjects = SharedFramework.FrameworkStorageInfo.TargetDatabase;
                     }
                     catch (SqlException ex)
@@ -437,7 +437,7 @@ namespace SelsaRen.SourceControlTool.Framework
 
                         // Any version below 1.4, including zero for an unread version, schedules
                         // the database for upgrade.
-                        if (1.4m > frVersion)
+                        if (FrameworkVersion.NEW_FRAMEWORK_VERSION > frVersion)
                         {
                             db.FrameworkVersion = frVersion;
                             m_databasesForUpgrade.Add(db);
