@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using SelsaRen.Comply.Processor.Helpers;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Packages;
@@ -148,7 +149,7 @@ namespace SelsaRen.Comply.Processor.Packages
         /// </summary>
         public int FieldCount
         {
-            get { return 38; }
+            get { return ComplyEventTableProperties.COLUMN_COUNT; }
         }
 
         public bool GetBoolean(int i)
@@ -361,7 +362,7 @@ namespace SelsaRen.Comply.Processor.Packages
             }
 
             // create result
-            var values = new object[38];
+            var values = new object[ComplyEventTableProperties.COLUMN_COUNT];
             // Ordinals follow the order of the calls below and must match the destination column
             // order. Ordinal 7 is always NULL.
             var index = 0;
