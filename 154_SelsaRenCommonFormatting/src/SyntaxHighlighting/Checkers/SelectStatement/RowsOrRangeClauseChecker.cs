@@ -55,14 +55,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 		{
 			// The result is dereferenced without a test, so 2735 must sit directly under the rows
 			// or range node.
-			NonterminalToken nonterminalToken = ParsedTreeHelper.FindToken(rowsOrRangeToken, 2735, false).AsNonterminal;
-			List<Token> tokenList = ParsedTreeHelper.FindTokens(nonterminalToken, 2734, false);
+			NonterminalToken windowFrameExtent = ParsedTreeHelper.FindToken(rowsOrRangeToken, 2735, false).AsNonterminal;
+			List<Token> tokenList = ParsedTreeHelper.FindTokens(windowFrameExtent, 2734, false);
 			// Missing bounds become null. HasChild answers false for null, so tests on a missing
 			// bound simply fail.
 			NonterminalToken precedingBound = ((tokenList.Count > 0) ? tokenList[0].AsNonterminal : null);
 			NonterminalToken followingBound = ((tokenList.Count > 1) ? tokenList[1].AsNonterminal : null);
 			CheckUnbounded(precedingBound, followingBound, context);
-			CheckBounded(precedingBound, followingBound, nonterminalToken, context);
+			CheckBounded(precedingBound, followingBound, windowFrameExtent, context);
 		}
 
 		private static void CheckOrderByExistence(Token rowsOrRangeToken, CheckerContext context)
