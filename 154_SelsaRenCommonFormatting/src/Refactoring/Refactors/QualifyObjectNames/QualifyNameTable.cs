@@ -47,8 +47,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
             {
                 // Only top-level column definitions are visited; the search does not descend into
                 // a definition once it is found.
-                foreach (NonterminalToken token2 in columnDefinitions.AsNonterminal.FindTokens(new int[] { ScriptGrammar.IDX_COLUMN_DEFINITION }, null, new int[] { ScriptGrammar.IDX_COLUMN_DEFINITION }))
-                    ParseSqlType(token2, refactorContextSettings.MetadataHelper);
+                foreach (NonterminalToken columnDefinition in columnDefinitions.AsNonterminal.FindTokens(new int[] { ScriptGrammar.IDX_COLUMN_DEFINITION }, null, new int[] { ScriptGrammar.IDX_COLUMN_DEFINITION }))
+                    ParseSqlType(columnDefinition, refactorContextSettings.MetadataHelper);
             }
             #endregion
         }
