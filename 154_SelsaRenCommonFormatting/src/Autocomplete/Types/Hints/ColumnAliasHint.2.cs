@@ -115,7 +115,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         {
             if (Parent != null)
             {
-                ObjectName fullName = ((BaseHint)(object)Parent).GetFullName(out ObjectNamePart[] parts);
+                ObjectName fullName = ((BaseHint)Parent).GetFullName(out ObjectNamePart[] parts);
 
                 List<ObjectNamePart> objectNameParts = new List<ObjectNamePart>(parts);
                 objectNameParts.Add(ObjectNamePart.Column);
