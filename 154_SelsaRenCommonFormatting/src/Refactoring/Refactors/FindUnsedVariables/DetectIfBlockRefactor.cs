@@ -47,7 +47,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                 // first statement is the "if", the second "else".
                 if (statements.Count > 0)
                 {
-                    // FORMATTER-6424: High CPU [100%] during generating script - 
                     // check statement type before conversion
                     if (statements[0] is NonterminalToken ifStatement)
                     {
@@ -69,7 +68,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                         // There is else statement
                         if (statements.Count > 1)
                         {
-                            // FORMATTER-6424: High CPU [100%] during generating script - 
                             // check statement type before conversion
                             if (statements[1] is NonterminalToken elseStatement)
                             {

@@ -40,7 +40,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                 // first statement is while
                 if (statements.Count > 0)
                 {
-                    // FORMATTER-6424: High CPU [100%] during generating script - 
                     // check statement type before conversion
                     if (statements[0] is NonterminalToken whileStatement)
                     {
