@@ -475,7 +475,7 @@ namespace SelsaRen.Common.Formatting.Snippets
                     while (nodesEnumerator.MoveNext())
                     {
                         var keyword = new Snippet();
-                        XmlNode node = nodesEnumerator.Current as XmlNode;
+                        XmlNode node = nodesEnumerator.Current;
                         if (node != null)
                         {
                             for (int i = 0; i < node.ChildNodes.Count; ++i)

@@ -80,7 +80,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             {
                 if (sqlForeignKey.Name == foreignKey.Name)
                 {
-                    createAssociativeTableHelper.m_removedForeignKey = sqlForeignKey as SqlForeignKey;
+                    createAssociativeTableHelper.m_removedForeignKey = sqlForeignKey;
                     break;
                 }
             }

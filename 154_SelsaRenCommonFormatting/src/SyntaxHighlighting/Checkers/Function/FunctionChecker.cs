@@ -115,7 +115,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Function
                         type,
                         out Dictionary<ServerVersion, List<string>> versions);
 
-                    Token dataType = function.AsNonterminal.LastTokenNonComment as Token;
+                    Token dataType = function.AsNonterminal.LastTokenNonComment;
                     if (dataType != null && versions != null)
                     {
                         ObjectName objectNameMethod =

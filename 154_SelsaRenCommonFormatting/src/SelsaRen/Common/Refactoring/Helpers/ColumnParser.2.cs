@@ -1205,7 +1205,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
                         // An explicit column alias list replaces whatever columns the derived
                         // table exposed.
                         aliasDependency.Columns.Clear();
-                        foreach (NonterminalToken colAlias in ParsedTreeHelper.FindTokens((NonterminalToken)colAliasList, SqlParser.Symbols.CTE_ObjName, new List<int>(new int[] { SqlParser.Symbols.ColumnAliasList })))
+                        foreach (NonterminalToken colAlias in ParsedTreeHelper.FindTokens(colAliasList, SqlParser.Symbols.CTE_ObjName, new List<int>(new int[] { SqlParser.Symbols.ColumnAliasList })))
                         {
                             aliasDependency.AddColumn(colAlias.Text);
                         }
