@@ -83,14 +83,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
 					// Add throws ArgumentException if two objects map to the same key, including a
 					// linked server and a login with equal keys or two aliases of one machine.
-					newObjects.Add(key, linkedServer as ISqlObject);
+					newObjects.Add(key, linkedServer);
 					// Entries are only added or overwritten here, never removed, so a linked
 					// server from an earlier connection stays in the dictionary.
-					m_linkedServers[key] = linkedServer as ISqlObject;
+					m_linkedServers[key] = linkedServer;
 				}
 				foreach (SqlObject serverLogin in inScripting.ServerLogins)
 				{
-					newObjects.Add(GenerateKey(serverLogin), serverLogin as ISqlObject);
+					newObjects.Add(GenerateKey(serverLogin), serverLogin);
 				}
 
 				for (int i = 0; i < Hints.Count; i++)
