@@ -35,18 +35,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
             TerminalsHelper.RemoveRoundBrackets(TerminalsHelper.RemoveTerminalsBefore(Terminals, SymbolType.UNPIVOT.GetHashCode()));
 
             List<TerminalToken> list = column1;
-            IEnumerator<TerminalToken> terminalToken = Terminals.GetEnumerator();
-            terminalToken.Reset();
+            IEnumerator<TerminalToken> terminalTokensEnumerator = Terminals.GetEnumerator();
+            terminalTokensEnumerator.Reset();
 
             // FOR and IN switch lists only at depth zero, so keywords inside nested brackets stay
             // in the current list.
             var level = 0;
-            while (terminalToken.MoveNext())
+            while (terminalTokensEnumerator.MoveNext())
             {
-                if (terminalToken.Current != null)
+                if (terminalTokensEnumerator.Current != null)
                 {
 
-                    switch(terminalToken.Current.Symbol.Index)
+                    switch(terminalTokensEnumerator.Current.Symbol.Index)
                     {
                         case (int)SymbolType.OC_PAREN:
                             level++;
@@ -82,7 +82,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
                     if (list != null)
                     {
-                        list.Add(terminalToken.Current);
+                        list.Add(terminalTokensEnumerator.Current);
                     }
                 }
             }
