@@ -541,12 +541,12 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
 			// Only a statement with no non-comment token before it can start the body.
 			if(statementToken.PreviousNonComment() != null)
 			return false;
-			Token statementToken1 = statementToken.Parent;
-			if (statementToken1 == null || statementToken1.Symbol.Index != SchemaStatementsTerminatorSymbol)
+			Token parent = statementToken.Parent;
+			if (parent == null || parent.Symbol.Index != SchemaStatementsTerminatorSymbol)
 				return false;
 
-			statementToken1 = statementToken1.Parent;
-			return statementToken1 != null && statementToken1.Symbol.Index == OptionalSchemaStatementsSymbol;
+			parent = parent.Parent;
+			return parent != null && parent.Symbol.Index == OptionalSchemaStatementsSymbol;
 		}
 
 		/// <summary>
