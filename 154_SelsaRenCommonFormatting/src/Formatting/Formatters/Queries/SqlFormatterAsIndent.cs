@@ -50,12 +50,12 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Queries
 
             // The decrement goes after the last terminal, so the alias indent covers AS and the
             // alias name and ends there.
-            var tokenIdentifier2 = token.AsNonterminal.RightmostTerminalNonComment;
+            var tokenIdentifier = token.AsNonterminal.RightmostTerminalNonComment;
 
-            if (indentTag != null && tokenIdentifier2 != null)
+            if (indentTag != null && tokenIdentifier != null)
             {
                 SqlFormatterHelper.SetIndentTag(tokenAs, indentTag);
-                SqlFormatterHelper.SetIndentTag(tokenIdentifier2, new DecrementIndentTag(IndentApplyType.After));
+                SqlFormatterHelper.SetIndentTag(tokenIdentifier, new DecrementIndentTag(IndentApplyType.After));
             }
         }
 
