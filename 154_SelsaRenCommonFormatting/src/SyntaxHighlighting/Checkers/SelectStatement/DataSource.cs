@@ -617,11 +617,11 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         public override bool Equals(object obj)
         {
-            var obj2 = obj as SourceColumn;
+            var other = obj as SourceColumn;
 
             // A column whose comparer is still null throws here; SourceColumnArray.Add sets the
             // comparer first.
-            return obj2 != null && m_source.Equals(this, obj2);
+            return other != null && m_source.Equals(this, other);
         }
 
         public override int GetHashCode()
