@@ -97,11 +97,11 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                     result.Add(new VariableUsage(token, VariableUsageType.Set));
                     break;
                 case (int)BnfTerm.IdBnfTerm.SetVariableCommand:
-                    Token afterToken1 = token.NextNonComment();
+                    Token afterToken = token.NextNonComment();
                     // When the variable is followed by the assignment operator it is the target of
                     // SET. An empty list is returned early so that the default get at the end is
                     // not added.
-                    if (afterToken1?.Symbol.Index == (int)BnfTerm.IdBnfTerm.MemberAccessOperator)
+                    if (afterToken?.Symbol.Index == (int)BnfTerm.IdBnfTerm.MemberAccessOperator)
                     {
                         return result;
                     }
