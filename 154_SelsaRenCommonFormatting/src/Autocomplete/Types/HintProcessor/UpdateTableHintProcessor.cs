@@ -137,10 +137,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             if (hint is ColumnWildcardHint)
                 return ProcessHint(hint.Parent, typedCharacter);
 
-            var columnsDefenitions = ColumnDefinition.GetColumnDefinitions(hint);
+            var columnsDefinitions = ColumnDefinition.GetColumnDefinitions(hint);
             // With no column definitions, only a column hint is handled, as "table SET" followed
             // by that column.
-            if (columnsDefenitions == null)
+            if (columnsDefinitions == null)
             {
                 if (hint.HintType == HintType.Column)
                 {
@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             if (HintCollection.Autocomplete.Options.InsertFullInsertUpdateStatement)
             {
                 insertText2 = string.Format(CultureInfo.InvariantCulture,
-                    "{0}\r\n{3}{2}\r\n{3}{1}", prefix, GenerateBodyScript(columnsDefenitions, tableName2,
+                    "{0}\r\n{3}{2}\r\n{3}{1}", prefix, GenerateBodyScript(columnsDefinitions, tableName2,
                     HintCollection.Autocomplete.Options.InsertColumnOwnerName), ConvertStringToKeywordCase("Set"), Indent);
             }
             else

@@ -480,8 +480,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Lists
 
             // Now go through all tokens in dictionary and call align function
             int columnAlign = 0;
-            Token assignemntToken = null;
-            Int32 columnAlignAssignement = 0;
+            Token assignmentToken = null;
+            Int32 columnAlignAssignment = 0;
             foreach (KeyValuePair<Token, Token> columnRecord in sqlFormattingDictionary)
             {
                 // Check whether there is left and right side indent depends on align
@@ -509,27 +509,27 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Lists
                 if (m_options.SqlTypeAlign == SqlTypesAlign.Left)
                 {
                     // Take assignment token
-                    assignemntToken = null;
+                    assignmentToken = null;
                     if (columnRecord.Key.Parent is not null)
                     {
                         // This cast assumes the key's parent is a nonterminal, which holds because
                         // the parent contains the key as a child.
-                        assignemntToken = ((NonterminalToken) columnRecord.Key.Parent).FindToken(Scanner.EQUALS_OPERATOR);
+                        assignmentToken = ((NonterminalToken) columnRecord.Key.Parent).FindToken(Scanner.EQUALS_OPERATOR);
 
                         // Process in case not null
-                        if (assignemntToken is not null)
+                        if (assignmentToken is not null)
                         {
                             // Calculate token align
-                            columnAlignAssignement = formattingDictionaryRightMaxLength - columnRecord.Value.Text.Length;
+                            columnAlignAssignment = formattingDictionaryRightMaxLength - columnRecord.Value.Text.Length;
                             // Without spaces around the operator the pad is one smaller, and it is
                             // clamped at zero so a type longer than the maximum never yields a
                             // negative count.
                             if (!m_options.GeneralAddSpacesAroundAssignmentOperators)
                             {
-                                columnAlignAssignement -= 1;
+                                columnAlignAssignment -= 1;
                             }
-                            columnAlignAssignement = (columnAlignAssignement < 0 ? 0 : columnAlignAssignement);
-                            assignemntToken.PrecedingGarbage.Initialize(new String(' ', columnAlignAssignement));
+                            columnAlignAssignment = (columnAlignAssignment < 0 ? 0 : columnAlignAssignment);
+                            assignmentToken.PrecedingGarbage.Initialize(new String(' ', columnAlignAssignment));
                         }
                     }
                 }
