@@ -336,17 +336,17 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         {
             int position = 0;
             char previousChar = '\0';
-            int lenght = text.Length;
+            int length = text.Length;
             var location = new Location(-1, 0, -1);
 
             lineCollection.StartNewLine(0);
-            while (position < lenght)
+            while (position < length)
             {
                 location.ProcessSymbol(text[position], ref previousChar, lineCollection);
                 position++;
                 // After the last symbol the location moves one past the end, so the last line's
                 // PositionEnd is the text length plus one less the -1 start.
-                if (position == lenght)
+                if (position == length)
                 {
                     location.NextPosition();
                     location.NextColumn();

@@ -373,8 +373,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 
 			RefactorEntryList refactors = new RefactorEntryList();
 			Int32 index = 1895;
-			ProcessParametersInComputedColumns processComputedColumRefactor = new ProcessParametersInComputedColumns(Logger);
-			refactors.Add(new RefactorEntry(index, processComputedColumRefactor));
+			ProcessParametersInComputedColumns processComputedColumnRefactor = new ProcessParametersInComputedColumns(Logger);
+			refactors.Add(new RefactorEntry(index, processComputedColumnRefactor));
 
 			RefactorParameterInComputedColumnsContext refactorContext = new RefactorParameterInComputedColumnsContext()
 			{

@@ -189,12 +189,12 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 
             // TextWithGarbage is read after the renames, so the stored definition already contains
             // the new name.
-            var computedColumTokenTextWithGarbage = token.AsNonterminal.FindTokenNonRecursive(GrammarParser.RuleIds.Expression2).TextWithGarbage;
+            var computedColumnTokenTextWithGarbage = token.AsNonterminal.FindTokenNonRecursive(GrammarParser.RuleIds.Expression2).TextWithGarbage;
 
             // The column name is the dictionary key, so a second entry with the same name for this
             // token throws; each Format call adds at most once because the flag is cleared after
             // the add.
-            m_smartRenameGlobalRefactorContext.RenamedComputerColumns.Add(column.Name, computedColumTokenTextWithGarbage);
+            m_smartRenameGlobalRefactorContext.RenamedComputerColumns.Add(column.Name, computedColumnTokenTextWithGarbage);
         }
 
         #endregion

@@ -18,15 +18,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
             if (context == null)
                 throw new ArgumentNullException("context");
 
-            foreach (NonterminalToken tokenParametr in token.AsNonterminal.FindTokens(2268))
+            foreach (NonterminalToken tokenParameter in token.AsNonterminal.FindTokens(2268))
             {
                 // Each parameter is expected to hold a data type node; without one this line
                 // throws.
-                NonterminalToken tokenDataType = tokenParametr.FindTokenNonRecursive(2616).AsNonterminal;
+                NonterminalToken tokenDataType = tokenParameter.FindTokenNonRecursive(2616).AsNonterminal;
                 Token tokenCursor = tokenDataType.FindTokenNonRecursive(420);
                 if (tokenCursor != null)
                 {
-                    Token tokenNameParameter = tokenParametr.FindTokenNonRecursive(1570);
+                    Token tokenNameParameter = tokenParameter.FindTokenNonRecursive(1570);
                     context.Highlighter.AddError(
                         new SyntaxError(Resource.ERRORCURSORPARAMETERFUNCTION, tokenNameParameter.Text, tokenNameParameter));
                     return;

@@ -18,14 +18,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
             if (context == null)
                 throw new ArgumentNullException("context");
 
-            foreach (NonterminalToken tokenParametr in token.AsNonterminal.FindTokens(2462))
+            foreach (NonterminalToken tokenParameter in token.AsNonterminal.FindTokens(2462))
             {
-                NonterminalToken tokenDataType = tokenParametr.FindTokenNonRecursive(2616).AsNonterminal;
+                NonterminalToken tokenDataType = tokenParameter.FindTokenNonRecursive(2616).AsNonterminal;
                 if (tokenDataType.FindTokenNonRecursive(420) != null &&
-                    tokenParametr.FindTokensNonRecursive(2465, 2434).Count < 2)
+                    tokenParameter.FindTokensNonRecursive(2465, 2434).Count < 2)
                 {
                     context.Highlighter.AddError(
-                        new SyntaxError(Resource.ERRORCURSORPARAMETERPROCEDURE, tokenParametr));
+                        new SyntaxError(Resource.ERRORCURSORPARAMETERPROCEDURE, tokenParameter));
                     return;
                 }
             }

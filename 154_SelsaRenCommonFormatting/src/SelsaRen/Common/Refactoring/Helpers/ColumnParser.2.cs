@@ -2698,9 +2698,9 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
             int[] possibleLocation = new int[] { SqlParser.Symbols.INSERT, SqlParser.Symbols.OUTPUT };
             // Column lists are searched only below INSERT and OUTPUT nodes.
-            List<Token> columnNameInneerStatemnt = ParsedTreeHelper.FindTokens(insertStatement, SqlParser.Symbols.InsertStatementValue, new List<int>(possibleLocation));
+            List<Token> columnNameInnerStatement = ParsedTreeHelper.FindTokens(insertStatement, SqlParser.Symbols.InsertStatementValue, new List<int>(possibleLocation));
 
-            foreach(Token colNameStatementToken in columnNameInneerStatemnt)
+            foreach(Token colNameStatementToken in columnNameInnerStatement)
             { 
                 List<int> columnNameTokenType = new List<int>();
                 columnNameTokenType.Add(SqlParser.Symbols.ObjectName);
