@@ -595,14 +595,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     // handler when it supplies them, and Integrated Security is used otherwise.
                     if (NewCredentialsEntered != null)
                     {
-                        Dictionary<string, string> newUserNameAndPassowrd;
+                        Dictionary<string, string> newUserNameAndPassword;
 
-                        if (NewCredentialsEntered(out newUserNameAndPassowrd))
+                        if (NewCredentialsEntered(out newUserNameAndPassword))
                         {
                             // If the handler returns several pairs, only the last one ends up in
                             // the builder. An empty dictionary leaves the builder null, and the
                             // test call below then throws.
-                            foreach (var kvp in newUserNameAndPassowrd)
+                            foreach (var kvp in newUserNameAndPassword)
                             {
                                 lsConnectionstringBuilder = new SqlConnectionStringBuilder { DataSource = serverName, UserID = kvp.Key, Password = kvp.Value ?? string.Empty };
                             }

@@ -529,12 +529,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 					// used as the filter, and the hints anchor at the token's start.
 					if (SplitByStatementHelper.IsExtendedTerminal(terminalToken))
 					{
-						char terminalAppendler;
+						char followingChar;
 						string terminalPartialText = TerminalsHelper.GetTerminalPartialText(terminalToken,
 							splitByGoResult.ActualLocation,
-							out terminalAppendler);
+							out followingChar);
 
-						hintCollection.SetPartialNameText(terminalPartialText, terminalAppendler);
+						hintCollection.SetPartialNameText(terminalPartialText, followingChar);
 						hintCollection.HintLocation = new Location(terminalToken.Location);
 					}
 				}

@@ -124,7 +124,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
             // "Parse" also appears for geometry and geography. The hints stay separate because the
             // type name differs.
-            foreach (string hierarchidMethod in new[]
+            foreach (string hierarchyIdMethod in new[]
             {
                 "GetRoot",
                 "Parse"
@@ -132,7 +132,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             {
                 hints.Add(
                        new StaticMethodHint(
-                              hierarchidMethod,
+                              hierarchyIdMethod,
                               "hierarchyid",
                               dataTypeSpecified,
                               hintDataSource));

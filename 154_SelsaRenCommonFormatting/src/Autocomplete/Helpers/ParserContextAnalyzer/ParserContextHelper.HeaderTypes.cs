@@ -207,11 +207,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
             /// </summary>
             internal void SaveInStream(Stream stream)
             {
-                var wirter = new SerializationWriter();
+                var writer = new SerializationWriter();
 
-                wirter.Write(this);
+                writer.Write(this);
 
-                wirter.SaveData(stream);
+                writer.SaveData(stream);
             }
 
             #endregion

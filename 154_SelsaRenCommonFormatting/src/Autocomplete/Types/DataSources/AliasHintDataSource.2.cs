@@ -1112,10 +1112,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                 }
             }
 
-            ObjectName columnObjecName = m_enteredObjectName.Clone();
+            ObjectName columnObjectName = m_enteredObjectName.Clone();
 
-            columnObjecName.MoveRight();
-            return GetColumnHint(inDbDescription, columnObjecName);
+            columnObjectName.MoveRight();
+            return GetColumnHint(inDbDescription, columnObjectName);
         }
 
         /// <summary>

@@ -318,9 +318,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 
 					foreach (var parameter in parameters)
 					{
-						var sqlParamater = parameter as SqlParameter;
-						if (sqlParamater != null)
-							Childs.Add(new ParameterHint(sqlParamater, scripting, DbDescription, DataSource, this));
+						var sqlParameter = parameter as SqlParameter;
+						if (sqlParameter != null)
+							Childs.Add(new ParameterHint(sqlParameter, scripting, DbDescription, DataSource, this));
 					}
 				}
 			}

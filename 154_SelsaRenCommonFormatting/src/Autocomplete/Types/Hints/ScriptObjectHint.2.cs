@@ -259,12 +259,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
                     MetadataHelper metadata = metadataSource.Metadata;
                     if (metadata != null)
                     {
-                        DbDescription dbDiscription = metadata.Description;
-                        if (dbDiscription != null)
+                        DbDescription dbDescription = metadata.Description;
+                        if (dbDescription != null)
                         {
                             // The database name comparison here always ignores case, unlike the
                             // schema check further down.
-                            if (!string.Equals(m_scriptObject.DatabaseName, dbDiscription.Name,
+                            if (!string.Equals(m_scriptObject.DatabaseName, dbDescription.Name,
                                 StringComparison.OrdinalIgnoreCase))
                                 return false;
                         }

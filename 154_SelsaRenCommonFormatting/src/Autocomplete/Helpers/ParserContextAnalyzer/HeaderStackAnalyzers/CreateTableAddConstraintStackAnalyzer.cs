@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         private ContextDefinition GetTableName(ParserStack stack, int[] head, CreateTableAddConstraintContextDefinition result)
         {
             List<Token> tokens = GrammarParserHelper.GetTokensFromStack(stack, head.Length);
-            int countskipedobjectNames = 0;
+            int countSkippedObjectNames = 0;
             int i = 0;
             bool found = false;
             while (i < tokens.Count)
@@ -49,9 +49,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
                     if (result.ContextType == ParserContext.CreateIndexPartitionSchemaColumn ||
                         result.ContextType == ParserContext.DropIndexMoveToColumn)
                     {
-                        if (countskipedobjectNames < 1)
+                        if (countSkippedObjectNames < 1)
                         {
-                            countskipedobjectNames++;
+                            countSkippedObjectNames++;
                             i++;
                             continue;
                         }
