@@ -745,7 +745,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 if (selectBody.Tokens[i] == starToken)
                 {
-                    bool skipComaForFirst = true;
+                    bool skipCommaForFirst = true;
                     for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
                     {
                         ObjectName column = columns[columnIndex];
@@ -754,7 +754,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                         string alias = aliases == null ? null : aliases[columnIndex];
 
                         Token columnToken;
-                        if (skipComaForFirst)
+                        if (skipCommaForFirst)
                         {
                             // The first column takes the place of the star. It keeps the star
                             // item's leading and trailing comments and its preceding whitespace,
@@ -762,7 +762,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                             columnToken = CreateObjectName(column, true, GetStartComments(starToken.AsNonterminal),
                                 GetEndComments(starToken.AsNonterminal), null);
                             columnToken.PrecedingGarbage.Initialize(starToken.AsNonterminal.LeftmostTerminal.PrecedingGarbage);
-                            skipComaForFirst = false;
+                            skipCommaForFirst = false;
                         }
                         else
                         {
@@ -825,7 +825,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             }
             // The neighbours are captured before the tree changes, so the parent can be rebound to
             // the same surrounding terminals once the alias is spliced in.
-            TerminalToken pretToken = tableSourceToken.Parent.LeftmostTerminal.PreviousTerminal;
+            TerminalToken prevToken = tableSourceToken.Parent.LeftmostTerminal.PreviousTerminal;
             TerminalToken nextToken = tableSourceToken.Parent.RightmostTerminal.NextTerminal;
             SimpleArray<Token> newTokens = new SimpleArray<Token>(tableSourceToken.Tokens.Length + 1);
             for (int i = 0; i < tableSourceToken.Tokens.Length; i++)
@@ -848,7 +848,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             }
 
             tableSourceToken.Parent.ClearMostBinding();
-            tableSourceToken.Parent.Bind(pretToken, nextToken);
+            tableSourceToken.Parent.Bind(prevToken, nextToken);
         }
 
         private static IEnumerable<string> ConvertObjectNameToList(ObjectName objectName, bool quoteObjectName)

@@ -425,12 +425,12 @@ namespace SelsaRen.Common.Formatting.Snippets
 			int rowIndex = 1;
 
 			// Only the first %CARET% marks the caret position.
-			string subSnippett = snippetText.Substring(0, snippetText.IndexOf(CARET_VARIABLE));
+			string subSnippet = snippetText.Substring(0, snippetText.IndexOf(CARET_VARIABLE));
 
 			//Calculate the row start
 			int rowStart = 0;
 			int helpIndex = 0;
-			while ((rowStart = subSnippett.IndexOf(newLineChar, rowStart)) != -1)
+			while ((rowStart = subSnippet.IndexOf(newLineChar, rowStart)) != -1)
 			{
 				helpIndex = rowStart;
 				rowStart += newLineChar.Length;
@@ -446,7 +446,7 @@ namespace SelsaRen.Common.Formatting.Snippets
 			}
 			else
 			{
-				charIndex = subSnippett.Length;
+				charIndex = subSnippet.Length;
 			}
 
 			// The row is zero-based, the column is the character offset within that row.

@@ -58,13 +58,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
             }
 
             // Take leftmost not comment token
-            Token legtMostNonTerminalToken =
+            Token leftMostNonTerminalToken =
                 baseParent.AsNonterminal.LeftmostTerminalNonComment;
 
             // Process token
             ProcessTokenIndent(
                 token,
-                legtMostNonTerminalToken);
+                leftMostNonTerminalToken);
 
             // Process next token
             if (token.Next is not null)
@@ -73,7 +73,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
                 // indented with the same rule.
                 ProcessTokenIndent(
                     token.Next,
-                    legtMostNonTerminalToken);
+                    leftMostNonTerminalToken);
             }
         }
 

@@ -66,13 +66,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
 						{
 							bool isEmpty = false;
 
-							TerminalToken betweenerminalCodeToken = betweenCodeToken.AsTerminal;
+							TerminalToken betweenTerminalCodeToken = betweenCodeToken.AsTerminal;
 							NonterminalToken betweenNonterminalCodeToken = betweenCodeToken.AsNonterminal;
-							if (betweenerminalCodeToken != null)
+							if (betweenTerminalCodeToken != null)
 							{
 								// An inner code token that is itself ( counts as empty, so its own
 								// formatter positions it.
-								if (betweenerminalCodeToken.Symbol.Index == TSqlSymbols.LPAREN)
+								if (betweenTerminalCodeToken.Symbol.Index == TSqlSymbols.LPAREN)
 								{
 									isEmpty = true;
 								}
