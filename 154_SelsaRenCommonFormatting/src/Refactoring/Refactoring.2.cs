@@ -1665,10 +1665,10 @@ namespace SelsaRen.Common.Formatting.Refactoring
             List<SqlCommentedObject> objectsCollection = new List<SqlCommentedObject>();
             foreach (SqlObject sqlObject in refactorHelper.MetadataHelper.Scripting.Objects)
             {
-                SqlCommentedObject commentedtObject = sqlObject as SqlCommentedObject;
-                if (commentedtObject != null)
+                SqlCommentedObject commentedObject = sqlObject as SqlCommentedObject;
+                if (commentedObject != null)
                 {
-                    objectsCollection.Add(commentedtObject);
+                    objectsCollection.Add(commentedObject);
                 }
             }
             RefactorThreadHelper refactorThreadHelper = new RefactorThreadHelper(refactorHelper, objectsCollection, refactorHelper.ProcessTextObject, m_useMultiCpu);

@@ -70,12 +70,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 			m_existTasksEvent.Set();
 			if (m_thread != null)
 			{
-				int comulativeWaitInterval = 0;
+				int cumulativeWaitInterval = 0;
 				while (m_thread.IsAlive)
 				{
 					Thread.Sleep(20);
-					comulativeWaitInterval += 20;
-					if (comulativeWaitInterval >= maxWaitInterval)
+					cumulativeWaitInterval += 20;
+					if (cumulativeWaitInterval >= maxWaitInterval)
 					{
 						m_thread.Abort();
 						break;

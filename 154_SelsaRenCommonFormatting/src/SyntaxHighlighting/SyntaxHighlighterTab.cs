@@ -239,8 +239,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             NeedUpdateVisibleRange(new Location(0, 0, 0), new Location(int.MaxValue, int.MaxValue, int.MaxValue), null);
             // The change tracker is looked up by the same tab key, so the editor must register it
             // under that key.
-            GoBlockChangesTrackerSingle chageTracker = ChangesTrackersTabs.Instance.GetChangesTracker(m_key);
-            m_highlighter.Initialize(chageTracker);
+            GoBlockChangesTrackerSingle changeTracker = ChangesTrackersTabs.Instance.GetChangesTracker(m_key);
+            m_highlighter.Initialize(changeTracker);
         }
 
         private void DoUpdateMetadataErrors()

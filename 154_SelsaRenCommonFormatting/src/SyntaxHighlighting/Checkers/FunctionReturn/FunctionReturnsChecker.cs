@@ -130,7 +130,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.FunctionReturn
 
             if (tabularFunctionReturn != null)
             {
-                Token selectsta = tabularFunctionReturn.AsNonterminal.
+                Token selectStatement = tabularFunctionReturn.AsNonterminal.
                     FindToken(SqlParserObjectsIds.selectStatement);
 
                 Token variable = tabularFunctionReturn.AsNonterminal.
@@ -145,7 +145,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.FunctionReturn
                 if (closeBrace != null
                     && closeBrace.Symbol.Index == SqlKeywordsIds.CLOSE_BRACE)
                 {
-                    if (selectsta != null || variable != null)
+                    if (selectStatement != null || variable != null)
                     {
                         return;
                     }

@@ -728,7 +728,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata
                 if (typeToken.Text == @"geography::" || typeToken.Text == @"geometry::")
                 {
                     string type = StringHelper.UnquoteObjectName(methodToken.Text);
-                    bool existstInList = false;
+                    bool existsInList = false;
                     foreach (Dictionary<ServerVersion, List<string>> item in DataTypesMethods.Methods.Values)
                     {
                         foreach (KeyValuePair<ServerVersion, List<string>> sqlEnginePair in item)
@@ -737,7 +737,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata
                             // the metadata helper's comparer.
                             if (sqlEnginePair.Value.BinarySearch(type, MetadataHelper) >= 0)
                             {
-                                existstInList = true;
+                                existsInList = true;
                                 if ((int)MetadataHelper.ServerVersion >= (int)sqlEnginePair.Key)
                                 {
                                     Token functionToken = columnToken.AsNonterminal.FindParent(TokenIndex.Function_call);
@@ -755,7 +755,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata
                             }
                         }
                     }
-                    if (existstInList)
+                    if (existsInList)
                     {
                         AddError(new SyntaxError(Resource.ERROR_METHOD_NOT_SUPPORTED, ParsedTreeHelper.GetTextWithoutComment(columnToken), columnToken));
                     }

@@ -58,11 +58,11 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
 
                 if (((Token)token.Parent).Symbol.Index == 2125)
                 {
-                    Token identitity;
-                    if ((identitity = token.Parent.FindTokenNonRecursive(2685/*identity_declaration*/)) != null)
+                    Token identity;
+                    if ((identity = token.Parent.FindTokenNonRecursive(2685/*identity_declaration*/)) != null)
                     {
                         isIdentity = true;
-                        identityColumnName = FindIdentityColumn(identitity);
+                        identityColumnName = FindIdentityColumn(identity);
                     }
                 }
             }

@@ -2110,13 +2110,13 @@ namespace SelsaRen.Common.Refactoring.Helpers
                         NonterminalToken cteQueryExpression = (NonterminalToken)ParsedTreeHelper.FindToken(cte, SqlParser.Symbols.QueryExpression, false);
                         if (cteQueryExpression != null)
                         {
-                            var etmpColumns = new List<ParsedColumn>();
-                            FindDependencyInQueryExpression(cteQueryExpression, true, ref etmpColumns);
+                            var cteColumns = new List<ParsedColumn>();
+                            FindDependencyInQueryExpression(cteQueryExpression, true, ref cteColumns);
 
                             // An explicit column list such as "t (c1, c2)" takes precedence. The
                             // query's output columns are copied only when no list was given.
                             if (dependency.Columns.Count == 0)
-                                CopyColumnsToAliasSource(dependency, etmpColumns, false);
+                                CopyColumnsToAliasSource(dependency, cteColumns, false);
                         }
                     }
                 }
