@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 			GenerateDataSourceList(new[] { "SELECT * FROM" }, ParserContext.FromDataSource);
 			GenerateDataSourceList(new[] { "DELETE a FROM" }, ParserContext.DeleteFromDataSource);
 			GenerateDataSourceList(new[] { "UPDATE a SET b = 1 FROM" }, ParserContext.UpdateFromDataSource);
-			GenerateMergeStatemtentContexts(new[] { string.Empty });
+			GenerateMergeStatementContexts(new[] { string.Empty });
 			GenerateCaseSubcontext(new[] { "SELECT " });
 			AddTemplatesForTableTypeDefinitionList("CREATE TYPE t AS TABLE (");
 			AddTemplatesForTableTypeDefinitionList("DECLARE @t TABLE (");

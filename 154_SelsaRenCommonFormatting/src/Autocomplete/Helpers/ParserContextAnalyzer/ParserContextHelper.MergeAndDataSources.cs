@@ -13,7 +13,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 		/// Registers cursor positions inside a MERGE statement for every prefix in strings, one
 		/// group of templates per prefix.
 		/// </summary>
-		private static void GenerateMergeStatemtentContexts(IEnumerable<string> strings)
+		private static void GenerateMergeStatementContexts(IEnumerable<string> strings)
 		{
 			foreach (string ctx in strings)
 			{

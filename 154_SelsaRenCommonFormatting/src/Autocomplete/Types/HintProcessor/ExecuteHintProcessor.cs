@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 		public override bool CheckHint(IHint hint)
 		{
 			//Allowed when false or parent == parent
-			if (!AlloweCheckedHint(hint))
+			if (!AllowCheckedHint(hint))
 			{
 				return false;
 			}
@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 			return true;
 		}
 
-		private bool AlloweCheckedHint(IHint hint)
+		private bool AllowCheckedHint(IHint hint)
 		{
 			// A parameter is only accepted when no parent is fixed yet or it shares that parent's
 			// Id.
@@ -326,7 +326,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 		public override bool UnCheckHint(IHint hint)
 		{
 			//Allowed when false or parent == parent
-			if (!AlloweCheckedHint(hint))
+			if (!AllowCheckedHint(hint))
 			{
 				return false;
 			}
