@@ -89,7 +89,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
                 }
 
                 string errorTemplate = null;
-                bool tableVariableSearch =  ParsedTreeHelper.CheckParent(token, s_validTokenSymbol) || IsVariableInOtput(token);
+                bool tableVariableSearch =  ParsedTreeHelper.CheckParent(token, s_validTokenSymbol) || IsVariableInOutput(token);
 
                 CheckerContext.Variable var = context.GetVariable(token.Text);
 
@@ -160,7 +160,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
         /// A variable whose grandparent is an OUTPUT clause is treated as an OUTPUT INTO table
         /// target.
         /// </summary>
-        private static bool IsVariableInOtput(Token token)
+        private static bool IsVariableInOutput(Token token)
         {
             if (token.Parent != null && ((Token)token.Parent).Parent != null)
             {
