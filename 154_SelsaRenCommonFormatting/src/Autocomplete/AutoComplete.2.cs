@@ -366,10 +366,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             {
                 Location begin = new Location(valueTerminal.Location);
                 Location end = new Location(valueTerminal.Location);
-                char sapareChar = '\0';
+                char previousChar = '\0';
                 // ProcessText moves end past the token text, so the selection covers the whole
                 // value token.
-                end.ProcessText(valueTerminal.Text, ref sapareChar);
+                end.ProcessText(valueTerminal.Text, ref previousChar);
 
                 SelectTextRange(begin, end);
             }
@@ -451,8 +451,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             {
                 Location begin = new Location(valueTerminal.Location);
                 Location end = new Location(valueTerminal.Location);
-                char sapareChar = '\0';
-                end.ProcessText(valueTerminal.Text, ref sapareChar);
+                char previousChar = '\0';
+                end.ProcessText(valueTerminal.Text, ref previousChar);
 
                 SelectTextRange(begin, end);
             }

@@ -610,23 +610,23 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     // Absolute position where the partial name begins.
                     int absoluteBeginPosition = splitByGoResult.ActualLocation.Position - tempText.Length;
 
-                    TerminalToken toknern = null;
+                    TerminalToken partialNameTerminal = null;
                     // Picks the last terminal whose span contains that offset, end included.
                     foreach (var token in splitByGoResult.CurrentGoBlockAllTerminals)
                     {
                         if (token.Location.Position <= absoluteBeginPosition
                             && absoluteBeginPosition <= token.Location.Position + token.Text.Length)
                         {
-                            toknern = token;
+                            partialNameTerminal = token;
                         }
                     }
-                    if (toknern != null)
+                    if (partialNameTerminal != null)
                     {
-                        Location partialNameLocation = new Location(toknern.Location);
+                        Location partialNameLocation = new Location(partialNameTerminal.Location);
 
                         char log = '\0';
 
-                        var tokenText = toknern.Text;
+                        var tokenText = partialNameTerminal.Text;
 
                         // Steps through the token text until the location reaches the partial
                         // name's start, so HintLocation carries the right line and column even

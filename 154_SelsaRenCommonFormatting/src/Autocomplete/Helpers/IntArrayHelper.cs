@@ -9,10 +9,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 		internal static bool EndWith(int[] value, int[] tail)
 		{
 			var length = value.Length;
-			var taily = tail.Length;
-			if (taily > length) return false;
-			for (var i = 1; i <= taily; i++)
-				if (value[length - i] != tail[taily - i]) return false;
+			var tailLength = tail.Length;
+			if (tailLength > length) return false;
+			for (var i = 1; i <= tailLength; i++)
+				if (value[length - i] != tail[tailLength - i]) return false;
 			return true;
 		}
 

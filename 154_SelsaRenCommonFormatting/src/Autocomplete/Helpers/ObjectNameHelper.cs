@@ -322,19 +322,19 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 			// match clears the first three parts.
 			for (var i = objectParts.Length - namesCount - 1; i >= 0; i--)
 			{
-				bool therIsMatch = true;
+				bool thereIsMatch = true;
 				for (var j = 0; j < namesCount; j++)
 				{
 					var name = names[j];
 					var isMatch = !AreEqualStrings(name, objectName.GetObjectNamePart(objectParts[i + j]), ignoreCase);
 					if (!string.IsNullOrEmpty(name) && isMatch)
 					{
-						therIsMatch = false;
+						thereIsMatch = false;
 						break;
 					}
 				}
 
-				if (therIsMatch)
+				if (thereIsMatch)
 				{
 					for (var j = 0; j < i + namesCount; j++)
 						objectName.SetObjectNamePart(objectParts[j], string.Empty);

@@ -798,22 +798,22 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types
             int len = str.Length;
             foreach (System.Collections.Generic.KeyValuePair<SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper.QuoteType, Char> quote in quotes)
             {
-                int quoteOccurences = 0;
+                int quoteOccurrences = 0;
                 int i;
                 // This counts the run of quote characters at the end of the part. An odd count
                 // means a real closing quote, because doubled quotes are escapes. For example,
                 // ab]] ends with an escaped bracket and does not close, while ab]]] does close.
                 for (i = (len - 1); ((i >= 0) && (str[i] == quote.Value)); --i)
                 {
-                    quoteOccurences++;
+                    quoteOccurrences++;
                 }
                 // When the whole part consists of quote characters, the first one is the opening
                 // quote and is not counted.
                 if (((len > 0) && (i < 0)) && (beginningQuoteType == quote.Key))
                 {
-                    quoteOccurences--;
+                    quoteOccurrences--;
                 }
-                if ((quoteOccurences % 2) == 1)
+                if ((quoteOccurrences % 2) == 1)
                 {
                     return quote.Key;
                 }

@@ -2752,30 +2752,30 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
             {
                 return false;
             }
-            DataSource makedDs = null;
+            DataSource matchedDs = null;
             foreach (DataSource ds in allowedDsByObject)
             {
                 // If more than one source equals the qualifier exactly, the result is ambiguous
                 // and nothing is bound.
                 if (column.ParentName.Equals(ds))
                 {
-                    if (makedDs != null)
+                    if (matchedDs != null)
                     {
                         return false;
                     }
-                    makedDs = ds;
+                    matchedDs = ds;
                 }
             }
-            if (makedDs != null)
+            if (matchedDs != null)
             {
                 if (onlyCheck)
                 {
                     // In check-only mode, a single exact match is reported without binding.
                     return true;
                 }
-                AddColumn(makedDs, column, false);
+                AddColumn(matchedDs, column, false);
             }
-            return makedDs != null;
+            return matchedDs != null;
         }
 
         private void ArrangeColumns(IEnumerable<ParsedColumn> columns)

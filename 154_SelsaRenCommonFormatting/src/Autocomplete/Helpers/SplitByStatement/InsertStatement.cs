@@ -114,7 +114,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
             terminalEnum.Reset();
             var processClauseParameters = new ProcessClauseParameters { CurrentClause = DESTINATION };
 
-            var isSeletAdded = false;
+            var isSelectAdded = false;
             while (terminalEnum.MoveNext())
             {
                 if (terminalEnum.Current != null)
@@ -151,7 +151,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                         case Keywords.SELECT:
                             // Only the first top-level SELECT starts the values clause; later
                             // SELECT tokens, such as those in a UNION, are appended to it.
-                            if (!isSeletAdded && processClauseParameters.CurrentClause != VALUES)
+                            if (!isSelectAdded && processClauseParameters.CurrentClause != VALUES)
                             {
                                 // Opening parentheses at the end of the destination belong to
                                 // "(SELECT ...", so they are moved into the select clause. For "t
@@ -177,7 +177,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                                         m_clauses[processClauseParameters.CurrentClause]
                                             = new SelectStatement(SplitByGoResult, terminalEnum.Current.Location);
                                     }
-                                    isSeletAdded = true;
+                                    isSelectAdded = true;
                                 }
                             }
                             break;

@@ -1363,14 +1363,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
             FindColumnsHelper finder = new FindColumnsHelper(m_currentMetadata);
 
-            foreach (ProcessingItem procesingItem in items)
+            foreach (ProcessingItem processingItem in items)
             {
                 // m_currentQueryLevel is stamped on each hint made for this item.
                 // m_possibleSchemaName keeps the schema of the last source of the last non-empty
                 // item, and that schema is used later to find temporary objects.
-                m_currentQueryLevel = procesingItem.QueryLevel;
+                m_currentQueryLevel = processingItem.QueryLevel;
 
-                var dataSources = finder.ProcessTableSourceScript(procesingItem);
+                var dataSources = finder.ProcessTableSourceScript(processingItem);
 
                 if (dataSources.Count > 0)
                 {
@@ -1386,8 +1386,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                     }
                     else
                     {
-                        GenerateAliasHints(ds, procesingItem.GenerateHints, procesingItem.UseWithAliases,
-                                   procesingItem.GenerateOnlyDestinationDs ? procesingItem.IndefiniteDs : null);
+                        GenerateAliasHints(ds, processingItem.GenerateHints, processingItem.UseWithAliases,
+                                   processingItem.GenerateOnlyDestinationDs ? processingItem.IndefiniteDs : null);
                     }
                 }
             }
