@@ -52,7 +52,7 @@ namespace SelsaRen.Common.Formatting.Helpers
 
             List<XmlElement> oldDescendants = GetDescendants(xmlDoc.DocumentElement, oldPath, new AxXmlNode(oldTag), oldValue);
 
-            foreach (XmlElement oldDescedants in oldDescendants)
+            foreach (XmlElement oldDescendant in oldDescendants)
             {
                 numOfAddedOptions += AddOption(ref xmlDoc, newPath, newTag, newValue);
             }
@@ -126,9 +126,9 @@ namespace SelsaRen.Common.Formatting.Helpers
 
             List<XmlElement> oldDescendants = GetDescendants(xmlDoc.DocumentElement, oldPath, new AxXmlNode(oldTag));
 
-            foreach (XmlElement oldDescedants in oldDescendants)
+            foreach (XmlElement oldDescendant in oldDescendants)
             {
-                numOfAddedOptions += AddOption(ref xmlDoc, newPath, newTag, oldDescedants.InnerText);
+                numOfAddedOptions += AddOption(ref xmlDoc, newPath, newTag, oldDescendant.InnerText);
             }
 
             return numOfAddedOptions;
@@ -304,9 +304,9 @@ namespace SelsaRen.Common.Formatting.Helpers
             int numOfAddedOptions = 0;
             List<XmlElement> descendants = GetDescendants(xmlDoc.DocumentElement, path, new AxXmlNode(tag), oldValue);
 
-            foreach (XmlElement descedants in descendants)
+            foreach (XmlElement descendant in descendants)
             {
-                descedants.InnerText = newValue;
+                descendant.InnerText = newValue;
                 numOfAddedOptions++;
             }
             return numOfAddedOptions;

@@ -22,17 +22,17 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
             var mergeKeyword = token.AsNonterminal.FindTokenNonRecursive((int) MS_TSql_100_SyntaxidTokens.EMerge);
 
             //WhenClauses
-            foreach (var classNontem in token.AsNonterminal.FindTokens(new[] { (int) ExpressionsAndFunctionsTokens.EWhenClause }, new[] { (int) ExpressionsAndFunctionsTokens.EWhenClauseMatched }, null))
+            foreach (var whenClause in token.AsNonterminal.FindTokens(new[] { (int) ExpressionsAndFunctionsTokens.EWhenClause }, new[] { (int) ExpressionsAndFunctionsTokens.EWhenClauseMatched }, null))
             {
-                SqlFormatterHelper.ShiftFirstNonCommentTokenOnNewLine(classNontem);
-                var thenClause = classNontem.AsNonterminal.FindTokenNonRecursive((int) MS_TSql_100_SyntaxidTokens.EThen);
+                SqlFormatterHelper.ShiftFirstNonCommentTokenOnNewLine(whenClause);
+                var thenClause = whenClause.AsNonterminal.FindTokenNonRecursive((int) MS_TSql_100_SyntaxidTokens.EThen);
                 if (thenClause != null)
                 {
                     SqlFormatterHelper.ShiftTokenOnNewLine(thenClause);
                     // THEN is indented 6 columns from the MERGE keyword, and that indent closes
                     // after its WHEN clause.
                     SqlFormatterHelper.SetIndentTag(thenClause, new RelativeIndentTag(mergeKeyword, 6, m_options, IndentApplyType.Before));
-                    SqlFormatterHelper.SetIndentTag(classNontem, new DecrementIndentTag(IndentApplyType.After));
+                    SqlFormatterHelper.SetIndentTag(whenClause, new DecrementIndentTag(IndentApplyType.After));
                 }
             }
 

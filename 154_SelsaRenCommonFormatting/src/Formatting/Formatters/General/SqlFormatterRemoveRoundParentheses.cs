@@ -716,14 +716,14 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
         private void RemoveRoundParenthesesReplaceToken(Token oldToken, Token newToken)
         {
             // Add whitespaces before if there is not present
-            char symbolWithParenthesses = oldToken.Text.ToCharArray()[0];
+            char symbolWithParentheses = oldToken.Text.ToCharArray()[0];
             // Only the first character of each text is compared. The spacing changes only when the
             // old text began with "(" and the new one does not, because then the space the paren
             // used to give would be lost, as in "AND(x)" turning into "ANDx".
-            char symbolWithoutParenthesses = newToken.Text.ToCharArray()[0];
-            if (symbolWithParenthesses != symbolWithoutParenthesses)
+            char symbolWithoutParentheses = newToken.Text.ToCharArray()[0];
+            if (symbolWithParentheses != symbolWithoutParentheses)
             {
-                if (symbolWithParenthesses == '(')
+                if (symbolWithParentheses == '(')
                 {
                     // When nothing came before the paren, a single space keeps the new token apart
                     // from the preceding word. When something did come before it, that text moves
