@@ -1864,8 +1864,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
             // AddAdditionalScriptsToEnd.
             m_endAdditionalScripts = helper.DataManipulationItems;
 
-            string tableScipt = GenerateChangeTableFinalScript(new ISqlObject[]{ foreignKey.RefTable, foreignKey.FKTable }, helper);
-            result.Append(tableScipt);
+            string tableScript = GenerateChangeTableFinalScript(new ISqlObject[]{ foreignKey.RefTable, foreignKey.FKTable }, helper);
+            result.Append(tableScript);
             return RefactorPostProcess(result.ToString());
         }
 
@@ -2190,8 +2190,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
             // changes appear in the sync script.
             List<SqlObject> objects = new List<SqlObject>(helper.DroppedObjects);
             objects.Add(primaryTable);
-            string tableScipt = GenerateChangeTableFinalScript(objects.ToArray(), helper);
-            result.Append(tableScipt);
+            string tableScript = GenerateChangeTableFinalScript(objects.ToArray(), helper);
+            result.Append(tableScript);
 
             return RefactorPostProcess(result.ToString());
         }

@@ -539,7 +539,7 @@ using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
             }
 
             // Leading whitespace from the parsed token is trimmed before storing.
-            string expresstion = modifiedExpression[0].Value.TextWithGarbage.TrimStart();
+            string expression = modifiedExpression[0].Value.TextWithGarbage.TrimStart();
 
             SqlColumnConstraint sqlColumnConstraint = subObject as SqlColumnConstraint;
             if (sqlColumnConstraint != null)
@@ -548,24 +548,24 @@ using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
                 {
                     // Check constraint bodies are wrapped in parentheses, e.g. x > 0 becomes (x >
                     // 0); default bodies are stored as returned.
-                    sqlColumnConstraint.Body = string.Format(CultureInfo.InvariantCulture, "({0})", expresstion);
+                    sqlColumnConstraint.Body = string.Format(CultureInfo.InvariantCulture, "({0})", expression);
                 }
                 else if (sqlColumnConstraint is SqlDefaultConstraint)
                 {
-                    sqlColumnConstraint.Body = expresstion;
+                    sqlColumnConstraint.Body = expression;
                 }
             }
 
             Sql2008Index sqlIndex = subObject as Sql2008Index;
             if (sqlIndex != null)
             {
-                sqlIndex.FilterDefinition = expresstion;
+                sqlIndex.FilterDefinition = expression;
             }
 
             Sql2008Statistics statistic = subObject as Sql2008Statistics;
             if (statistic != null)
             {
-                statistic.FilterDefinition = expresstion;
+                statistic.FilterDefinition = expression;
             }
         }
 

@@ -41,9 +41,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.InsertStatement
                 new[] {(int)SymbolType.ExecuteStatementSelect, (int)SymbolType.InsertIntoOutput}, new int[0]);
             if (name == null)
                 return;
-            var inserComponentsToken = token.AsNonterminal.FindTokenNonRecursive(SymbolType.InsertComponents);
+            var insertComponentsToken = token.AsNonterminal.FindTokenNonRecursive(SymbolType.InsertComponents);
             // An empty list means no explicit column list was written.
-            var columns = GetInsertingColumns(inserComponentsToken.AsNonterminal);
+            var columns = GetInsertingColumns(insertComponentsToken.AsNonterminal);
             string errorMessage = null;
 
             switch (name.Symbol.Index)

@@ -1594,10 +1594,10 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
             if (exp != null)
             {
-                List<Token> selectExpresssionList = ParsedTreeHelper.FindTokens(exp, SqlParser.Symbols.PrimaryExpression);
-                if (selectExpresssionList.Count > 0)
+                List<Token> selectExpressionList = ParsedTreeHelper.FindTokens(exp, SqlParser.Symbols.PrimaryExpression);
+                if (selectExpressionList.Count > 0)
                 {
-                    foreach (Token selectExpr in selectExpresssionList)
+                    foreach (Token selectExpr in selectExpressionList)
                     {
                         List<ParsedColumn> currCols = new List<ParsedColumn>();
                         FindDependencyInExpression(selectExpr.AsNonterminal, true, false, true, ref currCols);
@@ -1803,11 +1803,11 @@ namespace SelsaRen.Common.Refactoring.Helpers
         {
             DataSourceArray ret = new DataSourceArray();
 
-            var expresionVal = (NonterminalToken)ParsedTreeHelper.FindToken(root, SqlParser.Symbols.PrimaryExpression, false);
+            var expressionVal = (NonterminalToken)ParsedTreeHelper.FindToken(root, SqlParser.Symbols.PrimaryExpression, false);
 
-            if (expresionVal != null)
+            if (expressionVal != null)
             {
-                ret.AddRange(FindDependencyInExpression(expresionVal, true, false, false, ref columns));
+                ret.AddRange(FindDependencyInExpression(expressionVal, true, false, false, ref columns));
             }
             return ret;
         }
@@ -1816,9 +1816,9 @@ namespace SelsaRen.Common.Refactoring.Helpers
         {
             DataSourceArray ret = new DataSourceArray();
 
-            var expresionVal = ParsedTreeHelper.FindTokens(root, SqlParser.Symbols.PrimaryExpression, new List<int>());
+            var expressionVal = ParsedTreeHelper.FindTokens(root, SqlParser.Symbols.PrimaryExpression, new List<int>());
 
-            foreach(NonterminalToken expression in expresionVal)
+            foreach(NonterminalToken expression in expressionVal)
             {
                 ret.AddRange(FindDependencyInExpression(expression, true, false, false, ref columns));
             }
@@ -2160,12 +2160,12 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
             for (int i = 0; i < expression.Tokens.Length; i++)
             {
-                Token chield = expression.Tokens[i];
+                Token child = expression.Tokens[i];
 
-                switch (chield.Symbol.Index)
+                switch (child.Symbol.Index)
                 {
                     case SqlParser.Symbols.CTE_ObjName:
-                        ret = new DataSource(chield, true, m_source);
+                        ret = new DataSource(child, true, m_source);
                         // The CTE name doubles as its alias, so HasAlias finds it by name.
                         ret.AddAlias(ret.Name);
                         break;
@@ -2173,7 +2173,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
                     case SqlParser.Symbols.ObjectNameList:
                         if (ret != null)
                         {
-                            IEnumerable<ParsedColumn> tempColumns = GetParsedColumnsFromObjectNameList((NonterminalToken)chield);
+                            IEnumerable<ParsedColumn> tempColumns = GetParsedColumnsFromObjectNameList((NonterminalToken)child);
                             // Columns of an explicit list are all forced to be source columns.
                             CopyColumnsToAliasSource(ret, tempColumns, true);
                         }

@@ -79,7 +79,7 @@ namespace SelsaRen.Common.Refactoring.Types
 
             char previousChar = char.MinValue;
 
-            bool firsLineBreak = true;
+            bool firstLineBreak = true;
 
             foreach (char chr in text)
             {
@@ -89,13 +89,13 @@ namespace SelsaRen.Common.Refactoring.Types
                         // A "\n" directly after "\r" belongs to the same break and is skipped,
                         // while a lone "\r" or "\n" is one break. From (0, 0) with no row lengths,
                         // "a\r\nb" ends at (1, 1).
-                        if ((previousChar != '\r') && (!NextLine(ref firsLineBreak, linesLengthList, innerColumn)))
+                        if ((previousChar != '\r') && (!NextLine(ref firstLineBreak, linesLengthList, innerColumn)))
                         {
                             return;
                         }
                         break;
                     case '\r':
-                        if (!NextLine(ref firsLineBreak, linesLengthList, innerColumn))
+                        if (!NextLine(ref firstLineBreak, linesLengthList, innerColumn))
                         {
                             return;
                         }
@@ -112,13 +112,13 @@ namespace SelsaRen.Common.Refactoring.Types
         /// <summary>
         /// Moves to the next line
         /// </summary>
-        /// <param name="firsLineBreak">Specifies if this line break is a first line break</param>
+        /// <param name="firstLineBreak">Specifies if this line break is a first line break</param>
         /// <param name="linesLengthList">Lengths of the rows</param>
         /// <param name="innerColumn">Place where we found that we should go to the next line. Needed for some obscure features</param>
         /// <returns>True if successful, otherwise we should stop processing this string</returns>
-        private bool NextLine(ref bool firsLineBreak, List<int> linesLengthList, int innerColumn)
+        private bool NextLine(ref bool firstLineBreak, List<int> linesLengthList, int innerColumn)
         {
-            if (firsLineBreak)
+            if (firstLineBreak)
             {
                 // Only the first break checks the row length. If the column has not yet reached
                 // the end of its row, the column goes back to its entry value, the line stays, and
@@ -132,7 +132,7 @@ namespace SelsaRen.Common.Refactoring.Types
                 }
             }
             // Every later break in the same text moves to the next line without the check.
-            firsLineBreak = false;
+            firstLineBreak = false;
 
             this.line++;
             this.column = 0;
