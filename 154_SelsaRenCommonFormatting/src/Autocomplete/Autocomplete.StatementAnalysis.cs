@@ -594,15 +594,15 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             {
                 if (!(st is WithStatement))
                 {
-                    bool masteralias = false;
+                    bool masterAlias = false;
                     foreach (TerminalToken terminalToken in st.Terminals)
                     {
                         if (terminalToken.Symbol.Index == 153)
                         {
-                            masteralias = true;
+                            masterAlias = true;
                         }
                     }
-                    dsStatements.Add(masteralias
+                    dsStatements.Add(masterAlias
                             ? new DataSourceProcessingStatement(st, true)
                             : new DataSourceProcessingStatement(st, false));
                 }

@@ -1103,9 +1103,9 @@ namespace SelsaRen.Common.Formatting.Helpers
 
             // This covers the form where the alias is given through an assignment inside the
             // select source, which needs no extra alias.
-            List<Token> tokenleftValues = (selectBody.FindTokenNonRecursive((int)SymbolIndex.select_source) as NonterminalToken)?.FindTokensNonRecursive((int)SymbolIndex.separator_assignment,
+            List<Token> tokenLeftValues = (selectBody.FindTokenNonRecursive((int)SymbolIndex.select_source) as NonterminalToken)?.FindTokensNonRecursive((int)SymbolIndex.separator_assignment,
                     (int)SymbolIndex.symbol_assignment);
-            if (tokenleftValues?.Count > 0)
+            if (tokenLeftValues?.Count > 0)
             {
                 return true;
             }

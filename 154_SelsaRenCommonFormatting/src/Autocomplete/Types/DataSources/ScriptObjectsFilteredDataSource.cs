@@ -66,7 +66,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         {
             List<IHint> deleteList = new List<IHint>();
             List<IHint> addList = new List<IHint>();
-            List<IHint> modifiedlist = new List<IHint>();
+            List<IHint> modifiedList = new List<IHint>();
 
             IList<IHint> hints = e.Hints;
             if (hints != null && hints.Count > 0)
@@ -80,7 +80,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                         deleteList = GetFilteredCollection(hints);
                         break;
                     case HintCollectionUpdateType.Modified:
-                        modifiedlist = GetFilteredCollection(hints);
+                        modifiedList = GetFilteredCollection(hints);
                         break;
                     // Filter-change notifications are forwarded as they are, without location
                     // filtering.
@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             }
             // Always raised, even when the update has no hints, so listeners receive an event,
             // possibly with three empty lists.
-            GenerateUpdateEvents(modifiedlist, deleteList, addList);
+            GenerateUpdateEvents(modifiedList, deleteList, addList);
         }
     }
 }

@@ -368,7 +368,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 				start = itemToDelete.Previous;
 			}
 
-			Location deleteFromlocation = new Location(HintCollection.HintLocation);
+			Location deleteFromLocation = new Location(HintCollection.HintLocation);
 
 			char chrTemp = '\0';
 
@@ -381,11 +381,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 					break;
 				}
 
-				deleteFromlocation.ProcessText(itemToDelete.Value.Text, ref chrTemp);
+				deleteFromLocation.ProcessText(itemToDelete.Value.Text, ref chrTemp);
 
 			}
 
-			Location deleteToLocation = new Location(deleteFromlocation);
+			Location deleteToLocation = new Location(deleteFromLocation);
 			deleteToLocation.ProcessText(start.Value.Text, ref chrTemp);
 
 			// When start is the prefix, the column item must also be removed in the branch below.
@@ -410,7 +410,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 				m_parentHint = null;
 			}
 
-			HintCollection.DeleteTextRange(deleteFromlocation, deleteToLocation);
+			HintCollection.DeleteTextRange(deleteFromLocation, deleteToLocation);
 			return true;
 		}
 	}

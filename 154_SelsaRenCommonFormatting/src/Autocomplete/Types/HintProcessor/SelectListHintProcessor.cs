@@ -903,13 +903,13 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 
                 string objectName = GenerateObjectName(hint.Parent as BaseHint);
 
-                string textToinsert = hint.GetCodeStringWithAlias(quotedAlias, InsertSquareBracketsForIdentifiers, objectName, HintCollection.Autocomplete.Options.InsertColumnOwnerName);
+                string textToInsert = hint.GetCodeStringWithAlias(quotedAlias, InsertSquareBracketsForIdentifiers, objectName, HintCollection.Autocomplete.Options.InsertColumnOwnerName);
 
                 char prevChar = '\0';
-                HintCollection.InsertTextRange(HintCollection.HintLocation, textToinsert ?? hint.DisplayName);
+                HintCollection.InsertTextRange(HintCollection.HintLocation, textToInsert ?? hint.DisplayName);
                 // The hint location is moved past the inserted text and the cursor follows, so
                 // AddDataSource measures from after the wildcard.
-                HintCollection.HintLocation.ProcessText(textToinsert, ref prevChar);
+                HintCollection.HintLocation.ProcessText(textToInsert, ref prevChar);
                 HintCollection.SetCursor(HintCollection.HintLocation);
 
                 AddDataSource(hint.Parent as BaseHint, alias);
@@ -935,14 +935,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 var quotedAlias = GetQuoteIdentifierName(alias);
                 alias = StringHelper.EscapeStringIfNeed(alias);
 
-                string textToinsert = hint.GetCodeStringWithAlias(quotedAlias, InsertSquareBracketsForIdentifiers,
+                string textToInsert = hint.GetCodeStringWithAlias(quotedAlias, InsertSquareBracketsForIdentifiers,
                     GenerateObjectName(hint.ParentName,hint.IsAllowedQuoteName,false), InsertColumnOwnerName);
 
                 // The FROM text goes into the same insert as the wildcard, so the select list and
                 // FROM are added as one edit.
-                textToinsert += AddDataSourceForWildcard(hint.ParentName, alias);
+                textToInsert += AddDataSourceForWildcard(hint.ParentName, alias);
 
-                HintCollection.InsertTextRange(HintCollection.HintLocation, textToinsert);
+                HintCollection.InsertTextRange(HintCollection.HintLocation, textToInsert);
             }
             else
             {

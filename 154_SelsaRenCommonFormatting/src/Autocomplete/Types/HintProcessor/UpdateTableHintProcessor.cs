@@ -249,18 +249,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 startDeleteLocation.ProcessText(checkedHintNode.Value.Text, ref previousChar);
                 checkedHintNode = checkedHintNode.Next;
             }
-            Location endDeletelocation = new Location(startDeleteLocation);
-            endDeletelocation.ProcessText(prefixHintNode.Value.Text, ref previousChar);
+            Location endDeleteLocation = new Location(startDeleteLocation);
+            endDeleteLocation.ProcessText(prefixHintNode.Value.Text, ref previousChar);
             CheckedHints.Remove(prefixHintNode);
             // When a second item goes, it is the next one, so its text extends the same range.
             if (prefixHintNode != commaHintNode)
             {
-                endDeletelocation.ProcessText(commaHintNode.Value.Text, ref previousChar);
+                endDeleteLocation.ProcessText(commaHintNode.Value.Text, ref previousChar);
                 CheckedHints.Remove(commaHintNode);
             }
             if(CheckedHints == null)
                 parentHint = null;
-            HintCollection.DeleteTextRange(startDeleteLocation, endDeletelocation);
+            HintCollection.DeleteTextRange(startDeleteLocation, endDeleteLocation);
 
             return true;
         }
