@@ -2067,9 +2067,9 @@ namespace SelsaRen.Common.Refactoring.Helpers
                     switch (((Token)token).Symbol.Index)
                     {
                         case SqlParser.Symbols.PrimaryExpression:
-                            var tmpcolumns = new List<ParsedColumn>();
-                            ret.AddRange(FindDependencyInExpression(branch, true, false, false, ref tmpcolumns));
-                            columns.AddRange(tmpcolumns);
+                            var tmpColumns = new List<ParsedColumn>();
+                            ret.AddRange(FindDependencyInExpression(branch, true, false, false, ref tmpColumns));
+                            columns.AddRange(tmpColumns);
                             break;
 
                         case SqlParser.Symbols.QueryExpression:
@@ -2431,21 +2431,21 @@ namespace SelsaRen.Common.Refactoring.Helpers
             NonterminalToken updateSetList = (NonterminalToken)ParsedTreeHelper.FindToken(updateStatement, SqlParser.Symbols.UpdateSetList, false);
             if (updateSetList != null)
             {
-                var tmpcolumns = new List<ParsedColumn>();
+                var tmpColumns = new List<ParsedColumn>();
                 // The SET list is read without a main source, so assigned columns are arranged
                 // like any other reference.
-                FindDependencyInUpdateSetList(updateSetList, null, ref tmpcolumns);
+                FindDependencyInUpdateSetList(updateSetList, null, ref tmpColumns);
 
-                ArrangeColumns(tmpcolumns);
+                ArrangeColumns(tmpColumns);
             }
 
             NonterminalToken outputClause = (NonterminalToken)ParsedTreeHelper.FindToken(updateStatement, SqlParser.Symbols.OutputClause, false);
             if (outputClause != null)
             {
-                var tmpcolumns = new List<ParsedColumn>();
-                FindDependencyInOutput(outputClause, mainDependency, ref tmpcolumns);
+                var tmpColumns = new List<ParsedColumn>();
+                FindDependencyInOutput(outputClause, mainDependency, ref tmpColumns);
 
-                ArrangeColumns(tmpcolumns);
+                ArrangeColumns(tmpColumns);
             }
 
             m_selectLevel--;
