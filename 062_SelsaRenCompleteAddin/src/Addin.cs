@@ -877,7 +877,7 @@ namespace SelsaRen.Complete.Addin
             var session = ActiveQueryWindow.Session;
             Session selectedSession = session != null ? new Session(session.Session) : null;
 
-            return new Tuple<object, Session>((object)ActiveQueryWindow, selectedSession);
+            return new Tuple<object, Session>(ActiveQueryWindow, selectedSession);
         }
 
         /// <summary>
@@ -1162,7 +1162,7 @@ namespace SelsaRen.Complete.Addin
                 if (query.Session != null)
                 {
                     Session selectedSession = new Session(query.Session.Session);
-                    queryList.Add(new Tuple<object, Session>((object)query, selectedSession));
+                    queryList.Add(new Tuple<object, Session>(query, selectedSession));
                 }
             }
 
