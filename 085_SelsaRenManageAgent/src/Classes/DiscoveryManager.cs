@@ -429,8 +429,7 @@ namespace SelsaRen.Manage.Agent.Classes
 					enforceRulePrincipals.Add(principal);
 				}
 			}
-			List<EnforceRulePrincipal> rulesPrincipal = enforceRulePrincipals;
-			return rulesPrincipal;
+			return enforceRulePrincipals;
 		}
 
 		private bool IsSupported(ServerInstance instance, int version)
