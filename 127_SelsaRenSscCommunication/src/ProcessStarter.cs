@@ -228,12 +228,12 @@ namespace SelsaRen.Ssc.Communication
                 PROCESS_INFORMATION processInformation;
                 STARTUPINFO startupInfo = new STARTUPINFO();
 
-                SECURITY_ATTRIBUTES processAttributes1 = new SECURITY_ATTRIBUTES();
+                SECURITY_ATTRIBUTES newProcessAttributes = new SECURITY_ATTRIBUTES();
                 SECURITY_ATTRIBUTES threadAttributes = new SECURITY_ATTRIBUTES();
-                processAttributes1.nLength = Marshal.SizeOf(processAttributes1);
+                newProcessAttributes.nLength = Marshal.SizeOf(newProcessAttributes);
                 threadAttributes.nLength = Marshal.SizeOf(threadAttributes);
 
-                if (false == CreateProcessAsUser(newUserHandle, null, app, ref processAttributes1, ref threadAttributes, false, 0,
+                if (false == CreateProcessAsUser(newUserHandle, null, app, ref newProcessAttributes, ref threadAttributes, false, 0,
                     IntPtr.Zero, currentDirectory, ref startupInfo, out processInformation))
                 {
                     Logger.Error("CreateProcessAsUser failed: {0}", GetLastError());
