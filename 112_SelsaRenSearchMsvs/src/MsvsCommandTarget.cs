@@ -476,8 +476,8 @@ namespace SelsaRen.Search.Msvs
         {
             ServiceProvider serviceProvider = new ServiceProvider((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)m_dte);
             IVsDataConnectionsService dataConnectionService = (IVsDataConnectionsService)serviceProvider.GetService(typeof(IVsDataConnectionsService));
-            IVsDataConnectionManager dataConnectionService2 = (IVsDataConnectionManager)serviceProvider.GetService(typeof(IVsDataConnectionManager));
-            IVsDataProviderManager dataConnectionService3 = (IVsDataProviderManager)serviceProvider.GetService(typeof(IVsDataProviderManager));
+            IVsDataConnectionManager dataConnectionManager = (IVsDataConnectionManager)serviceProvider.GetService(typeof(IVsDataConnectionManager));
+            IVsDataProviderManager dataProviderManager = (IVsDataProviderManager)serviceProvider.GetService(typeof(IVsDataProviderManager));
 
             string connName, connString;
             Guid providerGuid;
@@ -493,7 +493,7 @@ namespace SelsaRen.Search.Msvs
                 {
                     providerGuid = dataConnectionService.GetProvider(nId);
                     connString = dataConnectionService.GetConnectionString(nId);
-                    conn = dataConnectionService2.GetDataConnection(ref providerGuid, connString, true);
+                    conn = dataConnectionManager.GetDataConnection(ref providerGuid, connString, true);
                     Messages.ShowMessage(GetConnectionString(conn), "");
                     return;
                 }
