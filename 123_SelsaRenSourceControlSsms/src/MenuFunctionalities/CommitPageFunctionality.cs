@@ -800,12 +800,12 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
         private void GetObjectsWithPendingResolution(ICommitPageObject cpo, ICollection<string> conflictedObjects, ICollection<string> differentObjects)
         {
-            string str;
+            string objectName;
             // Objects without a schema are shown by name alone, otherwise as "schema.name".
             if (string.IsNullOrEmpty(cpo.Schema))
-                str = cpo.Name;
+                objectName = cpo.Name;
             else
-                str = cpo.Schema + "." + cpo.Name;
+                objectName = cpo.Schema + "." + cpo.Name;
 
             var cType = cpo.ChangeType;
             if (cType == ChangeType.UniqueConflict)
@@ -813,16 +813,16 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Every entry after the first carries a ", " prefix, so appending them all gives a
                 // list like "dbo.A, dbo.B".
                 if (differentObjects.Count == 0)
-                    differentObjects.Add(str);
+                    differentObjects.Add(objectName);
                 else
-                    differentObjects.Add(", " + str);
+                    differentObjects.Add(", " + objectName);
             }
             else if (cType == ChangeType.SchemaConflict)
             {
                 if (conflictedObjects.Count == 0)
-                    conflictedObjects.Add(str);
+                    conflictedObjects.Add(objectName);
                 else
-                    conflictedObjects.Add(", " + str);
+                    conflictedObjects.Add(", " + objectName);
             }
         }
 
