@@ -93,7 +93,7 @@ namespace SelsaRen.Comply.Processor.Central
             m_progressDispatcher = new ProgressDispatcher();
             m_progressDispatcher.TamperedEntityDetected += progressDispatcher_TamperedEntityDetected;
             m_progressDispatcher.ProcessingFinished += m_progressDispatcher_ProcessingFinished;
-            var comply = new ComplyDbManager(ManagerActor.CrdConnectionString, (ManagerContext)null);
+            var comply = new ComplyDbManager(ManagerActor.CrdConnectionString, null);
             comply.CheckDataIntegrity(m_progressDispatcher);
             // Reads TotalCount after CheckDataIntegrity returns.
             return m_progressDispatcher.TotalCount;
