@@ -100,7 +100,7 @@ namespace SelsaRen.Comply.Crd.Api
                 commands.Add(online);
 
                 // install schema
-                SqlHelper.ExecuteQueries(connectionString, commands, 120);
+                SqlHelper.ExecuteQueries(connectionString, commands, SqlHelper.COMMAND_TIMEOUT);
 
                 // The rename runs on its own batch after the install batch; if it throws, the
                 // dated database remains on the server.
@@ -151,7 +151,7 @@ namespace SelsaRen.Comply.Crd.Api
                 var cmd = SqlHelper.GetSqlQuery("SelsaRen.Comply.Crd.Api.CrdSchema.DropDatabase.sql", typeof(CrdInstaller).Assembly);
                 connectionString = SqlHelper.SetInitialCatalogMaster(connectionString);
 
-                SqlHelper.ExecuteQuery(connectionString, cmd, 120);
+                SqlHelper.ExecuteQuery(connectionString, cmd, SqlHelper.COMMAND_TIMEOUT);
             }
             finally
             {
@@ -421,7 +421,7 @@ namespace SelsaRen.Comply.Crd.Api
                 }
 
                 // install schema
-                SqlHelper.ExecuteQueries(connectionString, commands, 120);
+                SqlHelper.ExecuteQueries(connectionString, commands, SqlHelper.COMMAND_TIMEOUT);
 
                 Logger.Info("CRD upgraded.");
             }
@@ -449,7 +449,7 @@ namespace SelsaRen.Comply.Crd.Api
 
             var commands = new[]{offline, rename, online};
 
-            SqlHelper.ExecuteQueries(connectionString, commands, 120);
+            SqlHelper.ExecuteQueries(connectionString, commands, SqlHelper.COMMAND_TIMEOUT);
         }
 
         public static void UpdateVersionInCRD(string connectionString)
