@@ -565,7 +565,7 @@ namespace SelsaRen.Comply.Processor.Central
         {
             try
             {
-                SqlHelper.ExecuteQuery(ManagerActor.CrdConnectionString, "TRUNCATE TABLE [SelsaRen].[AlertReports]", 120);
+                SqlHelper.ExecuteQuery(ManagerActor.CrdConnectionString, "TRUNCATE TABLE [SelsaRen].[AlertReports]", SqlHelper.COMMAND_TIMEOUT);
             }
             catch (Exception ex)
             {
