@@ -1283,7 +1283,7 @@ namespace SelsaRen.Complete.Addin
         {
             // Uses the first selected cell of the first results grid. There must be at least one
             // grid and one selected cell, or the indexing throws.
-            return ((QueryWindow)ActiveQueryWindow).getSelectedCellsPositions(((QueryWindow)ActiveQueryWindow).GetAllGrids()[0])[0];
+            return ActiveQueryWindow.getSelectedCellsPositions(ActiveQueryWindow.GetAllGrids()[0])[0];
         }
 
         /// <summary>
