@@ -190,7 +190,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 // as the other overloads do.
                 MappedObjects mo = new MappedObjects(dmi.InvalidateDatabase);
 
-                IObjectMappingInfo miOld = mo.GetObjectMapping((IMappedObject)context);
+                IObjectMappingInfo miOld = mo.GetObjectMapping(context);
                 // NewName resolves the current mapping from the old one and the name now shown, so
                 // a renamed object is found under its new name.
                 IObjectMappingInfo result = dmi.NewName(miOld,
