@@ -18,7 +18,7 @@ namespace SelsaRen.SourceControl.WrapperLocalization
             // and fills the out string from that package's localized resources.
             objVsShell.LoadPackageString(
                 ref packageGuid,
-                (uint)13018,
+                13018,
                 out bstrResourceString);
 
             return bstrResourceString;
