@@ -42,7 +42,7 @@ namespace SelsaRen.QueryExecutionPlan.DataModel.QueryExecution
 
             // Only the first plan item describes this statement; a null plan leaves Text and
             // SubStatements empty.
-            var stmt = (plan?.Items?.FirstOrDefault()) as BaseStmtInfoType;
+            var stmt = plan?.Items?.FirstOrDefault();
 
             if (stmt != null)
             {
