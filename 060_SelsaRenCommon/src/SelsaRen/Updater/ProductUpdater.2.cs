@@ -190,7 +190,7 @@ namespace SelsaRen.Updater
                 return false;
             }
 
-            m_downloadPath = Path.Combine(Path.GetTempPath(), releaseInfo.ProductName + ".exe");
+            m_downloadPath = Path.Combine(Path.GetTempPath(), Path.GetFileName(releaseInfo.ProductName) + ".exe");
 
             using (var fs = new FileStream(m_downloadPath, FileMode.Create))
             {

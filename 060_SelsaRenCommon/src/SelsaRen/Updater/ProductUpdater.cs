@@ -157,7 +157,7 @@ namespace SelsaRen.Updater
                 release = UpdateInfo.Release;
             if (release == null)
                 return false;
-            m_downloadPath = Path.Combine(Path.GetTempPath(), release.ProductName + ".exe");
+            m_downloadPath = Path.Combine(Path.GetTempPath(), Path.GetFileName(release.ProductName) + ".exe");
             using (FileStream fs = new FileStream(m_downloadPath, FileMode.Create))
             {
                 m_downloader.DownloadFile(release.DownloadURL, fs, TIMEOUT_DOWNLOAD, "");
