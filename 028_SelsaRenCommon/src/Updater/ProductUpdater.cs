@@ -116,7 +116,7 @@ namespace SelsaRen.Common.Updater
             if (release == null)
                 return false;
 
-            m_downloadPath = Path.Combine(Path.GetTempPath(), string.Format("{0}.exe", release.ProductName));
+            m_downloadPath = Path.Combine(Path.GetTempPath(), string.Format("{0}.exe", Path.GetFileName(release.ProductName)));
             using (var outputStream = new FileStream(m_downloadPath, FileMode.Create))
             {
                 DownloadFile(release.DownloadURL, outputStream);
