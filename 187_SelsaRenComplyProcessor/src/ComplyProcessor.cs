@@ -221,7 +221,9 @@ namespace SelsaRen.Comply.Processor
                         connection.Close();
                     }
 
-                    LogHelper.Log("ComplyProcessor.Run method successfully connected to Server. Connection string: {0}", connectionString);
+                    var loggedConnectionString = new SqlConnectionStringBuilder(connectionString);
+                    loggedConnectionString.Remove("Password");
+                    LogHelper.Log("ComplyProcessor.Run method successfully connected to Server. Connection string: {0}", loggedConnectionString.ConnectionString);
                     break;
                 }
                 catch (Exception x)
