@@ -12,7 +12,7 @@ namespace Scripting.Tests
 {
     /// <summary>
     /// Load options saved as XML, pre-2005 stand-ins for CLR objects, a script written in the encoding asked for,
-    /// and a job history row's duration.
+    /// a job history row's duration, and the brackets around a login's names.
     /// </summary>
     public class MendedScriptingTests
     {
@@ -94,6 +94,20 @@ namespace Scripting.Tests
             var history = new JobHistory();
             Assert.True(history.Init(row));
             Assert.Equal(new TimeSpan(1, 2, 3), history.RunDuration.TimeOfDay);
+        }
+
+        [Fact]
+        public void ALoginScriptedFor2005DoublesTheClosingBracketInItsNames()
+        {
+            var login = new Login { Name = "app]user", Formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.Sql2005) };
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(Login).GetField("isSql2005", flags).SetValue(login, true);
+            typeof(Login).GetField("sid", flags).SetValue(login, "0x01");
+            typeof(Login).GetField("defDatabase", flags).SetValue(login, "sales]db");
+
+            string script = TableScriptingTests.Script(login);
+            Assert.Contains("CREATE LOGIN [app]]user]", script);
+            Assert.Contains("DEFAULT_DATABASE = [sales]]db]", script);
         }
     }
 }

@@ -120,7 +120,7 @@ namespace SelsaRen.Common.ServerScripting
 
 		    if (this.DefaultDatabase != null) defaultDatabase = this.DefaultDatabase;
 		    // Quotes are doubled because this value is embedded in N'...' literals in the older
-		    // script; the bracketed branches below use the raw defaultDatabase instead.
+		    // script; the bracketed branches below double its ] instead.
 		    string dbName = defaultDatabase.Replace("'", "''");
 
             // On servers flagged as 2005 or later the CREATE LOGIN syntax is used; the else branch
@@ -137,7 +137,7 @@ namespace SelsaRen.Common.ServerScripting
                         script.Write(
                             "CREATE LOGIN [{0}] FROM WINDOWS WITH \n\tDEFAULT_DATABASE=[{1}],\n\tDEFAULT_LANGUAGE=[{2}]\n"
                             , Name
-                            , defaultDatabase
+                            , defaultDatabase.Replace("]", "]]")
                             , Language
                         );
                     }
@@ -146,7 +146,7 @@ namespace SelsaRen.Common.ServerScripting
                         script.Write(
                             "CREATE LOGIN [{0}] FROM WINDOWS WITH \n\tDEFAULT_DATABASE=[{1}]\n"
                             , Name
-                            , defaultDatabase
+                            , defaultDatabase.Replace("]", "]]")
                         );
                     }
                 }
@@ -154,8 +154,8 @@ namespace SelsaRen.Common.ServerScripting
                 {
                     script.Write(
                             "CREATE LOGIN [{0}] FROM CERTIFICATE [{1}]\n"
-                            , Name
-                            , this.certificateName
+                            , Name.Replace("]", "]]")
+                            , this.certificateName.Replace("]", "]]")
                         );
                 }
                 else
@@ -174,9 +174,9 @@ namespace SelsaRen.Common.ServerScripting
                             CHECK_EXPIRATION = {4},
                             CHECK_POLICY = {5}
                         "
-                            , Name
+                            , Name.Replace("]", "]]")
                             , Sid.Replace("-", string.Empty)
-                            , defaultDatabase
+                            , defaultDatabase.Replace("]", "]]")
                             , Language
                             , this.IsExpirationChecked ? "ON" : "OFF"
                             , this.IsPolicyChecked ? "ON" : "OFF"
@@ -192,9 +192,9 @@ namespace SelsaRen.Common.ServerScripting
                                 CHECK_EXPIRATION = {3},
                                 CHECK_POLICY = {4}
                             "
-                            , Name
+                            , Name.Replace("]", "]]")
                             , Sid.Replace("-", string.Empty)
-                            , defaultDatabase
+                            , defaultDatabase.Replace("]", "]]")
                             , this.IsExpirationChecked ? "ON" : "OFF"
                             , this.IsPolicyChecked ? "ON" : "OFF"
                         );
