@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading.Tasks;
 using DependencyExplorer.Model.Database_Model;
 using SelsaRen.Common.Dependency;
@@ -41,6 +43,32 @@ namespace DependencyExplorer.Tests
             string file = Path.Combine(folder, "Sales.axde");
             DeContext.Instance.SaveProject(file);
             return file;
+        }
+
+        /// <summary>
+        /// A saved project loads back; a file of another list type is refused and the objects stay.
+        /// </summary>
+        [Fact]
+        public void ProjectLoadsOnlyTheObjectModelsSaveProjectWrites()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                var context = new DeContext { Objects = new List<ObjectModel> { new ObjectModel { ObjectName = "V" }, Table("Orders", "V") } };
+                context.SaveProject(file);
+                context.Objects = null;
+                context.LoadProject(file);
+                Assert.Equal("V", context.Objects[1].Dependencies[0].ObjectName);
+
+                using (var output = File.Create(file))
+                    new BinaryFormatter().Serialize(output, new Collection<ObjectModel> { Table("T") });
+                context.LoadProject(file);
+                Assert.IsType<List<ObjectModel>>(context.Objects);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

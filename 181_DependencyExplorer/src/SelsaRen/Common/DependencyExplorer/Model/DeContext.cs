@@ -1,3 +1,4 @@
+using SelsaRen.Common.Dependency;
 using SelsaRen.Common.DependencyExplorer.DataSources;
 using SelsaRen.Common.DependencyExplorer.Model.Types;
 using DependencyExplorer.Model.Database_Model;
@@ -7,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using yWorks.Graph;
 using yWorks.Layout;
@@ -165,7 +167,7 @@ namespace SelsaRen.Common.DependencyExplorer.Model
                 // Loading from file
                 using (var input = new FileStream(file, FileMode.Open))
                 {
-                    var formatter = new BinaryFormatter();
+                    var formatter = new BinaryFormatter { Binder = new ProjectBinder() };
                     Objects =
                         (IList<ObjectModel>) formatter.Deserialize(input);
                 }
@@ -182,6 +184,31 @@ namespace SelsaRen.Common.DependencyExplorer.Model
             {
                 var formatter = new BinaryFormatter();
                 formatter.Serialize(output, Objects);
+            }
+        }
+
+        /// <summary>
+        /// Admits only the types of the object models SaveProject writes; any other type refuses the file
+        /// </summary>
+        private class ProjectBinder : SerializationBinder
+        {
+            private static readonly Type[] m_types =
+            {
+                typeof(List<ObjectModel>), typeof(ObjectModel), typeof(TableViewModel), typeof(ItemClass),
+                typeof(List<DependencyModel>), typeof(DependencyModel), typeof(DependencyType), typeof(List<string>),
+                typeof(List<ColumnModel>), typeof(ColumnModel), typeof(List<ConstraintsModel>), typeof(ConstraintsModel),
+                typeof(List<IndexModel>), typeof(IndexModel), typeof(List<TriggerModel>), typeof(TriggerModel),
+                typeof(List<DependingColumnModel>), typeof(DependingColumnModel), typeof(SelsaRen.Common.UI.Icons),
+                typeof(List<ObjectColumnModel>), typeof(ObjectColumnModel)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (var type in m_types)
+                    if (type.FullName == typeName)
+                        return type;
+
+                throw new SerializationException(typeName);
             }
         }
     }
