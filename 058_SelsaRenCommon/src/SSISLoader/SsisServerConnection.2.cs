@@ -2,6 +2,7 @@ using System;
 using System.Security;
 using SelsaRenCommon;
 using System.Management.Automation;
+using System.Management.Automation.Language;
 using System.Collections.Generic;
 using SelsaRen.Common.SsisLoader.Common;
 using SelsaRen.Common.SsisLoader.Helpers;
@@ -278,7 +279,8 @@ namespace SelsaRen.Common.SsisLoader
                 using (PowerShell ps = PowerShell.Create())
                 {
                     string psCommand = string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.GETSSISFROMREMOTE,
-                        model.Username, model.Password, model.ServerAddress);
+                        CodeGeneration.EscapeSingleQuotedStringContent(model.Password ?? string.Empty), CodeGeneration.EscapeSingleQuotedStringContent(model.Username ?? string.Empty),
+                        "'" + CodeGeneration.EscapeSingleQuotedStringContent(model.ServerAddress ?? string.Empty) + "'");
 
                     ps.AddScript(psCommand);
 
