@@ -78,7 +78,7 @@ namespace SelsaRen.Common.SsisLoader
 				else
 				{
 					SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
 					ex.DataSource = GetDataSource();
 					ex.PackageName = package.PackagePath;
 					if (loadBreakProvider == null || loadBreakProvider.BreakLoad(ex))
@@ -104,7 +104,7 @@ namespace SelsaRen.Common.SsisLoader
 				else
 				{
 					SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
 					ex.DataSource = GetDataSource();
 					ex.PackageName = package.PackagePath;
 					if (loadBreakProvider == null || loadBreakProvider.BreakLoad(ex))
@@ -117,7 +117,7 @@ namespace SelsaRen.Common.SsisLoader
 			else
 			{
 				SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-					string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+					string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
 				ex.DataSource = GetDataSource();
 				ex.PackageName = package.PackagePath;
 				if (loadBreakProvider == null || loadBreakProvider.BreakLoad(ex))
@@ -216,7 +216,7 @@ namespace SelsaRen.Common.SsisLoader
 					else
 					{
 						throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-							string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, ssisItem.PackagePath), ex)
+							string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, ssisItem.PackagePath, ex.Message), ex)
 						{ DataSource = GetDataSource(), PackageName = ssisItem.PackagePath };
 					}
 				}
