@@ -165,7 +165,7 @@ namespace SelsaRen.Common.DependencyExplorer.Model
             try
             {
                 // Loading from file
-                using (var input = new FileStream(file, FileMode.Open))
+                using (var input = new FileStream(file, FileMode.Open, FileAccess.Read))
                 {
                     var formatter = new BinaryFormatter { Binder = new ProjectBinder() };
                     Objects =
