@@ -80,7 +80,7 @@ namespace SelsaRen.Common.SsisLoader
 				else
 				{
 					SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
 					ex.DataSource = GetDataSource();
 					ex.PackageName = package.PackagePath;
 					if (loadBreakProvider == null || loadBreakProvider.BreakLoad(ex))
@@ -106,7 +106,7 @@ namespace SelsaRen.Common.SsisLoader
 				else
 				{
 					SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+						string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
 					ex.DataSource = GetDataSource();
 					ex.PackageName = package.PackagePath;
 					if (loadBreakProvider == null || loadBreakProvider.BreakLoad(ex))
@@ -119,7 +119,7 @@ namespace SelsaRen.Common.SsisLoader
 			else
 			{
 				SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-					string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+					string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
 				ex.DataSource = GetDataSource();
 				ex.PackageName = package.PackagePath;
 				if (loadBreakProvider == null || loadBreakProvider.BreakLoad(ex))
@@ -217,7 +217,7 @@ namespace SelsaRen.Common.SsisLoader
 					else
 					{
 						throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-						   string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, ssisItem.PackagePath), ex)
+						   string.Format(SelsaRen.Common.SsisLoader.Properties.Resources.PACKAGELOADERROR, ssisItem.PackagePath, ex.Message), ex)
 						{ DataSource = GetDataSource(), PackageName = ssisItem.PackagePath };
 					}
 				}

@@ -119,7 +119,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
                         new SsisPackageComparisonEngineException(
                             ExceptionType.LoadingFault,
                             ExceptionSeverity.Error,
-                            string.Format(Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+                            string.Format(Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
                     newException.DataSource = this.GetDataSource();
                     newException.PackageName = package.PackagePath;
 
@@ -156,7 +156,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
                         new SsisPackageComparisonEngineException(
                             ExceptionType.LoadingFault,
                             ExceptionSeverity.Error,
-                            string.Format(Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+                            string.Format(Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
                     
                     newException.DataSource = this.GetDataSource();
                     newException.PackageName = package.PackagePath;
@@ -171,7 +171,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
                     new SsisPackageComparisonEngineException(
                         ExceptionType.LoadingFault,
                         ExceptionSeverity.Error,
-                        string.Format(Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception);
+                        string.Format(Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception.Message), exception);
                 newException.DataSource = this.GetDataSource();
                 newException.PackageName = package.PackagePath;
 
