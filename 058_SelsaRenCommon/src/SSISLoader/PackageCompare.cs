@@ -340,7 +340,7 @@ namespace SelsaRen.Common.SsisLoader
 							}
 							catch (Exception exception)
 							{
-								var ssisPackageComparisonEngineException = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error, string.Format(CultureInfo.InvariantCulture, Properties.Resources.PACKAGELOADERROR, item.PackagePath), exception);
+								var ssisPackageComparisonEngineException = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error, string.Format(CultureInfo.InvariantCulture, Properties.Resources.PACKAGELOADERROR, item.PackagePath, exception.Message), exception);
 								ssisPackageComparisonEngineException.PackageName = item.PackagePath;
 								if (BreakLoad(ssisPackageComparisonEngineException))
 									throw ssisPackageComparisonEngineException;
