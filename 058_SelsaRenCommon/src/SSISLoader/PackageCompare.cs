@@ -649,7 +649,7 @@ namespace SelsaRen.Common.SsisLoader
 									{
 									}
 
-									string msg = string.Format(CultureInfo.InvariantCulture, Properties.Resources.LOADINGPACKAGEERROR, loadingPackage.Package.VersionGUID);
+									string msg = string.Format(CultureInfo.InvariantCulture, Properties.Resources.LOADINGPACKAGEERROR, loadingPackage.Package.VersionGUID, Connection?.Version, exception.Message);
 									var ssisPackageComparisonEngineException = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error, msg, exception);
 									WriteToLog(ssisPackageComparisonEngineException);
 								}
