@@ -284,7 +284,7 @@ namespace SelsaRen.Common.SsisLoader
 					if (isLoadRunning == false && Connection as SsisFileSystemConnection == null)
 						return true;
 					Connection.LoadPackages(this, this, ProgressInfo, cancelStateProvider, BackgroundLoadingPackagesList);
-					SetProgressText(string.Format(CultureInfo.InvariantCulture, Properties.Resources.PACKAGESCOUNT, BackgroundLoadingPackagesList.Count));
+					SetProgressText(string.Format(CultureInfo.InvariantCulture, Properties.Resources.PACKAGESCOUNT, BackgroundLoadingPackagesList.Count, Connection.GetDataSource()));
 					if (BackgroundLoadingPackagesList.Count == 0)
 						return false;
 					if (isLoadRunning == false)
