@@ -71,11 +71,10 @@ namespace SelsaRen.Comply.Shared
                 // set up message
                 message.MessageId = Guid.NewGuid();
                 message.Event = new ManualResetEvent(false);
+                m_syncMessages[message.MessageId] = message;
 
                 //send it
                 client.ClientProcessMessage(message);
-
-                m_syncMessages[message.MessageId] = message;
 
                 //recieve it
                 var isMessageReceived = message.Event.WaitOne(timeout);
