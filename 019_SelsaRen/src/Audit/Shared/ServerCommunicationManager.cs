@@ -253,7 +253,13 @@ namespace SelsaRen.Audit.Shared
                 {
                     foreach (var client in m_clientCallbacks.Values)
                     {
-                        ((ICommunicationObject)client).Close();
+                        try
+                        {
+                            ((ICommunicationObject)client).Close();
+                        }
+                        catch
+                        {
+                        }
                     }
                     
                     this.m_selfHost.Close();
