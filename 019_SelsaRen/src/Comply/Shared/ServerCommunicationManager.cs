@@ -350,7 +350,7 @@ namespace SelsaRen.Comply.Shared
 		{
 			lock (m_sync)
 			{
-				return m_clientCallbacks.Keys.Select(id => id.ServerName).Distinct();
+				return m_clientCallbacks.Keys.Select(id => id.ServerName).Distinct().ToList();
 			}
 		}
 
@@ -358,7 +358,7 @@ namespace SelsaRen.Comply.Shared
 		{
 			lock (m_sync)
 			{
-				return m_clientCallbacks.Keys.Where(id => id is InstanceManagerCommunicationId).Cast<InstanceManagerCommunicationId>();
+				return m_clientCallbacks.Keys.Where(id => id is InstanceManagerCommunicationId).Cast<InstanceManagerCommunicationId>().ToList();
 			}
 		}
 
