@@ -325,7 +325,8 @@ namespace SelsaRen.Comply.Shared
 				m_clientCallbacks[message.Id] = cb;
 				LogHelper.Log("Client {0} subscribed on server", message.Id);
 			}
-			message.IsUpdateNeeded = String.Compare(message.ProductVersion, Constants.VersionString) < 0;
+			Version clientVersion;
+			message.IsUpdateNeeded = !Version.TryParse(message.ProductVersion, out clientVersion) || clientVersion < Constants.Version;
 			message.ProductVersion = Constants.VersionString;
 			if (ClientConnected != null)
 			{
