@@ -185,12 +185,12 @@ namespace SelsaRen.Audit.Processor.Distributed
         {
             try
             {
+                // The previous count is kept so a failure can roll back to it.
+                traceFileInfo.OldLastRowCount = traceFileInfo.LastRowCount;
                 var events = TraceCollectingManger.GetEventsFromTrace(traceFileInfo.FileName, ManagerActor.AuditingConnectionString, ManagerActor.Data.Instance.Name.AccessName);
                 // Skips rows taken in earlier reads. Example: LastRowCount 120 and 150 events read
                 // gives 30 new events, and LastRowCount becomes 150.
                 var newEvents = events.Skip(traceFileInfo.LastRowCount).ToList();
-                // The previous count is kept so a failure can roll back to it.
-                traceFileInfo.OldLastRowCount = traceFileInfo.LastRowCount;
                 traceFileInfo.LastRowCount = events.Count;
 
                 if (newEvents.Count > 0)
