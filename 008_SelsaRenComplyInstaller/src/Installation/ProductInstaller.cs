@@ -181,6 +181,7 @@ namespace SelsaRen.Comply.Installer.Installation {
         SystemConfig systemConfig = SystemConfig.Read();
         if (systemConfig == null) {
           LogHelper.Error("System config in registry not found.");
+          throw new Exception("System config in registry not found.");
         }
         InstanceName instanceName = systemConfig.CentralData.Instance.Name;
         options.Session.ServerName = instanceName.ToString();
