@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Microsoft.SqlServer.Types;
@@ -156,7 +157,7 @@ namespace SelsaRen.SourceControl.StaticData
             }
             catch (SerializationException)
             {
-                BinaryFormatter serializer = new BinaryFormatter();
+                BinaryFormatter serializer = new BinaryFormatter { Binder = new StaticDataBinder() };
                 using (FileStream fileStream = new FileStream(m_fileNamePath, FileMode.Open, FileAccess.Read))
                 {
                     return (List<Dictionary<string, object[]>>)serializer.Deserialize(fileStream);
@@ -173,10 +174,35 @@ namespace SelsaRen.SourceControl.StaticData
         /// <returns>Dictionary with columns content in row</returns>
         private Dictionary<string, object[]> FromByteArray(byte[] data)
         {
-            BinaryFormatter bf = new BinaryFormatter();
+            BinaryFormatter bf = new BinaryFormatter { Binder = new StaticDataBinder() };
             using (var memoryStream = new MemoryStream(data))
             {
                 return (Dictionary<string, object[]>)bf.Deserialize(memoryStream);
+            }
+        }
+
+        /// <summary>
+        /// Lets the formatter build only the types a static data file holds: the rows and the column values and types
+        /// </summary>
+        private sealed class StaticDataBinder : SerializationBinder
+        {
+            private static readonly HashSet<Type> AllowedTypes = new HashSet<Type>
+            {
+                typeof(List<Dictionary<string, object[]>>), typeof(Dictionary<string, object[]>), typeof(KeyValuePair<string, object[]>),
+                EqualityComparer<string>.Default.GetType(), Type.GetType("System.UnitySerializationHolder"),
+                typeof(Guid), typeof(DateTime), typeof(DateTimeOffset), typeof(TimeSpan), typeof(decimal)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var assembly = new AssemblyName(assemblyName).Name;
+                if (assembly == typeof(SqlHierarchyId).Assembly.GetName().Name
+                    || assembly == typeof(object).Assembly.GetName().Name && AllowedTypes.Contains(Type.GetType(typeName, false)))
+                {
+                    return null;
+                }
+
+                throw new SerializationException("Type " + typeName + " is not allowed in a static data file");
             }
         }
     }

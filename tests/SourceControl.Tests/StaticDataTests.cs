@@ -46,6 +46,57 @@ namespace SourceControl.Tests
             }
         }
     
+        private class RepoFile : IStaticObjectInfo
+        {
+            public string TableName => "Colors";
+            public string RepoPath { get; set; }
+            public string LocalPath => "Colors.sql";
+            public string XmlPath => "Colors.xml";
+            public void FindXmlFileForTable(string name) { }
+        }
+
+        [Fact]
+        public void ReadingADataFileBuildsOnlyTheTypesOfTableRows()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "scsd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var table = new DataTable("Colors");
+                table.Columns.Add("Id", typeof(int));
+                table.Columns.Add("Name", typeof(string));
+                table.Columns.Add("Added", typeof(DateTime));
+                table.Columns.Add("Key", typeof(Guid));
+                table.Rows.Add(1, "red", new DateTime(2020, 1, 2), Guid.Empty);
+                table.Rows.Add(2, DBNull.Value, DBNull.Value, DBNull.Value);
+                var zip = new ZipOperations();
+                var xml = Path.Combine(folder, "Colors.xml");
+                new StaticDataSerialization(zip).SerializeDataTableWithStaticData(table, xml);
+                zip.DecompressStaticDataFile(Path.Combine(folder, "Colors.zip"));
+                var reader = (StaticDataSerialization)typeof(StaticDataSerialization).GetConstructor(
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(IStaticObjectInfo) }, null)
+                    .Invoke(new object[] { new RepoFile { RepoPath = folder } });
+
+                var rows = reader.Deserialize();
+                Assert.Equal("red", rows[0]["Name"][0]);
+                Assert.Equal(DBNull.Value, rows[1]["Added"][0]);
+
+                // a row whose value is of a type no table column holds
+                var stream = new MemoryStream();
+                new BinaryFormatter().Serialize(stream, new Dictionary<string, object[]> { { "Id", new object[] { new Version(1, 0), typeof(int) } } });
+                using (var writer = new BinaryWriter(File.Open(xml, FileMode.Append)))
+                {
+                    writer.Write((int)stream.Length);
+                    writer.Write(stream.ToArray());
+                }
+                Assert.Throws<System.Runtime.Serialization.SerializationException>(() => reader.Deserialize());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         private class Adapter : IDataTableSqlAdapter
         {
             public readonly List<string> Queries = new List<string>();
