@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
+using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Documenter.Classes.DataSources;
+using SelsaRen.Common.Documenter.Classes.Objects.TableauServer;
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.DataSources;
@@ -47,6 +50,19 @@ namespace Documenter.Tests
 			Assert.Contains("<h2>Sales &amp; Marketing</h2>", html);
 			Assert.Contains("alice", html);
 			Assert.Contains("Site Administrator", html);
+		}
+
+		[Fact]
+		public void CheckingAServerThatDoesNotAnswerFails()
+		{
+			var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			var connection = new DocConnectionInfo { ServerName = "http://127.0.0.1:" + port, Login = "admin", Password = "secret" };
+			var source = new DataSourceTableau { Server = new TableauInstance(connection, null) };
+
+			Assert.Equal(ConnectionResult.Failed, source.CheckConnection());
 		}
 	}
 }

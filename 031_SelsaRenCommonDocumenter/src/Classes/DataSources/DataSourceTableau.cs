@@ -66,13 +66,19 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
         public override ConnectionResult CheckConnection()
         {
-            // A constructor never returns null, so this reports Ok whenever the constructor does
-            // not throw.
-            TableauMetadataLoader tableauMetadataLoader = new TableauMetadataLoader(Username, Password, Server.InstanceName);
+            // The loader sets the credentials and address the sign-in uses; Ok only when the
+            // server accepts them.
+            TableauMetadataLoader tableauMetadataLoader = new TableauMetadataLoader(Username, Password, Server.ServerName);
 
-            if (tableauMetadataLoader != null)
+            try
+            {
+                TableauLoaderSignIn.SignIn();
                 return ConnectionResult.Ok;
-            return ConnectionResult.Failed;
+            }
+            catch (Exception)
+            {
+                return ConnectionResult.Failed;
+            }
         }
 
         public override DataSourceErrorReport CheckCorrectness()
