@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using System.Xml;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Documenter.Classes;
 using SelsaRen.Common.Documenter.Classes.Options;
@@ -63,6 +66,22 @@ namespace Documenter.Tests
 			{
 				File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void AProfileKeepsItsServerObjectsBesideItsServerEngineObjects()
+		{
+			var xml = new XmlDocument();
+			xml.LoadXml("<Project><SelsaRenDocOptions>" +
+				"<Options id=\"SelectedServerLevelObjects\"><TreatAsExclude val=\"0\" /><Server id=\"Srv1\"><Object type=\"Logins\" id=\"sa\" val=\"1\" /></Server></Options>" +
+				"<Options id=\"SelectedServerEngineLevelObjects\"><TreatAsExclude val=\"0\" /></Options>" +
+				"</SelsaRenDocOptions></Project>");
+			var project = new DocProject();
+
+			Assert.Equal(string.Empty, project.ImportProfileFromXml(xml, PartForLoad.All, ObjectType.Assembly, 2020));
+			// the loaded selection waits in a private template until servers are loaded from a live connection
+			var template = (IDictionary)typeof(DocProject).GetField("m_srvSelectedTemplateColl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(project);
+			Assert.True(template.Contains("srv1"));
 		}
 	}
 }

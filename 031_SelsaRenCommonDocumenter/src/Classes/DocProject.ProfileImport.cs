@@ -91,14 +91,12 @@ namespace SelsaRen.Common.Documenter.Classes
 		public void ImportFromXmlServerEngineLevelSelectedObjects(XmlNode node, LoadingPartSelectionObject loading,
 			ObjectType objectType)
 		{
-			// Full loads drop all server selections; a single-type load keeps other types but
-			// empties the list for the requested type on every known instance, filling null
-			// entries with a selection over the SQL Server 2005 server object types first.
+			// Full loads add to the server selections the server-level importer loaded just
+			// before; a single-type load keeps other types but empties the list for the requested
+			// type on every known instance, filling null entries with a selection over the SQL
+			// Server 2005 server object types first.
 			switch (loading)
 			{
-				case LoadingPartSelectionObject.All:
-					m_srvSelectedTemplateColl.Clear();
-					break;
 				case LoadingPartSelectionObject.Object:
 					var toReturn = SqlObjectUtil.GetServerObjectTypes(SqlVersion.Sql2005).ToArray();
 					foreach (var instance in m_srvSelectedTemplateColl.Keys.ToList())
@@ -144,13 +142,8 @@ namespace SelsaRen.Common.Documenter.Classes
 			{
 				case LoadingPartSelectionObject.All:
 				case LoadingPartSelectionObject.Object:
-					// The collection is replaced only for a full load, so the per-instance reset done
-					// at the top of the method for Object loading stands and other types and servers
-					// are kept.
-					if (loading == LoadingPartSelectionObject.All)
-					{
-						m_srvSelectedTemplateColl = new Dictionary<string, ObjectSelection>();
-					}
+					// The collection is kept, so the per-instance reset done at the top of the
+					// method for Object loading stands and other types and servers are kept.
 					XmlNodeList selectNodes = node.SelectNodes("SqlServer");
 					if (selectNodes == null) break;
 					enumerator = selectNodes.GetEnumerator();
