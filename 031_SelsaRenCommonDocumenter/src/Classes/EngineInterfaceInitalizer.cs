@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Documenter.Classes
 		public static ServerParser Parser
 		{
 			get;
-		}
+		} = new ServerParser();
 
 		public static DocProject Project
 		{
