@@ -480,10 +480,11 @@ namespace SelsaRen.Common.Documenter.Classes
 				{
 					return;
 				}
+				// An image the header already placed becomes header-and-footer; otherwise the image
+				// is placed in the footer only.
+				bool headerImage = this.Options.ImagePosition == CustomTextPosition.Header && !string.IsNullOrEmpty(this.Options.CustomTextImagePath);
 				this.Options.CustomTextImagePath = imagePath;
-				// An image that was off becomes header-and-footer; any other existing position is
-				// replaced by footer only.
-				if (this.Options.ImagePosition == CustomTextPosition.Off)
+				if (headerImage)
 				{
 					this.Options.ImagePosition = CustomTextPosition.HeaderAndFooter;
 					return;
