@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Xml;
 using SelsaRen.Common.Documenter.Classes;
@@ -6,6 +7,7 @@ using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Internal.Options;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
 using Xunit;
 
@@ -63,6 +65,51 @@ namespace Documenter.Tests
 				StatusReporting.Progress = null;
 				File.Delete(path);
 				File.Delete(output);
+			}
+		}
+
+		[Fact]
+		public void ASequencePageShowsItsCacheSize()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(Path.Combine(folder, "out"));
+			try
+			{
+				var scripting = new Scripting();
+				scripting.Description.Name = "Sales";
+				scripting.Description.ServerName = "localhost";
+				scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2016;
+				// a sequence is only ever loaded from a server: its constructor is internal
+				var sequence = (Sql2012Sequence)Activator.CreateInstance(typeof(Sql2012Sequence), true);
+				sequence.Formater = scripting.FormatProvider;
+				sequence.Name = "OrderNumbers";
+				sequence.SchemaName = "dbo";
+				sequence.Id = 301;
+				sequence.NativeTypeName = "bigint";
+				sequence.MaximumValue = "999999";
+				sequence.IsCached = true;
+				sequence.CacheSize = 25;
+				scripting.Sequences.Add(sequence.Id, sequence);
+				using (Stream stream = File.Create(Path.Combine(folder, "Sales.axsnp")))
+					scripting.CreateSnapshot2(stream);
+				ProductInfo.Instance.Initialize(SelsaRenProductId.Doc, new Version(2020, 1));
+				var project = new DocProject();
+				project.Options.DbObjectTypeSelection.IsAnalyzableType[SelsaRen.Common.Documenter.Classes.ObjectType.Sequence] = true;
+				project.Options.DbOptions.SequenceOptions.Properties = true;
+				project.ExportFiltersFlag = false;
+				project.Save(Path.Combine(folder, "Sales.axdoc"));
+
+				Assert.True(HtmlRunTests.Start(out string output, string.Format("\"/pr:{0}\" \"/dbsnp:{1}\" /ot:Html /on:Sales \"/od:{2}\"",
+					Path.Combine(folder, "Sales.axdoc"), Path.Combine(folder, "Sales.axsnp"), Path.Combine(folder, "out"))) == 0, output);
+
+				string page = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(folder, "out"), "*.htm", SearchOption.AllDirectories),
+					p => File.ReadAllText(p).Contains("&nbsp;Cache size&nbsp;")));
+				string row = page.Substring(page.IndexOf("&nbsp;Cache size&nbsp;"));
+				Assert.Contains(">25<", row.Substring(0, row.IndexOf("</tr>", StringComparison.OrdinalIgnoreCase)));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
 			}
 		}
 	}

@@ -140,8 +140,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             sbProp.Append(HtmlHelper.MakeRow("&nbsp;Maximum value&nbsp;", sql2012Sequence.MaximumValue));
             sbProp.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;Cycling&nbsp;", sql2012Sequence.IsCycling, false));
             sbProp.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;Cached&nbsp;", sql2012Sequence.IsCached, false));
-            // The Cache size row is filled from MaximumValue, not from a cache-size member.
-            sbProp.Append(HtmlHelper.MakeRow("&nbsp;Cache size&nbsp;", sql2012Sequence.MaximumValue));
+            sbProp.Append(HtmlHelper.MakeRow("&nbsp;Cache size&nbsp;", sql2012Sequence.CacheSize.ToString()));
             sbProp.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;Exhausted&nbsp;", sql2012Sequence.IsExhausted, false));
             sbProp.Append(HtmlHelper.MakeRow("&nbsp;Scale&nbsp;", sql2012Sequence.Scale.ToString()));
             sbProp.Append(HtmlHelper.MakeRow("&nbsp;Precision&nbsp;", sql2012Sequence.Precision.ToString()));
