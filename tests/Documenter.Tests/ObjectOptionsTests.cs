@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
+using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Documenter.Classes.Batch;
 using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.Misc;
 using Xunit;
 
 namespace Documenter.Tests
@@ -56,6 +60,18 @@ namespace Documenter.Tests
 			Assert.True(DbObjectOptionCollection.IsChecked("Tables.dbo.Orders", "Triggers"));
 			// an unknown object reads as unchecked instead of failing
 			Assert.False(DbObjectOptionCollection.IsChecked("Tables.dbo.Missing", "Columns"));
+		}
+
+		[Fact]
+		public void ExternalPropertiesAloneGiveTheBatchCommandTheirEmptyItemAlone()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Test, new Version(1, 0));
+			var project = new DocProject();
+			project.Options.EmptySections.Options = EmptySectionsOptions.None;
+			project.Options.EmptySections.ShowExternalProperties = true;
+
+			Assert.Contains("/em:exp ", new ProjectAsBatchModel(project).BatchCommand);
+			Assert.False(project.Options.ShowEmptyNodes);
 		}
 	}
 }

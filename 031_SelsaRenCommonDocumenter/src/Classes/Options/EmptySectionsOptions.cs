@@ -6,9 +6,8 @@ using SelsaRen.Common.Documenter.Properties;
 namespace SelsaRen.Common.Documenter.Classes.Options
 {
     /// <summary>
-    /// Bit flags that say which empty parts still appear in the report. ShowExternalProperties
-    /// shares value 2 with ShowEmptyNodes, and Default shares 4 with ShowSrvNode, so a stored value
-    /// cannot tell each pair apart.
+    /// Bit flags that say which empty parts still appear in the report. Default shares 4 with
+    /// ShowSrvNode, so a stored value cannot tell that pair apart.
     /// </summary>
     [Flags]
     public enum EmptySectionsOptions
@@ -30,7 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
         ShowSrvNode = 4,
         [CliAlias(alias: "exp")]
         [CliDescription(resourceKeyName: "GrDepsHelp", typeof(CliStrings))]
-        ShowExternalProperties = 2,
+        ShowExternalProperties = 8,
         [CliAlias(alias: "d")]
         [CliDescription(resourceKeyName: "DefaultValueHelp", typeof(CliStrings))]
         Default = 4
