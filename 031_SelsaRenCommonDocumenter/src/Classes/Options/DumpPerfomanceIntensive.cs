@@ -145,24 +145,19 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             }
         }
 
+        private bool m_maxChildDepthLevel;
+
         /// <summary>
         /// Get/Set the value indicating should the graphical dependencies be extended to three parent generations
         /// </summary>
         [XmlIgnore]
         public bool MaxChildDepthLevel
         {
-            // This getter and setter read and write the same bit as GrDeps, so changing either
-            // property changes both.
-            get { return (Options & PerfomanceIntensiveOptions.GrDeps) != 0; }
+            get { return m_maxChildDepthLevel; }
             set
             {
-                if (value)
-                    Options |= PerfomanceIntensiveOptions.GrDeps;
-                else
-                    Options &= ~PerfomanceIntensiveOptions.GrDeps;
-                // This raises the "GrDeps" notification, because the bit it changes is the GrDeps
-                // bit.
-                OnPropertyChanged(this, "GrDeps");
+                m_maxChildDepthLevel = value;
+                OnPropertyChanged(this, "MaxChildDepthLevel");
             }
         }
 
