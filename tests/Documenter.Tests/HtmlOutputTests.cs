@@ -2,8 +2,11 @@ using System.Collections.Generic;
 using System.IO;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;
+using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
+using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Internal.Options;
+using SelsaRen.Common.Scripting;
 using Xunit;
 
 namespace Documenter.Tests
@@ -103,6 +106,32 @@ namespace Documenter.Tests
 			Generator.InsertSqlScriptFragment(generator, "'none'");
 
 			Assert.Contains("<span style=\"color: Red;\">&#39;none&#39;</span>", generator.ToHtml());
+		}
+
+		[Fact]
+		public void ColumnPermissionsShowTheStateOfEachPermission()
+		{
+			var scripting = new Scripting();
+			scripting.Description.Name = "Sales";
+			scripting.Description.ServerName = "localhost";
+			scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2016;
+			var table = new Sql2005Table { Formater = scripting.FormatProvider, Name = "Invoices", SchemaName = "dbo", Id = 201 };
+			table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "Total", ColumnId = 1, NativeTypeName = "int" });
+			var permission = new SqlPermission(table, null, new byte[] { 0x02 }, SqlPermissionType.SELECT, SqlPermissionState.GRANT, scripting.FormatProvider) { UserName = "clerk" };
+			table.Permissions.Add(permission.CollectionKey, permission);
+			scripting.Tables.Add(table.Id, table);
+			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".snp");
+			using (Stream stream = File.Create(path))
+				scripting.CreateSnapshot2(stream);
+			var database = new OfflineDatabaseDataSource(null, new DbSnapshotInfo { FilePath = path, DbName = "Sales" });
+			File.Delete(path);
+			var generator = new DocumentGenerator(new DocOptions());
+
+			new ColumnPermissionsGenerator(new OfflineDatabaseContext(null, database), database.Tables[0]) { UserName = "clerk" }.Generate(generator);
+
+			string html = generator.ToHtml();
+			Assert.Contains("<td class=\"Table\">Total</td>", html);
+			Assert.Contains("<th class=\"TableCaption\">References</th>", html);
 		}
 	}
 }

@@ -64,11 +64,15 @@ namespace SelsaRen.Common.Documenter.Generators
             tableDesc.ShowCount = false;
             tableDesc.Header = "Column permissions";
 
-            // Only the column-name column is added here; any permission columns come from the
-            // UserPermissions data itself.
+            // The column-name column comes first, then one state column per column-level permission.
             tableDesc.Columns.Add(new TableColumnDataGenerator<UserPermissions>
                 (new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, UserPermissions>.GetStringDataSimple
                 (DelegateHelper.GetPermissionsColumnName), "Column"));
+            foreach (PermissionDescription permDescription in permissionDescriptions)
+            {
+                tableDesc.Columns.Add(new TableColumnVarImageGenerator<UserPermissions>(new PermissionsChecker(permDescription.Permission).GetPermissionImageType,
+                    permDescription.Caption, StyleTypes.VerticalMiddle, new WidthDescription(65)));
+            }
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, UserPermissions>.GenerateTable
                 (generator, Context, permissions, tableDesc);
