@@ -417,7 +417,7 @@ namespace SelsaRen.Common.Documenter.Generators
         /// At server level, only suffixed link-or-nothing items are rendered; every other kind is
         /// silently skipped.
         /// </summary>
-        private static void InsertSeeAlsoItem(DocumentGenerator generator, SeeAlsoData itemData, ServerDataSource serverDataSource)
+        protected static void InsertSeeAlsoItem(DocumentGenerator generator, SeeAlsoData itemData, ServerDataSource serverDataSource)
         {
             var data = itemData as DataForInsertLinkOrNothingWithSuffix;
             if (data != null)

@@ -486,6 +486,15 @@ SERVERPROPERTY('IsFullTextInstalled'),
                     count: server.Credentials.Count
                 ));
             }
+
+            seeAlso.Sort();
+            generator.SetStyle(StyleTypes.SecondaryHeader);
+            generator.WriteLine(Resources.SEE_ALSO);
+            generator.SetStyle(StyleTypes.Section);
+            foreach(SeeAlsoData item in seeAlso)
+            {
+                InsertSeeAlsoItem(generator, item, server);
+            }
         }
         private static string GetDatabaseName(DbDescription dbDescription)
         {
