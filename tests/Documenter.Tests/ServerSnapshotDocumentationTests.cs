@@ -8,6 +8,7 @@ using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Internal.Options;
 using SelsaRen.Common.Documenter.ServerLoaderGenerators;
+using SSASLoader.MetadataModels.Server.Database;
 using Xunit;
 
 namespace Documenter.Tests
@@ -91,6 +92,16 @@ namespace Documenter.Tests
 				StatusReporting.Progress = null;
 				File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void EachAnalysisDatabaseKeepsItsOwnMetadata()
+		{
+			var sales = new SsasDatabaseDatasource(new DatabaseMetadata { Name = "Sales" }, "Data Source=SRV1;Catalog=Sales");
+			var stock = new SsasDatabaseDatasource(new DatabaseMetadata { Name = "Stock" }, "Data Source=SRV1;Catalog=Stock");
+
+			Assert.Equal("Sales", sales.Name);
+			Assert.Equal("Stock", stock.Name);
 		}
 	}
 }

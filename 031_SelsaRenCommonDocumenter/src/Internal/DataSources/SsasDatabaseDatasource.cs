@@ -19,15 +19,16 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
     /// <summary>
     /// Read-only view over a single analysis database's metadata. Every property forwards to the
-    /// static m_databaseMetadata.
+    /// instance's own m_metadata.
     /// </summary>
     internal class SsasDatabaseDatasource : BaseSqlServerDataSource
     {
         /// <summary>
-        /// This field is static, so all instances share it. Constructing an instance with metadata
-        /// replaces it for every existing instance too.
+        /// This field is static, so all instances share it: it holds the most recently constructed
+        /// database, for the generators that read it without an instance.
         /// </summary>
         public static DatabaseMetadata m_databaseMetadata = null;
+        private readonly DatabaseMetadata m_metadata;
         /// <summary>
         /// Runs once, in the static initializer, on first use of this type. An exception thrown
         /// here surfaces as TypeInitializationException on every later use.
@@ -35,8 +36,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         public static ServerMetadata m_serverMetadata = SsasServerConnection.GetSsasServerMetadata();
 
         /// <summary>
-        /// Does not set m_databaseMetadata. The properties therefore return whatever database was
-        /// set last, or throw NullReferenceException if none has been set.
+        /// Sets no metadata, so the properties throw NullReferenceException.
         /// </summary>
         public SsasDatabaseDatasource(string connectionString) : base(connectionString)
         {
@@ -46,179 +46,179 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         internal SsasDatabaseDatasource(DatabaseMetadata databaseMetadata, string connectionString) : base
         (connectionString)
         {
-            // Overwrites the shared static. Only the most recently constructed database is visible
-            // through any instance.
+            // Overwrites the shared static; this instance keeps its own database in m_metadata.
             m_databaseMetadata = databaseMetadata;
+            m_metadata = databaseMetadata;
         }
 
         internal string AggregationPrefix
         {
-            get { return m_databaseMetadata.AggregationPrefix; }
+            get { return m_metadata.AggregationPrefix; }
         }
 
         internal string Collation
         {
-            get { return m_databaseMetadata.Collation; }
+            get { return m_metadata.Collation; }
         }
 
         internal int CollCompatibilityLevelation
         {
-            get { return m_databaseMetadata.CompatibilityLevel; }
+            get { return m_metadata.CompatibilityLevel; }
         }
 
         internal DateTime CreatedTimestamp
         {
-            get { return m_databaseMetadata.CreatedTimestamp; }
+            get { return m_metadata.CreatedTimestamp; }
         }
 
         internal List<CubeMetadata> Cubes
         {
-            get { return m_databaseMetadata.Cubes; }
+            get { return m_metadata.Cubes; }
         }
 
         internal List<DatabasePermissionMetadata> DatabasePermissions
         {
-            get { return m_databaseMetadata.DatabasePermissions; }
+            get { return m_metadata.DatabasePermissions; }
         }
 
         internal List<DataSourceMetadata> DataSources
         {
-            get { return m_databaseMetadata.DataSources; }
+            get { return m_metadata.DataSources; }
         }
 
         internal List<DataSourceViewMetadata> DataSourceViews
         {
-            get { return m_databaseMetadata.DataSourceViews; }
+            get { return m_metadata.DataSourceViews; }
         }
 
         internal string DbStorageLocation
         {
-            get { return m_databaseMetadata.DbStorageLocation; }
+            get { return m_metadata.DbStorageLocation; }
         }
 
         internal string Description
         {
-            get { return m_databaseMetadata.Description; }
+            get { return m_metadata.Description; }
         }
 
         internal List<DimensionMetadata> Dimensions
         {
-            get { return m_databaseMetadata.Dimensions; }
+            get { return m_metadata.Dimensions; }
         }
 
         internal DirectQueryModeMetadata DirectQueryMode
         {
-            get { return m_databaseMetadata.DirectQueryMode; }
+            get { return m_metadata.DirectQueryMode; }
         }
 
         internal long EstimatedSize
         {
-            get { return m_databaseMetadata.EstimatedSize; }
+            get { return m_metadata.EstimatedSize; }
         }
 
         internal string Id
         {
-            get { return m_databaseMetadata.Id; }
+            get { return m_metadata.Id; }
         }
 
         internal string ImagePath
         {
-            get { return m_databaseMetadata.ImagePath; }
+            get { return m_metadata.ImagePath; }
         }
 
         internal string ImageUniqueId
         {
-            get { return m_databaseMetadata.ImageUniqueId; }
+            get { return m_metadata.ImageUniqueId; }
         }
 
         internal string ImageUrl
         {
-            get { return m_databaseMetadata.ImageUrl; }
+            get { return m_metadata.ImageUrl; }
         }
 
         internal string ImageVersion
         {
-            get { return m_databaseMetadata.ImageVersion; }
+            get { return m_metadata.ImageVersion; }
         }
 
         internal bool IsLoaded
         {
-            get { return m_databaseMetadata.IsLoaded; }
+            get { return m_metadata.IsLoaded; }
         }
 
         internal CultureInfo Language
         {
-            get { return m_databaseMetadata.Language; }
+            get { return m_metadata.Language; }
         }
 
         internal DateTime LastProcessed
         {
-            get { return m_databaseMetadata.LastProcessed; }
+            get { return m_metadata.LastProcessed; }
         }
 
         internal DateTime LastSchemaUpdate
         {
-            get { return m_databaseMetadata.LastSchemaUpdate; }
+            get { return m_metadata.LastSchemaUpdate; }
         }
 
         internal DateTime LastUpdate
         {
-            get { return m_databaseMetadata.LastUpdate; }
+            get { return m_metadata.LastUpdate; }
         }
 
         internal string MasterDataSourceId
         {
-            get { return m_databaseMetadata.MasterDataSourceId; }
+            get { return m_metadata.MasterDataSourceId; }
         }
 
         internal List<MiningStructureMetadata> MiningStructures
         {
-            get { return m_databaseMetadata.MiningStructures; }
+            get { return m_metadata.MiningStructures; }
         }
 
         internal string ModelType
         {
-            get { return m_databaseMetadata.ModelType; }
+            get { return m_metadata.ModelType; }
         }
 
         internal string Name
         {
-            get { return m_databaseMetadata.Name; }
+            get { return m_metadata.Name; }
         }
 
         internal ServerMetadata Parent
         {
-            get { return m_databaseMetadata.Parent; }
+            get { return m_metadata.Parent; }
         }
 
         internal int ProcessingPriority
         {
-            get { return m_databaseMetadata.ProcessingPriority; }
+            get { return m_metadata.ProcessingPriority; }
         }
 
         internal ReadWriteModeMetadata ReadWriteMode
         {
-            get { return m_databaseMetadata.ReadWriteMode; }
+            get { return m_metadata.ReadWriteMode; }
         }
 
         internal List<ServerRoleMetadata> Roles
         {
-            get { return m_databaseMetadata.Roles; }
+            get { return m_metadata.Roles; }
         }
 
         public string ScriptingLanguage
         {
-            get { return m_databaseMetadata.ScriptingLanguage; }
+            get { return m_metadata.ScriptingLanguage; }
         }
 
         internal AnalysisStateMetadata State
         {
-            get { return m_databaseMetadata.State; }
+            get { return m_metadata.State; }
         }
 
         internal StorageEngineUsedMetadata StorageEngineUsed
         {
-            get { return m_databaseMetadata.StorageEngineUsed; }
+            get { return m_metadata.StorageEngineUsed; }
         }
 
         /// <summary>
@@ -226,12 +226,12 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         /// </summary>
         internal string Version
         {
-            get { return m_databaseMetadata.Version.ToString(); }
+            get { return m_metadata.Version.ToString(); }
         }
 
         internal bool Visible
         {
-            get { return m_databaseMetadata.Visible; }
+            get { return m_metadata.Visible; }
         }
     }
 }
