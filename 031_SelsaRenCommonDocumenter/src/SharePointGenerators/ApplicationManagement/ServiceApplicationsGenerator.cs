@@ -2190,7 +2190,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
             }
         }
 
-        private void GenerateTrustedDataProviders(DocumentGenerator generator, WordService service)
+        private void GenerateTrustedDataProviders(DocumentGenerator generator, VisioService service)
         {
             generator.SetStyle(StyleTypes.Header);
             generator.InsertHtml("<h5>" + Properties.SharePointStrings.TRUSTED_DATA_PROVIDERS + "</h5>");
@@ -2366,7 +2366,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
 
         private void GenerateVisioGraphicsService(DocumentGenerator generator)
         {
-            WordService visioService = FarmHelper.Services.FirstOrDefault(s => s.TypeName == "Word Automation Services" ) as WordService;
+            VisioService visioService = FarmHelper.Services.FirstOrDefault(s => s is VisioService) as VisioService;
 
             // The section is written only when the looked-up service exists and has matching
             // applications.
