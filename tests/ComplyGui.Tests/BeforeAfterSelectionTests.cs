@@ -28,5 +28,17 @@ namespace ComplyGui.Tests
             Assert.True(database.Insert);
             Assert.False(database.Delete);
         }
+
+        [Fact]
+        public void ACancelAfterACancelledEditStillRestoresTheSavedColumnChoices()
+        {
+            var orders = new TableWrapper("Orders", "dbo", new List<ColumnWrapper> { new ColumnWrapper("Id", insert: true) }, false);
+
+            orders.RollbackState();
+            orders.Columns.Single().Insert = false;
+            orders.RollbackState();
+
+            Assert.True(orders.Columns.Single().Insert);
+        }
     }
 }

@@ -136,10 +136,10 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
 
         public void RollbackState()
         {
-            // The OriginalColumns instances themselves are added back, so further edits change the
-            // baseline until SaveState clones again.
+            // Clones of the baseline are added back, so further edits leave it unchanged and it can
+            // be restored more than once.
             Columns.Clear();
-            Columns.AddRange(OriginalColumns);
+            Columns.AddRange(OriginalColumns.Select(c => c.Clone()));
             HasBeenModified = false;
         }
     }
