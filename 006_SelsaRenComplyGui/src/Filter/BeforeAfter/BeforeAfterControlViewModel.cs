@@ -383,10 +383,6 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
             CommBeforeAfterSendConfiguration commSendBeforeAfterConfiguration = new CommBeforeAfterSendConfiguration();
             BeforeAfterConfiguration beforeAfterConfiguration = this.ToBeforeAfterConfiguration();
 
-            // The parent configuration is updated before the send, so it holds the new values even
-            // when the service rejects them. Only the local saved baseline waits for success.
-            ParentModel.Configuration.BeforeAfterConfiguration = beforeAfterConfiguration;
-
             commSendBeforeAfterConfiguration.Configuration = beforeAfterConfiguration;
             commSendBeforeAfterConfiguration.InstanceId = ServerId;
 
@@ -396,8 +392,9 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
             // Save were successful
             if (reply.Success)
             {
-                // The new baseline is taken only after the service confirms, so a rejected save
-                // can still be rolled back to the last accepted state.
+                // The parent configuration and the new baseline are taken only after the service
+                // confirms, so a rejected save can still be rolled back to the last accepted state.
+                ParentModel.Configuration.BeforeAfterConfiguration = beforeAfterConfiguration;
                 SaveState();
                 return Tuple.Create(true, "");
             }
