@@ -247,7 +247,7 @@ namespace SelsaRen.Comply.Gui.Filter
             if (category.SubCategories.
                     Any(s => s.Operations.Count() > 1))
             {
-                foreach (var subCategory in category.SubCategories)
+                foreach (var subCategory in category.SubCategories.Where(s => s.Operations.Count() != 1))
                 {
                     var subCategoryExpander = BuildExpender(subCategory);
                     subCategoryExpander.IsExpanded = false;
@@ -257,16 +257,15 @@ namespace SelsaRen.Comply.Gui.Filter
                 }
             }
 
-            // Only single-operation subcategories are folded in here; this value decides whether
-            // checkboxes are built, but only category.Operations are passed below, so those
-            // folded-in operations get no checkbox of their own.
+            // Only single-operation subcategories are folded in here; they get no expander above,
+            // so their operations get their checkboxes beside the category's own.
             var allOperations = category.Operations.
                 Union(category.SubCategories.
                 Where(s => s.Operations.Count() == 1).
                 SelectMany(s => s.Operations));
             if (allOperations.Any())
             {
-                BuildCheckboxes(categoryPanel, category.Operations);
+                BuildCheckboxes(categoryPanel, allOperations);
             }
             return expander;
         }
