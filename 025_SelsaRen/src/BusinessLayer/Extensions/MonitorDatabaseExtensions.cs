@@ -60,11 +60,11 @@ namespace SelsaRen.BusinessLayer.Extensions
                 low += alert.LowAlerts;
             }
 
-            // Low is checked before medium, and the high image is returned whenever both low and
-            // medium are zero, including when every count is zero.
-            if (low != 0)
+            // The highest severity with alerts decides; counts that are all zero give the pair of
+            // nulls, as no alerts do.
+            if (high != 0)
             {
-                return new Tuple<string, string>("Square_Low","low");
+                return new Tuple<string, string>("Square_High","high");
             }
 
             if (medium != 0)
@@ -72,7 +72,12 @@ namespace SelsaRen.BusinessLayer.Extensions
                 return new Tuple<string, string>("Square_Medium","medium");
             }
 
-            return new Tuple<string, string>("Square_High","high");
+            if (low != 0)
+            {
+                return new Tuple<string, string>("Square_Low","low");
+            }
+
+            return new Tuple<string, string>(null, null);
         }
         
         public static string GetDatabaseStatus(this MonitorDatabase database)
