@@ -276,20 +276,22 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
                     if (imports.Count > 0)
                         addedNewServers = AlertRulesUpdated?.Invoke();
 
-                    // When no handler is attached, or it reports no new servers, queued rules are
-                    // never saved and the import still returns an empty (success) message.
-                    if (addedNewServers != null && addedNewServers.Count > 0)
+                    // Queued rules are saved with the newly added servers, if any. A rule left with
+                    // no server, when no handler is attached or it reports no new servers, has
+                    // nowhere to be saved, and the import then reports failure.
+                    foreach (var importedAlert in imports)
                     {
-                        foreach (var importedAlert in imports)
-                        {
-                            foreach (var server in addedNewServers)
-                                importedAlert.AlertMonitor.Servers.Add(
-                                    new InstanceId(new InstanceName(server, null), false));
+                        foreach (var server in addedNewServers ?? new List<string>())
+                            importedAlert.AlertMonitor.Servers.Add(
+                                new InstanceId(new InstanceName(server, null), false));
 
-                            //before add a new alert check if exits in DB and updates it
-                            AddOrUpdateAlert(importedAlert);
-                        }
+                        //before add a new alert check if exits in DB and updates it
+                        AddOrUpdateAlert(importedAlert);
                     }
+
+                    if (imports.Any(p => p.AlertMonitor.Servers.Count == 0))
+                        return string.Format(GuiStrings.AlertReportsImportFailed,
+                            Environment.NewLine, fileNameToImport);
 
                     return string.Empty;
                 }
