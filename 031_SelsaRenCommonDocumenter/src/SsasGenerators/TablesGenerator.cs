@@ -64,7 +64,6 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             //table entries for overview
             generator.SaveStyle();
             generator.SetStyle(StyleTypes.Table);
-            int index = 0;
 
             // Flattening the cubes' dimensions keeps cube order and dimension order. The detail
             // loop below follows the same order, so the overview rows and the detail blocks line
@@ -84,12 +83,9 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.InsertCell();
                 generator.InsertHyperlink(table.Description);
                 generator.InsertCell();
-                // index counts the overview rows written so far and is used to read
-                // Context.Database.Dimensions by position. That list must hold at least as many
-                // entries as the flattened cube dimensions, or indexing throws. InvariantCulture
-                // keeps the date text the same on any machine locale.
-                generator.InsertHyperlink(Context.Database.Dimensions[index].CreatedTimestamp.ToString(CultureInfo.InvariantCulture));
-                index++;
+                // The date is the table's own database dimension's, as its detail block shows it.
+                // InvariantCulture keeps the date text the same on any machine locale.
+                generator.InsertHyperlink(table.Dimension.CreatedTimestamp.ToString(CultureInfo.InvariantCulture));
                 generator.EndRow();
             }
 
