@@ -201,7 +201,8 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
+			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && 
+				!Scripting.IsAzure12Compatible(this.Formater.Options.ScriptCompatibility))
 				return true;
 			// The base drop runs first, and if it fails, DROP ASSEMBLY is not written.
 			if(!base.ScriptDrop(script))

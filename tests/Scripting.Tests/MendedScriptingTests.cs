@@ -11,8 +11,8 @@ using LoadOption = SelsaRen.Common.Scripting.LoadOption;
 namespace Scripting.Tests
 {
     /// <summary>
-    /// Load options saved as XML, pre-2005 stand-ins for CLR objects, a script written in the encoding asked for,
-    /// a job history row's duration, and the brackets around a login's names.
+    /// Load options saved as XML, pre-2005 stand-ins for CLR objects, drops gated as their creates, a script written
+    /// in the encoding asked for, a job history row's duration, and the brackets around a login's names.
     /// </summary>
     public class MendedScriptingTests
     {
@@ -57,6 +57,24 @@ namespace Scripting.Tests
             string drop = Encoding.Unicode.GetString(stream.ToArray());
             Assert.Contains("DROP FUNCTION [dbo].[Concat]", drop);
             Assert.DoesNotContain("DROP AGGREGATE", drop);
+        }
+
+        [Fact]
+        public void ADropIsScriptedForTheLevelsItsCreateIsScriptedFor()
+        {
+            var assembly = (Sql2005Assembly)Activator.CreateInstance(typeof(Sql2005Assembly), true);
+            assembly.Formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.SqlAzureV12);
+            assembly.Name = "Tools";
+            Assert.Contains("DROP ASSEMBLY [Tools]", Drop(assembly));
+        }
+
+        private static string Drop(SqlObject obj)
+        {
+            var stream = new MemoryStream();
+            var writer = new StreamWriter(stream, Encoding.Unicode);
+            obj.ScriptDrop(writer);
+            writer.Flush();
+            return Encoding.Unicode.GetString(stream.ToArray()).TrimStart('\uFEFF');
         }
 
         [Fact]
