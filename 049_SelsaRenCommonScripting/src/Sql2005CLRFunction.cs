@@ -44,11 +44,10 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                // With both comparisons in the same condition, this branch runs only for a
-                // compatibility value below Sql2005 that is also above Sql2014, which depends on
-                // how those enum values are ordered.
+                // SQL Server levels below Sql2005 have no sys.objects and no CLR functions, so they
+                // take the base check of their T-SQL stand-in.
                 if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 &&
-                    this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2014)
+                    this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
                     return base.ExistsStatement;
                 // 'FS' is the catalog type code for a CLR scalar function.
                 return string.Format(
@@ -65,7 +64,7 @@ namespace SelsaRen.Common.Scripting
 
 			//	2000
 			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && 
-                this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2014)
+                this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
 			{
 				script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
 				ScriptCheckBeforeCreate(script);

@@ -57,6 +57,12 @@ namespace Scripting.Tests
             string drop = Encoding.Unicode.GetString(stream.ToArray());
             Assert.Contains("DROP FUNCTION [dbo].[Concat]", drop);
             Assert.DoesNotContain("DROP AGGREGATE", drop);
+
+            var function = new Sql2005CLRFunction { Formater = formater, Name = "fnOrders", SchemaName = "dbo", AssemblyName = "Tools", AssemblyClass = "C", AssemblyMethod = "M" };
+            script = TableScriptingTests.Script(function);
+            Assert.Contains("-- Add CLR code replacement here", script);
+            Assert.DoesNotContain("EXTERNAL NAME", script);
+            Assert.DoesNotContain("sys.objects", script);
         }
 
         [Fact]
