@@ -210,9 +210,8 @@ namespace SelsaRen.Common.Scripting
         /// </remarks>
         public override bool ScriptDrop(StreamWriter script)
         {
-            // The drop gate starts at SQLVersion110 while ScriptCreate starts at SQLVersion130.
-            // For levels in between, a DROP is written but no CREATE.
-            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012
+            // Same version gate as ScriptCreate.
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;

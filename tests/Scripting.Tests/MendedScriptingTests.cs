@@ -72,6 +72,11 @@ namespace Scripting.Tests
             assembly.Formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.SqlAzureV12);
             assembly.Name = "Tools";
             Assert.Contains("DROP ASSEMBLY [Tools]", Drop(assembly));
+
+            var source = (Sql2016ExternalDataSource)Activator.CreateInstance(typeof(Sql2016ExternalDataSource), true);
+            source.Formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.Sql2014);
+            source.Name = "Hadoop";
+            Assert.Equal(string.Empty, Drop(source));
         }
 
         private static string Drop(SqlObject obj)
