@@ -96,6 +96,18 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void AHeadingWrittenBeforeATablesFirstCellStandsAboveTheTable()
+		{
+			var generator = new DocumentGenerator(new DocOptions());
+			generator.StartTable(new[] { new WidthDescription(100, true) }, null);
+			generator.InsertHtml("<h2>Farm overview</h2>");
+			generator.InsertCell("Property");
+			generator.EndTable();
+
+			Assert.Contains("<h2>Farm overview</h2><table", generator.ToHtml());
+		}
+
+		[Fact]
 		public void HighlightedScriptFragmentIsWrittenInColour()
 		{
 			var options = new DocOptions();

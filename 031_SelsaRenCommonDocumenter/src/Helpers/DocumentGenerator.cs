@@ -46,6 +46,7 @@ namespace SelsaRen.Common.Documenter.Helpers
         {
             internal bool RowOpen;
             internal string CellTag;
+            internal int Start;
         }
 
         internal DocumentGenerator(DocOptions options)
@@ -213,13 +214,14 @@ namespace SelsaRen.Common.Documenter.Helpers
         {
             FlushParagraph(false);
             FlushCellText();
+            int start = m_body.Length;
             m_body.AppendFormat(CultureInfo.InvariantCulture, "<table class=\"{0}\"{1}>", m_style, WidthAttribute(tableWidth));
             if (columns != null)
             {
                 foreach (WidthDescription column in columns)
                     m_body.AppendFormat(CultureInfo.InvariantCulture, "<col{0}/>", WidthAttribute(column));
             }
-            m_tables.Push(new TableState());
+            m_tables.Push(new TableState { Start = start });
         }
 
         internal void InsertCell()
@@ -227,6 +229,13 @@ namespace SelsaRen.Common.Documenter.Helpers
             if (m_tables.Count == 0)
                 return;
             TableState table = m_tables.Peek();
+            if (table.Start >= 0)
+            {
+                // what was written after StartTable and before the table's first cell (a heading) stands above the table
+                m_body.Insert(table.Start, m_paragraph.ToString());
+                m_paragraph.Length = 0;
+                table.Start = -1;
+            }
             CloseCell(table);
             if (!table.RowOpen)
             {

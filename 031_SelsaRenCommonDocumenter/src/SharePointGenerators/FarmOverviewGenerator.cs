@@ -46,7 +46,8 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
 
 			// insert header row
 			generator.SetStyle(StyleTypes.Header);
-			// The heading is inserted inside the started table before its first cell.
+			// The heading is inserted after the table is started and before its first cell, so it
+			// stands above the table.
 			generator.InsertHtml("<h2>" + SharePointStrings.FARM_OVERVIEW + "</h2>");
 			generator.InsertCell();
             generator.RestoreStyle();
