@@ -107,7 +107,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
 
                 generator.SetStyle(StyleTypes.Table);
 
-                AddPropertyRow(generator, SharePointStrings.ALLOW_MANUAL_SUBMISSION,
+                AddPropertyRow(generator, SharePointStrings.ALLOW_USER_FORM_BROWSER_ENABLING,
                     FarmHelper.FormService.AllowUserFormBrowserEnabling.ToString());
                 AddPropertyRow(generator, SharePointStrings.ALLOW_USER_FORM_BROWSER_RENDERING,
                     FarmHelper.FormService.AllowUserFormBrowserRendering.ToString());
