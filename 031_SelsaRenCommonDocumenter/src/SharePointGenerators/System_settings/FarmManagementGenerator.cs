@@ -380,8 +380,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.System_settings
 
                                 generator.SetStyle(StyleTypes.SecondaryHeader);
                                 generator.SetStyle(StyleTypes.TableCaption);
-                                // The header cells reuse the solution table's captions, while the
-                                // rows hold solution name, feature title and feature scope.
+                                // The rows hold solution name, feature title and feature scope.
                                 generator.StartTable(new[]
                                 {
                                     new WidthDescription(30, true),
@@ -394,9 +393,9 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.System_settings
 
                                 generator.Write(SharePointStrings.NAME);
                                 generator.InsertCell();
-                                generator.Write(SharePointStrings.FILE_VERSION);
+                                generator.Write(SharePointStrings.TITLE);
                                 generator.InsertCell();
-                                generator.Write(SharePointStrings.DEPLOYMENT_STATE);
+                                generator.Write(SharePointStrings.SCOPE);
                                 generator.EndRow();
 
                                 generator.SetStyle(StyleTypes.Table);
