@@ -11,6 +11,7 @@ using SelsaRen.Common.Documenter.Internal.Options;
 using SelsaRen.Common.Documenter.TableauGenerators;
 using SelsaRen.Common.TableauLoader.DataModels;
 using Xunit;
+using DataSource = SelsaRen.Common.TableauLoader.DataModels.DataSource;
 
 namespace Documenter.Tests
 {
@@ -50,6 +51,32 @@ namespace Documenter.Tests
 			Assert.Contains("<h2>Sales &amp; Marketing</h2>", html);
 			Assert.Contains("alice", html);
 			Assert.Contains("Site Administrator", html);
+		}
+
+		[Fact]
+		public void EachRevisionsTableEndsWhenTwoDataSourcesShareAName()
+		{
+			var site = new Site { Projects = new List<Project>() };
+			var project = new Project(site) { Name = "Sales", DataSources = new List<DataSource>(), Workbooks = new List<Workbook>() };
+			site.Projects.Add(project);
+			for (int i = 0; i < 2; i++)
+			{
+				var datasource = new DataSource(site) { Name = "Orders", Tables = new List<Table>(), Revisions = new List<DataSourceRevision>() };
+				datasource.Revisions.Add(new DataSourceRevision { RevisionNumber = "1" });
+				project.DataSources.Add(datasource);
+			}
+			var options = new DocOptions();
+			var xml = new XmlDocument();
+			xml.LoadXml("<TableauOptions><Option id=\"Projects\" val=\"1\"/><Option id=\"DataSources\" val=\"1\"/></TableauOptions>");
+			options.TableauOptions.ImportFromXml(xml.DocumentElement);
+			var generator = new DocumentGenerator(options);
+			using (var siteDatasource = new TableauSiteDatasource(site))
+				new ProjectGenerator(new TableauServerContex(new TableauServerDatasource(), siteDatasource)).Generate(generator);
+
+			// no table is started inside another one
+			int depth = 0;
+			foreach (System.Text.RegularExpressions.Match tag in System.Text.RegularExpressions.Regex.Matches(generator.ToHtml(), "</?table"))
+				Assert.InRange(depth += tag.Value == "<table" ? 1 : -1, 0, 1);
 		}
 
 		[Fact]

@@ -340,12 +340,11 @@ namespace SelsaRen.Common.Documenter.TableauGenerators
                         generator.InsertHyperlink(dataSourceRevision.Username);
                         generator.EndRow();
                     }
-                }
 
-                // This EndTable sits outside the data source loop but inside the project loop, so
-                // a table is started once per matching data source and ended once per matching
-                // project; both counts must stay equal for the table structure to stay balanced.
-                generator.EndTable();
+                    // Each matching data source's table is ended here, so one project with two data
+                    // sources of the same name gets two whole tables.
+                    generator.EndTable();
+                }
             }
         }
 
