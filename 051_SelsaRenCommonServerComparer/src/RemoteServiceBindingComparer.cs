@@ -18,9 +18,9 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.REMOTESERVICEBINDING;
 
-            // Property and child checks run only when the base comparison already reports a
-            // difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property and child checks run only when the base comparison found both sides present
+            // and equal so far.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("CertificateUser", compObj, options);
                 CompareProps<int>("ID", compObj);

@@ -46,6 +46,38 @@ namespace Diff.Tests
             return new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
         }
 
+        private Loader Snap(params string[] elements)
+        {
+            var lines = new List<string> { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<SnapRoot>",
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV") + "\" Language=\"" + B("us_english") + "\" />" };
+            lines.AddRange(elements);
+            lines.Add("</SnapRoot>");
+            string file = Path.Combine(m_dir, Guid.NewGuid().ToString("N") + ".snap");
+            File.WriteAllLines(file, lines);
+            return new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
+        }
+
+        [Fact]
+        public void MailValuesAndBrokerBindingsOnBothSidesAreComparedPropertyByProperty()
+        {
+            Loader Side(string value, string owner) => Snap(
+                "<SqlMail UniqId=\"3\" ParentId=\"1\" />", "<ConfigurationValueCollection UniqId=\"4\" ParentId=\"3\" />",
+                "<ConfigurationValue UniqId=\"5\" ParentId=\"4\" Name=\"" + B("AccountRetryAttempts") + "\" Value=\"" + B(value) + "\" Description=\"" + B("retries") + "\" />",
+                "<DatabaseCollection UniqId=\"6\" ParentId=\"1\" />", "<Database UniqId=\"7\" ParentId=\"6\" Name=\"" + B("Sales") + "\" />",
+                "<ServiceBroker UniqId=\"8\" ParentId=\"7\" />", "<RemoteServiceBindingCollection UniqId=\"9\" ParentId=\"8\" />",
+                "<RemoteServiceBinding UniqId=\"10\" ParentId=\"9\" Name=\"" + B("ToHQ") + "\" Owner=\"" + B(owner) + "\" RemoteService=\"" + B("//hq/orders") + "\" CertificateUser=\"" + B("hq") + "\" />");
+
+            var engine = new ServerComparerEngine(Side("1", "dbo"), Side("5", "sales_admin"));
+            engine.Compare();
+
+            ComparedObject value = engine.CompareResult.Single(r => r != null && r.Type == ObjectType.CONFIGURATIONVALUE);
+            Assert.Equal(ComparisonResult.Different, value.Result);
+            Assert.Equal(new[] { "Value" }, value.Differences.Select(d => d.Name).ToArray());
+            ComparedObject binding = engine.CompareResult.Single(r => r != null && r.Type == ObjectType.REMOTESERVICEBINDING);
+            Assert.Equal(ComparisonResult.Different, binding.Result);
+            Assert.Equal(new[] { "Owner" }, binding.Differences.Select(d => d.Name).ToArray());
+        }
+
         [Fact]
         public void TwoServersAreComparedDatabaseByDatabase()
         {
