@@ -75,6 +75,21 @@ namespace Parser.Tests
         }
 
         [Fact]
+        public void DependentObjects_AuthorizationOnMissingEntity_NamesASchemedOneWithItsSchemaAndASchemaWithout()
+        {
+            var store = new DataObjectsStore(new MetadataSource(""));
+            var onTable = new Authorization(store) { EntityName = new SelsaRen.Common.ScriptMetadata.Internal.ObjectName("sales.Orders"), PrincipalName = new SelsaRen.Common.ScriptMetadata.Internal.ObjectName("clerk") };
+            onTable.SetEntityType(SqlTypes.Table);
+            var onSchema = new Authorization(store) { EntityName = new SelsaRen.Common.ScriptMetadata.Internal.ObjectName("archive"), PrincipalName = new SelsaRen.Common.ScriptMetadata.Internal.ObjectName("clerk") };
+            onSchema.SetEntityType(SqlTypes.Schema);
+
+            DependentObject table = onTable.GetDependentObjects().Single();
+            Assert.Equal(new[] { "sales", "Orders" }, new[] { table.Schema, table.Name });
+            DependentObject schema = onSchema.GetDependentObjects().Single();
+            Assert.Equal(new[] { "", "archive" }, new[] { schema.Schema, schema.Name });
+        }
+
+        [Fact]
         public void RemoveDataObject_RemovedTableAndPermission_AreNoLongerFound()
         {
             var store = new DataObjectsStore(new MetadataSource(""));

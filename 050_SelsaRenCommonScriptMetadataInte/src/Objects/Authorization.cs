@@ -69,15 +69,15 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				{
 					DataObjectsStore.SaveError(string.Format("ALTER AUTHORIZATION statement ignored for {0} ‘{1}’. Object not found.", m_entityType, m_entityName));
 				}
-				// The dependency is recorded by bare name for schemed types and by the full
-				// ObjectName otherwise, matching how each kind was looked up.
+				// The dependency is recorded by the full ObjectName for schemed types and by bare
+				// name otherwise, matching how each kind was looked up.
 				if (isSchemedName)
 				{
-					AddDependentObject(dependentObjects, m_entityType, m_entityName.Name);
+					AddDependentObject(dependentObjects, m_entityType, m_entityName);
 				}
 				else
 				{
-					AddDependentObject(dependentObjects, m_entityType, m_entityName);
+					AddDependentObject(dependentObjects, m_entityType, m_entityName.Name);
 				}
 				return false;
 			}
