@@ -99,7 +99,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 					// always reported as a dependency.
 					if (generate)
 						DataObjectsStore.SaveError(Resources.IgnoreObjectSchemaNotFound, ObjectClass, this, SchemaCollectionName);
-					AddDependentObject(dependentObjects, SqlObjClass.Specific, SchemaCollectionName);
+					AddDependentObject(dependentObjects, SqlObjClass.XmlSchemaCollection, SchemaCollectionName);
 				}
 			}
 			return true;
