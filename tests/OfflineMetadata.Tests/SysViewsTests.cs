@@ -125,6 +125,34 @@ namespace OfflineMetadata.Tests
 			Assert.Equal(101, Assert.Single(views.SubObjects.Rows.Cast<SimpleDataRow>())["parent_id"]);
 		}
 
+		[Fact]
+		public void Indexes_of_a_2008_R2_source_take_the_2008_loaders_columns()
+		{
+			AddObjectAndIndexTables();
+			m_source.Version = SqlServerVersion.Sql2008R2;
+
+			var indexes = new SysViews<IOfflineDataSource>(m_source).Indexes;
+
+			// hash buckets, compression delay and the index's compression are the 2014 and 2016 loaders' columns
+			Assert.Equal("data_space_is_default", indexes.Columns[indexes.Columns.Count - 1].Name);
+		}
+
+		// the stored tables, empty, that the object, index and partition views of a 2005 or later source read
+		private void AddObjectAndIndexTables()
+		{
+			m_source.AddTable("[sys]", "[sysschobjs]", ("id", DatabaseFieldType.Int), ("name", DatabaseFieldType.SysName), ("nsid", DatabaseFieldType.Int), ("nsclass", DatabaseFieldType.TinyInt),
+				("status", DatabaseFieldType.Int), ("type", DatabaseFieldType.Char), ("pid", DatabaseFieldType.Int), ("pclass", DatabaseFieldType.TinyInt), ("intprop", DatabaseFieldType.Int),
+				("created", DatabaseFieldType.DateTime), ("modified", DatabaseFieldType.DateTime));
+			m_source.AddTable("[sys]", "[sysobjvalues]", ("valclass", DatabaseFieldType.TinyInt), ("objid", DatabaseFieldType.Int), ("subobjid", DatabaseFieldType.Int),
+				("valnum", DatabaseFieldType.Int), ("value", DatabaseFieldType.SqlVariant), ("imageval", DatabaseFieldType.VarBinary));
+			m_source.AddTable("[sys]", "[syssingleobjrefs]", ("class", DatabaseFieldType.TinyInt), ("depid", DatabaseFieldType.Int), ("depsubid", DatabaseFieldType.Int),
+				("indepid", DatabaseFieldType.Int), ("indepsubid", DatabaseFieldType.Int), ("status", DatabaseFieldType.Int));
+			m_source.AddTable("[sys]", "[sysidxstats]", ("id", DatabaseFieldType.Int), ("indid", DatabaseFieldType.Int), ("name", DatabaseFieldType.SysName), ("status", DatabaseFieldType.Int),
+				("intprop", DatabaseFieldType.Int), ("fillfact", DatabaseFieldType.TinyInt), ("type", DatabaseFieldType.TinyInt), ("tinyprop", DatabaseFieldType.TinyInt), ("dataspace", DatabaseFieldType.Int));
+			m_source.AddTable("[sys]", "[sysrowsets]", ("rowsetid", DatabaseFieldType.BigInt), ("ownertype", DatabaseFieldType.TinyInt), ("idmajor", DatabaseFieldType.Int), ("idminor", DatabaseFieldType.Int),
+				("numpart", DatabaseFieldType.Int), ("status", DatabaseFieldType.Int), ("fgidfs", DatabaseFieldType.SmallInt), ("rcrows", DatabaseFieldType.BigInt), ("cmprlevel", DatabaseFieldType.TinyInt));
+		}
+
 		private static SqlBytes Text(string text) => new SqlBytes(Encoding.Unicode.GetBytes(text));
 	}
 }

@@ -720,8 +720,8 @@ namespace SelsaRen.Common.OfflineMetadata
         /// Gets indexes metadata
         /// </summary>
         public OfflineDataTable Indexes {get {if (m_indexes == null) {
-                    // 11.0 and 12.0 share the 2014 index loader. Every version not named here,
-                    // 10.5 included, falls to the 2016 loader in the default branch.
+                    // 10.0 and 10.5 share the 2008 index loader, and 11.0 and 12.0 the 2014 one.
+                    // Every version not named here falls to the 2016 loader in the default branch.
                     switch (m_dataSource.Version) {
                         case SqlServerVersion.Sql2000:
                             m_indexes = LoadIndexes2000();
@@ -730,6 +730,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             m_indexes = LoadIndexes2005();
                             break;
                         case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
                             m_indexes = LoadIndexes2008();
                             break;
                         case SqlServerVersion.Sql2012:
