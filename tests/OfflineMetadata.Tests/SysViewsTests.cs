@@ -137,6 +137,21 @@ namespace OfflineMetadata.Tests
 			Assert.Equal("data_space_is_default", indexes.Columns[indexes.Columns.Count - 1].Name);
 		}
 
+		[Fact]
+		public void Users_leave_out_the_principal_with_id_zero()
+		{
+			var owners = m_source.AddTable("[sys]", "[sysowners]", ("id", DatabaseFieldType.Int), ("name", DatabaseFieldType.SysName), ("type", DatabaseFieldType.Char),
+				("sid", DatabaseFieldType.VarBinary), ("dfltsch", DatabaseFieldType.SysName), ("status", DatabaseFieldType.Int), ("created", DatabaseFieldType.DateTime), ("modified", DatabaseFieldType.DateTime));
+			m_source.AddTable("[sys]", "[syssingleobjrefs]", ("class", DatabaseFieldType.TinyInt), ("depid", DatabaseFieldType.Int), ("depsubid", DatabaseFieldType.Int),
+				("indepid", DatabaseFieldType.Int), ("indepsubid", DatabaseFieldType.Int), ("status", DatabaseFieldType.Int));
+			m_source.AddRow(owners, new SqlInt32(0), new SqlString("public"), new SqlString("R"), new SqlBytes(new byte[] { 1 }), null, new SqlInt32(0), new SqlDateTime(2020, 1, 1), new SqlDateTime(2020, 1, 1));
+			m_source.AddRow(owners, new SqlInt32(5), new SqlString("clerk"), new SqlString("S"), new SqlBytes(new byte[] { 2 }), new SqlString("dbo"), new SqlInt32(0), new SqlDateTime(2020, 1, 1), new SqlDateTime(2020, 1, 1));
+
+			var user = Assert.Single(new SysViews<IOfflineDataSource>(m_source).Users.Rows.Cast<SimpleDataRow>());
+
+			Assert.Equal("clerk", user["principal_name"]);
+		}
+
 		// the stored tables, empty, that the object, index and partition views of a 2005 or later source read
 		private void AddObjectAndIndexTables()
 		{

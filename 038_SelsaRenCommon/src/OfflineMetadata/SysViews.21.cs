@@ -104,8 +104,8 @@ namespace SelsaRen.Common.OfflineMetadata
             //    from sys.database_principals 
             //    where [type] = 'K' )
             Evaluator principals = new JoinEvaluator(
-                SysDatabasePrincipals,
                 new WhereEvaluator(SysDatabasePrincipals, new ComparisonPredicate(ComparisonOperator.NotEquals, new ColumnExpression("principal_id"), new ConstExpression(0))),
+                SysDatabasePrincipals,
                 new JoinConfigurator(
                     JoinType.Left,
                     "owning_principal_id",
