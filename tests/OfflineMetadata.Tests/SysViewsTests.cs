@@ -152,6 +152,17 @@ namespace OfflineMetadata.Tests
 			Assert.Equal("clerk", user["principal_name"]);
 		}
 
+		[Fact]
+		public void Views_of_a_2005_or_later_source_hand_out_their_summed_row_count_as_a_bigint()
+		{
+			AddObjectAndIndexTables();
+
+			var views = new SysViews<IOfflineDataSource>(m_source).Views.GetReader();
+
+			// the loader reads the count as a long; a bit column turns every count into true or false
+			Assert.Equal(typeof(long), views.GetFieldType(2));
+		}
+
 		// the stored tables, empty, that the object, index and partition views of a 2005 or later source read
 		private void AddObjectAndIndexTables()
 		{

@@ -99,7 +99,7 @@ namespace SelsaRen.Common.OfflineMetadata
 					"t3",
 					new[] {
 						new ColumnSelector("t1.*"),
-						IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "rows", 0, ColumnType.BoolColumn)
+						IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "rows", 0, ColumnType.LongColumn)
 					})
 			);
 
