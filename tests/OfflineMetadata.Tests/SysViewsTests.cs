@@ -163,6 +163,16 @@ namespace OfflineMetadata.Tests
 			Assert.Equal(typeof(long), views.GetFieldType(2));
 		}
 
+		[Fact]
+		public void External_tables_are_read_from_the_external_tables_view()
+		{
+			m_source.Version = SqlServerVersion.Sql2016;
+
+			var tables = new SysViews<IOfflineDataSource>(m_source).ExternalTables;
+
+			Assert.Equal("object_id", tables.Columns[0].Name);
+		}
+
 		// the stored tables, empty, that the object, index and partition views of a 2005 or later source read
 		private void AddObjectAndIndexTables()
 		{

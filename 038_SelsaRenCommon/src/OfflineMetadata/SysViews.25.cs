@@ -335,7 +335,7 @@ namespace SelsaRen.Common.OfflineMetadata
 		/// <returns></returns>
 		private OfflineDataTable LoadExternalTables2016()
 		{
-			return LoadExternalDataSources2016();
+			return LoadSysExternalTables2016();
 		}
 
 		/// <summary>
