@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 using SelsaRen.QueryExecutionPlan.ViewModel;
 using Xunit;
@@ -126,6 +127,18 @@ namespace Plan.Tests
                     c => Assert.True(columns.Contains(c), reader.Key + " reads " + c + ", which none of " + string.Join(", ", tables) + " has"));
             }
             Assert.True(checkedQueries >= 10, checkedQueries + " queries checked");
+        }
+
+        [Fact]
+        public void Upgrade_drops_each_default_it_adds_again_when_the_default_is_there()
+        {
+            string update = Scripts("OpenQueryStoreUpdateQueries")["UpdateOqsMain"];
+            var drops = Regex.Matches(update, @"OBJECT_ID\('([\w.]+)', '(\w+)'\) IS NOT NULL\)\s*BEGIN\s*ALTER TABLE \[oqs\]\.\[collection_metadata\] DROP CONSTRAINT (\w+)")
+                .Cast<Match>().ToList();
+
+            Assert.Equal(7, drops.Count);
+            // a default constraint is of type D and lives in its table's schema
+            Assert.All(drops, d => Assert.Equal("oqs." + d.Groups[3].Value + " D", d.Groups[1].Value + " " + d.Groups[2].Value));
         }
 
         [Fact]

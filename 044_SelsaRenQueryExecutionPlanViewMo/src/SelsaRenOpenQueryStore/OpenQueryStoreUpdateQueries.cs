@@ -35,39 +35,39 @@ GO
 DELETE FROM oqs.collection_metadata;
 GO
 
-IF (OBJECT_ID('df_collection_interval', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_collection_interval', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_collection_interval
 END
 GO
-IF (OBJECT_ID('df_collection_active', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_collection_active', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_collection_active
 END
 GO
-IF (OBJECT_ID('df_execution_threshold', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_execution_threshold', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_execution_threshold
 END
 GO
-IF (OBJECT_ID('df_oqs_maximum_size_mb', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_oqs_maximum_size_mb', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_oqs_maximum_size_mb
 END
 GO
-IF (OBJECT_ID('df_cleanup_active', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_cleanup_active', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_cleanup_active
 END
 GO
 
-IF (OBJECT_ID('df_cleanup_threshold', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_cleanup_threshold', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_cleanup_threshold
 END
 GO
 
-IF (OBJECT_ID('df_cleanup_throttle', 'F') IS NOT NULL)
+IF (OBJECT_ID('oqs.df_cleanup_throttle', 'D') IS NOT NULL)
 BEGIN
     ALTER TABLE [oqs].[collection_metadata] DROP CONSTRAINT df_cleanup_throttle
 END
