@@ -148,8 +148,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         //Caption row
                         generator.SaveStyle();
                         generator.SetStyle(StyleTypes.Header);
-                        // The model heading is written inside the table before its first cell, so
-                        // it sits at the top of the property table.
+                        // The model heading is written after the table is started and before its first
+                        // cell, so it stands above the property table.
                         generator.InsertHtml("<h5>" + miningModel.Name + "</h5>");
                         generator.InsertCell();
                         generator.RestoreStyle();
