@@ -22,9 +22,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.ALERTCATEGORY;
 
-            // Property checks run only when the base found a difference, so equal categories add
-            // no per-property detail.
-            if (result.Result == ComparisonResult.Different)
+            // Property checks run only when both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareProps<Int32>("ID", result);

@@ -21,8 +21,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.ALERT;
 
-            // Property-level detail is gathered only for alerts the base marked as different.
-            if (result.Result == ComparisonResult.Different)
+            // Property-level detail is gathered only for alerts present on both sides.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareProps<AlertType>("AlertType", result);

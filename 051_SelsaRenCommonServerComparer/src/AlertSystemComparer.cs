@@ -21,9 +21,9 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.ALERTSYSTEM;
 
-            // The fail-safe, forwarding and pager settings are checked only when the base found a
-            // difference.
-            if (result.Result == ComparisonResult.Different)
+            // The fail-safe, forwarding and pager settings are checked only when both sides
+            // are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareString("FailSafeEmailAddress", result, options);

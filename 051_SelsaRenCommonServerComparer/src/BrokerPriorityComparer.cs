@@ -20,9 +20,8 @@ namespace SelsaRen.Common.ServerComparer
             // result.
             compObj.Type = ObjectType.BROKERPRIORITY;
 
-            // Properties are checked only when the base comparison already found the pair
-            // different.
-            if (compObj.Result == ComparisonResult.Different)
+            // Properties are checked only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("ContractName", compObj, options);
                 CompareProps<int>("ID", compObj);

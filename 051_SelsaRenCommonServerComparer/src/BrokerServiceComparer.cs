@@ -18,9 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.BROKERSERVICE;
 
-            // Property and child checks run only when the base comparison already reports a
-            // difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property and child checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", compObj);
                 CompareProps<bool>("IsSystemObject", compObj);

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // CategoryType is compared as a CategoryType enum value, unlike the Byte used for
             // CategoryType in the job comparer.
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareProps<CategoryType>("CategoryType", result);

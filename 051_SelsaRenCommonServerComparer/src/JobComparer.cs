@@ -22,9 +22,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.JOB;
 
-            // Child steps and schedules are compared only when the job itself was judged
-            // different; otherwise its children are skipped entirely.
-            if (result.Result == ComparisonResult.Different)
+            // Child steps and schedules are compared only when the job is present on both sides.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareString("Category", result, options);

@@ -21,8 +21,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.JOBSCHEDULE;
 
-            // The property checks run only on a difference reported by the base.
-            if (result.Result == ComparisonResult.Different)
+            // The property checks run only when both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareProps<DateTime>("ActiveEndDate", result);

@@ -22,9 +22,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.JOBSERVER;
 
-            // None of the child collections below are compared unless the job server itself was
-            // judged different, so identical roots hide their children.
-            if (result.Result == ComparisonResult.Different)
+            // None of the child collections below are compared unless both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareString("AgentDomainGroup", result, options);

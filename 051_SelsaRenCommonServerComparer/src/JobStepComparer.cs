@@ -16,12 +16,12 @@ namespace SelsaRen.Common.ServerComparer
         {            
             // if both are null => no comparison needed
             if (null == master && null == target) return null;
-            // Steps reach here from the job comparer, only for jobs that already differ.
+            // Steps reach here from the job comparer, only for jobs present on both sides.
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.JOBSTEP;
 
-            // The property checks are skipped when the base reports no difference.
-            if (result.Result == ComparisonResult.Different)
+            // The property checks are skipped unless both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareString("Command", result, options);

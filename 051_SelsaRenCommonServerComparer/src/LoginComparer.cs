@@ -31,9 +31,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.LOGIN;
 
-            // Property checks run only once the base comparison has flagged the pair as different.
-            // Otherwise they are skipped.
-            if (obj.Result == ComparisonResult.Different)
+            // Property checks run only when both sides are present.
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareSqlObjectLinksCollection<ServerRole, ServerRoleCollection>(nameof(Login.Roles), obj, options);
 

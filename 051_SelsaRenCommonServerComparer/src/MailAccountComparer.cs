@@ -16,7 +16,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.MAILACCOUNT;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 // The address fields go through CompareString, so the string options apply to
                 // them.
@@ -27,8 +27,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareString(nameof(MailAccount.ReplyToAddress), obj, options);
                 CompareProps(nameof(MailAccount.IsBusyAccount), obj);
 
-                // Mail servers are compared only when the account itself differs. Their entries go
-                // to options.Resultset instead of this account's Differences.
+                // Mail server entries go to options.Resultset, not this account's Differences.
                 if (!options.IgnoreObjectType[ObjectType.MAILSERVER])
                 {
                     options.Resultset.AddRange(

@@ -5,7 +5,7 @@ namespace SelsaRen.Common.ServerComparer
 {
     /// <summary>
     /// Compares the mail servers of an account. MailAccountComparer calls this only for accounts
-    /// that already differ.
+    /// present on both sides.
     /// </summary>
     public class MailServerComparer : BaseComparer<MailServer>
     {
@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.MAILSERVER;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareProps(nameof(MailServer.EnableSsl), obj);
                 CompareProps(nameof(MailServer.Port), obj);

@@ -18,8 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.MESSAGETYPE;
 
-            // Property checks are skipped unless the base comparison reported a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property checks are skipped unless both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", compObj);
                 CompareProps<bool>("IsSystemObject", compObj);

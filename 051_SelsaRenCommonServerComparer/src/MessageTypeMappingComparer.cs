@@ -18,9 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.MESSAGETYPEMAPPING;
 
-            // Properties are compared only when the base comparison already marked the pair
-            // different.
-            if (compObj.Result == ComparisonResult.Different)
+            // Properties are compared only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<MessageSource>("MessageSource", compObj);
                 CompareString("Name", compObj, options);

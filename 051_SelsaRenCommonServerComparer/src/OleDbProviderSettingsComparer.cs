@@ -17,8 +17,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.OLEDBPROVIDERSETTINGS;
 
-            // Each flag is checked separately, and only when the base result is Difference.
-            if (obj.Result == ComparisonResult.Different)
+            // Each flag is checked separately, and only when both sides are present.
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareProps(nameof(OleDbProviderSettings.AllowInProcess), obj);
                 CompareString(nameof(OleDbProviderSettings.Description), obj, options);

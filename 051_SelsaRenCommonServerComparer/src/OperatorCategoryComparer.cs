@@ -21,8 +21,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.OPERATORCATEGORY;
 
-            // ID and Name are checked only when the base found a difference.
-            if (result.Result == ComparisonResult.Different)
+            // ID and Name are checked only when both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareProps<Int32>("ID", result);

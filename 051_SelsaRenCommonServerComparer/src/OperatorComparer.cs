@@ -21,8 +21,8 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.OPERATOR;
 
-            // The property checks are skipped when the base reports no difference.
-            if (result.Result == ComparisonResult.Different)
+            // The property checks are skipped unless both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 // compare generic properties
                 CompareString("CategoryName", result, options);

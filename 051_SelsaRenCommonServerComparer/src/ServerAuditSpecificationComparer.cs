@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SERVERAUDITSPECIFICATION;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareString(nameof(ServerAuditSpecification.AuditName), obj, options);
                 // Creation date, modification date, Guid and ID count like any other property. A

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The CLR fields (AssemblyName, ClassName, MethodName) and the text fields are all
             // compared.
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareProps(nameof(ServerDdlTrigger.AnsiNullsStatus), obj);
                 CompareString(nameof(ServerDdlTrigger.AssemblyName), obj, options);

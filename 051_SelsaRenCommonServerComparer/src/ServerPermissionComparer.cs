@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Type and State go through CompareString, so the string options apply to them as well
             // as to Name.
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareString(nameof(ServerPermission.Name), obj, options);
                 CompareString(nameof(ServerPermission.Type), obj, options);

@@ -19,13 +19,12 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SERVERROLE;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareSqlObjectLinksCollection<Login, LoginCollection>(nameof(ServerRole.Members), obj, options);
 
-                // This runs only when the role itself differs, so permissions of otherwise
-                // identical roles are never compared. The results go straight to options.Resultset
-                // as separate entries, not into this role's Differences.
+                // The results go straight to options.Resultset as separate entries, not into this
+                // role's Differences.
                 if (!options.IgnoreObjectType[ObjectType.SERVERPERMISSION])
                 {
                     options.Resultset.AddRange(

@@ -19,8 +19,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.SERVICECONTRACT;
 
-            // Nothing below runs unless the base comparison already reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Nothing below runs unless both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", compObj);
                 CompareProps<bool>("IsSystemObject", compObj);

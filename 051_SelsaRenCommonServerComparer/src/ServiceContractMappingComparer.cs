@@ -18,9 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.SERVICECONTRACTMAPPING;
 
-            // The name is compared only when the base comparison already marked the pair
-            // different.
-            if (compObj.Result == ComparisonResult.Different)
+            // The name is compared only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("Name", compObj, options);
             }

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SERVICEMASTERKEY;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareString(nameof(ServiceMasterKey.Name), obj, options);
             }

@@ -19,8 +19,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.SERVICEQUEUE;
 
-            // Property checks run only when the base comparison reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<ActivationExecutionContext>("ActivationExecutionContext", compObj);
                 // Creation and modification dates are included, so the same queue created at

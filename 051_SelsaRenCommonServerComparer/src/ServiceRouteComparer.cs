@@ -18,8 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.SERVICEROUTE;
 
-            // Property checks run only when the base comparison reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("Address", compObj, options);
                 CompareString("BrokerInstance", compObj, options);

@@ -19,9 +19,9 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.DATATYPE;
 
-            // Properties are compared only when the base comparison already reports a difference.
+            // Properties are compared only when both sides are present.
             // This comparer has no child collections.
-            if (compObj.Result == ComparisonResult.Different)
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("Name", compObj, options);
                 CompareProps<SqlDataType>("SqlDataType", compObj);

@@ -29,8 +29,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.SQLASSEMBLY;
 
-            // Property and child checks run only when the base comparison reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property and child checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<AssemblySecurityLevel>("AssemblySecurityLevel", compObj);
                 CompareProps<System.DateTime>("CreateDate", compObj);
@@ -55,7 +55,7 @@ namespace SelsaRen.Common.ServerComparer
                     options.Resultset.AddRange(ComparerFactory.GetObjectCollectionComparer(typeof(SqlAssemblyFileCollection)).CompareObjects(master.SqlAssemblyFiles, target.SqlAssemblyFiles, options));
                 }
 
-                // Version is compared on every difference, with no ignore option. It adds a single
+                // Version is always compared, with no ignore option. It adds a single
                 // result instead of a range.
                 options.Resultset.Add(ComparerFactory.GetObjectComparer(typeof(System.Version)).CompareObjects(master.Version, target.Version, options));
 

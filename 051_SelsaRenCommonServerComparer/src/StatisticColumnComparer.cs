@@ -18,8 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.STATISTICCOLUMN;
 
-            // Properties are compared only when the base comparison already reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Properties are compared only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", compObj);
                 CompareString("Name", compObj, options);

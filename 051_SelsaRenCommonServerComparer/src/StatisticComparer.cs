@@ -19,8 +19,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.STATISTIC;
 
-            // Property checks run only when the base comparison reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("FileGroup", compObj, options);
                 CompareString("FilterDefinition", compObj, options);

@@ -29,8 +29,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.STOREDPROCEDURE;
 
-            // Property and child checks run only when the base comparison reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property and child checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("AnsiNullsStatus", compObj);
                 // AssemblyName, ClassName and MethodName are compared for every procedure, not

@@ -18,8 +18,8 @@ namespace SelsaRen.Common.ServerComparer
             var compObj = base.CompareObjects(master, target, options);
             compObj.Type = ObjectType.STOREDPROCEDUREPARAMETER;
 
-            // Property and child checks run only when the base comparison reports a difference.
-            if (compObj.Result == ComparisonResult.Different)
+            // Property and child checks run only when both sides are present.
+            if (compObj.Result == ComparisonResult.Equal)
             {
                 CompareString("Name", compObj, options);
                 CompareProps<int>("ID", compObj);

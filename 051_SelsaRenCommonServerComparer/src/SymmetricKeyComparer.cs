@@ -4,8 +4,7 @@ using SelsaRen.Common.ServerLoader;
 namespace SelsaRen.Common.ServerComparer
 {
     /// <summary>
-    /// Compares symmetric keys; property checks run only after the base comparison has marked the
-    /// pair as different.
+    /// Compares symmetric keys; property checks run only when both sides are present.
     /// </summary>
     public class SymmetricKeyComparer : BaseComparer<SymmetricKey>
     {
@@ -19,9 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.SYMMETRICKEY;
 
-            // Per-property checks are skipped for equal pairs, so an unchanged key costs no
-            // property reads.
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.SYNONYM;
 
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("BaseDatabase", result, options);
                 CompareString("BaseObject", result, options);
@@ -39,7 +39,7 @@ namespace SelsaRen.Common.ServerComparer
                 // attached to this result, so they appear as separate entries.
                 if (!options.IgnoreObjectType[ObjectType.EXTENDEDPROPERTY])
                 {
-                    // This dereferences both master and target, so it relies on a Different result
+                    // This dereferences both master and target, so it relies on an Equal result
                     // here having both sides present.
                     options.Resultset.AddRange(ComparerFactory.GetObjectCollectionComparer(typeof(ExtendedPropertyCollection)).CompareObjects(master.ExtendedProperties, target.ExtendedProperties, options));
                 }

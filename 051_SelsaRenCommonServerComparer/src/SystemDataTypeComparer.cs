@@ -16,7 +16,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SYSTEMDATATYPE;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareProps(nameof(SystemDataType.AllowIdentity), obj);
                 CompareProps(nameof(SystemDataType.AllowLength), obj);

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SYSTEMMESSAGE;
 
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareProps(nameof(SystemMessage.IsLogged), obj);
                 CompareProps(nameof(SystemMessage.LanguageID), obj);

@@ -28,9 +28,9 @@ namespace SelsaRen.Common.ServerComparer
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.TABLE;
 
-            // Everything below, including the child collection comparisons, runs only for a
-            // Different pair; equal tables never have their columns, indexes or triggers visited.
-            if (result.Result == ComparisonResult.Different)
+            // Everything below, including the child collection comparisons, runs only when
+            // both sides are present.
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("AnsiNullsStatus", result);
                 CompareProps<bool>("ChangeTrackingEnabled", result);

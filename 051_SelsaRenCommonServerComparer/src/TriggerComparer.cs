@@ -26,7 +26,7 @@ namespace SelsaRen.Common.ServerComparer
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.TRIGGER;
 
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("AnsiNullsStatus", result);
                 CompareString("AssemblyName", result, options);

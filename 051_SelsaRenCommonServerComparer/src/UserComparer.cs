@@ -24,7 +24,7 @@ namespace SelsaRen.Common.ServerComparer
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.USER;
 
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("AsymmetricKey", result, options);
                 CompareProps<AuthenticationType>("AuthenticationType", result);
@@ -43,7 +43,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareProps<UserType>("UserType", result);
                 CompareString("Name", result, options);
                 // DefaultLanguage is a single child object, so Add is used; both sides are
-                // dereferenced, so a Different result here requires both users to be present.
+                // dereferenced, so an Equal result here requires both users to be present.
                 if (!options.IgnoreObjectType[ObjectType.DEFAULTLANGUAGE])
                 {
                     options.Resultset.Add(ComparerFactory.GetObjectComparer(typeof(DefaultLanguage)).CompareObjects(master.DefaultLanguage, target.DefaultLanguage, options));

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.USERDEFINEDAGGREGATE;
 
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 // AssemblyName and ClassName identify the CLR implementation, so a rebinding to
                 // another assembly shows up even when the name is unchanged.

@@ -14,12 +14,12 @@ namespace SelsaRen.Common.ServerComparer
             if (master == null && target == null)
                 return null;
 
-            // Both parameters are dereferenced in the block below, so a Different result must come
+            // Both parameters are dereferenced in the block below, so an Equal result must come
             // with both sides present.
             var result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.USERDEFINEDAGGREGATEPARAMETER;
 
-            if (result.Result == ComparisonResult.Different)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", result);
                 CompareString("Name", result, options);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Text follows the string options through CompareString. Severity and IsLogged are
             // compared as plain values.
-            if (obj.Result == ComparisonResult.Different)
+            if (obj.Result == ComparisonResult.Equal)
             {
                 CompareProps(nameof(UserDefinedMessage.IsLogged), obj);
                 CompareProps(nameof(UserDefinedMessage.LanguageID), obj);
