@@ -31,25 +31,20 @@ namespace Diff.Tests
         // A server snapshot as the loader writes it: one element a line, values in Base64, children linked by ParentId.
         private Loader Server(string name, params string[] databases)
         {
-            var lines = new List<string> { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<SnapRoot>" };
-            lines.Add("<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B(name) + "\" Language=\"" + B("us_english") + "\" />");
-            lines.Add("<DatabaseCollection UniqId=\"2\" ParentId=\"1\" />");
+            var lines = new List<string> { "<DatabaseCollection UniqId=\"2\" ParentId=\"1\" />" };
             int id = 10;
             foreach (string db in databases)
             {
                 string[] parts = db.Split(':');
                 lines.Add("<Database UniqId=\"" + id++ + "\" ParentId=\"2\" Name=\"" + B(parts[0]) + "\" Collation=\"" + B(parts[1]) + "\" RecoveryModel=\"" + B(parts[2]) + "\" />");
             }
-            lines.Add("</SnapRoot>");
-            string file = Path.Combine(m_dir, Guid.NewGuid().ToString("N") + ".snap");
-            File.WriteAllLines(file, lines);
-            return new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
+            return Snap(name, lines.ToArray());
         }
 
-        private Loader Snap(params string[] elements)
+        private Loader Snap(string name, params string[] elements)
         {
             var lines = new List<string> { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<SnapRoot>",
-                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV") + "\" Language=\"" + B("us_english") + "\" />" };
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B(name) + "\" Language=\"" + B("us_english") + "\" />" };
             lines.AddRange(elements);
             lines.Add("</SnapRoot>");
             string file = Path.Combine(m_dir, Guid.NewGuid().ToString("N") + ".snap");
@@ -60,7 +55,7 @@ namespace Diff.Tests
         [Fact]
         public void MailValuesAndBrokerBindingsOnBothSidesAreComparedPropertyByProperty()
         {
-            Loader Side(string value, string owner) => Snap(
+            Loader Side(string value, string owner) => Snap("SRV",
                 "<SqlMail UniqId=\"3\" ParentId=\"1\" />", "<ConfigurationValueCollection UniqId=\"4\" ParentId=\"3\" />",
                 "<ConfigurationValue UniqId=\"5\" ParentId=\"4\" Name=\"" + B("AccountRetryAttempts") + "\" Value=\"" + B(value) + "\" Description=\"" + B("retries") + "\" />",
                 "<DatabaseCollection UniqId=\"6\" ParentId=\"1\" />", "<Database UniqId=\"7\" ParentId=\"6\" Name=\"" + B("Sales") + "\" />",
@@ -122,10 +117,7 @@ namespace Diff.Tests
         [Fact]
         public void DatabasesOfTheTargetAreReportedWhenTheMasterSnapshotHoldsNone()
         {
-            string file = Path.Combine(m_dir, "empty.snap");
-            File.WriteAllLines(file, new[] { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<SnapRoot>",
-                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" Language=\"" + B("us_english") + "\" />", "</SnapRoot>" });
-            Loader master = new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
+            Loader master = Snap("SRV1");
             Loader target = Server("SRV2", "Sales:Latin1_General_CI_AS:Full");
 
             var engine = new ServerComparerEngine(master, target);

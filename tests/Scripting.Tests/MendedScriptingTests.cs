@@ -50,11 +50,7 @@ namespace Scripting.Tests
             aggregate.Formater = formater;
             aggregate.Name = "Concat";
             aggregate.SchemaName = "dbo";
-            var stream = new MemoryStream();
-            var writer = new StreamWriter(stream, Encoding.Unicode);
-            aggregate.ScriptDrop(writer);
-            writer.Flush();
-            string drop = Encoding.Unicode.GetString(stream.ToArray());
+            string drop = ObjectScriptingTests.ScriptDrop(aggregate);
             Assert.Contains("DROP FUNCTION [dbo].[Concat]", drop);
             Assert.DoesNotContain("DROP AGGREGATE", drop);
 
@@ -71,21 +67,12 @@ namespace Scripting.Tests
             var assembly = (Sql2005Assembly)Activator.CreateInstance(typeof(Sql2005Assembly), true);
             assembly.Formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.SqlAzureV12);
             assembly.Name = "Tools";
-            Assert.Contains("DROP ASSEMBLY [Tools]", Drop(assembly));
+            Assert.Contains("DROP ASSEMBLY [Tools]", ObjectScriptingTests.ScriptDrop(assembly));
 
             var source = (Sql2016ExternalDataSource)Activator.CreateInstance(typeof(Sql2016ExternalDataSource), true);
             source.Formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.Sql2014);
             source.Name = "Hadoop";
-            Assert.Equal(string.Empty, Drop(source));
-        }
-
-        private static string Drop(SqlObject obj)
-        {
-            var stream = new MemoryStream();
-            var writer = new StreamWriter(stream, Encoding.Unicode);
-            obj.ScriptDrop(writer);
-            writer.Flush();
-            return Encoding.Unicode.GetString(stream.ToArray()).TrimStart('\uFEFF');
+            Assert.Equal(string.Empty, ObjectScriptingTests.ScriptDrop(source));
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace Scripting.Tests
     /// </summary>
     public class ObjectScriptingTests
     {
-        private static string ScriptDrop(SqlSubObject obj)
+        internal static string ScriptDrop(IScriptableObject obj)
         {
             var stream = new MemoryStream();
             var writer = new StreamWriter(stream, Encoding.Unicode);
