@@ -128,9 +128,9 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                         }
                         else if (string.Compare(xmlElement.Name, "ServerVersion", StringComparison.OrdinalIgnoreCase) == 0)
                         {
-                            // Accepts the short tokens such as Sql2008. Any other text leaves the
-                            // version unchanged, and this includes the enum names that Save writes
-                            // with ToString.
+                            // Accepts the enum names that Save writes, such as Sql2008. Any other text
+                            // leaves the version unchanged, and this includes Sql2008R2 and the Azure
+                            // levels.
                             if (string.Compare(xmlElement.InnerText, "Sql70", StringComparison.OrdinalIgnoreCase) == 0)
                             {
                                 serverVersion = ScriptCompatibilityLevel.Sql70;
@@ -205,8 +205,8 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
             settingElement.InnerText = collation;
             rootElement.AppendChild(settingElement);
             settingElement = xmlDocument.CreateElement("ServerVersion");
-            // Writes the enum name. Load compares against its own short tokens, so a value saved
-            // here may read back as the default.
+            // Writes the enum name, which Load reads back; Sql2008R2 and the Azure levels, which
+            // Load has no token for, read back as the default.
             settingElement.InnerText = serverVersion.ToString();
             rootElement.AppendChild(settingElement);
             settingElement = xmlDocument.CreateElement("ServerName");

@@ -25,7 +25,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             this.object2 = obj2;
 
             // Either side may be null but not both are expected; the class is taken from whichever
-            // object exists, and anything that is not a view is treated as a table type.
+            // object exists, and anything that is not a view is treated as a table.
             if ((this.object1 ?? this.object2) is SqlView)
             {
                 this.ObjectClass = SqlObjClass.View;
