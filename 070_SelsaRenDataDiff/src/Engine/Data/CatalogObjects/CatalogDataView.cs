@@ -160,11 +160,11 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                     }
 
                     headerWritten = true;
-                    index.ScriptCreate(stream);
 
                     // In summary mode one matching index is enough to report that indexes are
                     // recreated, so the loop stops early.
                     if (needGenerateJustSummariesAndWarnings) return true;
+                    index.ScriptCreate(stream);
 
                     //Script index ex properties
                     foreach (SqlExProperty ex in obj.ExProperties)
