@@ -51,6 +51,29 @@ namespace Complete.Tests
         }
 
         [Fact]
+        public void NextSearchesTheResultsTabNowActive()
+        {
+            var highlighted = new List<Tuple<int, List<Point>>>();
+            var activeTab = 1;
+            using (var form = new SearchGridForm(
+                (grid, cells) => highlighted.Add(Tuple.Create(grid, cells)),
+                () => new IntPtr(1), Results, () => { }, () => null, () => Point.Empty, () => activeTab))
+            {
+                ((System.Windows.Forms.Control)typeof(SearchGridForm).GetField("txtFilter", Private).GetValue(form)).Text = "bolt";
+                ((System.Windows.Forms.ComboBox)typeof(SearchGridForm).GetField("cbSearchTarget", Private).GetValue(form)).SelectedIndex = (int)SearchTarget.CurrentGrid;
+                var next = typeof(SearchGridForm).GetMethod("btnNext_Click", Private);
+
+                next.Invoke(form, new object[] { null, EventArgs.Empty });
+                activeTab = 0;
+                next.Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+
+            Assert.Equal(new[] { new Point(1, 0) }, highlighted[0].Item2);
+            Assert.Equal(0, highlighted[1].Item1);
+            Assert.Equal(new[] { new Point(1, 1) }, highlighted[1].Item2);
+        }
+
+        [Fact]
         public void NextAndPreviousStepCellByCellFromTheGridPosition()
         {
             var engine = new SearchEngine { Filter = "t", DataSource = Results() };

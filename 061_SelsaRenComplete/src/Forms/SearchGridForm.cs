@@ -435,10 +435,10 @@ namespace SelsaRen.Complete.Forms
                 }
                 else // Whole data of the table or window
                 {
-                    var CurrentHandle = GetDataHandle();
+                    var CurrentHandle = GetDataHandle() + "|" + Engine.Target + "|" + GetActiveResultsTableIndex.Invoke();
 
-                    // The cache is keyed only on the window's data handle. New results under the
-                    // same handle keep returning the previously collected data source.
+                    // The cache is keyed on the window's data handle, the scope and the active results
+                    // tab. New results under the same handle keep returning the previously collected data source.
                     if (m_LastDataHandle == CurrentHandle)
                     {
                         Engine.DataSource = m_LastDataSource;
