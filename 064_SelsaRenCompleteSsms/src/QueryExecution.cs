@@ -251,10 +251,11 @@ namespace SelsaRen.Complete.Ssms
                     LogHelper.LogException("Delegate handlerSqlEditorSizeChanged: ", ex);
                 }
 
-                // Attach only once per caption. All four handlers and the label subscription are
-                // added together, before the caption is marked as attached.
+                // Attach only once per caption. The caption is marked as attached before the four
+                // handlers and the label subscription are added, so a failure among them never attaches them twice.
                 if (value == false)
                 {
+                    QueryEditorAttachedToExec[caption] = true;
                     execCompletedEventInfo.AddEventHandler(m_displaySqlResultsTabControl.DisplaySqlResultsTabCtr, handler);
                     execStartedEventInfo.AddEventHandler(m_displaySqlResultsTabControl.DisplaySqlResultsTabCtr, handler2);
 
@@ -265,8 +266,6 @@ namespace SelsaRen.Complete.Ssms
                     // also sets a flag so that a change caused by a new connection is not reported
                     // twice.
                     m_dbNamePanel.TextChanged += dbNamePanel_TextChanged;
-                    
-                    QueryEditorAttachedToExec[caption] = true;
                 }
             }
             catch (Exception ex)

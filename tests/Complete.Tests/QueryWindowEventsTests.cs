@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using SelsaRen.Complete.Ssms;
 using SelsaRen.Complete.Types;
@@ -57,6 +58,31 @@ namespace Complete.Tests
 
                 editor.Size = new Size(500, 300);
                 editor.StatusBar.DatabaseNamePanel.Text = "Sales";
+
+                Assert.Equal(1, closes);
+            }
+            finally
+            {
+                DisplaySqlResultsTabControl.DeactivateHintList -= onClose;
+            }
+        }
+
+        [Fact]
+        public void AWindowWithoutADatabaseLabelIsAttachedOnce()
+        {
+            new SsmsCommandTarget();
+            var editor = new SqlScriptEditorControl { Size = new Size(400, 300) };
+            typeof(SqlScriptEditorControl.StatusBarManager).GetField("databaseNamePanel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor.StatusBar, null);
+            var caption = "SQLQuery" + Guid.NewGuid() + ".sql";
+            var closes = 0;
+            EventHandler onClose = (s, e) => closes++;
+            DisplaySqlResultsTabControl.DeactivateHintList += onClose;
+            try
+            {
+                new QueryExecution(editor, caption, CompleteOptions.Instance, editor).InitializeQueryExecutionEvent(caption);
+                new QueryExecution(editor, caption, CompleteOptions.Instance, editor).InitializeQueryExecutionEvent(caption);
+
+                editor.Size = new Size(500, 300);
 
                 Assert.Equal(1, closes);
             }
