@@ -51,6 +51,24 @@ namespace Complete.Tests
         }
 
         [Fact]
+        public void HighlightAllInTheFirstGridMarksOnlyItsCells()
+        {
+            var highlighted = new List<Tuple<int, List<Point>>>();
+            using (var form = new SearchGridForm(
+                (grid, cells) => highlighted.Add(Tuple.Create(grid, cells)),
+                () => new IntPtr(1), Results, () => { }, () => null, () => Point.Empty, () => 0))
+            {
+                ((System.Windows.Forms.Control)typeof(SearchGridForm).GetField("txtFilter", Private).GetValue(form)).Text = "bolt";
+                ((System.Windows.Forms.ComboBox)typeof(SearchGridForm).GetField("cbSearchTarget", Private).GetValue(form)).SelectedIndex = (int)SearchTarget.CurrentGrid;
+
+                typeof(SearchGridForm).GetMethod("btnHighlightAll_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+
+            Assert.Single(highlighted);
+            Assert.Equal(new[] { new Point(1, 1) }, highlighted[0].Item2);
+        }
+
+        [Fact]
         public void NextSearchesTheResultsTabNowActive()
         {
             var highlighted = new List<Tuple<int, List<Point>>>();

@@ -375,9 +375,7 @@ namespace SelsaRen.Complete.Forms
 
                 var GridIndex = GetActiveResultsTableIndex.Invoke();
 
-                // Index 0 is not narrowed to a single table, so the current-grid search on the
-                // first grid uses the whole DataSet.
-                if (GridIndex > 0)
+                if (GridIndex >= 0)
                 {
                     return DataSet.Tables[GridIndex];
                 }
