@@ -69,9 +69,7 @@ namespace SelsaRen.Refactor
             if (10 * 10 <= d.ServerVersion) // Convert.ToInt32(DatabaseVersions.SQLServer2008) = 10.0
             {
                 Add(new DataTypeInfo("time", NativeTypeId.Time));
-                // table is registered with the Time id, so it shares time's precision and its
-                // display formatting.
-                Add(new DataTypeInfo("table", NativeTypeId.Time));
+                Add(new DataTypeInfo("table", NativeTypeId.Table));
             }
             Add(new DataTypeInfo("timestamp", NativeTypeId.Timestamp));
             Add(new DataTypeInfo("tinyint", NativeTypeId.Tinyint));

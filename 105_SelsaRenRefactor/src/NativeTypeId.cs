@@ -39,6 +39,7 @@ namespace SelsaRen.Refactor
         public const int NChar = 239;
         public const int Udt = 240;
         public const int Xml = 241;
+        public const int Table = 243;
 
         public static int ReturnIdForNativeTypeName(string typeName)
         {
