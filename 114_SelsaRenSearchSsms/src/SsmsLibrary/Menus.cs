@@ -70,27 +70,20 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                 ssmsMenu = item.Value;
                 if (ssmsMenu != null)
                 {
-                    // Only menus whose root node type is "Database", ignoring case, are sorted.
-                    // All other menus end up in neither list.
-                    if (StringUtility.Compare(ssmsMenu.RootMenuItem.Value.NodeType, "Database", true) == 0)
+                    // This comparison is exact and case-sensitive, so a "database" root lands in
+                    // the incompatible list against a "Database" node.
+                    if(ssmsMenu.RootMenuItem.Value.NodeType != this.NodeContext.NodeType)
                     {
-                        // This comparison is exact and case-sensitive, unlike the one above, so a
-                        // "database" root still lands in the incompatible list against a
-                        // "Database" node.
-                        if(ssmsMenu.RootMenuItem.Value.NodeType != this.NodeContext.NodeType)
-                        {
-                            // Exception: a menu for user-defined functions also fits a
-                            // user-defined aggregate node. This check sits inside the "Database"
-                            // test, so it can only run when that test was passed.
-                            if ((ssmsMenu.RootMenuItem.Value.NodeType == "UserDefinedFunction") && (this.NodeContext.NodeType == "UserDefinedAggregate"))
-                                this.CompatibleMenus.Add(item);
-                            else
-                                this.IncompatibleMenus.Add(item);
-                        }
-                        else
-                        {
+                        // Exception: a menu for user-defined functions also fits a
+                        // user-defined aggregate node.
+                        if ((ssmsMenu.RootMenuItem.Value.NodeType == "UserDefinedFunction") && (this.NodeContext.NodeType == "UserDefinedAggregate"))
                             this.CompatibleMenus.Add(item);
-                        }
+                        else
+                            this.IncompatibleMenus.Add(item);
+                    }
+                    else
+                    {
+                        this.CompatibleMenus.Add(item);
                     }
                 }
             }
