@@ -590,7 +590,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                ((CatalogObject)CurrentProject.Structure).MasterScripter.Script(ObjectClass, SqlObject1.Owner, SqlObject1.Name, out string mDLL);
+                MasterScripter.Script(ObjectClass, SqlObject1.Owner, SqlObject1.Name, out string mDLL);
                 return mDLL;
             }
         }
@@ -598,7 +598,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         /// <summary>
         /// Defines an instance of the interface for the script of the master object
         /// </summary>
-        public IScripting MasterScripter { get; }
+        public IScripting MasterScripter => CurrentProject.Database1.Catalog;
 
         /// <summary>
         /// Defines a collection of indexes
@@ -1032,7 +1032,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                ((CatalogObject)CurrentProject.Structure).TargetScripter.Script(ObjectClass, SqlObject2.Owner, SqlObject2.Name, out string tRDDL);
+                TargetScripter.Script(ObjectClass, SqlObject2.Owner, SqlObject2.Name, out string tRDDL);
                 return tRDDL;
             }
         }
@@ -1040,7 +1040,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         /// <summary>
         /// Defines an instance of the interface for the script of the target object
         /// </summary>
-        public IScripting TargetScripter { get; }
+        public IScripting TargetScripter => CurrentProject.Database2.Catalog;
 
         /// <summary>
         /// Defines whether the warning for the split transaction was generated
