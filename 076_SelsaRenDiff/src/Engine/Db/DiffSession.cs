@@ -400,6 +400,21 @@ namespace SelsaRen.Diff.Engine.Db
                 }
             }
 
+            if (el.HasAttribute("Timeout"))
+            {
+                dbInfo.Timeout = uint.Parse(el.GetAttribute("Timeout"));
+            }
+
+            if (el.HasAttribute("ExecutionTimeout"))
+            {
+                db.ExecutionTimeout = int.Parse(el.GetAttribute("ExecutionTimeout"));
+            }
+
+            if (el.HasAttribute("EncryptConnection"))
+            {
+                dbInfo.Encrypt = el.GetAttribute("EncryptConnection") == "1";
+            }
+
             if (!processOnlyDbOptions)
             {
                 if (el.HasAttribute("SourceType"))
