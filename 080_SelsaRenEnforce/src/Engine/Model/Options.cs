@@ -221,10 +221,9 @@ namespace SelsaRen.Enforce.Engine.Model
         /// </summary>
         public void ResetToConfigValues()
         {
-            // This loop calls ResetToDefaultValue exactly like ResetToDefaultValues does.
             foreach (OptionBase item in this.items.Values)
             {
-                item.ResetToDefaultValue();
+                item.ResetToConfigValue();
             }
         }
 
