@@ -501,8 +501,8 @@ namespace SelsaRen.Defrag.UI
                 // year 1), so the rollback only fires against a real From date.
                 if (m_reportsFromDateTime.Year > DateTime.Now.Year - 100)
                 {
-                    barEditItemReportTo.EditValue = previousStart;
                     m_reportsToDateTime = previousStart;
+                    barEditItemReportTo.EditValue = previousStart;
                     MetroMessage.Info(this, Resources.ComparingDate);
                 }
             }
