@@ -2,11 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Security.Principal;
 using System.Text;
+using System.Threading;
+using SelsaRen.Monitor.Reporting.Helper;
 using SelsaRen.Monitor.Reporting.InputOutput;
 using SelsaRen.Monitor.Reporting.Model.ReportParams;
 using SelsaRen.Monitor.Shared;
+using SelsaRen.Monitor.Shared.Classes;
 using SelsaRen.Monitor.Shared.CRD.Types;
+using SelsaRen.Monitor.Shared.Interfaces;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Reports;
 using Xunit;
 
@@ -125,6 +130,47 @@ namespace Monitor.Tests
         {
             var ex = Assert.Throws<ApplicationException>(() => ReportGenerator.GenerateReport("<Report><Nope/></Report>", new ReportParameters(), true));
             Assert.Equal("XML error in report definition", ex.Message);
+        }
+
+        // Two users with different themes whose queries are highlighted at the same time each get their own query in their own colours.
+        [Fact]
+        public void ConcurrentHighlightsKeepEachUsersThemeAndQuery()
+        {
+            ThemeHelper.Instance.UseDefaultTheme = false;
+            ReportGenerator.Messenger = new ThemeMessenger();
+            string lightWrong = null, darkWrong = null;
+            var light = new Thread(() => lightWrong = HighlightAsUser("light", "SELECT light_column FROM dbo.Orders", "#0000FF"));
+            var dark = new Thread(() => darkWrong = HighlightAsUser("dark", "SELECT dark_column FROM dbo.Orders", "#808080"));
+            light.Start();
+            dark.Start();
+            light.Join();
+            dark.Join();
+
+            Assert.Null(lightWrong);
+            Assert.Null(darkWrong);
+        }
+
+        private static string HighlightAsUser(string user, string query, string keywordColour)
+        {
+            Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(user), new string[0]);
+            for (int i = 0; i < 2000; i++)
+            {
+                var html = GuduSqlParser.HighlighSyntax(query);
+                if (!html.Contains(user + "_column") || !html.Contains("color:" + keywordColour + ";\">SELECT </span>"))
+                {
+                    return html;
+                }
+            }
+            return null;
+        }
+
+        private class ThemeMessenger : IReportingMessenger
+        {
+            public Theme GetCurrentUserTheme(string username) => username == "dark" ? Theme.Dark : Theme.Light;
+            public MonitorCustomReportsTypes GetCustomReportMetric(Guid metricId) => default;
+            public MonitorMachine GetMachineById(Guid id) => default;
+            public MonitorDatabase GetDatabaseById(Guid databaseId) => default;
+            public MonitorServer GetServerById(Guid serverId) => default;
         }
     }
 }

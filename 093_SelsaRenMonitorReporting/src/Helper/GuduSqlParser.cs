@@ -11,11 +11,11 @@ namespace SelsaRen.Monitor.Reporting.Helper
 {
     /// <summary>
     /// Static state shared by every call: the theme and parser fields and the global gFmtOpt
-    /// options are overwritten on each highlight, so concurrent calls can see each other's
-    /// settings.
+    /// options are overwritten on each highlight, so calls take turns under one lock.
     /// </summary>
     public static class GuduSqlParser
     {
+        private static readonly object s_lock = new object();
         private static Theme s_theme;
         private static TGSqlParser s_sqlparser;
 
@@ -32,19 +32,22 @@ namespace SelsaRen.Monitor.Reporting.Helper
                 return content;
             }
 
-            // The theme must be resolved before SetupFormatterOptions runs, because that method
-            // reads s_theme to choose the colours.
-            s_theme = ThemeHelper.Instance.UseDefaultTheme ? Theme.Light : ReportGenerator.Messenger.GetCurrentUserTheme(System.Threading.Thread.CurrentPrincipal.Identity.Name);
-            // Truncation happens before parsing, so the highlighter only ever sees at most 500
-            // characters when the option is on.
-            content = ServiceOptions.Instance.LimitReportQueryTo500Chars ? content.Truncate(500) : content;
+            lock (s_lock)
+            {
+                // The theme must be resolved before SetupFormatterOptions runs, because that method
+                // reads s_theme to choose the colours.
+                s_theme = ThemeHelper.Instance.UseDefaultTheme ? Theme.Light : ReportGenerator.Messenger.GetCurrentUserTheme(System.Threading.Thread.CurrentPrincipal.Identity.Name);
+                // Truncation happens before parsing, so the highlighter only ever sees at most 500
+                // characters when the option is on.
+                content = ServiceOptions.Instance.LimitReportQueryTo500Chars ? content.Truncate(500) : content;
 
-            // Formatter options are global to the parser library, so they are reset on every call
-            // before the HTML is produced.
-            SetupFormatterOptions();
-            s_sqlparser = new TGSqlParser(TDbVendor.DbVMssql);
-            s_sqlparser.SqlText.Text = content;
-            return RemoveFormatting(s_sqlparser.ToHtml(TOutputFmt.ofhtml));
+                // Formatter options are global to the parser library, so they are reset on every call
+                // before the HTML is produced.
+                SetupFormatterOptions();
+                s_sqlparser = new TGSqlParser(TDbVendor.DbVMssql);
+                s_sqlparser.SqlText.Text = content;
+                return RemoveFormatting(s_sqlparser.ToHtml(TOutputFmt.ofhtml));
+            }
         }
 
         /// <summary>
