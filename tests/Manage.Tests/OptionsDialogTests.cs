@@ -1,9 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Manage.Shared;
 using SelsaRen.Manage.Shared.Info.Utils;
 using SelsaRen.Manage.UI.Controls;
@@ -91,6 +94,38 @@ namespace Manage.Tests
             Assert.True(ManageOptions.Instance.MyHealthSettingViewModel.PromptForReason);
             Assert.NotEqual(7, ManageOptions.Instance.HealthSettingsViewModel.IsViolationsValue);
             Assert.True(ManageOptions.Instance.MyGeneralSettings.CheckForUpdatesAtStartup);
+        }
+
+        // A saved stylesheet style and its path are confirmed with OK as loaded, without picking the file again.
+        [Fact]
+        public void SavedStylesheetIsConfirmedWithoutPickingItAgain()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "manage-tests-" + Guid.NewGuid().ToString("N")));
+            ManageOptions.Instance.Load();
+            ManageOptions.Instance.DocumentationOutput.StyleType = StyleOptionType.CustomStyle;
+            ManageOptions.Instance.DocumentationOutput.CustomStylePath = "/srv/styles/house.css";
+            string shown = null;
+
+            using (var closer = new Timer { Interval = 100 })
+            using (var form = new OptionsForm())
+            {
+                closer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.OfType<XtraMessageBox.MessageBoxForm>().Where(f => f.Visible).ToList())
+                    {
+                        shown = box.MessageLabel.Text;
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                form.Show();
+                Field<TextEdit>(Field<object>(form, "healthOptionsControl1"), "txtImpactScoreFailure").Text = "42";
+                Field<SimpleButton>(form, "btnOk").PerformClick();
+
+                Assert.Null(shown);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+            Assert.Equal("/srv/styles/house.css", ManageOptions.Instance.DocumentationOutput.CustomStylePath);
         }
     }
 }

@@ -348,7 +348,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
 
             //If custom load custom css file path
             if (StyleOptions == StyleOptionType.CustomStyle)
-                txtCssFileName.Text = ManageOptions.Instance.DocumentationOutput.CustomStylePath;
+                txtCssFileName.Text = m_customCSSPath = ManageOptions.Instance.DocumentationOutput.CustomStylePath;
 
             SetStyle(StyleOptions);
 
@@ -451,7 +451,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
 
             //If custom load custom css file path
             if (StyleOptions == StyleOptionType.CustomStyle)
-                txtCssFileName.Text = ManageOptions.Instance.MyDefaultDocumentationOutput.CustomStylePath;
+                txtCssFileName.Text = m_customCSSPath = ManageOptions.Instance.MyDefaultDocumentationOutput.CustomStylePath;
 
             SetStyle(StyleOptions);
             documentationOutputControl1.SetMyDefaults();
@@ -497,12 +497,12 @@ namespace SelsaRen.Manage.UI.Controls.Options
         private void rbStylesheet_CheckedChanged(object sender, EventArgs e)
         {
             SetStyleCustom(StyleOptionType.CustomStyle);
-            // The box is filled from the saved option path, not from m_customCSSPath. Leaving
+            // The box and m_customCSSPath are filled from the saved option path. Leaving
             // Stylesheet empties the box and disables it.
             if (rbStylesheet.Checked)
             {
                 txtCssFileName.Enabled = true;
-                txtCssFileName.Text = ManageOptions.Instance.DocumentationOutput.CustomStylePath;
+                txtCssFileName.Text = m_customCSSPath = ManageOptions.Instance.DocumentationOutput.CustomStylePath;
             }
             else
             {
@@ -534,7 +534,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
         /// </summary>
         public bool ValidateDocumentSettings()
         {
-            // m_customCSSPath is checked, not the text box. Only the file dialog sets this field.
+            // m_customCSSPath is checked, not the text box. The dialog and the saved path set it.
             if (rbStylesheet.Checked && string.IsNullOrEmpty(m_customCSSPath))
             {
                 SelsaRen.Common.UI.Forms.MetroMessage.Info(this, Resources.DocumentationStyleValidationError);
