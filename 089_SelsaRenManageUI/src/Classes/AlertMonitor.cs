@@ -88,15 +88,15 @@ namespace SelsaRen.Manage.UI.Classes
         {
             await Task.Run(() =>
             {
-                try
+                lock (m_lock)
                 {
-                    lock (m_lock)
+                    try
                     {
                         //if already refreshing, skip this one
                         if (m_refreshing)
                         {
-                            // A refresh that finds another in progress is dropped, not queued, so
-                            // the caller gets no new data from this call.
+                            // The flag is cleared before the lock is released, so a refresh that
+                            // waited for the lock does not find it set here.
                             return;
                         }
 
@@ -129,17 +129,17 @@ namespace SelsaRen.Manage.UI.Classes
                             OnNewAlerts?.Invoke();
                         }
                     }
-                }
-                catch (Exception ex)
-                {
-                    Telemetry.Instance.Exception(ex);
-                    Logger.Exception(ex);
-                }
-                finally
-                {
-                    // This also runs when the call above returned early because another refresh
-                    // was running.
-                    m_refreshing = false;
+                    catch (Exception ex)
+                    {
+                        Telemetry.Instance.Exception(ex);
+                        Logger.Exception(ex);
+                    }
+                    finally
+                    {
+                        // Cleared while the lock is still held, so the next refresh waiting for it
+                        // fetches with the current filter.
+                        m_refreshing = false;
+                    }
                 }
             });
         }
