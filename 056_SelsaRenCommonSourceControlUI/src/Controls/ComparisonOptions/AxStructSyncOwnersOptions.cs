@@ -89,10 +89,11 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
             radioGroup1.Click -= RadioGroup1Click;
             radioGroup2.Click -= RadioGroup2Click;
 
-            // Any stored type other than none selects Exclude owners. For none, radioGroup1 keeps
-            // whatever selection it already had.
+            // Any stored type other than none selects Exclude owners; none selects Include owners.
             if (m_sso.OwnersIncludingType != IncludingOwners.Include)
                 radioGroup1.SelectedIndex = 0;
+            else
+                radioGroup1.SelectedIndex = 1;
 
             switch (m_sso.OwnersIncludingType)
             {
