@@ -164,12 +164,12 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         #region Events
 
         /// <summary>
-        /// Disposing the shared Model here means any other page still holding the same Model sees
-        /// it disposed once this page's handle goes away.
+        /// The shared Model is disposed when this page's handle goes away, but not while the
+        /// handle is only being recreated and the page and the other pages still use the Model.
         /// </summary>
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            if (Model != null)
+            if (Model != null && !RecreatingHandle)
             {
                 Model.Dispose();
             }
