@@ -14,6 +14,17 @@ namespace Complete.Tests
     {
         private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 
+        // The search form over Results, its filter "bolt" and the scope given, reporting each highlight to the list.
+        private static SearchGridForm SearchForm(List<Tuple<int, List<Point>>> highlighted, SearchTarget target, Func<int> activeTab)
+        {
+            var form = new SearchGridForm(
+                (grid, cells) => highlighted.Add(Tuple.Create(grid, cells)),
+                () => new IntPtr(1), Results, () => { }, () => null, () => Point.Empty, activeTab);
+            ((System.Windows.Forms.Control)typeof(SearchGridForm).GetField("txtFilter", Private).GetValue(form)).Text = "bolt";
+            ((System.Windows.Forms.ComboBox)typeof(SearchGridForm).GetField("cbSearchTarget", Private).GetValue(form)).SelectedIndex = (int)target;
+            return form;
+        }
+
         private static DataSet Results()
         {
             var results = new DataSet();
@@ -32,13 +43,8 @@ namespace Complete.Tests
         public void HighlightAllMarksTheMatchingCellsOfEveryGrid()
         {
             var highlighted = new List<Tuple<int, List<Point>>>();
-            using (var form = new SearchGridForm(
-                (grid, cells) => highlighted.Add(Tuple.Create(grid, cells)),
-                () => new IntPtr(1), Results, () => { }, () => null, () => Point.Empty, () => 0))
+            using (var form = SearchForm(highlighted, SearchTarget.AllGrids, () => 0))
             {
-                ((System.Windows.Forms.Control)typeof(SearchGridForm).GetField("txtFilter", Private).GetValue(form)).Text = "bolt";
-                ((System.Windows.Forms.ComboBox)typeof(SearchGridForm).GetField("cbSearchTarget", Private).GetValue(form)).SelectedIndex = (int)SearchTarget.AllGrids;
-
                 typeof(SearchGridForm).GetMethod("btnHighlightAll_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty });
             }
 
@@ -54,13 +60,8 @@ namespace Complete.Tests
         public void HighlightAllInTheFirstGridMarksOnlyItsCells()
         {
             var highlighted = new List<Tuple<int, List<Point>>>();
-            using (var form = new SearchGridForm(
-                (grid, cells) => highlighted.Add(Tuple.Create(grid, cells)),
-                () => new IntPtr(1), Results, () => { }, () => null, () => Point.Empty, () => 0))
+            using (var form = SearchForm(highlighted, SearchTarget.CurrentGrid, () => 0))
             {
-                ((System.Windows.Forms.Control)typeof(SearchGridForm).GetField("txtFilter", Private).GetValue(form)).Text = "bolt";
-                ((System.Windows.Forms.ComboBox)typeof(SearchGridForm).GetField("cbSearchTarget", Private).GetValue(form)).SelectedIndex = (int)SearchTarget.CurrentGrid;
-
                 typeof(SearchGridForm).GetMethod("btnHighlightAll_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty });
             }
 
@@ -73,12 +74,8 @@ namespace Complete.Tests
         {
             var highlighted = new List<Tuple<int, List<Point>>>();
             var activeTab = 1;
-            using (var form = new SearchGridForm(
-                (grid, cells) => highlighted.Add(Tuple.Create(grid, cells)),
-                () => new IntPtr(1), Results, () => { }, () => null, () => Point.Empty, () => activeTab))
+            using (var form = SearchForm(highlighted, SearchTarget.CurrentGrid, () => activeTab))
             {
-                ((System.Windows.Forms.Control)typeof(SearchGridForm).GetField("txtFilter", Private).GetValue(form)).Text = "bolt";
-                ((System.Windows.Forms.ComboBox)typeof(SearchGridForm).GetField("cbSearchTarget", Private).GetValue(form)).SelectedIndex = (int)SearchTarget.CurrentGrid;
                 var next = typeof(SearchGridForm).GetMethod("btnNext_Click", Private);
 
                 next.Invoke(form, new object[] { null, EventArgs.Empty });

@@ -27,7 +27,7 @@ namespace Search.Tests
         private const string CommandPrefix = SsmsCommandTarget.SSMS_COMMAND_TARGET_NAMESPACE + ".";
 
         /// <summary>An Object Explorer node as the host serves it.</summary>
-        private sealed class Node : INodeInformation
+        internal sealed class Node : INodeInformation
         {
             public Node(string name, string context) { Name = name; Context = context; }
             public string Context { get; }
@@ -41,7 +41,7 @@ namespace Search.Tests
         }
 
         /// <summary>A node's menu as the host keeps it: the children added to it, shown as their menu items.</summary>
-        private sealed class NodeMenu : HierarchyObject, IWinformsMenuHandler
+        internal sealed class NodeMenu : HierarchyObject, IWinformsMenuHandler
         {
             public readonly List<object> Children = new List<object>();
 
